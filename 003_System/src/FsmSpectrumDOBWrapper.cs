@@ -1,0 +1,19 @@
+using Sys.SA;
+
+/// <summary>
+/// Wrapper for an interface to the FsmSpectrumDOB
+/// </summary>
+public class FsmSpectrumDOBWrapper
+{
+    // Pointer to the unmanaged FsmSpectrumDOB
+    unsafe FsmSpectrumDOB* pSpectrumDOB;
+
+    /// <summary>
+    /// Create an instance of the wrapper
+    /// </summary>
+    /// <param name="pDOB">Pointer to unmanaged object</param>
+    public unsafe FsmSpectrumDOBWrapper(FsmSpectrumDOB* pDOB)
+    {
+        pSpectrumDOB = pDOB;
+    }
+} // end class

@@ -1,0 +1,45 @@
+using System;
+using InstrumentViewInterface.Data;
+
+namespace NorviRio.FullSpectrumMode.Data.Waterfall
+{
+    /// <summary>
+    /// Combines several native event sources into the one DataChanged event that iMarkerData
+    /// exposes.
+    /// </summary>
+    internal class WaterfallMarkerData : iMarkerData
+    {
+        #region iMarkerData Members
+        /// <summary>
+        /// Add and remove must stay symmetrical. Every handler is attached to the indicator,
+        /// all-marker and per-marker sources together, and detached from all of them together.
+        /// </summary>
+        public event Action DataChanged
+        {
+            add
+            {
+                EventHandlers.IndicatorsChanged += value;
+                EventHandlers.AllMarkersChanged += value;
+                // The per-marker event passes a marker number that DataChanged has no use for. The
+                // converter drops that number and raises the stored actions instead.
+                EventHandlers.MarkerChanged += MarkerChangedConverter;
+                MarkerAction += value;
+            }
+            remove
+            {
+                EventHandlers.IndicatorsChanged -= value;
+                EventHandlers.AllMarkersChanged -= value;
+                EventHandlers.MarkerChanged  -= MarkerChangedConverter;
+                MarkerAction -= value;
+            }
+        }
+
+        private Action MarkerAction;
+
+        private void MarkerChangedConverter(uint MarkerNumber)
+        {
+            MarkerAction();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Media.Animation;
+
+namespace InstrumentView.Controls
+{
+}

@@ -1,0 +1,9 @@
+using System.Windows;
+using System.Windows.Controls;
+
+namespace InstrumentView.Controls
+{
+    public partial class FlatStyle
+    {
+    }
+}

@@ -1,0 +1,7 @@
+using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Automation.Peers;
+
+namespace InstrumentView.Controls
+{
+}

@@ -1,0 +1,8 @@
+using System.Windows;
+using System.Windows.Controls;
+using InstrumentView.Model;
+
+
+namespace InstrumentView.Controls
+{
+}
