@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using BiasTInterfaces;
+using static InstrumentViewInterface.Wizard.BiasTInterfaces;
 
 namespace InstrumentViewInterface.Wizard
 {
