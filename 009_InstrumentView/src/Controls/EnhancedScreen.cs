@@ -1,4 +1,6 @@
 using System.Linq.Expressions;
+using System.Threading;
+using System.Threading.Tasks;
 using Caliburn.Micro;
 
 namespace InstrumentView.Controls
@@ -20,22 +22,22 @@ namespace InstrumentView.Controls
                 var wp = Parent as IConductor;
                 if (wp != null)
                 {
-                    if (value) wp.ActivateItem(this);
+                    if (value) wp.ActivateItemAsync(this);
                 }
             }
         }
 
-        protected override void OnActivate()
+        protected override async Task OnActivatedAsync(CancellationToken cancellationToken)
         {
-            base.OnActivate();
+            await base.OnActivatedAsync(cancellationToken);
             // Active reads IsActive, so a change is raised after each activation and deactivation
             // to refresh bindings.
             NotifyOfPropertyChange(() => Active);
         }
 
-        protected override void OnDeactivate(bool close)
+        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
         {
-            base.OnDeactivate(close);
+            await base.OnDeactivateAsync(close, cancellationToken);
             NotifyOfPropertyChange(() => Active);
         }
 

@@ -47,10 +47,10 @@ namespace InstrumentView.Controls
 				new PropertyMetadata(null, DatasetChanged));
 
 		public static readonly DependencyProperty XScaleUnitProperty =
-			DependencyProperty.Register("XScaleUnit", typeof(UnitsEnum), typeof(SimpleGraph), new PropertyMetadata(UnitsEnum.One, XScaleUnitPropertyChanged));
+			DependencyProperty.Register("XScaleUnit", typeof(UnitsEnum), typeof(SimpleGraph), new PropertyMetadata(UnitsEnum.NoUnit, XScaleUnitPropertyChanged));
 
 		public static readonly DependencyProperty YScaleUnitProperty =
-			DependencyProperty.Register("YScaleUnit", typeof(UnitsEnum), typeof(SimpleGraph), new PropertyMetadata(UnitsEnum.One, YScaleUnitPropertyChanged));
+			DependencyProperty.Register("YScaleUnit", typeof(UnitsEnum), typeof(SimpleGraph), new PropertyMetadata(UnitsEnum.NoUnit, YScaleUnitPropertyChanged));
 
 		#endregion properties
 		private const double RIGHTMARGIN = 15;

@@ -255,7 +255,7 @@ namespace InstrumentView.Helpers
         public static void InitializeDefaultDevice()
         {
             // Replaces the whole known-device list with a single entry named "Default".
-            SetKnownIPDevices(new List<LanDevice> {new LanDevice("Default", "172.17.75.1")});
+            SetKnownIPDevices(new List<LanDevice> {new LanDevice("Default", Settings.Default.DefaultDeviceAddress)});
         }
 
         public static List<KeyValuePair<string, string>> GetDefaultRemoteDirectories()

@@ -43,13 +43,13 @@ namespace InstrumentView.Helpers
             string magnitude = string.Empty;
             switch (val)
             {
-                case UnitsEnum.m:
+                case UnitsEnum.Meter:
                     magnitude = Resources.Magnitude_Length;
                     break;
-                case UnitsEnum.s:
+                case UnitsEnum.Second:
                     magnitude = Resources.Magnitude_Time;
                     break;
-                case UnitsEnum.Hz:
+                case UnitsEnum.Hertz:
                     magnitude = Resources.Magnitude_Frequency;
                     break;
             }

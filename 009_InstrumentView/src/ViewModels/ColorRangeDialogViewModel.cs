@@ -101,7 +101,7 @@ namespace InstrumentView.ViewModels
             _colorManager.SetMaxValue(_newLevel);
             _colorManager.SetMinValue(_newLevel - _newRange);
 
-            TryClose(null);
+            TryCloseAsync(null);
         }
 
         public void ButtonCancel()
@@ -109,7 +109,7 @@ namespace InstrumentView.ViewModels
             _colorManager.SetMaxValue(_oldLevel);
             _colorManager.SetMinValue(_oldLevel - _oldRange);
 
-            TryClose(null);
+            TryCloseAsync(null);
         }
     }
 }

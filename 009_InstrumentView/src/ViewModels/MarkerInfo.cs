@@ -11,7 +11,7 @@ namespace InstrumentView.ViewModels
         /// One marker object per trace. Setters write every entry, while getters read only the
         /// entry at SelectedTrace, so the list must not be empty.
         /// </summary>
-        private List<iMarker> _marker;
+        private List<InstrumentViewInterface.MarkerSetup.iMarker> _marker;
         /// <summary>
         /// Must stay a valid index into the marker list, because every getter indexes with it.
         /// </summary>
@@ -25,7 +25,7 @@ namespace InstrumentView.ViewModels
             }
         }
 
-        public MarkerInfo(List<iMarker> Marker)
+        public MarkerInfo(List<InstrumentViewInterface.MarkerSetup.iMarker> Marker)
         {
             _marker = Marker; 
         }
@@ -56,7 +56,7 @@ namespace InstrumentView.ViewModels
         {
             get { return _marker[SelectedTrace].Enabled; }
             set { 
-                foreach(iMarker m in _marker) { m.Enabled = value; }
+                foreach(InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.Enabled = value; }
                 // Name and MarkerType are derived from Enabled, so their bindings are told as
                 // well.
                 FirePropertyChangedEvent("Enabled"); 
@@ -77,7 +77,7 @@ namespace InstrumentView.ViewModels
             }
             set 
             {
-                foreach (iMarker m in _marker) { m.IsDeltaMarker = value; }
+                foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.IsDeltaMarker = value; }
                 FirePropertyChangedEvent("Name");
                 FirePropertyChangedEvent("MarkerType");
             }
@@ -88,7 +88,7 @@ namespace InstrumentView.ViewModels
             get { return _marker[SelectedTrace].LimitSearch; }
             set
             {
-                foreach (iMarker m in _marker) { m.LimitSearch = value; }
+                foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.LimitSearch = value; }
                 // MarkerSearch is the index form of LimitSearch, so its binding is notified.
                 FirePropertyChangedEvent("MarkerSearch");
             }
@@ -122,13 +122,13 @@ namespace InstrumentView.ViewModels
                     // Turning off leaves IsDeltaMarker as it was, so enabling again brings back
                     // the earlier type.
                     case 0: //OFF
-                        foreach (iMarker m in _marker) { m.Enabled = false; }
+                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.Enabled = false; }
                         break;
                     case 1: //Marker
-                        foreach (iMarker m in _marker) { m.IsDeltaMarker = false; m.Enabled = true; }
+                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.IsDeltaMarker = false; m.Enabled = true; }
                         break;
                     case 2: // Delta Marker
-                        foreach (iMarker m in _marker) { m.IsDeltaMarker = true; m.Enabled = true; }
+                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.IsDeltaMarker = true; m.Enabled = true; }
                         break;
                     // Values outside 0 to 2 change nothing and raise no notification.
                     default:
@@ -143,11 +143,11 @@ namespace InstrumentView.ViewModels
             get
             {
                 // 0 is Unlimited, 1 is Segment, and any other range reads as 2.
-                if (this._marker[SelectedTrace].LimitSearch == SearchRange.Unlimited)
+                if (this._marker[SelectedTrace].LimitSearch == SearchRange.Off)
                 {
                     return 0;
                 }
-                else if (this._marker[SelectedTrace].LimitSearch == SearchRange.Segment)
+                else if (this._marker[SelectedTrace].LimitSearch == SearchRange.Range1)
                 {
                     return 1;
                 }
@@ -161,13 +161,13 @@ namespace InstrumentView.ViewModels
                 switch (value)
                 {
                     case 0: // Off
-                        foreach (iMarker m in _marker) { m.LimitSearch = SearchRange.Unlimited; }
+                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.LimitSearch = SearchRange.Off; }
                         break;
                     case 1: // Segment
-                        foreach (iMarker m in _marker) { m.LimitSearch = SearchRange.Segment; }
+                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.LimitSearch = SearchRange.Range1; }
                         break;
                     case 2:
-                        foreach (iMarker m in _marker) { m.LimitSearch = SearchRange.Table; }
+                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.LimitSearch = SearchRange.Range2; }
                         break;
                 }
                 FirePropertyChangedEvent("MarkerSearch");
@@ -179,7 +179,7 @@ namespace InstrumentView.ViewModels
             get { return _marker[SelectedTrace].Value; }
             set 
             {
-                foreach (iMarker m in _marker) { m.Value = value; }
+                foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.Value = value; }
             }
         }
 

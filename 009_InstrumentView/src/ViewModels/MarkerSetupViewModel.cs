@@ -133,7 +133,7 @@ namespace InstrumentView.ViewModels
                 return;
             for (int i = 0; i < _markerSetup[_selectedTrace].Markers.Count(); i++)
             {
-                List<iMarker> markerList = new List<iMarker>();
+                List<InstrumentViewInterface.MarkerSetup.iMarker> markerList = new List<InstrumentViewInterface.MarkerSetup.iMarker>();
                 foreach (iMarkerSetup setup in _markerSetup)
                 {
                     markerList.Add(setup.Markers[i]);
@@ -239,7 +239,7 @@ namespace InstrumentView.ViewModels
         {
             for (int i = 0; i < MarkerData.Count; i++)
             {
-                MarkerData[i].LimitSearch = InstrumentViewInterface.SearchRange.NONE;
+                MarkerData[i].LimitSearch = InstrumentViewInterface.SearchRange.Off;
             }
         }
 
@@ -247,7 +247,7 @@ namespace InstrumentView.ViewModels
         {
             for (int i = 0; i < MarkerData.Count; i++)
             {
-                MarkerData[i].LimitSearch = InstrumentViewInterface.SearchRange.Range_1;
+                MarkerData[i].LimitSearch = InstrumentViewInterface.SearchRange.Range1;
             }
         }
 
@@ -255,7 +255,7 @@ namespace InstrumentView.ViewModels
         {
             for (int i = 0; i < MarkerData.Count; i++)
             {
-                MarkerData[i].LimitSearch = InstrumentViewInterface.SearchRange.Range_2;
+                MarkerData[i].LimitSearch = InstrumentViewInterface.SearchRange.Range2;
             }
         }
 

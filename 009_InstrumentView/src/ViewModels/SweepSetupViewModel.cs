@@ -328,13 +328,13 @@ namespace InstrumentView.ViewModels
                 // whose value is 10.
                 if (_spectrumSetup.LogarithmicScale)
                     return TraceRangeOptions.FindIndex(ByRangeText(((TraceRangeEnum)((int)_spectrumSetup.LogarithmicRange)).GetEnumText()));
-                else return TraceRangeOptions.FindIndex(ByRangeText(TraceRangeEnum.TraceRangeLinear.GetEnumText()));
+                else return TraceRangeOptions.FindIndex(ByRangeText(TraceRangeEnum.Linear.GetEnumText()));
             }
             set
             {
                 // The setter has no guard, so an index of -1 from a failed match would throw here.
                 var enu = TraceRangeOptions[value].Unit;
-                if (enu == TraceRangeEnum.TraceRangeLinear)
+                if (enu == TraceRangeEnum.Linear)
                     _spectrumSetup.LogarithmicScale = false;
                 else
                 {
@@ -355,7 +355,7 @@ namespace InstrumentView.ViewModels
             set
             {
                 // Any active trace math hides both limit lines before the math mode is applied.
-                if (TraceMathOptions[value].Unit != TraceMathModeEnum.TraceMathNone)
+                if (TraceMathOptions[value].Unit != TraceMathModeEnum.Off)
                 {
                     ShowLimitLine1 = false;
                     ShowLimitLine2 = false;

@@ -375,7 +375,7 @@ namespace InstrumentView.ViewModels
                     {
                         iSpectrum oldSpectrum = oldDataset.GetObject<iSpectrum>();
                         iMarkerSetup oldMarkerSetup = oldDataset.GetObject<iMarkerSetup>();
-                        iMarker[] oldMarkers = oldSpectrum.Markers;
+                        InstrumentViewInterface.iMarker[] oldMarkers = oldSpectrum.Markers;
                         iSpectrum newSpectrum = _currentDataset.GetObject<iSpectrum>();
                         iMarkerSetup newMarkerSetup = _currentDataset.GetObject<iMarkerSetup>();
 
@@ -383,7 +383,7 @@ namespace InstrumentView.ViewModels
                         {
                             newMarkerSetup.Markers[n].Enabled = oldMarkerSetup.Markers[n].Enabled;
                         }
-                        iMarker[] newMarkers = newSpectrum.Markers;
+                        InstrumentViewInterface.iMarker[] newMarkers = newSpectrum.Markers;
                         for (int n = 0; n < oldMarkers.Length; n++)
                         {
                             newMarkers[n].Position = oldMarkers[n].Position;
@@ -599,15 +599,14 @@ namespace InstrumentView.ViewModels
         /// <summary>
         /// Yes saves before closing, No closes without saving, and Cancel vetoes the close.
         /// </summary>
-        public override void CanClose(Action<bool> callback)
+        public override async System.Threading.Tasks.Task<bool> CanCloseAsync(System.Threading.CancellationToken cancellationToken = default)
         {
             if (this.UnsavedFlag)
             {
                 var result = MessageBox.Show("The generated compressed spectrogram has not been saved. Do you want to save it?", "Unsaved data", MessageBoxButton.YesNoCancel);
                 if (result == MessageBoxResult.Cancel)
                 {
-                    callback(false);
-                    return;
+                    return false;
                 }
                 else if (result == MessageBoxResult.Yes)
                 {
@@ -615,7 +614,7 @@ namespace InstrumentView.ViewModels
                 }
 
             }
-            base.CanClose(callback);
+            return await base.CanCloseAsync(cancellationToken);
         }
         #endregion
 
@@ -665,7 +664,7 @@ namespace InstrumentView.ViewModels
                         }
                     case "Exit":
                         {
-                            TryClose();
+                            TryCloseAsync();
                             break;
                         }
                     case "ColorsDefault":

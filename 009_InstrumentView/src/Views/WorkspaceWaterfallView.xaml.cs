@@ -1,0 +1,10 @@
+namespace InstrumentView.Views
+{
+    public partial class WorkspaceWaterfallView
+    {
+        public WorkspaceWaterfallView()
+        {
+            InitializeComponent();
+        }
+    }
+}
