@@ -5,8 +5,7 @@ namespace InstrumentView.Model
 {
     /// <summary>
     /// The one connection to the instrument, shared by the whole application: over LAN to an IP
-    /// address (the SCPI port), or over USB to a VISA device. The address starts as the
-    /// DefaultDeviceAddress setting.
+    /// address (the SCPI port), or over USB to a VISA device.
     /// </summary>
     public class InstrumentConnection
     {
@@ -14,10 +13,10 @@ namespace InstrumentView.Model
         private static readonly object InstanceLock = new object();
 
         private IDataTransport _dataTransport;
+        private IPAddress _ipAddress;
 
         private InstrumentConnection()
         {
-            GetIPAddress = IPAddress.Parse(Settings.Default.DefaultDeviceAddress);
         }
 
         public static InstrumentConnection Get()
@@ -31,9 +30,14 @@ namespace InstrumentView.Model
         }
 
         /// <summary>
-        /// The address the LAN transport connects to.
+        /// The address the LAN transport connects to: the DefaultDeviceAddress setting until a
+        /// connection to another address is made.
         /// </summary>
-        public IPAddress GetIPAddress { get; private set; }
+        public IPAddress GetIPAddress
+        {
+            get { return _ipAddress ?? (_ipAddress = IPAddress.Parse(Settings.Default.DefaultDeviceAddress)); }
+            private set { _ipAddress = value; }
+        }
 
         /// <summary>
         /// The device the USB transport opens; null while connecting over LAN.
