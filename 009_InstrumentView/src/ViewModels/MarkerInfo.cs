@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using InstrumentViewInterface.MarkerSetup;
 using InstrumentViewInterface;
+using iMarker = InstrumentViewInterface.MarkerSetup.iMarker;
 
 namespace InstrumentView.ViewModels
 {
@@ -11,7 +12,7 @@ namespace InstrumentView.ViewModels
         /// One marker object per trace. Setters write every entry, while getters read only the
         /// entry at SelectedTrace, so the list must not be empty.
         /// </summary>
-        private List<InstrumentViewInterface.MarkerSetup.iMarker> _marker;
+        private List<iMarker> _marker;
         /// <summary>
         /// Must stay a valid index into the marker list, because every getter indexes with it.
         /// </summary>
@@ -25,7 +26,7 @@ namespace InstrumentView.ViewModels
             }
         }
 
-        public MarkerInfo(List<InstrumentViewInterface.MarkerSetup.iMarker> Marker)
+        public MarkerInfo(List<iMarker> Marker)
         {
             _marker = Marker; 
         }
@@ -56,7 +57,7 @@ namespace InstrumentView.ViewModels
         {
             get { return _marker[SelectedTrace].Enabled; }
             set { 
-                foreach(InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.Enabled = value; }
+                foreach(iMarker m in _marker) { m.Enabled = value; }
                 // Name and MarkerType are derived from Enabled, so their bindings are told as
                 // well.
                 FirePropertyChangedEvent("Enabled"); 
@@ -77,7 +78,7 @@ namespace InstrumentView.ViewModels
             }
             set 
             {
-                foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.IsDeltaMarker = value; }
+                foreach (iMarker m in _marker) { m.IsDeltaMarker = value; }
                 FirePropertyChangedEvent("Name");
                 FirePropertyChangedEvent("MarkerType");
             }
@@ -88,7 +89,7 @@ namespace InstrumentView.ViewModels
             get { return _marker[SelectedTrace].LimitSearch; }
             set
             {
-                foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.LimitSearch = value; }
+                foreach (iMarker m in _marker) { m.LimitSearch = value; }
                 // MarkerSearch is the index form of LimitSearch, so its binding is notified.
                 FirePropertyChangedEvent("MarkerSearch");
             }
@@ -122,13 +123,13 @@ namespace InstrumentView.ViewModels
                     // Turning off leaves IsDeltaMarker as it was, so enabling again brings back
                     // the earlier type.
                     case 0: //OFF
-                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.Enabled = false; }
+                        foreach (iMarker m in _marker) { m.Enabled = false; }
                         break;
                     case 1: //Marker
-                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.IsDeltaMarker = false; m.Enabled = true; }
+                        foreach (iMarker m in _marker) { m.IsDeltaMarker = false; m.Enabled = true; }
                         break;
                     case 2: // Delta Marker
-                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.IsDeltaMarker = true; m.Enabled = true; }
+                        foreach (iMarker m in _marker) { m.IsDeltaMarker = true; m.Enabled = true; }
                         break;
                     // Values outside 0 to 2 change nothing and raise no notification.
                     default:
@@ -161,13 +162,13 @@ namespace InstrumentView.ViewModels
                 switch (value)
                 {
                     case 0: // Off
-                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.LimitSearch = SearchRange.Off; }
+                        foreach (iMarker m in _marker) { m.LimitSearch = SearchRange.Off; }
                         break;
                     case 1: // Segment
-                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.LimitSearch = SearchRange.Range1; }
+                        foreach (iMarker m in _marker) { m.LimitSearch = SearchRange.Range1; }
                         break;
                     case 2:
-                        foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.LimitSearch = SearchRange.Range2; }
+                        foreach (iMarker m in _marker) { m.LimitSearch = SearchRange.Range2; }
                         break;
                 }
                 FirePropertyChangedEvent("MarkerSearch");
@@ -179,7 +180,7 @@ namespace InstrumentView.ViewModels
             get { return _marker[SelectedTrace].Value; }
             set 
             {
-                foreach (InstrumentViewInterface.MarkerSetup.iMarker m in _marker) { m.Value = value; }
+                foreach (iMarker m in _marker) { m.Value = value; }
             }
         }
 
