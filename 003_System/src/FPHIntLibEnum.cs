@@ -446,6 +446,7 @@ public enum SaMeasModeEnum
     Spectrogram = 11, 
     SpectrogramPlayback = 12, 
     ISDB_T_Spectrum = 13, 
+    SpuriousEmissionMeasurement = 14,
     /// <summary>
     /// Max is 15 while the last entry is 13, so a range check against Max lets 14 pass.
     /// </summary>

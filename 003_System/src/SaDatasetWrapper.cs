@@ -19,6 +19,7 @@ public class SystemApplicationDataWrapper
     } // SystemApplicationDataWrapper
 } // SystemApplicationDataWrapper
 
+#if SA_DATASET_003_ALONE // the 007 copy (SaSettingsWrapper.cs) is built; this copy adds GetSystemApplicationDataWrapper
 public unsafe partial class SaDatasetWrapper : IDisposable
 {
     private Osl.SA.SaDataset* pUnmanSaDataset;
@@ -135,12 +136,17 @@ public unsafe partial class SaDatasetWrapper : IDisposable
         return pUnmanSaDataset;
     } // GetInternalDataPointer
 
+#else
+public unsafe partial class SaDatasetWrapper
+{
+#endif
     public SystemApplicationDataWrapper GetSystemApplicationDataWrapper ()
     {
         Osl.SA.SystemDataSet.SystemApplicationData* pSADataset;
         pSADataset = pUnmanSaDataset->refAppSpecificData();
         return new SystemApplicationDataWrapper(pSADataset);
     } // GetSystemApplicationDataWrapper ()
+#if SA_DATASET_003_ALONE
 
     /// <summary>
     /// Only managed cleanup runs, and only when disposing is true; the native dataset is not freed
@@ -159,4 +165,5 @@ public unsafe partial class SaDatasetWrapper : IDisposable
         this.Dispose(true);
         GC.SuppressFinalize(this);
     }
+#endif
 }

@@ -17,4 +17,5 @@ public class SaSweepSettingsWrapper {
     public unsafe Instr_SpecWrapper.TriggerMode TriggerMode(uint channel) { return (Instr_SpecWrapper.TriggerMode)Module1.daj(pInternalData, 0U)->OpMode; }
     public unsafe bool GatedTriggerEnabled(uint channel) { return Module1.dal(pInternalData, 0U)->OpMode == 1; }
     public unsafe Instr_SpecWrapper.GatedTriggerMode GateMode(uint channel) { return (Instr_SpecWrapper.GatedTriggerMode)Module1.dam(pInternalData, channel)->OpMode; }
+    public virtual unsafe double SweepTime(uint channel) { return Module1.SweepTime(pInternalData, channel)->Value; }
 }

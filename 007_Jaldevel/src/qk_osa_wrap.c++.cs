@@ -1,5 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
+using Tmf;
+using Jaldevel.Orion.Core.HostAPI;
 
 public partial class QuickNameTableWrapper : IDisposable {
   private unsafe Osl.SA.QuickNameTableSetting *pQuickNameTable;

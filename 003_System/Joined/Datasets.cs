@@ -1,0 +1,61 @@
+// Dataset members the wrappers call and nobody defines: reading and writing a dataset in the native
+// core's format (stubs/NativeCore/Format.cs describes it) and freeing the dataset a wrapper made.
+using System.IO;
+using NativeCore;
+
+public unsafe partial class SaDatasetWrapper
+{
+    bool ownsDataset;
+
+    public static SaDatasetWrapper FromMemory(byte[] data)
+    {
+        return new SaDatasetWrapper((Osl.SA.SaDataset*)Datasets.FromBytes(data, DatasetLayout.SpectrumAnalyzer)) { ownsDataset = true };
+    }
+    public static SaDatasetWrapper FromFile(string filename) { return FromMemory(File.ReadAllBytes(filename)); }
+    public byte[] ToMemory() { return Datasets.ToBytes(pUnmanSaDataset); }
+    public void SaveToFile(string filename) { File.WriteAllBytes(filename, ToMemory()); }
+
+    void __Dispose()
+    {
+        if (ownsDataset) Mem.Free(pUnmanSaDataset);
+        ownsDataset = false;
+    }
+}
+
+public unsafe partial class PmDatasetWrapper
+{
+    bool ownsDataset;
+
+    public static PmDatasetWrapper FromMemory(byte[] data)
+    {
+        return new PmDatasetWrapper((Osl.SA.PmDataset*)Datasets.FromBytes(data, DatasetLayout.PowerMeter)) { ownsDataset = true };
+    }
+    public static PmDatasetWrapper FromFile(string filename) { return FromMemory(File.ReadAllBytes(filename)); }
+    public byte[] ToMemory() { return Datasets.ToBytes(pUnmanPmDataset); }
+    public void SaveToFile(string filename) { File.WriteAllBytes(filename, ToMemory()); }
+
+    void DisposeManaged()
+    {
+        if (ownsDataset) Mem.Free(pUnmanPmDataset);
+        ownsDataset = false;
+    }
+}
+
+public unsafe partial class AmaDatasetWrapper
+{
+    bool ownsDataset;
+
+    public static AmaDatasetWrapper FromMemory(byte[] data)
+    {
+        return new AmaDatasetWrapper((Osl.SA.AmaDataset*)Datasets.FromBytes(data, DatasetLayout.AmaAnalyzer)) { ownsDataset = true };
+    }
+    public static AmaDatasetWrapper FromFile(string filename) { return FromMemory(File.ReadAllBytes(filename)); }
+    public byte[] ToMemory() { return Datasets.ToBytes(pUnmanAmaDataset); }
+    public void SaveToFile(string filename) { File.WriteAllBytes(filename, ToMemory()); }
+
+    void dil()
+    {
+        if (ownsDataset) Mem.Free(pUnmanAmaDataset);
+        ownsDataset = false;
+    }
+}
