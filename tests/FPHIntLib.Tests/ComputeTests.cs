@@ -139,4 +139,35 @@ public unsafe class ComputeTests
         tdma.SetSweepTime(1e-4);
         Assert.False(tdma.IsValidBurstLength());
     }
+
+    [Fact]
+    public void SpectrumEmissionMaskChecksSegments()
+    {
+        var sem = new SEMStandard();
+        sem.SetNrOfSegments(2);
+        sem.SetRangeStart(0, -5e6); sem.SetRangeStop(0, -2.5e6);
+        sem.SetRangeStart(1, -2.5e6); sem.SetRangeStop(1, 2.5e6);
+        Assert.True(sem.AreSegmentsConsistent());
+        Assert.True(sem.SizeChecksOk());
+        sem.SetLimitStartAbs(1, 500);
+        Assert.False(sem.SizeChecksOk());
+        sem.SetRangeStart(1, -2e6);
+        Assert.False(sem.AreSegmentsConsistent());
+    }
+
+    [Fact]
+    public void TransducerVerifiesItsFactorTables()
+    {
+        Sys.SA.Transducer* t = libvcrt.MakeTransducerObject();
+        t->AddFactor(0, 1e9, 20); t->AddFactor(0, 1e6, 30);
+        Assert.False(libvcrt.TransducerVerifyData(t));
+        libvcrt.TransducerSortFactorTable(t, 0);
+        Assert.True(libvcrt.TransducerVerifyData(t));
+        Assert.Equal(1e6, libvcrt.TransducerGetFirstXVal(t, 0));
+        Assert.Equal(30, libvcrt.TransducerGetMaxY(t, 0));
+        libvcrt.TransducerSetNrOfFactorTables(t, 3);
+        Assert.True(libvcrt.TransducerIsIsotropicAntenna(t));
+        Assert.False(libvcrt.TransducerVerifyNrOfFactors(t));
+        libvcrt.TransducerDelete(t);
+    }
 }
