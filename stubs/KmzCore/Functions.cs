@@ -276,7 +276,7 @@ namespace GeoTagMapping.Code.DLL
             text.AppendLine(mValueName);
             text.AppendLine("Good: " + cmp + " " + mValues[0].ToString(f, Inv));
             text.AppendLine("Average: " + cmp + " " + mValues[1].ToString(f, Inv));
-            text.Append("Bad: " + mValues[2].ToString(f, Inv));
+            text.Append("Bad: otherwise (bad value " + mValues[2].ToString(f, Inv) + ")");
             return text.ToString();
         }
 

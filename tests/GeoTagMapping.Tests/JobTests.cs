@@ -131,6 +131,7 @@ namespace GeoTagMapping.Tests
                 return false;
             });
 
+            File.Delete(big);
             Assert.Equal(new[] { "Exporting map" }, ui.Dialogs);
             Assert.False(File.Exists(kmz));
         }

@@ -126,7 +126,7 @@ namespace GeoTagMapping.Code.View
             // 
             this.dgvPoints.AllowUserToAddRows = false;
             this.dgvPoints.AllowUserToDeleteRows = false;
-            this.dgvPoints.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.DisplayedCells;
+            this.dgvPoints.AutoSizeColumnsMode = System.Windows.Forms.DataGridViewAutoSizeColumnsMode.Fill;
             this.dgvPoints.Dock = System.Windows.Forms.DockStyle.Fill;
             this.dgvPoints.Name = "dgvPoints";
             this.dgvPoints.RowHeadersVisible = false;
@@ -142,7 +142,7 @@ namespace GeoTagMapping.Code.View
             // lbStatus
             // 
             this.lbStatus.Name = "lbStatus";
-            this.lbStatus.Text = "Add GPX files to begin.";
+            this.lbStatus.Text = "";
             // 
             // ttInfo
             // 

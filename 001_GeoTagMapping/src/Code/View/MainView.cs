@@ -27,6 +27,8 @@ namespace GeoTagMapping.Code.View
 
         public void UpdateFileView(Model.Model fileNames)
         {
+            // The selected file stays selected while it is in the list; else the first is.
+            string selected = this.lbFiles.SelectedItem as string;
             this.mModel = fileNames;
             this.lbFiles.Items.Clear();
             foreach (string fileName in fileNames.Files.Keys)
@@ -35,7 +37,7 @@ namespace GeoTagMapping.Code.View
             }
             if (this.lbFiles.Items.Count > 0)
             {
-                this.lbFiles.SelectedIndex = this.lbFiles.Items.Count - 1;
+                this.lbFiles.SelectedIndex = selected == null ? 0 : Math.Max(0, this.lbFiles.Items.IndexOf(selected));
             }
             this.ShowPoints();
         }

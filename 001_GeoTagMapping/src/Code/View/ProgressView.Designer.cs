@@ -32,7 +32,7 @@ namespace GeoTagMapping.Code.View
             // 
             // btCancel
             // 
-            this.btCancel.Location = new System.Drawing.Point(124, 45);
+            this.btCancel.Location = new System.Drawing.Point(124, 50);
             this.btCancel.Name = "btCancel";
             this.btCancel.Size = new System.Drawing.Size(75, 23);
             this.btCancel.TabIndex = 1;
@@ -44,7 +44,7 @@ namespace GeoTagMapping.Code.View
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.ClientSize = new System.Drawing.Size(324, 80);
+            this.ClientSize = new System.Drawing.Size(324, 110);
             this.ControlBox = false;
             this.Controls.Add(this.btCancel);
             this.Controls.Add(this.pbProgress);
