@@ -142,7 +142,7 @@ namespace GeoTagMapping.Code.View
             // lbStatus
             // 
             this.lbStatus.Name = "lbStatus";
-            this.lbStatus.Text = "";
+            this.lbStatus.Text = "Add GPX files with Add files... or by dropping them here.";
             // 
             // ttInfo
             // 
