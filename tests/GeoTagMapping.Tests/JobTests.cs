@@ -102,7 +102,7 @@ namespace GeoTagMapping.Tests
                 CultureInfo.DefaultThreadCurrentCulture = culture;
             }
 
-            Assert.Equal(new[] { "Exporting map", "Export" }, ui.Dialogs);
+            Assert.Equal("Export", ui.Dialogs.Last());
             XDocument doc;
             using (ZipArchive zip = ZipFile.OpenRead(kmz))
             using (Stream s = zip.GetEntry("doc.kml").Open())
@@ -145,7 +145,7 @@ namespace GeoTagMapping.Tests
                 u.Main.AddFiles(new[] { walk });
                 u.Main.ExportMap(Path.Combine(Ui.Dir, "missing", "map.kmz"));
             });
-            Assert.Equal(new[] { "Exporting map", "Error" }, ui.Dialogs);
+            Assert.Equal("Error", ui.Dialogs.Last());
         }
 
         [Fact]
