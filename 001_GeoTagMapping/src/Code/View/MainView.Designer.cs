@@ -142,7 +142,7 @@ namespace GeoTagMapping.Code.View
             // lbStatus
             // 
             this.lbStatus.Name = "lbStatus";
-            this.lbStatus.Text = "Add GPX files with Add files... or by dropping them here.";
+            this.lbStatus.Text = "Add GPX files with Add files...";
             // 
             // ttInfo
             // 
@@ -152,7 +152,6 @@ namespace GeoTagMapping.Code.View
             // 
             // MainView
             // 
-            this.AllowDrop = true;
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(900, 500);
@@ -162,8 +161,6 @@ namespace GeoTagMapping.Code.View
             this.Name = "MainView";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "GeoTag Mapping";
-            this.DragDrop += new System.Windows.Forms.DragEventHandler(this.MainView_DragDrop);
-            this.DragEnter += new System.Windows.Forms.DragEventHandler(this.MainView_DragEnter);
             this.flpButtons.ResumeLayout(false);
             this.scMain.Panel1.ResumeLayout(false);
             this.scMain.Panel2.ResumeLayout(false);

@@ -8,7 +8,7 @@ namespace GeoTagMapping.Code.View
 {
     /// <summary>
     /// The main form: the list of loaded files, the points of the selected file with their
-    /// Include check box, and the buttons for the jobs. GPX files can also be dropped on it.
+    /// Include check box, and the buttons for the jobs.
     /// </summary>
     public partial class MainView : Form, ICoverageMappingView
     {
@@ -62,7 +62,7 @@ namespace GeoTagMapping.Code.View
         }
 
         /// <summary>
-        /// Adds the given files, as the Add button and a drop do
+        /// Adds the given files, as the Add button does
         /// </summary>
         public void AddFiles(IEnumerable<string> fileNames)
         {
@@ -191,20 +191,6 @@ namespace GeoTagMapping.Code.View
         private void btSettings_Click(object sender, EventArgs e)
         {
             this.ShowSettings();
-        }
-
-        private void MainView_DragEnter(object sender, DragEventArgs e)
-        {
-            e.Effect = e.Data.GetDataPresent(DataFormats.FileDrop) ? DragDropEffects.Copy : DragDropEffects.None;
-        }
-
-        private void MainView_DragDrop(object sender, DragEventArgs e)
-        {
-            string[] fileNames = e.Data.GetData(DataFormats.FileDrop) as string[];
-            if (fileNames != null)
-            {
-                this.AddFiles(fileNames);
-            }
         }
     }
 }
