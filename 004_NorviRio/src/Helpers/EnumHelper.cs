@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using InstrumentViewInterface;
+using Jaldevel.Orion.Core.HostAPI;
 
 namespace NorviRio.Helpers
 {
@@ -16,7 +17,7 @@ namespace NorviRio.Helpers
         /// Unmapped native values, including UnitUnknown itself, come back as UnitUnknown and never
         /// throw. A new native member that is not added here is silently reported as unknown.
         /// </summary>
-        public static InstrumentViewInterface.UnitsEnum NativeUnitToIface(NorviRio.UnitsEnum native)
+        public static InstrumentViewInterface.UnitsEnum NativeUnitToIface(global::UnitsEnum native)
         {
             switch (native)
             {
@@ -83,7 +84,7 @@ namespace NorviRio.Helpers
         /// This mirrors NativeUnitToIface case for case. Both methods must stay in step, or a unit
         /// will not survive a round trip.
         /// </summary>
-        public static NorviRio.UnitsEnum IfaceUnitToNative(InstrumentViewInterface.UnitsEnum iface)
+        public static global::UnitsEnum IfaceUnitToNative(InstrumentViewInterface.UnitsEnum iface)
         {
             switch (iface)
             {
@@ -151,7 +152,7 @@ namespace NorviRio.Helpers
         /// unit, including UnitDBUV and UnitUnknown, reaches the throw. Callers must only pass
         /// amplitude units.
         /// </summary>
-        public static NorviRio.AmptUnitEnum IfaceAmptUnitToNative(InstrumentViewInterface.UnitsEnum iface)
+        public static global::AmptUnitEnum IfaceAmptUnitToNative(InstrumentViewInterface.UnitsEnum iface)
         {
             switch (iface)
             {
@@ -180,7 +181,7 @@ namespace NorviRio.Helpers
         /// This is the reverse of IfaceAmptUnitToNative and covers the same seven units. Any other
         /// native value throws rather than returning UnitUnknown.
         /// </summary>
-        public static InstrumentViewInterface.UnitsEnum NativeAmpUnitToIface(NorviRio.AmptUnitEnum native)
+        public static InstrumentViewInterface.UnitsEnum NativeAmpUnitToIface(global::AmptUnitEnum native)
         {
             switch (native)
             {
@@ -209,7 +210,7 @@ namespace NorviRio.Helpers
         /// Any detector not listed becomes NORMAL without any error. A newly added detector is
         /// shown as NORMAL until a case is added here.
         /// </summary>
-        public static NorviRio.TraceDetectorEnum IfaceTraceDetectroToNative(InstrumentViewInterface.TraceDetectorEnum det)
+        public static global::TraceDetectorEnum IfaceTraceDetectroToNative(InstrumentViewInterface.TraceDetectorEnum det)
         {
             switch (det)
             {
@@ -236,7 +237,7 @@ namespace NorviRio.Helpers
         /// <summary>
         /// This mirrors IfaceTraceDetectroToNative, including the silent NORMAL fallback.
         /// </summary>
-        public static InstrumentViewInterface.TraceDetectorEnum NativeTraceDetectroToIFace(NorviRio.TraceDetectorEnum det)
+        public static InstrumentViewInterface.TraceDetectorEnum NativeTraceDetectroToIFace(global::TraceDetectorEnum det)
         {
             switch (det)
             {

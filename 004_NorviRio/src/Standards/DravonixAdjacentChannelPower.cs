@@ -49,10 +49,10 @@ namespace NorviRio.Standards
         /// The conversion to the native enum happens here, so callers always work with the
         /// interface enum only.
         /// </summary>
-        public void SetTraceDetector(TraceDetectorEnum detector) {_data.SetTraceDetector(EnumHelper.IfaceTraceDetectroToNative(detector)); }
+        public void SetTraceDetector(InstrumentViewInterface.TraceDetectorEnum detector) {_data.SetTraceDetector(EnumHelper.IfaceTraceDetectroToNative(detector)); }
 
         public void SetChannelBandwidth(double bw) {_data.SetChannelBandwidth(bw); }
-        public void SetPowerUnit(UnitsEnum power) {_data.SetPowerUnit(EnumHelper.IfaceAmptUnitToNative(power));}
+        public void SetPowerUnit(InstrumentViewInterface.UnitsEnum power) {_data.SetPowerUnit(EnumHelper.IfaceAmptUnitToNative(power));}
 
         public bool IsValidSpan() {return _data.IsValidSpan(); }
         public bool IsValidResolutionBandwidth() {return _data.IsValidResolutionBandwidth(); }
@@ -70,10 +70,10 @@ namespace NorviRio.Standards
         public double GetResolutionBandwidth() {return _data.GetResolutionBandwidth(); }
         public double GetVideoBandwidth() {return _data.GetVideoBandwidth(); }
 
-        public TraceDetectorEnum GetTraceDetector() {return EnumHelper.NativeTraceDetectroToIFace( _data.GetTraceDetector()); }
+        public InstrumentViewInterface.TraceDetectorEnum GetTraceDetector() {return EnumHelper.NativeTraceDetectroToIFace( _data.GetTraceDetector()); }
         public double GetSweepTime() {return _data.GetSweepTime(); }
         public double GetChannelBandwidth() {return _data.GetChannelBandwidth();}
-        public UnitsEnum GetPowerUnit() {return EnumHelper.NativeAmpUnitToIface(_data.GetPowerUnit()); }
+        public InstrumentViewInterface.UnitsEnum GetPowerUnit() {return EnumHelper.NativeAmpUnitToIface(_data.GetPowerUnit()); }
 
 
 

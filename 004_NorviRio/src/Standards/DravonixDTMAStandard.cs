@@ -1,5 +1,6 @@
 using InstrumentViewInterface;
 using NorviRio.Helpers;
+using Jaldevel.Orion.Core.HostAPI;
 
 namespace NorviRio.Standards
 {
@@ -45,7 +46,7 @@ namespace NorviRio.Standards
         /// The interface detector is converted to the native enum before it is stored, and
         /// GetTraceDetector converts it back.
         /// </summary>
-        public void SetTraceDetector(TraceDetectorEnum detector) {_data.SetTraceDetector(EnumHelper.IfaceTraceDetectroToNative(detector)); }
+        public void SetTraceDetector(InstrumentViewInterface.TraceDetectorEnum detector) {_data.SetTraceDetector(EnumHelper.IfaceTraceDetectroToNative(detector)); }
 
         public void SetBurstLength(double length) {_data.SetBurstLength(length); }
 
@@ -69,7 +70,7 @@ namespace NorviRio.Standards
         public double GetVideoBandwidth() {return _data.GetVideoBandwidth();}
         public double GetSweepTime() {return _data.GetSweepTime();}
 
-        public TraceDetectorEnum GetTraceDetector() {return EnumHelper.NativeTraceDetectroToIFace(_data.GetTraceDetector()); }
+        public InstrumentViewInterface.TraceDetectorEnum GetTraceDetector() {return EnumHelper.NativeTraceDetectroToIFace(_data.GetTraceDetector()); }
 
         public double GetBurstLength() {return _data.GetBurstLength(); }
 

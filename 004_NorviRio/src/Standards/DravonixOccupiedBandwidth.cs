@@ -45,7 +45,7 @@ namespace NorviRio.Standards
         public void SetVideoBandwidth(double bw) {_data.SetVideoBandwidth(bw); }
         public void SetSweepTime(double time) {_data.SetSweepTime(time); }
 
-        public void SetTraceDetector(TraceDetectorEnum detector) {_data.SetTraceDetector(EnumHelper.IfaceTraceDetectroToNative(detector)); }
+        public void SetTraceDetector(InstrumentViewInterface.TraceDetectorEnum detector) {_data.SetTraceDetector(EnumHelper.IfaceTraceDetectroToNative(detector)); }
 
         /// <summary>
         /// This standard has a single channel bandwidth, with no Tx or adjacent channel lists.
@@ -75,7 +75,7 @@ namespace NorviRio.Standards
         public double GetVideoBandwidth() {return _data.GetVideoBandwidth(); }
         public double GetSweepTime() {return _data.GetSweepTime(); }
 
-        public TraceDetectorEnum GetTraceDetector() {return EnumHelper.NativeTraceDetectroToIFace(_data.GetTraceDetector()); }
+        public InstrumentViewInterface.TraceDetectorEnum GetTraceDetector() {return EnumHelper.NativeTraceDetectroToIFace(_data.GetTraceDetector()); }
 
         public double GetChannelBandwidth() {return _data.GetChannelBandwidth(); }
 

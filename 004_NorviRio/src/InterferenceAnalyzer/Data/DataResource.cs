@@ -6,7 +6,7 @@ using NorviRio.Helpers;
 using NorviRio.Generic.Data;
 using NorviRio.Generic;
 
-using Spectrum = NorviRio.Instrument_NameSpace.Instr_SpecWrapper;
+using Spectrum = global::Instr_SpecWrapper;
 
 namespace NorviRio.InterferenceAnalyzer.Data
 {
@@ -245,9 +245,9 @@ namespace NorviRio.InterferenceAnalyzer.Data
 
 			string UplinkBandName = data.Setup.FrequencySettings.ChannelTable(0).GetTableName();
 			string DownlinkBandName = data.Setup.FrequencySettings.ChannelTable(1).GetTableName();
-			Spectrum.ChannelTableIndex ChannelTableIndex = data.Setup.FrequencySettings.SelectedChannelTableIndex();
+			Instr_SpecWrapper.ChannelTableIndex ChannelTableIndex = data.Setup.FrequencySettings.SelectedChannelTableIndex();
 			// Any table index other than uplink is labelled as downlink.
-			string SelectedTableDescription = ChannelTableIndex == Spectrum.ChannelTableIndex.eChannelTableUplink ? "{ChannelUplink}" : "{ChannelDownlink}";
+			string SelectedTableDescription = ChannelTableIndex == Instr_SpecWrapper.ChannelTableIndex.eChannelTableUplink ? "{ChannelUplink}" : "{ChannelDownlink}";
 			string ChannelName = "";
 			// Only channel numbers the selected table accepts give a name such as "<band> Ch: 12";
 			// otherwise the channel item is an empty string.
@@ -371,7 +371,7 @@ namespace NorviRio.InterferenceAnalyzer.Data
 
 			// With free-run triggering the level and delay items are still listed when visible,
 			// but with empty values, so the layout stays the same across trigger modes.
-			if (data.Setup.SweepSettings.TriggerMode(SelectedTrace) == Spectrum.TriggerMode.eTriggerModeFree)
+			if (data.Setup.SweepSettings.TriggerMode(SelectedTrace) == Instr_SpecWrapper.TriggerMode.eTriggerModeFree)
 			{
 				if (Show(Mode, Usage, TriggerLevel))
 					List.Add(new DataContainer("{TriggerLevel}", ""));

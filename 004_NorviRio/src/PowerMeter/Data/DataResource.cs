@@ -4,10 +4,7 @@ using System.Linq;
 using System.Text;
 
 using InstrumentViewInterface.Data;
-using NorviRio.Cea18_2012;
-using NorviRio.Cea18_2012.PowerMeter;
 using NorviRio.Generic.Data;
-using NorviRio.Generic.UI;
 using NorviRio.Helpers;
 
 

@@ -1,5 +1,5 @@
 using InstrumentViewInterface;
-using NorviRio.FullSpectrumMode.Data.SaDataset;
+using NorviRio.FullSpectrumMode;
 using NorviRio.Generic.Data.Spectrum;
 using NorviRio.Helpers;
 using System;

@@ -1,6 +1,6 @@
 using InstrumentViewInterface;
 using InstrumentViewInterface.Setup;
-using NorviRio.FullSpectrumMode.Data.SaDataset;
+using NorviRio.FullSpectrumMode;
 using NorviRio.FullSpectrumMode.Data.Spectrum;
 using NorviRio.Generic.Data.Spectrum;
 using NorviRio.Helpers;

@@ -171,7 +171,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             }
         }
 
-        public UnitsEnum XUnit
+        public InstrumentViewInterface.UnitsEnum XUnit
         {
             get 
             {

@@ -10,6 +10,11 @@ namespace NorviRio.FullSpectrumMode.Data.Waterfall
     internal class WaterfallMarkerData : iMarkerData
     {
         #region iMarkerData Members
+        public InstrumentViewInterface.Data.iDataContainer[] Content
+        {
+            get { throw new NotImplementedException(); }
+        }
+
         /// <summary>
         /// Add and remove must stay symmetrical. Every handler is attached to the indicator,
         /// all-marker and per-marker sources together, and detached from all of them together.

@@ -92,7 +92,7 @@ namespace NorviRio.FullSpectrumMode.Data.Waterfall
 
         public bool DisplayLineEnabled { get; set; }
 
-        public UnitsEnum XUnit
+        public InstrumentViewInterface.UnitsEnum XUnit
         {
             get
             {
@@ -106,7 +106,7 @@ namespace NorviRio.FullSpectrumMode.Data.Waterfall
             }
         }
 
-        public UnitsEnum YUnit
+        public InstrumentViewInterface.UnitsEnum YUnit
         {
             get
             {
