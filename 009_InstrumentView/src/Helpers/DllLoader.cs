@@ -34,7 +34,7 @@ namespace InstrumentView.Helpers
 			_libInfo = new List<iLibraryInformation>();
 			// Throws if the Libraries folder does not exist, and that exception is not caught
 			// here.
-			string[] libDllFiles = System.IO.Directory.GetFiles(AssemblyDirectory + "\\Libraries\\", "*lib.dll");
+			string[] libDllFiles = System.IO.Directory.GetFiles(System.IO.Path.Combine(AssemblyDirectory, "Libraries")).Where(f => f.EndsWith("lib.dll", StringComparison.OrdinalIgnoreCase)).ToArray();
 			foreach (string libDllFile in libDllFiles)
 			{
 				try
