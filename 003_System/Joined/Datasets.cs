@@ -32,7 +32,16 @@ public unsafe partial class PmDatasetWrapper
     }
     public static PmDatasetWrapper FromFile(string filename) { return FromMemory(File.ReadAllBytes(filename)); }
     public byte[] ToMemory() { return Datasets.ToBytes(pUnmanPmDataset); }
-    public void SaveToFile(string filename) { File.WriteAllBytes(filename, ToMemory()); }
+
+    /// <summary>Writes the dataset and clears its dirty flag; false if the file cannot be written.</summary>
+    public bool SaveToFile(string filename)
+    {
+        try { File.WriteAllBytes(filename, ToMemory()); }
+        catch (IOException) { return false; }
+        catch (System.UnauthorizedAccessException) { return false; }
+        ((Osl.SA.SaDataset*)pUnmanPmDataset)->refDirtyFlag(false);
+        return true;
+    }
 
     void DisposeManaged()
     {

@@ -42,6 +42,8 @@ public enum InstrModeEnum
     GSM = 15, 
     IAN = 16, 
     AmaAnalyzer = 17, 
+    InterferenceAnalyzer = 18,
+    Waterfall = 19,
 };
 public enum CableLossRangeEnum
 {

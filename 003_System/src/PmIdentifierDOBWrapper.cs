@@ -11,7 +11,7 @@ using System.Runtime.InteropServices;
 /// These DOB wrappers hold a borrowed native pointer; Dispose has nothing to release, because the
 /// native object belongs to the dataset.
 /// </summary>
-public unsafe class PmIdentifierDOBWrapper : IDisposable
+public unsafe partial class PmIdentifierDOBWrapper : IDisposable
 {
     private Osl.Sys.SA.PmIdentifierDOB* refDob;
 
@@ -45,7 +45,7 @@ public unsafe class PmIdentifierDOBWrapper : IDisposable
 /// <summary>
 /// Wraps the base type of the measurement value.
 /// </summary>
-public unsafe class PmValueDOBWrapper : IDisposable
+public unsafe partial class PmValueDOBWrapper : IDisposable
 {
     private Osl.Sys.SA.PmValueDOBBase* refDob;
 
@@ -75,7 +75,7 @@ public unsafe class PmValueDOBWrapper : IDisposable
 /// <summary>
 /// Wraps the native pulse parameters; as above, disposing never frees the pointer.
 /// </summary>
-public unsafe class PmNrpPulseParamsDobWrapper : IDisposable
+public unsafe partial class PmNrpPulseParamsDobWrapper : IDisposable
 {
     private Osl.Sys.SA.PmNrpPulseParamsDOB* refDob;
 

@@ -14,14 +14,15 @@
 //   <content>                                          optional
 //
 //   <instrumentType>  the instrument type the dataset records (FSH4, FSH8, FPH, ...), no spaces
-//   <instrumentMode>  the InstrModeEnum member name: SpectrumAnalyzer, PowerMeter or AmaAnalyzer
+//   <instrumentMode>  the InstrModeEnum member name: SpectrumAnalyzer, PowerMeter, AmaAnalyzer or
+//                     InterferenceAnalyzer
 //   <content>         either nothing, which gives a dataset of that mode with default settings,
 //                     or the dataset block exactly as it is held in memory (little endian,
 //                     DatasetLayout.Of(kind).Size bytes, laid out as DatasetLayout/SetupLayout
 //                     below; byte 0 holds the kind: 1 analyser, 2 power meter, 3 modulation
-//                     analyser). A buffer without the header line, with another mode than the
-//                     reader expects, or with content of another size is rejected
-//                     (InvalidDataException).
+//                     analyser, 4 interference analyser, laid out as the analyser). A buffer
+//                     without the header line, with another mode than the reader expects, or
+//                     with content of another size is rejected (InvalidDataException).
 //
 //   So "DATASET FSH4 SpectrumAnalyzer\n" alone is a valid analyser dataset file.
 //
@@ -113,9 +114,9 @@ namespace NativeCore
         public int Add(int size) { int at = Next; Next += (size + 7) & ~7; return at; }
     }
 
-    /// <summary>Layout of a setup: a header of ints (the power meter's units and modes), then
-    /// the settings blocks. The same layout serves the analyser, power meter and modulation
-    /// analyser setups.</summary>
+    /// <summary>Layout of a setup: a header (Osl.SA.PmSetup: the power meter's units, modes and
+    /// values), then the settings blocks. The same layout serves the analyser, power meter and
+    /// modulation analyser setups.</summary>
     public static unsafe class SetupLayout
     {
         public const int OptionsPerBlock = 96;
@@ -126,7 +127,7 @@ namespace NativeCore
 
         static SetupLayout()
         {
-            var p = new Placer(64);
+            var p = new Placer(128);
             Freq = p.Add(BlockBytes + 2 * sizeof(Osl.SA.ChannelTableSetting));
             Ampl = p.Add(BlockBytes);
             Bw = p.Add(BlockBytes);
@@ -143,7 +144,7 @@ namespace NativeCore
     /// <summary>Layout of a dataset block of one kind.</summary>
     public sealed unsafe class DatasetLayout
     {
-        public const int SpectrumAnalyzer = 1, PowerMeter = 2, AmaAnalyzer = 3;
+        public const int SpectrumAnalyzer = 1, PowerMeter = 2, AmaAnalyzer = 3, InterferenceAnalyzer = 4;
         public const int TimeStamp = 152;
         public const int DobSize = 512;
 
@@ -177,6 +178,7 @@ namespace NativeCore
             new DatasetLayout(SpectrumAnalyzer, "SpectrumAnalyzer", "FSH4", 2),
             new DatasetLayout(PowerMeter, "PowerMeter", "FSH4", 1),
             new DatasetLayout(AmaAnalyzer, "AmaAnalyzer", "FPH", 2),
+            new DatasetLayout(InterferenceAnalyzer, "InterferenceAnalyzer", "FSH4", 2),
         };
 
         public static DatasetLayout Of(int kind) { return kinds[kind]; }

@@ -107,6 +107,8 @@ namespace Osl.SA
     public struct PmSetup
     {
         public int powerUnit, fwdPowerUnit, reflPowerUnit, fwdMeasMode, measMode, measurementTime, standard, trcAlgorithm, triggerMode, displayMode;
+        public int triggerLevelUnit, triggerDelayUnit;
+        public double frequency, reference, refOffset, trcTime, triggerLevel, triggerDelay;
     }
 
     public struct AmaSetup { int header; }

@@ -34,9 +34,10 @@ namespace Sys.SA
         {
             Count = Points;
             YUnit = 1; // dBm
-            XUnit = kind == DatasetLayout.SpectrumAnalyzer ? 16 : 13; // Hertz; Second
+            bool spectrum = kind == DatasetLayout.SpectrumAnalyzer || kind == DatasetLayout.InterferenceAnalyzer;
+            XUnit = spectrum ? 16 : 13; // Hertz; Second
             StartX = 0;
-            StopX = kind == DatasetLayout.SpectrumAnalyzer ? 3.6e9 : 1.0;
+            StopX = spectrum ? 3.6e9 : 1.0;
         }
 
         public double X(int i) { return Count < 2 ? StartX : StartX + i * (StopX - StartX) / (Count - 1); }

@@ -1,0 +1,105 @@
+// Stand-in for the native dataset core's power meter objects and computations; that library is not
+// in the repository. The power meter dataset (kind 2, Format.cs) holds three 512-byte objects:
+//
+//   identifier       int model (ManagedPmModel) at byte 0
+//   measured values  doubles: raw forward power 0, raw reflected power 8, forward bar 16 (dBm);
+//                    ints: forward unit 24, reflected unit 28 (UnitsEnum numbers of the raw values);
+//                    bytes: forward valid 32, raw forward valid 33, reflected valid 34
+//   pulse parameters 17 entries of 16 bytes (double value, int unit, int valid) in the order of
+//                    PmPulse: pulse width, pulse period, pulse separation, rise time, fall time,
+//                    duty cycle, start time, stop time, pulse top, pulse base, trace average,
+//                    trace peak, trace minimum, positive overshoot (%, dB), negative overshoot (%, dB)
+//
+// The setup values (frequency, reference level and offset, trace time, trigger level and delay with
+// their units) are fields of Osl.SA.PmSetup, the setup's header.
+using System;
+using System.Runtime.InteropServices;
+
+namespace Osl.SA
+{
+    [StructLayout(LayoutKind.Sequential)]
+    public struct PmIdentifier { public int Model; }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public struct PmValues
+    {
+        public double RawForward, RawReflected, ForwardBar;
+        public int ForwardUnit, ReflectedUnit;
+        public byte ForwardValid, RawForwardValid, ReflectedValid;
+    }
+
+    [StructLayout(LayoutKind.Sequential)]
+    public struct PmPulseValue { public double Value; public int Unit, Valid; }
+
+    public static class PmPulse
+    {
+        public const int PulseWidth = 0, PulsePeriod = 1, PulseSeparation = 2, RiseTime = 3, FallTime = 4,
+            DutyCycle = 5, StartTime = 6, StopTime = 7, PulseTop = 8, PulseBase = 9, TrcAvg = 10,
+            TrcPeak = 11, TrcMin = 12, PosOvsht = 13, PosOvsht_dB = 14, NegOvsht = 15, NegOvsht_dB = 16;
+        public static unsafe PmPulseValue* Get(void* dob, int which) { return (PmPulseValue*)dob + which; }
+    }
+
+    /// <summary>Power computations of the power meter's gauge. Units are UnitsEnum numbers.</summary>
+    public static class PmCalc
+    {
+        public const int dBm = 1, dB = 4, Watt = 7, Percent = 17, VSWR = 23;
+
+        /// <summary>A power in dBm from a value in dBm or W.</summary>
+        public static double ToDbm(double value, int unit)
+        {
+            return unit == Watt ? 10 * Math.Log10(value * 1000) : value;
+        }
+
+        /// <summary>Forward power: the raw reading plus the reference offset, shown in dBm, W or dB
+        /// relative to the reference level; the bar shows it in dBm.</summary>
+        public static void Power(double raw, int rawUnit, int unit, double reference, double refOffset, out double value, out double bar)
+        {
+            bar = ToDbm(raw, rawUnit) + refOffset;
+            value = unit == Watt ? Math.Pow(10, bar / 10) / 1000 : unit == dB ? bar - reference : bar;
+        }
+
+        /// <summary>Reflected power of a directional sensor, shown in dBm or W (bar in dBm), as return
+        /// loss in dB, as VSWR or as reflected share of the forward power in percent (bar in the same
+        /// unit).</summary>
+        public static void Reflected(double fwdDbm, double raw, int rawUnit, int unit, double refOffset, out double value, out double bar, out int barUnit)
+        {
+            double rfl = ToDbm(raw, rawUnit) + refOffset;
+            double returnLoss = fwdDbm - rfl;
+            double gamma = Math.Pow(10, -returnLoss / 20);
+            bar = rfl;
+            barUnit = dBm;
+            switch (unit)
+            {
+                case Watt: value = Math.Pow(10, rfl / 10) / 1000; return;
+                case dB: value = returnLoss; break;
+                case VSWR: value = gamma >= 1 ? double.PositiveInfinity : (1 + gamma) / (1 - gamma); break;
+                case Percent: value = 100 * gamma * gamma; break;
+                default: value = rfl; return;
+            }
+            bar = value;
+            barUnit = unit;
+        }
+
+        /// <summary>Forward scale in dBm: 0 to 50 dBm (100 W) for the directional sensors, -70 to
+        /// 30 dBm for the terminating ones; ten steps.</summary>
+        public static void ForwardScale(PmDisplayMode.Type mode, out double min, out double max, out uint steps)
+        {
+            bool directional = mode == PmDisplayMode.Type.Directional;
+            min = directional ? 0 : -70;
+            max = directional ? 50 : 30;
+            steps = 10;
+        }
+
+        /// <summary>Reflected scale by the reflected unit: power 0 to 50 dBm in ten steps, VSWR 1 to
+        /// 10 in nine, return loss 0 to 40 dB in eight.</summary>
+        public static void ReflectedScale(PmRflPowerUnit.Type unit, out double min, out double max, out uint steps)
+        {
+            switch (unit)
+            {
+                case PmRflPowerUnit.Type.VSWR: min = 1; max = 10; steps = 9; break;
+                case PmRflPowerUnit.Type.ReturnLoss: min = 0; max = 40; steps = 8; break;
+                default: min = 0; max = 50; steps = 10; break;
+            }
+        }
+    }
+}
