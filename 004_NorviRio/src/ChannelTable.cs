@@ -23,7 +23,7 @@ namespace NorviRio
         public string TableDescription 
         {
             get { return _channelTable.GetTableDescription(); } 
-            set { _channelTable.SetTableName(value); } 
+            set { _channelTable.SetTableDescription(value); } 
         }
 
         /// <summary>

@@ -84,12 +84,12 @@ namespace NorviRio{
             get
             {
                 // Any native scaling other than Linear is reported as Logarithmic.
-                return ((_limitLine.GetXScaling()) == XScalingEnum.Linear ? InstrumentViewInterface.XScalingEnum.Linear : InstrumentViewInterface.XScalingEnum.Logarithmic);
+                return ((_limitLine.GetXScaling()) == XScalingEnum.Absolute ? InstrumentViewInterface.XScalingEnum.Absolute : InstrumentViewInterface.XScalingEnum.Relative);
             }
             set
             {
                 // Any interface scaling other than Linear is stored as Logarithmic.
-                _limitLine.SetXScaling((value == InstrumentViewInterface.XScalingEnum.Linear) ? XScalingEnum.Linear : XScalingEnum.Logarithmic);
+                _limitLine.SetXScaling((value == InstrumentViewInterface.XScalingEnum.Absolute) ? XScalingEnum.Absolute : XScalingEnum.Relative);
             }
         }
 

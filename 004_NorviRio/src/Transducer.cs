@@ -55,8 +55,8 @@ namespace NorviRio
       {
         List<UnitsEnum> list = new List<UnitsEnum>
         {
-          UnitsEnum.DBD,
-          UnitsEnum.DBM 
+          UnitsEnum.dBuAPerMeter,
+          UnitsEnum.dBuVPerMeter 
         };
         return list;
       }
@@ -68,7 +68,7 @@ namespace NorviRio
       {
         List<UnitsEnum> list = new List<UnitsEnum>
         {
-          UnitsEnum.DBV 
+          UnitsEnum.Meter 
         };
         return list;
       }
@@ -79,9 +79,9 @@ namespace NorviRio
       {
         List<TransducerTypeEnum> list = new List<TransducerTypeEnum>
         {
-            TransducerTypeEnum.Normal,
-            TransducerTypeEnum.Probe,
-            TransducerTypeEnum.Antenna
+            TransducerTypeEnum.Primary,
+            TransducerTypeEnum.Secondary,
+            TransducerTypeEnum.Isotropic
         };
         return list;
       }
@@ -119,17 +119,17 @@ namespace NorviRio
       {
         if (IsIsotropicAntenna)
         {
-          return TransducerTypeEnum.Antenna;
+          return TransducerTypeEnum.Isotropic;
         }
         // A non-antenna table in DBD reads back as Probe; any other unit, including DBV, reads
         // back as Normal.
-        if (_transducer.GetUnit() == NativeUnits.DBD)
+        if (_transducer.GetUnit() == NativeUnits.Meter)
         {
-          return TransducerTypeEnum.Probe;
+          return TransducerTypeEnum.Secondary;
         }
         else
         {
-          return TransducerTypeEnum.Normal;
+          return TransducerTypeEnum.Primary;
         }
       }
       // Setting the type overwrites both the unit and the direction count, so any unit set earlier
@@ -138,16 +138,16 @@ namespace NorviRio
       {
         switch (value)
         {
-          case TransducerTypeEnum.Normal:
-            _transducer.SetUnit(NativeUnits.DBM);
+          case TransducerTypeEnum.Primary:
+            _transducer.SetUnit(NativeUnits.dBuVPerMeter);
             _transducer.SetNrOfDirections(1);
             break;
-          case TransducerTypeEnum.Probe:
-            _transducer.SetUnit(NativeUnits.DBD);
+          case TransducerTypeEnum.Secondary:
+            _transducer.SetUnit(NativeUnits.Meter);
             _transducer.SetNrOfDirections(1);
             break;
-          case TransducerTypeEnum.Antenna:
-            _transducer.SetUnit(NativeUnits.DBM);
+          case TransducerTypeEnum.Isotropic:
+            _transducer.SetUnit(NativeUnits.dBuVPerMeter);
             // Antenna uses three directions, which is the state IsIsotropicAntenna is expected to
             // detect when read back.
             _transducer.SetNrOfDirections(3);

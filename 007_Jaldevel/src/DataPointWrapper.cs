@@ -4,7 +4,7 @@ using Sys;
     /// Wraps a native data point that this class neither allocates nor frees; the caller keeps the
     /// pointed-to memory alive for as long as the wrapper is used.
     /// </summary>
-    public class DataPointWrapper
+    public partial class DataPointWrapper
     {
        unsafe private DataPoint* pInternalData;
 

@@ -7,7 +7,7 @@ using Sys.SA;
     /// Thin wrapper over a native limit line: every call passes the same pointer straight to the
     /// native function, with no checks of index, range or null on the managed side.
     /// </summary>
-    public class LimitLineWrapper
+    public partial class LimitLineWrapper
     {
         unsafe private LimitLine* pInternalData;
         

@@ -41,7 +41,7 @@ public partial class QuickNameTableWrapper : IDisposable {
       GC.SuppressFinalize(this);
   }
 }
-public class ACPStandard {
+public partial class ACPStandard {
   public static UInt32 MinimalACPVersionNumber=1;
   private unsafe Osl.SA.ACPStandard *pInternalData;
   public static UInt32 MaxNrAcpChannels = 12;
@@ -491,7 +491,7 @@ public class CHPStandard {
     return CHPStandard.MaxNameLength;
   }
 }
-public class OBWStandard {
+public partial class OBWStandard {
   private unsafe Osl.SA.OBWStandard *pInternalData;
   public unsafe OBWStandard() {
     // The 168-byte native block is freed only if the native constructor throws.
@@ -575,7 +575,7 @@ public class OBWStandard {
     return 32;
   }
 }
-public class SEMStandard {
+public partial class SEMStandard {
   /// <summary>
   /// These static limits are read from native constants when the type is first initialized.
   /// </summary>

@@ -191,6 +191,7 @@ namespace NativeCore
             if (t->NofBands >= ChannelTable.MaxBands || at < 0 || at > t->NofBands) return -1;
             for (int i = t->NofBands; i > at; i--) CopyBand(t, i - 1, i);
             t->FirstChannel[at] = 0; t->NofChannels[at] = 0; t->FirstCenter[at] = 0; t->Spacing[at] = 0;
+            Mem.SetString(t->BandName + at * ChannelTable.BandNameSize, ChannelTable.BandNameSize, "");
             t->NofBands++;
             return at;
         }
@@ -206,6 +207,7 @@ namespace NativeCore
         {
             t->FirstChannel[to] = t->FirstChannel[from]; t->NofChannels[to] = t->NofChannels[from];
             t->FirstCenter[to] = t->FirstCenter[from]; t->Spacing[to] = t->Spacing[from];
+            for (int i = 0; i < ChannelTable.BandNameSize; i++) t->BandName[to * ChannelTable.BandNameSize + i] = t->BandName[from * ChannelTable.BandNameSize + i];
         }
 
         /// <summary>Sorts the bands by first channel number, or by first centre frequency.</summary>
@@ -224,6 +226,12 @@ namespace NativeCore
             c = t->NofChannels[a]; t->NofChannels[a] = t->NofChannels[b]; t->NofChannels[b] = c;
             double d = t->FirstCenter[a]; t->FirstCenter[a] = t->FirstCenter[b]; t->FirstCenter[b] = d;
             d = t->Spacing[a]; t->Spacing[a] = t->Spacing[b]; t->Spacing[b] = d;
+            for (int i = 0; i < ChannelTable.BandNameSize; i++)
+            {
+                byte n = t->BandName[a * ChannelTable.BandNameSize + i];
+                t->BandName[a * ChannelTable.BandNameSize + i] = t->BandName[b * ChannelTable.BandNameSize + i];
+                t->BandName[b * ChannelTable.BandNameSize + i] = n;
+            }
         }
 
         /// <summary>True when the channel number ranges of two bands overlap.</summary>

@@ -169,6 +169,8 @@ namespace Osl.SA
         public fixed int NofChannels[MaxBands];
         public fixed double FirstCenter[MaxBands];
         public fixed double Spacing[MaxBands];
+        public fixed byte BandName[MaxBands * BandNameSize];
+        public const int BandNameSize = 16;
     }
 
     /// <summary>Quick name table: column count at 40, row range at 44/48 (12 bytes a row), cells

@@ -84,6 +84,8 @@ namespace Osl.SA
         public void SetSweepTime(double v) { sweepTime = v; }
         public void SetTraceDetector(Jaldevel.Orion.Core.Foundation.Enums.TraceDetector v) { detector = (int)v; }
         public void SetBurstLength(double v) { burst = v; }
+        public void SetRes(double v) { res = v; }
+        public void SetVid(double v) { vid = v; }
         public Jaldevel.Orion.Core.OffOnType GetAutoRes() { return (Jaldevel.Orion.Core.OffOnType)autoRes; }
         public Jaldevel.Orion.Core.OffOnType GetAutoVid() { return (Jaldevel.Orion.Core.OffOnType)autoVid; }
         public Jaldevel.Orion.Core.OffOnType GetAutoSweepTime() { return (Jaldevel.Orion.Core.OffOnType)autoSwt; }

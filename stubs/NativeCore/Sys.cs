@@ -59,6 +59,8 @@ namespace Sys.SA
         public double Threshold, XMin, XMax;
         public fixed double X[MaxPoints];
         public fixed double Y[MaxPoints];
+        public fixed byte Name[40];
+        public fixed byte Description[40];
     }
 
     public struct ar { }

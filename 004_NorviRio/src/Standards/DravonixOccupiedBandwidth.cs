@@ -60,7 +60,7 @@ namespace NorviRio.Standards
         public bool IsValidData() {return _data.IsValidData(); }
         public bool IsValidSpan() {return _data.IsValidSpan(); }
         public bool IsValidResolutionBandwidth() {return _data.IsValidResolutionBandwidth(); }
-        public bool IsValidVideoBandwidth() {return _data.IsValidResolutionBandwidth(); }
+        public bool IsValidVideoBandwidth() {return _data.IsValidVideoBandwidth(); }
         public bool IsValidSweepTime() {return _data.IsValidSweepTime(); }
         public bool IsValidTraceDetector() {return _data.IsValidTraceDetector(); }
         public bool IsValidChannelBandwidth() {return _data.IsValidChannelBandwidth(); }

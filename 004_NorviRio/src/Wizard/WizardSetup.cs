@@ -22,21 +22,21 @@ namespace NorviRio.Wizard
       get
       {
         List<CalibrationType> retList = new List<CalibrationType>();
-        retList.Add(CalibrationType.MeasurementDevice);
-        retList.Add(CalibrationType.SignalGenerator);
-        retList.Add(CalibrationType.PowerSensor);
-        retList.Add(CalibrationType.SpectrumAnalyser);
-        retList.Add(CalibrationType.NetworkAnalyser);
-        retList.Add(CalibrationType.FrequencyCounter);
-        retList.Add(CalibrationType.Reflection_N1992);
-        retList.Add(CalibrationType.DifferentialMode_N19210);
-        retList.Add(CalibrationType.CommonMode_N19211);
-        retList.Add(CalibrationType.Fsh4SingleEnded50OhmSMA);
-        retList.Add(CalibrationType.Fsh4SingleEnded75OhmMcx);
-        retList.Add(CalibrationType.Fsh4Spectum);
-        retList.Add(CalibrationType.Fsh4Howland50Ohm);
-        retList.Add(CalibrationType.Fsh4AnalyserProbe);
-        retList.Add(CalibrationType.Fsh4CurrentProbe);
+        retList.Add(CalibrationType.Factory);
+        retList.Add(CalibrationType.Calibrate_S11);
+        retList.Add(CalibrationType.Calibrate_S12);
+        retList.Add(CalibrationType.Calibrate_S21);
+        retList.Add(CalibrationType.Calibrate_S22);
+        retList.Add(CalibrationType.Normalize_S11);
+        retList.Add(CalibrationType.Normalize_S12);
+        retList.Add(CalibrationType.Normalize_S21);
+        retList.Add(CalibrationType.Normalize_S22);
+        retList.Add(CalibrationType.Full_2_Port);
+        retList.Add(CalibrationType.Normalize_Full_2_Port);
+        retList.Add(CalibrationType.SelfAlignment);
+        retList.Add(CalibrationType.CalibrateFull1Port);
+        retList.Add(CalibrationType.Full_2_Port_High_Accuracy);
+        retList.Add(CalibrationType.NormalizeTransmissionFull2Port);
         return retList;
       } 
     }
@@ -45,10 +45,10 @@ namespace NorviRio.Wizard
       get
       {
         List<Bnc1Mode> retList = new List<Bnc1Mode>();
-        retList.Add(Bnc1Mode.ExternalTrigger);
-        retList.Add(Bnc1Mode.TriggerOut);
-        retList.Add(Bnc1Mode.OscilloscopeDigitalLow);
-        retList.Add(Bnc1Mode.OscilloscopeDigitalHigh);
+        retList.Add(Bnc1Mode.BNC1MODE_EXT_TRIG);
+        retList.Add(Bnc1Mode.BNC1MODE_EXT_REF);
+        retList.Add(Bnc1Mode.BNC1MODE_BIAS_TG);
+        retList.Add(Bnc1Mode.BNC1MODE_INTERNAL_BIAS);
         return retList;
       }
     }
@@ -65,9 +65,9 @@ namespace NorviRio.Wizard
       get
       {
         List<Bnc2Mode> retList = new List<Bnc2Mode>();
-        retList.Add(Bnc2Mode.BiasTControl);
-        retList.Add(Bnc2Mode.OscilloscopeVoltage);
-        retList.Add(Bnc2Mode.OscilloscopeIndicator);
+        retList.Add(Bnc2Mode.BNC2MODE_IF3);
+        retList.Add(Bnc2Mode.BNC2MODE_BIAS_RF);
+        retList.Add(Bnc2Mode.BNC2MODE_INTERNAL_BIAS);
         return retList;
       }
     }
@@ -80,9 +80,9 @@ namespace NorviRio.Wizard
       get
       {
         List<BiasTMode> retList = new List<BiasTMode>();
-        retList.Add(BiasTMode.Off);
-        retList.Add(BiasTMode.On);
-        retList.Add(BiasTMode.Auto);
+        retList.Add(BiasTMode.BIAS_T_MODE_OFF);
+        retList.Add(BiasTMode.BIAS_T_MODE_PORT_1);
+        retList.Add(BiasTMode.BIAS_T_MODE_PORT_2);
         return retList;
       }
     }

@@ -11,7 +11,7 @@ namespace Jaldevel.Orion.Core.HostAPI
     /// <summary>
     /// This class wraps class TDMAStandard.
     /// </summary>
-    public class TDMAStandard
+    public partial class TDMAStandard
     {
         #region fields
         /// <summary>
@@ -103,7 +103,7 @@ namespace Jaldevel.Orion.Core.HostAPI
         /// This method sets the trace detectors. 
         /// </summary> 
         /// <param name="traceDetector">TRACE_AUTO = 0; TRACE_MIN_PEAK = 1; TRACE_MAX_PEAK = 2; TRACE_RMS = 3; TRACE_AVERAGE = 4; TRACE_SAMPLE = 5</param> 
-        public unsafe void SetTraceDetector(TraceDetectorEnum traceDetector)
+        public unsafe void SetTraceDetector(global::TraceDetectorEnum traceDetector)
         {
             // The managed detector value is cast to the foundation enum by number, so
             // TraceDetectorEnum must keep the same numeric order as Enums.TraceDetector.
@@ -239,11 +239,11 @@ namespace Jaldevel.Orion.Core.HostAPI
         /// This method gets the trace detectors. 
         /// </summary> 
         /// <returns>trace detectors</returns> 
-        public unsafe TraceDetectorEnum GetTraceDetector()
+        public unsafe global::TraceDetectorEnum GetTraceDetector()
         {
             // The native detector is cast back by number without a range check, so both enums must
             // stay aligned.
-            return (TraceDetectorEnum)pInternalData->GetTraceDetector();
+            return (global::TraceDetectorEnum)pInternalData->GetTraceDetector();
         }
 
 
