@@ -21,62 +21,66 @@ namespace NorviRio.Helpers
         {
             switch (native)
             {
-                case UnitsEnum.UnitDBM:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBM;
-                case UnitsEnum.UnitDBUV:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBUV;
-                case UnitsEnum.UnitDBUVPERMETER:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBUVPERMETER;
-                case UnitsEnum.UnitDBUW:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBUW;
-                case UnitsEnum.UnitDBV:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBV;
-                case UnitsEnum.UnitDegree:
-                    return InstrumentViewInterface.UnitsEnum.UnitDegree;
-                case UnitsEnum.UnitHertz:
-                    return InstrumentViewInterface.UnitsEnum.UnitHertz;
-                case UnitsEnum.UnitK:
-                    return InstrumentViewInterface.UnitsEnum.UnitK;
-                case UnitsEnum.UnitKelvin:
-                    return InstrumentViewInterface.UnitsEnum.UnitKelvin;
-                case UnitsEnum.UnitMeter:
-                    return InstrumentViewInterface.UnitsEnum.UnitMeter;
-                case UnitsEnum.UnitPercent:
-                    return InstrumentViewInterface.UnitsEnum.UnitPercent;
-                case UnitsEnum.UnitRadian:
-                    return InstrumentViewInterface.UnitsEnum.UnitRadian;
-                case UnitsEnum.UnitSecond:
-                    return InstrumentViewInterface.UnitsEnum.UnitSecond;
-                case UnitsEnum.UnitTesla:
-                    return InstrumentViewInterface.UnitsEnum.UnitTesla;
-                case UnitsEnum.UnitVoltPerMeter:
-                    return InstrumentViewInterface.UnitsEnum.UnitVoltPerMeter;
-                case UnitsEnum.UnitW:
-                    return InstrumentViewInterface.UnitsEnum.UnitW;
-                case UnitsEnum.UnitWatt:
-                    return InstrumentViewInterface.UnitsEnum.UnitWatt;
-                case UnitsEnum.UnitLinearW:
-                    return InstrumentViewInterface.UnitsEnum.UnitLinearW;
-                case UnitsEnum.UnitDBUW_MHZ:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBUW_MHZ;
-                case UnitsEnum.UnitComplexIQ:
-                    return InstrumentViewInterface.UnitsEnum.UnitComplexIQ;
-                case UnitsEnum.UnitDB:
-                    return InstrumentViewInterface.UnitsEnum.UnitDB;
-                case UnitsEnum.UnitCount:
-                    return InstrumentViewInterface.UnitsEnum.UnitCount;
-                case UnitsEnum.UnitPercentX100:
-                    return InstrumentViewInterface.UnitsEnum.UnitPercentX100;
-                case UnitsEnum.UnitFarad:
-                    return InstrumentViewInterface.UnitsEnum.UnitFarad;
-                case UnitsEnum.UnitVolt:
-                    return InstrumentViewInterface.UnitsEnum.UnitVolt;
-                case UnitsEnum.UnitOhm:
-                    return InstrumentViewInterface.UnitsEnum.UnitOhm;
-                case UnitsEnum.UnitLSB:
-                    return InstrumentViewInterface.UnitsEnum.UnitLSB;
+                case UnitsEnum.dBm:
+                    return InstrumentViewInterface.UnitsEnum.dBm;
+                case UnitsEnum.dBuV:
+                    return InstrumentViewInterface.UnitsEnum.dBuV;
+                case UnitsEnum.dBuVPerMeter:
+                    return InstrumentViewInterface.UnitsEnum.dBuVPerMeter;
+                case UnitsEnum.NoUnit:
+                    return InstrumentViewInterface.UnitsEnum.NoUnit;
+                case UnitsEnum.dBmV:
+                    return InstrumentViewInterface.UnitsEnum.dBmV;
+                case UnitsEnum.Degree:
+                    return InstrumentViewInterface.UnitsEnum.Degree;
+                case UnitsEnum.Hertz:
+                    return InstrumentViewInterface.UnitsEnum.Hertz;
+                case UnitsEnum.Ampere:
+                    return InstrumentViewInterface.UnitsEnum.Ampere;
+                case UnitsEnum.dBuAPerMeter:
+                    return InstrumentViewInterface.UnitsEnum.dBuAPerMeter;
+                case UnitsEnum.Meter:
+                    return InstrumentViewInterface.UnitsEnum.Meter;
+                case UnitsEnum.Percent:
+                    return InstrumentViewInterface.UnitsEnum.Percent;
+                case UnitsEnum.WattPerSquaredMeter:
+                    return InstrumentViewInterface.UnitsEnum.WattPerSquaredMeter;
+                case UnitsEnum.Second:
+                    return InstrumentViewInterface.UnitsEnum.Second;
+                case UnitsEnum.Feet:
+                    return InstrumentViewInterface.UnitsEnum.Feet;
+                case UnitsEnum.VoltPerMeter:
+                    return InstrumentViewInterface.UnitsEnum.VoltPerMeter;
+                case UnitsEnum.LinesPerSecond:
+                    return InstrumentViewInterface.UnitsEnum.LinesPerSecond;
+                case UnitsEnum.Watt:
+                    return InstrumentViewInterface.UnitsEnum.Watt;
+                case UnitsEnum.Siemens:
+                    return InstrumentViewInterface.UnitsEnum.Siemens;
+                case UnitsEnum.Rho:
+                    return InstrumentViewInterface.UnitsEnum.Rho;
+                case UnitsEnum.mRho:
+                    return InstrumentViewInterface.UnitsEnum.mRho;
+                case UnitsEnum.dB:
+                    return InstrumentViewInterface.UnitsEnum.dB;
+                case UnitsEnum.VSWR:
+                    return InstrumentViewInterface.UnitsEnum.VSWR;
+                case UnitsEnum.Henry:
+                    return InstrumentViewInterface.UnitsEnum.Henry;
+                case UnitsEnum.Farad:
+                    return InstrumentViewInterface.UnitsEnum.Farad;
+                case UnitsEnum.Volt:
+                    return InstrumentViewInterface.UnitsEnum.Volt;
+                case UnitsEnum.Ohm:
+                    return InstrumentViewInterface.UnitsEnum.Ohm;
+                case UnitsEnum.Mile:
+                    return InstrumentViewInterface.UnitsEnum.Mile;
+                case UnitsEnum.dBPerMeter:
+                    return InstrumentViewInterface.UnitsEnum.dBPerMeter;
+                case UnitsEnum.ppm:
+                    return InstrumentViewInterface.UnitsEnum.ppm;
                 default:
-                    return InstrumentViewInterface.UnitsEnum.UnitUnknown;
+                    return InstrumentViewInterface.UnitsEnum.UnknownUnit;
             }
         }
 
@@ -88,88 +92,96 @@ namespace NorviRio.Helpers
         {
             switch (iface)
             {
-                case InstrumentViewInterface.UnitsEnum.UnitDBM:
-                    return UnitsEnum.UnitDBM;
-                case InstrumentViewInterface.UnitsEnum.UnitDBUV:
-                    return UnitsEnum.UnitDBUV;
-                case InstrumentViewInterface.UnitsEnum.UnitDBUVPERMETER:
-                    return UnitsEnum.UnitDBUVPERMETER;
-                case InstrumentViewInterface.UnitsEnum.UnitDBUW:
-                    return UnitsEnum.UnitDBUW;
-                case InstrumentViewInterface.UnitsEnum.UnitDBV:
-                    return UnitsEnum.UnitDBV;
-                case InstrumentViewInterface.UnitsEnum.UnitDegree:
-                    return UnitsEnum.UnitDegree;
-                case InstrumentViewInterface.UnitsEnum.UnitHertz:
-                    return UnitsEnum.UnitHertz;
-                case InstrumentViewInterface.UnitsEnum.UnitK:
-                    return UnitsEnum.UnitK;
-                case InstrumentViewInterface.UnitsEnum.UnitKelvin:
-                    return UnitsEnum.UnitKelvin;
-                case InstrumentViewInterface.UnitsEnum.UnitMeter:
-                    return UnitsEnum.UnitMeter;
-                case InstrumentViewInterface.UnitsEnum.UnitPercent:
-                    return UnitsEnum.UnitPercent;
-                case InstrumentViewInterface.UnitsEnum.UnitRadian:
-                    return UnitsEnum.UnitRadian;
-                case InstrumentViewInterface.UnitsEnum.UnitSecond:
-                    return UnitsEnum.UnitSecond;
-                case InstrumentViewInterface.UnitsEnum.UnitTesla:
-                    return UnitsEnum.UnitTesla;
-                case InstrumentViewInterface.UnitsEnum.UnitVoltPerMeter:
-                    return UnitsEnum.UnitVoltPerMeter;
-                case InstrumentViewInterface.UnitsEnum.UnitW:
-                    return UnitsEnum.UnitW;
-                case InstrumentViewInterface.UnitsEnum.UnitWatt:
-                    return UnitsEnum.UnitWatt;
-                case InstrumentViewInterface.UnitsEnum.UnitLinearW:
-                    return UnitsEnum.UnitLinearW;
-                case InstrumentViewInterface.UnitsEnum.UnitDBUW_MHZ:
-                    return UnitsEnum.UnitDBUW_MHZ;
-                case InstrumentViewInterface.UnitsEnum.UnitComplexIQ:
-                    return UnitsEnum.UnitComplexIQ;
-                case InstrumentViewInterface.UnitsEnum.UnitDB:
-                    return UnitsEnum.UnitDB;
-                case InstrumentViewInterface.UnitsEnum.UnitCount:
-                    return UnitsEnum.UnitCount;
-                case InstrumentViewInterface.UnitsEnum.UnitPercentX100:
-                    return UnitsEnum.UnitPercentX100;
-                case InstrumentViewInterface.UnitsEnum.UnitFarad:
-                    return UnitsEnum.UnitFarad;
-                case InstrumentViewInterface.UnitsEnum.UnitVolt:
-                    return UnitsEnum.UnitVolt;
-                case InstrumentViewInterface.UnitsEnum.UnitOhm:
-                    return UnitsEnum.UnitOhm;
-                case InstrumentViewInterface.UnitsEnum.UnitLSB:
-                    return UnitsEnum.UnitLSB;
+                case InstrumentViewInterface.UnitsEnum.dBm:
+                    return UnitsEnum.dBm;
+                case InstrumentViewInterface.UnitsEnum.dBuV:
+                    return UnitsEnum.dBuV;
+                case InstrumentViewInterface.UnitsEnum.dBuVPerMeter:
+                    return UnitsEnum.dBuVPerMeter;
+                case InstrumentViewInterface.UnitsEnum.NoUnit:
+                    return UnitsEnum.NoUnit;
+                case InstrumentViewInterface.UnitsEnum.dBmV:
+                    return UnitsEnum.dBmV;
+                case InstrumentViewInterface.UnitsEnum.Degree:
+                    return UnitsEnum.Degree;
+                case InstrumentViewInterface.UnitsEnum.Hertz:
+                    return UnitsEnum.Hertz;
+                case InstrumentViewInterface.UnitsEnum.Ampere:
+                    return UnitsEnum.Ampere;
+                case InstrumentViewInterface.UnitsEnum.dBuAPerMeter:
+                    return UnitsEnum.dBuAPerMeter;
+                case InstrumentViewInterface.UnitsEnum.Meter:
+                    return UnitsEnum.Meter;
+                case InstrumentViewInterface.UnitsEnum.Percent:
+                    return UnitsEnum.Percent;
+                case InstrumentViewInterface.UnitsEnum.WattPerSquaredMeter:
+                    return UnitsEnum.WattPerSquaredMeter;
+                case InstrumentViewInterface.UnitsEnum.Second:
+                    return UnitsEnum.Second;
+                case InstrumentViewInterface.UnitsEnum.Feet:
+                    return UnitsEnum.Feet;
+                case InstrumentViewInterface.UnitsEnum.VoltPerMeter:
+                    return UnitsEnum.VoltPerMeter;
+                case InstrumentViewInterface.UnitsEnum.LinesPerSecond:
+                    return UnitsEnum.LinesPerSecond;
+                case InstrumentViewInterface.UnitsEnum.Watt:
+                    return UnitsEnum.Watt;
+                case InstrumentViewInterface.UnitsEnum.Siemens:
+                    return UnitsEnum.Siemens;
+                case InstrumentViewInterface.UnitsEnum.Rho:
+                    return UnitsEnum.Rho;
+                case InstrumentViewInterface.UnitsEnum.mRho:
+                    return UnitsEnum.mRho;
+                case InstrumentViewInterface.UnitsEnum.dB:
+                    return UnitsEnum.dB;
+                case InstrumentViewInterface.UnitsEnum.VSWR:
+                    return UnitsEnum.VSWR;
+                case InstrumentViewInterface.UnitsEnum.Henry:
+                    return UnitsEnum.Henry;
+                case InstrumentViewInterface.UnitsEnum.Farad:
+                    return UnitsEnum.Farad;
+                case InstrumentViewInterface.UnitsEnum.Volt:
+                    return UnitsEnum.Volt;
+                case InstrumentViewInterface.UnitsEnum.Ohm:
+                    return UnitsEnum.Ohm;
+                case InstrumentViewInterface.UnitsEnum.Mile:
+                    return UnitsEnum.Mile;
+                case InstrumentViewInterface.UnitsEnum.dBPerMeter:
+                    return UnitsEnum.dBPerMeter;
+                case InstrumentViewInterface.UnitsEnum.ppm:
+                    return UnitsEnum.ppm;
                 default:
-                    return UnitsEnum.UnitUnknown;
+                    return UnitsEnum.UnknownUnit;
             }
         }
 
         /// <summary>
-        /// Only the seven amplitude units below have a native counterpart. Any other interface
-        /// unit, including UnitDBUV and UnitUnknown, reaches the throw. Callers must only pass
+        /// Only the nine amplitude units below have a native counterpart. Any other interface
+        /// unit, including dB and UnknownUnit, reaches the throw. Callers must only pass
         /// amplitude units.
         /// </summary>
         public static global::AmptUnitEnum IfaceAmptUnitToNative(InstrumentViewInterface.UnitsEnum iface)
         {
             switch (iface)
             {
-                case InstrumentViewInterface.UnitsEnum.UnitDBM:
-                    return AmptUnitEnum.UnitDBM;
-                case InstrumentViewInterface.UnitsEnum.UnitDBUW:
-                    return AmptUnitEnum.UnitDBUW;
-                case InstrumentViewInterface.UnitsEnum.UnitDBV:
-                    return AmptUnitEnum.UnitDBV;
-                case InstrumentViewInterface.UnitsEnum.UnitVolt:
-                    return AmptUnitEnum.UnitVolt;
-                case InstrumentViewInterface.UnitsEnum.UnitWatt:
-                    return AmptUnitEnum.UnitWatt;
-                case InstrumentViewInterface.UnitsEnum.UnitLinearW:
-                    return AmptUnitEnum.UnitLinearW;
-                case InstrumentViewInterface.UnitsEnum.UnitDBUVPERMETER:
-                    return AmptUnitEnum.UnitDBUVPERMETER;
+                case InstrumentViewInterface.UnitsEnum.dBm:
+                    return AmptUnitEnum.dBm;
+                case InstrumentViewInterface.UnitsEnum.dBmV:
+                    return AmptUnitEnum.dBmV;
+                case InstrumentViewInterface.UnitsEnum.dBuV:
+                    return AmptUnitEnum.dBuV;
+                case InstrumentViewInterface.UnitsEnum.Volt:
+                    return AmptUnitEnum.V;
+                case InstrumentViewInterface.UnitsEnum.Watt:
+                    return AmptUnitEnum.W;
+                case InstrumentViewInterface.UnitsEnum.dBuAPerMeter:
+                    return AmptUnitEnum.dBuA_m;
+                case InstrumentViewInterface.UnitsEnum.dBuVPerMeter:
+                    return AmptUnitEnum.dBuV_m;
+                case InstrumentViewInterface.UnitsEnum.VoltPerMeter:
+                    return AmptUnitEnum.V_m;
+                case InstrumentViewInterface.UnitsEnum.WattPerSquaredMeter:
+                    return AmptUnitEnum.W_m2;
                 default:
                     break;
             }
@@ -178,27 +190,31 @@ namespace NorviRio.Helpers
         }
 
         /// <summary>
-        /// This is the reverse of IfaceAmptUnitToNative and covers the same seven units. Any other
+        /// This is the reverse of IfaceAmptUnitToNative and covers the same nine units. Any other
         /// native value throws rather than returning UnitUnknown.
         /// </summary>
         public static InstrumentViewInterface.UnitsEnum NativeAmpUnitToIface(global::AmptUnitEnum native)
         {
             switch (native)
             {
-                case AmptUnitEnum.UnitDBM:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBM;
-                case AmptUnitEnum.UnitDBUW:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBUW;
-                case AmptUnitEnum.UnitDBV:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBV;
-                case AmptUnitEnum.UnitLinearW:
-                    return InstrumentViewInterface.UnitsEnum.UnitLinearW;
-                case AmptUnitEnum.UnitVolt:
-                    return InstrumentViewInterface.UnitsEnum.UnitVolt;
-                case AmptUnitEnum.UnitWatt:
-                    return InstrumentViewInterface.UnitsEnum.UnitWatt;
-                case AmptUnitEnum.UnitDBUVPERMETER:
-                    return InstrumentViewInterface.UnitsEnum.UnitDBUVPERMETER;
+                case AmptUnitEnum.dBm:
+                    return InstrumentViewInterface.UnitsEnum.dBm;
+                case AmptUnitEnum.dBmV:
+                    return InstrumentViewInterface.UnitsEnum.dBmV;
+                case AmptUnitEnum.dBuV:
+                    return InstrumentViewInterface.UnitsEnum.dBuV;
+                case AmptUnitEnum.dBuA_m:
+                    return InstrumentViewInterface.UnitsEnum.dBuAPerMeter;
+                case AmptUnitEnum.V:
+                    return InstrumentViewInterface.UnitsEnum.Volt;
+                case AmptUnitEnum.W:
+                    return InstrumentViewInterface.UnitsEnum.Watt;
+                case AmptUnitEnum.dBuV_m:
+                    return InstrumentViewInterface.UnitsEnum.dBuVPerMeter;
+                case AmptUnitEnum.V_m:
+                    return InstrumentViewInterface.UnitsEnum.VoltPerMeter;
+                case AmptUnitEnum.W_m2:
+                    return InstrumentViewInterface.UnitsEnum.WattPerSquaredMeter;
                 default:
                     break;
             }
@@ -207,57 +223,57 @@ namespace NorviRio.Helpers
         }
 
         /// <summary>
-        /// Any detector not listed becomes NORMAL without any error. A newly added detector is
-        /// shown as NORMAL until a case is added here.
+        /// Any detector not listed becomes AutoPeak without any error. A newly added detector is
+        /// shown as AutoPeak until a case is added here.
         /// </summary>
         public static global::TraceDetectorEnum IfaceTraceDetectroToNative(InstrumentViewInterface.TraceDetectorEnum det)
         {
             switch (det)
             {
-                case InstrumentViewInterface.TraceDetectorEnum.NORMAL:
-                    return TraceDetectorEnum.NORMAL;
-                case InstrumentViewInterface.TraceDetectorEnum.PEAK:
-                    return TraceDetectorEnum.PEAK;
-                case InstrumentViewInterface.TraceDetectorEnum.AVERAGE:
-                    return TraceDetectorEnum.AVERAGE;
-                case InstrumentViewInterface.TraceDetectorEnum.SAMPLE:
-                    return TraceDetectorEnum.SAMPLE;
+                case InstrumentViewInterface.TraceDetectorEnum.AutoPeak:
+                    return TraceDetectorEnum.AutoPeak;
+                case InstrumentViewInterface.TraceDetectorEnum.MaxPeak:
+                    return TraceDetectorEnum.MaxPeak;
+                case InstrumentViewInterface.TraceDetectorEnum.Average:
+                    return TraceDetectorEnum.Average;
+                case InstrumentViewInterface.TraceDetectorEnum.Sample:
+                    return TraceDetectorEnum.Sample;
                 case InstrumentViewInterface.TraceDetectorEnum.RMS:
                     return TraceDetectorEnum.RMS;
-                case InstrumentViewInterface.TraceDetectorEnum.QPEAK:
-                    return TraceDetectorEnum.QPEAK;
-                case InstrumentViewInterface.TraceDetectorEnum.FINALAVERAGE:
-                    return TraceDetectorEnum.FINALAVERAGE;
+                case InstrumentViewInterface.TraceDetectorEnum.QuasiPeak:
+                    return TraceDetectorEnum.QuasiPeak;
+                case InstrumentViewInterface.TraceDetectorEnum.MinPeak:
+                    return TraceDetectorEnum.MinPeak;
 
                 default:
-                    return TraceDetectorEnum.NORMAL;
+                    return TraceDetectorEnum.AutoPeak;
             }
         }
 
         /// <summary>
-        /// This mirrors IfaceTraceDetectroToNative, including the silent NORMAL fallback.
+        /// This mirrors IfaceTraceDetectroToNative, including the silent AutoPeak fallback.
         /// </summary>
         public static InstrumentViewInterface.TraceDetectorEnum NativeTraceDetectroToIFace(global::TraceDetectorEnum det)
         {
             switch (det)
             {
-                case TraceDetectorEnum.NORMAL:
-                    return InstrumentViewInterface.TraceDetectorEnum.NORMAL;
-                case TraceDetectorEnum.PEAK:
-                    return InstrumentViewInterface.TraceDetectorEnum.PEAK;
-                case TraceDetectorEnum.AVERAGE:
-                    return InstrumentViewInterface.TraceDetectorEnum.AVERAGE;
-                case TraceDetectorEnum.SAMPLE:
-                    return InstrumentViewInterface.TraceDetectorEnum.SAMPLE;
+                case TraceDetectorEnum.AutoPeak:
+                    return InstrumentViewInterface.TraceDetectorEnum.AutoPeak;
+                case TraceDetectorEnum.MaxPeak:
+                    return InstrumentViewInterface.TraceDetectorEnum.MaxPeak;
+                case TraceDetectorEnum.Average:
+                    return InstrumentViewInterface.TraceDetectorEnum.Average;
+                case TraceDetectorEnum.Sample:
+                    return InstrumentViewInterface.TraceDetectorEnum.Sample;
                 case TraceDetectorEnum.RMS:
                     return InstrumentViewInterface.TraceDetectorEnum.RMS;
-                case TraceDetectorEnum.QPEAK:
-                    return InstrumentViewInterface.TraceDetectorEnum.QPEAK;
-                case TraceDetectorEnum.FINALAVERAGE:
-                    return InstrumentViewInterface.TraceDetectorEnum.FINALAVERAGE;
+                case TraceDetectorEnum.QuasiPeak:
+                    return InstrumentViewInterface.TraceDetectorEnum.QuasiPeak;
+                case TraceDetectorEnum.MinPeak:
+                    return InstrumentViewInterface.TraceDetectorEnum.MinPeak;
 
                 default:
-                    return InstrumentViewInterface.TraceDetectorEnum.NORMAL;
+                    return InstrumentViewInterface.TraceDetectorEnum.AutoPeak;
             }
         }
 
@@ -309,82 +325,82 @@ namespace NorviRio.Helpers
         };
 
         /// <summary>
-        /// Watt maps to UnitLinearW, not UnitWatt. The reverse method only accepts UnitLinearW, so
+        /// Power_Watt maps to Watt and Power_dB to dB. The reverse method accepts only these, so
         /// the two must be changed together.
         /// </summary>
         public static UnitsEnum PmFwdPowerUnitToCommonUnit(ManagedPmFwdPowerUnit unit)
         {
             switch (unit)
             {
-                case ManagedPmFwdPowerUnit.Watt:
-                    return UnitsEnum.UnitLinearW;
-                case ManagedPmFwdPowerUnit.Dbm:
-                    return UnitsEnum.UnitDBM;
-                case ManagedPmFwdPowerUnit.Dbuw:
-                    return UnitsEnum.UnitDBUW;
+                case ManagedPmFwdPowerUnit.Power_Watt:
+                    return UnitsEnum.Watt;
+                case ManagedPmFwdPowerUnit.Power_dBm:
+                    return UnitsEnum.dBm;
+                case ManagedPmFwdPowerUnit.Power_dB:
+                    return UnitsEnum.dB;
                 default:
-                    return UnitsEnum.UnitUnknown;
+                    return UnitsEnum.UnknownUnit;
             }
         }
 
         /// <summary>
-        /// UnitWatt, and every unit other than the three below, becomes Unknown rather than
+        /// Every unit other than the three below becomes Max, the end marker, rather than
         /// throwing.
         /// </summary>
         public static ManagedPmFwdPowerUnit CommonUnitToPmFwdPowerUnit(UnitsEnum unit)
         {
             switch (unit)
             {
-                case UnitsEnum.UnitLinearW:
-                    return ManagedPmFwdPowerUnit.Watt;
-                case UnitsEnum.UnitDBM:
-                    return ManagedPmFwdPowerUnit.Dbm;
-                case UnitsEnum.UnitDBUW:
-                    return ManagedPmFwdPowerUnit.Dbuw;
+                case UnitsEnum.Watt:
+                    return ManagedPmFwdPowerUnit.Power_Watt;
+                case UnitsEnum.dBm:
+                    return ManagedPmFwdPowerUnit.Power_dBm;
+                case UnitsEnum.dB:
+                    return ManagedPmFwdPowerUnit.Power_dB;
                 default:
-                    return ManagedPmFwdPowerUnit.Unknown;
+                    return ManagedPmFwdPowerUnit.Max;
             }
         }
 
         /// <summary>
-        /// Percent maps to UnitPercentX100, not UnitPercent. In the reverse direction, UnitPercent
-        /// gives Unknown.
+        /// ReturnLoss_dB maps to dB. In the reverse direction, Percent, having no counterpart,
+        /// gives Max.
         /// </summary>
         public static UnitsEnum PmRflPowerUnitToCommonUnit(ManagedPmRflPowerUnit unit)
         {
             switch (unit)
             {
-                case ManagedPmRflPowerUnit.Watt:
-                    return UnitsEnum.UnitLinearW;
-                case ManagedPmRflPowerUnit.Dbm:
-                    return UnitsEnum.UnitDBM;
-                case ManagedPmRflPowerUnit.Dbuw:
-                    return UnitsEnum.UnitDBUW;
-                case ManagedPmRflPowerUnit.Percent:
-                    return UnitsEnum.UnitPercentX100;
+                case ManagedPmRflPowerUnit.Power_Watt:
+                    return UnitsEnum.Watt;
+                case ManagedPmRflPowerUnit.Power_dBm:
+                    return UnitsEnum.dBm;
+                case ManagedPmRflPowerUnit.ReturnLoss_dB:
+                    return UnitsEnum.dB;
+                case ManagedPmRflPowerUnit.VSWR:
+                    return UnitsEnum.VSWR;
                 default:
-                    return UnitsEnum.UnitUnknown;
+                    return UnitsEnum.UnknownUnit;
             }
         }
 
         /// <summary>
-        /// Only these four units are recognised. Everything else, including UnitPercent and
-        /// UnitWatt, becomes Unknown.
+        /// Only these four units are recognised. Everything else, including Percent and
+        /// Ampere, becomes Max.
         /// </summary>
         public static ManagedPmRflPowerUnit CommonUnitToPmRflPowerUnit(UnitsEnum unit)
         {
             switch (unit)
             {
-                case UnitsEnum.UnitLinearW:
-                    return ManagedPmRflPowerUnit.Watt;
-                case UnitsEnum.UnitDBM:
-                    return ManagedPmRflPowerUnit.Dbm;
-                case UnitsEnum.UnitDBUW:
-                    return ManagedPmRflPowerUnit.Dbuw;
-                case UnitsEnum.UnitPercentX100:
-                    return ManagedPmRflPowerUnit.Percent;
+                case UnitsEnum.Watt:
+                    return ManagedPmRflPowerUnit.Power_Watt;
+                case UnitsEnum.dBm:
+                    return ManagedPmRflPowerUnit.Power_dBm;
+                case UnitsEnum.dB:
+                    return ManagedPmRflPowerUnit.ReturnLoss_dB;
+                case UnitsEnum.VSWR:
+                    return ManagedPmRflPowerUnit.VSWR;
                 default:
-                    return ManagedPmRflPowerUnit.Unknown;
+                    return ManagedPmRflPowerUnit.Max;
             }
         }
 
@@ -397,16 +413,16 @@ namespace NorviRio.Helpers
             {
                 case ManagedPmDisplayMode.Single:
                     return PMDisplayMode.Single;
-                case ManagedPmDisplayMode.Paging:
-                    return PMDisplayMode.Paging;
-                case ManagedPmDisplayMode.Scrolling:
-                    return PMDisplayMode.Scrolling;
-                case ManagedPmDisplayMode.Trace:
-                    return PMDisplayMode.Trace;
-                case ManagedPmDisplayMode.Split_Trace:
-                    return PMDisplayMode.Split_Trace;
-                case ManagedPmDisplayMode.Zoom_Trace:
-                    return PMDisplayMode.Zoom_Trace;
+                case ManagedPmDisplayMode.Directional:
+                    return PMDisplayMode.Directional;
+                case ManagedPmDisplayMode.ChannelPower:
+                    return PMDisplayMode.ChannelPower;
+                case ManagedPmDisplayMode.PulseNumeric:
+                    return PMDisplayMode.PulseNumeric;
+                case ManagedPmDisplayMode.PulseTrace:
+                    return PMDisplayMode.PulseTrace;
+                case ManagedPmDisplayMode.Unknown:
+                    return PMDisplayMode.Unknown;
             }
             return PMDisplayMode.Single;
         }
@@ -420,238 +436,220 @@ namespace NorviRio.Helpers
             {
                 case PMDisplayMode.Single:
                     return ManagedPmDisplayMode.Single;
-                case PMDisplayMode.Paging:
-                    return ManagedPmDisplayMode.Paging;
-                case PMDisplayMode.Scrolling:
-                    return ManagedPmDisplayMode.Scrolling;
-                case PMDisplayMode.Trace:
-                    return ManagedPmDisplayMode.Trace;
-                case PMDisplayMode.Split_Trace:
-                    return ManagedPmDisplayMode.Split_Trace;
-                case PMDisplayMode.Zoom_Trace:
-                    return ManagedPmDisplayMode.Zoom_Trace;
+                case PMDisplayMode.Directional:
+                    return ManagedPmDisplayMode.Directional;
+                case PMDisplayMode.ChannelPower:
+                    return ManagedPmDisplayMode.ChannelPower;
+                case PMDisplayMode.PulseNumeric:
+                    return ManagedPmDisplayMode.PulseNumeric;
+                case PMDisplayMode.PulseTrace:
+                    return ManagedPmDisplayMode.PulseTrace;
+                case PMDisplayMode.Unknown:
+                    return ManagedPmDisplayMode.Unknown;
             }
             return ManagedPmDisplayMode.Single;
         }
 
         /// <summary>
-        /// Alternating shares its branch with default. Any unlisted value is therefore reported as
-        /// ALTERNATING.
+        /// Max shares its branch with default. Any unlisted value is therefore reported as
+        /// Max.
         /// </summary>
         public static InstrumentViewInterface.PmMeasMode NativePmMeasModeToIface(ManagedPmMeasMode mpm)
         {
             switch (mpm)
             {
-                case ManagedPmMeasMode.Single:
-                    return PmMeasMode.SINGLE;
-                case ManagedPmMeasMode.Dual:
-                    return PmMeasMode.DUAL;
-                case ManagedPmMeasMode.Alternating:
+                case ManagedPmMeasMode.Numeric:
+                    return PmMeasMode.Numeric;
+                case ManagedPmMeasMode.Trace:
+                    return PmMeasMode.Trace;
+                case ManagedPmMeasMode.Max:
                 default:
-                    return PmMeasMode.ALTERNATING;
+                    return PmMeasMode.Max;
             }
         }
 
         /// <summary>
-        /// Everything other than Average and Peak, known or not, becomes PAVERAGE.
+        /// Everything other than Average and PeakEnvelope, known or not, becomes Max.
         /// </summary>
         public static InstrumentViewInterface.PmFwdMeasMode NativePmFwdMeasModeToIface(ManagedPmFwdMeasMode fmm)
         {
             switch (fmm)
             {
                 case ManagedPmFwdMeasMode.Average:
-                    return PmFwdMeasMode.AVERAGE;
-                case ManagedPmFwdMeasMode.Peak:
-                    return PmFwdMeasMode.PEAK;
+                    return PmFwdMeasMode.Average;
+                case ManagedPmFwdMeasMode.PeakEnvelope:
+                    return PmFwdMeasMode.PeakEnvelope;
                 default:
-                    return PmFwdMeasMode.PAVERAGE;
+                    return PmFwdMeasMode.Max;
             }
         }
 
         /// <summary>
-        /// Off, Unknown and any unlisted type all break out of the switch and return Off.
-        /// Resampled_flatness is reported as IFFlatness.
+        /// None and any unlisted type break out of the switch and return Factory.
+        /// The open and short normalizations are both reported as Normalize_S11 or Normalize_S22.
         /// </summary>
         public static InstrumentViewInterface.CalibrationType NativeCalibrationTypeToIface(ManagedCalibrationType type)
         {
             switch (type)
             {
-                case ManagedCalibrationType.Amplifier_gain:
-                    return CalibrationType.AmplifierGain;
-                case ManagedCalibrationType.Amplitude_modulation_depth:
-                    return CalibrationType.AmplitudeModulationDepth;
-                case ManagedCalibrationType.Ampt:
-                    return CalibrationType.Ampt;
-                case ManagedCalibrationType.Ampt_Resampled:
-                    return CalibrationType.AmptResampled;
-                case ManagedCalibrationType.Ampt_Scalar:
-                    return CalibrationType.AmptScalar;
-                case ManagedCalibrationType.A_weight:
-                    return CalibrationType.Aweight;
-                case ManagedCalibrationType.Baseband_det_flatness:
-                    return CalibrationType.BasebandDetFlatness;
-                case ManagedCalibrationType.C_weight:
-                    return CalibrationType.Cweight;
-                case ManagedCalibrationType.Fixed_frequency_ampt_flatness:
-                    return CalibrationType.FixedFrequencyAmptFlatness;
-                case ManagedCalibrationType.Freq_modulation_depth:
-                    return CalibrationType.FreqModulationDepth;
-                case ManagedCalibrationType.Ifgain:
-                    return CalibrationType.IFGain;
-                case ManagedCalibrationType.Normalization:
-                    return CalibrationType.Normalization;
-                case ManagedCalibrationType.Off:
+                case ManagedCalibrationType.CalibrateS11:
+                    return CalibrationType.Calibrate_S11;
+                case ManagedCalibrationType.CalibrateS12:
+                    return CalibrationType.Calibrate_S12;
+                case ManagedCalibrationType.CalibrateS21:
+                    return CalibrationType.Calibrate_S21;
+                case ManagedCalibrationType.CalibrateS22:
+                    return CalibrationType.Calibrate_S22;
+                case ManagedCalibrationType.NormalizeS11Short:
+                    return CalibrationType.Normalize_S11;
+                case ManagedCalibrationType.NormalizeS12:
+                    return CalibrationType.Normalize_S12;
+                case ManagedCalibrationType.NormalizeS21:
+                    return CalibrationType.Normalize_S21;
+                case ManagedCalibrationType.NormalizeS22Short:
+                    return CalibrationType.Normalize_S22;
+                case ManagedCalibrationType.CalibrateFull2Port:
+                    return CalibrationType.Full_2_Port;
+                case ManagedCalibrationType.NormalizeFull2Port:
+                    return CalibrationType.Normalize_Full_2_Port;
+                case ManagedCalibrationType.SelfAlignment:
+                    return CalibrationType.SelfAlignment;
+                case ManagedCalibrationType.CalibrateFull1Port:
+                    return CalibrationType.CalibrateFull1Port;
+                case ManagedCalibrationType.None:
                     break;
-                case ManagedCalibrationType.Pulse_mod_depth:
-                    return CalibrationType.Pulse_mod_depth;
-                case ManagedCalibrationType.Resampled_flatness:
-                    return CalibrationType.IFFlatness;
-                case ManagedCalibrationType.RX1_gain:
-                    return CalibrationType.RX1Gain;
-                case ManagedCalibrationType.RX20_gain:
-                    return CalibrationType.RX20Gain;
-                case ManagedCalibrationType.RX2_gain:
-                    return CalibrationType.RX2Gain;
-                case ManagedCalibrationType.RX30_gain:
-                    return CalibrationType.RX30Gain;
-                case ManagedCalibrationType.Unknown:
-                    break;
+                case ManagedCalibrationType.CalibrateFull2PortExact:
+                    return CalibrationType.Full_2_Port_High_Accuracy;
+                case ManagedCalibrationType.NormalizeTransmissionFull2Port:
+                    return CalibrationType.NormalizeTransmissionFull2Port;
+                case ManagedCalibrationType.NormalizeS11Open:
+                    return CalibrationType.Normalize_S11;
+                case ManagedCalibrationType.NormalizeS22Open:
+                    return CalibrationType.Normalize_S22;
                 default:
                     break;
             }
-            return CalibrationType.Off;
+            return CalibrationType.Factory;
         }
 
         /// <summary>
-        /// This is many-to-one: Center maps to Ampt, and IFFrequencyResponse maps to
-        /// Resampled_flatness. Converting back yields Ampt and IFFlatness, so Center and
-        /// IFFrequencyResponse do not round-trip.
+        /// Normalize_S11 and Normalize_S22 map to the short normalizations, so
+        /// NormalizeS11Open and NormalizeS22Open, read as these, come back as the short ones and
+        /// do not round-trip.
         /// </summary>
         public static ManagedCalibrationType IFaceCalibrationTypeToNative(InstrumentViewInterface.CalibrationType type)
         {
             switch (type)
             {
-                case CalibrationType.Off:
-                    return ManagedCalibrationType.Off;
-                case CalibrationType.Ampt:
-                    return ManagedCalibrationType.Ampt;
-                case CalibrationType.Center:
-                    return ManagedCalibrationType.Ampt;
-                case CalibrationType.AmptScalar:
-                    return ManagedCalibrationType.Ampt_Scalar;
-                case CalibrationType.AmptResampled:
-                    return ManagedCalibrationType.Ampt_Resampled;
-                case CalibrationType.IFFlatness:
-                    return ManagedCalibrationType.Resampled_flatness;
-                case CalibrationType.IFFrequencyResponse:
-                    return ManagedCalibrationType.Resampled_flatness;
-                case CalibrationType.IFGain:
-                    return ManagedCalibrationType.Ifgain;
-                case CalibrationType.BasebandDetFlatness:
-                    return ManagedCalibrationType.Baseband_det_flatness;
-                case CalibrationType.FixedFrequencyAmptFlatness:
-                    return ManagedCalibrationType.Fixed_frequency_ampt_flatness;
-                case CalibrationType.AmplifierGain:
-                    return ManagedCalibrationType.Amplifier_gain;
-                case CalibrationType.RX1Gain:
-                    return ManagedCalibrationType.RX1_gain;
-                case CalibrationType.RX2Gain:
-                    return ManagedCalibrationType.RX2_gain;
-                case CalibrationType.Aweight:
-                    return ManagedCalibrationType.A_weight;
-                case CalibrationType.Cweight:
-                    return ManagedCalibrationType.C_weight;
-                case CalibrationType.Pulse_mod_depth:
-                    return ManagedCalibrationType.Pulse_mod_depth;
-                case CalibrationType.FreqModulationDepth:
-                    return ManagedCalibrationType.Freq_modulation_depth;
-                case CalibrationType.AmplitudeModulationDepth:
-                    return ManagedCalibrationType.Amplitude_modulation_depth;
-                case CalibrationType.Normalization:
-                    return ManagedCalibrationType.Normalization;
-                case CalibrationType.RX20Gain:
-                    return ManagedCalibrationType.RX20_gain;
-                case CalibrationType.RX30Gain:
-                    return ManagedCalibrationType.RX30_gain;
+                case CalibrationType.Factory:
+                    return ManagedCalibrationType.None;
+                case CalibrationType.Calibrate_S11:
+                    return ManagedCalibrationType.CalibrateS11;
+                case CalibrationType.Calibrate_S12:
+                    return ManagedCalibrationType.CalibrateS12;
+                case CalibrationType.Calibrate_S21:
+                    return ManagedCalibrationType.CalibrateS21;
+                case CalibrationType.Calibrate_S22:
+                    return ManagedCalibrationType.CalibrateS22;
+                case CalibrationType.Normalize_S11:
+                    return ManagedCalibrationType.NormalizeS11Short;
+                case CalibrationType.Normalize_S12:
+                    return ManagedCalibrationType.NormalizeS12;
+                case CalibrationType.Normalize_S21:
+                    return ManagedCalibrationType.NormalizeS21;
+                case CalibrationType.Normalize_S22:
+                    return ManagedCalibrationType.NormalizeS22Short;
+                case CalibrationType.Full_2_Port:
+                    return ManagedCalibrationType.CalibrateFull2Port;
+                case CalibrationType.Normalize_Full_2_Port:
+                    return ManagedCalibrationType.NormalizeFull2Port;
+                case CalibrationType.SelfAlignment:
+                    return ManagedCalibrationType.SelfAlignment;
+                case CalibrationType.CalibrateFull1Port:
+                    return ManagedCalibrationType.CalibrateFull1Port;
+                case CalibrationType.Full_2_Port_High_Accuracy:
+                    return ManagedCalibrationType.CalibrateFull2PortExact;
+                case CalibrationType.NormalizeTransmissionFull2Port:
+                    return ManagedCalibrationType.NormalizeTransmissionFull2Port;
                 default:
-                    return ManagedCalibrationType.Off;
+                    return ManagedCalibrationType.None;
             }
         }
 
         /// <summary>
-        /// An unlisted BNC 1 mode is reported as Blank.
+        /// An unlisted BNC 1 mode is reported as BNC1MODE_EXT_TRIG.
         /// </summary>
         public static InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode NativeBnc1ModeToIFace(Instr_GenWrapper.Bnc1Mode mode)
         {
             switch (mode)
             {
-                case Instr_GenWrapper.Bnc1Mode.Blank:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Blank;
-                case Instr_GenWrapper.Bnc1Mode.Pulse:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Pulse;
-                case Instr_GenWrapper.Bnc1Mode.Trigger:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Trigger;
-                case Instr_GenWrapper.Bnc1Mode.Sync:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Sync;
+                case Instr_GenWrapper.Bnc1Mode.ExtRef:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_EXT_REF;
+                case Instr_GenWrapper.Bnc1Mode.BiasTG:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_BIAS_TG;
+                case Instr_GenWrapper.Bnc1Mode.ExtTrigg:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_EXT_TRIG;
+                case Instr_GenWrapper.Bnc1Mode.InternalBias:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_INTERNAL_BIAS;
                 default:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Blank;
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_EXT_TRIG;
             }
         }
 
         /// <summary>
-        /// An unlisted BNC 1 mode is sent as Blank.
+        /// An unlisted BNC 1 mode is sent as ExtTrigg.
         /// </summary>
         public static Instr_GenWrapper.Bnc1Mode IFaceBnc1ModeToNative(InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode mode)
         {
             switch (mode)
             {
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Blank:
-                    return Instr_GenWrapper.Bnc1Mode.Blank;
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Pulse:
-                    return Instr_GenWrapper.Bnc1Mode.Pulse;
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Trigger:
-                    return Instr_GenWrapper.Bnc1Mode.Trigger;
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Sync:
-                    return Instr_GenWrapper.Bnc1Mode.Sync;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_EXT_REF:
+                    return Instr_GenWrapper.Bnc1Mode.ExtRef;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_BIAS_TG:
+                    return Instr_GenWrapper.Bnc1Mode.BiasTG;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_EXT_TRIG:
+                    return Instr_GenWrapper.Bnc1Mode.ExtTrigg;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_INTERNAL_BIAS:
+                    return Instr_GenWrapper.Bnc1Mode.InternalBias;
                 default:
-                    return Instr_GenWrapper.Bnc1Mode.Blank;
+                    return Instr_GenWrapper.Bnc1Mode.ExtTrigg;
             }
         }
 
         /// <summary>
-        /// An unlisted BNC 2 mode is sent as Blank.
+        /// An unlisted BNC 2 mode is sent as IF3.
         /// </summary>
         public static Instr_GenWrapper.Bnc2Mode IFaceBnc2ModeToNative(InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode mode)
         {
             switch (mode)
             {
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Blank:
-                    return Instr_GenWrapper.Bnc2Mode.Blank;
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Module_Blank:
-                    return Instr_GenWrapper.Bnc2Mode.Module_Blank;
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Module_Trigger_Out:
-                    return Instr_GenWrapper.Bnc2Mode.Module_Trigger_Out;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.BNC2MODE_IF3:
+                    return Instr_GenWrapper.Bnc2Mode.IF3;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.BNC2MODE_BIAS_RF:
+                    return Instr_GenWrapper.Bnc2Mode.BiasRF;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.BNC2MODE_INTERNAL_BIAS:
+                    return Instr_GenWrapper.Bnc2Mode.InternalBias;
                 default:
-                    return Instr_GenWrapper.Bnc2Mode.Blank;
+                    return Instr_GenWrapper.Bnc2Mode.IF3;
 
             }
         }
 
         /// <summary>
-        /// An unlisted BNC 2 mode is reported as Blank.
+        /// An unlisted BNC 2 mode is reported as BNC2MODE_IF3.
         /// </summary>
         public static InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode NativeBnc2ModeToIFace(Instr_GenWrapper.Bnc2Mode mode)
         {
             switch (mode)
             {
-                case Instr_GenWrapper.Bnc2Mode.Blank:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Blank;
-                case Instr_GenWrapper.Bnc2Mode.Module_Blank:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Module_Blank;
-                case Instr_GenWrapper.Bnc2Mode.Module_Trigger_Out:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Module_Trigger_Out;
+                case Instr_GenWrapper.Bnc2Mode.IF3:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.BNC2MODE_IF3;
+                case Instr_GenWrapper.Bnc2Mode.BiasRF:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.BNC2MODE_BIAS_RF;
+                case Instr_GenWrapper.Bnc2Mode.InternalBias:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.BNC2MODE_INTERNAL_BIAS;
                 default:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Blank;
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.BNC2MODE_IF3;
             }
         }
 
@@ -662,14 +660,14 @@ namespace NorviRio.Helpers
         {
             switch (mode)
             {
-                case Instr_SpecWrapper.BiasTMode.AutoByInstrumentState:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.AutoByInstrumentState;
-                case Instr_SpecWrapper.BiasTMode.ControlledByBnc:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.ControlledByBnc;
+                case Instr_SpecWrapper.BiasTMode.Port1:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_PORT_1;
+                case Instr_SpecWrapper.BiasTMode.Port2:
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_PORT_2;
                 case Instr_SpecWrapper.BiasTMode.Off:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.Off;
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_OFF;
                 default:
-                    return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.Off;
+                    return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_OFF;
             }
         }
 
@@ -680,11 +678,11 @@ namespace NorviRio.Helpers
         {
             switch (mode)
             {
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.AutoByInstrumentState:
-                    return Instr_SpecWrapper.BiasTMode.AutoByInstrumentState;
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.ControlledByBnc:
-                    return Instr_SpecWrapper.BiasTMode.ControlledByBnc;
-                case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.Off:
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_PORT_1:
+                    return Instr_SpecWrapper.BiasTMode.Port1;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_PORT_2:
+                    return Instr_SpecWrapper.BiasTMode.Port2;
+                case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_OFF:
                     return Instr_SpecWrapper.BiasTMode.Off;
                 default:
                     return Instr_SpecWrapper.BiasTMode.Off;
@@ -699,20 +697,18 @@ namespace NorviRio.Helpers
         {
             switch (mode)
             {
-                case SemLimitCheckModeClass.GLOBAL:
-                    return SemLimitCheckModeEnum.GLOBAL;
-                case SemLimitCheckModeClass.LOCAL:
-                    return SemLimitCheckModeEnum.LOCAL;
-                case SemLimitCheckModeClass.ONLY_NOISE_TRACE:
-                    return SemLimitCheckModeEnum.ONLY_NOISE_TRACE;
-                case SemLimitCheckModeClass.ONLY_OUTER_ABS_Y_FREQ:
-                    return SemLimitCheckModeEnum.ONLY_OUTER_ABS_Y_FREQ;
-                case SemLimitCheckModeClass.ONLY_OUTER_Y_FREQ:
-                    return SemLimitCheckModeEnum.ONLY_OUTER_Y_FREQ;
-                case SemLimitCheckModeClass.SEM_900_RULE:
-                    return SemLimitCheckModeEnum.SEM_900_RULE;
-                case SemLimitCheckModeClass.TABLE:
-                    return SemLimitCheckModeEnum.TABLE;
+                case SemLimitCheckModeClass.SEM_LIM_CHECK_NONE:
+                    return SemLimitCheckModeEnum.SEM_LIM_CHECK_NONE;
+                case SemLimitCheckModeClass.SEM_LIM_CHECK_REFERENCE_CHANNEL_POWER:
+                    return SemLimitCheckModeEnum.SEM_LIM_CHECK_REFERENCE_CHANNEL_POWER;
+                case SemLimitCheckModeClass.SEM_LIM_CHECK_REFERENCE_PEAK_POWER:
+                    return SemLimitCheckModeEnum.SEM_LIM_CHECK_REFERENCE_PEAK_POWER;
+                case SemLimitCheckModeClass.SEM_LIM_CHECK_ABSOLUTE:
+                    return SemLimitCheckModeEnum.SEM_LIM_CHECK_ABSOLUTE;
+                case SemLimitCheckModeClass.SEM_LIM_CHECK_RELATIVE:
+                    return SemLimitCheckModeEnum.SEM_LIM_CHECK_RELATIVE;
+                case SemLimitCheckModeClass.SEM_LIM_CHECK_ABS_AND_REL:
+                    return SemLimitCheckModeEnum.SEM_LIM_CHECK_ABS_AND_REL;
                 default:
                     throw new NotImplementedException("Invalid SemLimitCheckModeClass / SemLimitCheckModeEnum");
             }
@@ -725,20 +721,18 @@ namespace NorviRio.Helpers
         {
             switch (mode)
             {
-                case SemLimitCheckModeEnum.GLOBAL:
-                    return SemLimitCheckModeClass.GLOBAL;
-                case SemLimitCheckModeEnum.LOCAL:
-                    return SemLimitCheckModeClass.LOCAL;
-                case SemLimitCheckModeEnum.ONLY_NOISE_TRACE:
-                    return SemLimitCheckModeClass.ONLY_NOISE_TRACE;
-                case SemLimitCheckModeEnum.ONLY_OUTER_ABS_Y_FREQ:
-                    return SemLimitCheckModeClass.ONLY_OUTER_ABS_Y_FREQ;
-                case SemLimitCheckModeEnum.ONLY_OUTER_Y_FREQ:
-                    return SemLimitCheckModeClass.ONLY_OUTER_Y_FREQ;
-                case SemLimitCheckModeEnum.SEM_900_RULE:
-                    return SemLimitCheckModeClass.SEM_900_RULE;
-                case SemLimitCheckModeEnum.TABLE:
-                    return SemLimitCheckModeClass.TABLE;
+                case SemLimitCheckModeEnum.SEM_LIM_CHECK_NONE:
+                    return SemLimitCheckModeClass.SEM_LIM_CHECK_NONE;
+                case SemLimitCheckModeEnum.SEM_LIM_CHECK_REFERENCE_CHANNEL_POWER:
+                    return SemLimitCheckModeClass.SEM_LIM_CHECK_REFERENCE_CHANNEL_POWER;
+                case SemLimitCheckModeEnum.SEM_LIM_CHECK_REFERENCE_PEAK_POWER:
+                    return SemLimitCheckModeClass.SEM_LIM_CHECK_REFERENCE_PEAK_POWER;
+                case SemLimitCheckModeEnum.SEM_LIM_CHECK_ABSOLUTE:
+                    return SemLimitCheckModeClass.SEM_LIM_CHECK_ABSOLUTE;
+                case SemLimitCheckModeEnum.SEM_LIM_CHECK_RELATIVE:
+                    return SemLimitCheckModeClass.SEM_LIM_CHECK_RELATIVE;
+                case SemLimitCheckModeEnum.SEM_LIM_CHECK_ABS_AND_REL:
+                    return SemLimitCheckModeClass.SEM_LIM_CHECK_ABS_AND_REL;
                 default:
                     throw new NotImplementedException("Invalid SemLimitCheckModeClass / SemLimitCheckModeEnum");
             }
