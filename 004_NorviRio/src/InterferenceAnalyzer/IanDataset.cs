@@ -24,7 +24,7 @@ namespace NorviRio.InterferenceAnalyzer {
       _data = data;
       // Only spectrum recordings fill the pool; any other application type leaves it empty and the
       // setup type null, so every lookup then returns default or false.
-      if (_data.GetApplicationType() == InstrModeEnum.INSTRMODE_SPECTRUM) {
+      if (_data.GetApplicationType() == InstrModeEnum.SpectrumAnalyzer) {
         setupType = typeof(iSpectrumSetup);
         objectPool.Add(new IanSpectrum(ref _data));
         objectPool.Add(new IanSpectrumSetup(ref _data));
@@ -80,10 +80,10 @@ namespace NorviRio.InterferenceAnalyzer {
       // Reports waterfall mode only when waterfall data is present, otherwise NONE, whatever the
       // application type.
       if (_data.ContainsWaterfall) {
-        return InstrModeEnum.INSTRMODE_WATERFALL.ToString();
+        return InstrModeEnum.Waterfall.ToString();
       }
       else {
-        return InstrModeEnum.INSTRMODE_NONE.ToString();
+        return InstrModeEnum.InterferenceAnalyzer.ToString();
       }
     }
 

@@ -27,7 +27,7 @@ namespace NorviRio.PowerMeter
     public PmDataset(PmDatasetWrapper data)
     {
       _data = data;
-      if (_data.GetApplicationType() == InstrModeEnum.PowMin)
+      if (_data.GetApplicationType() == InstrModeEnum.PowerMeter)
       {
         setupType = typeof (iPowerMeterSetup);
         { // Each of those instances must be at least accessible to the  Plugin.cs of Setup modules of this project.
@@ -90,7 +90,7 @@ namespace NorviRio.PowerMeter
     public String GetModeString()
     {
       // Always reports PowMin, even if the pool was left empty.
-      return InstrModeEnum.PowMin.ToString();
+      return InstrModeEnum.PowerMeter.ToString();
     }
 
     public bool DirtyFlag()

@@ -135,21 +135,16 @@ namespace NorviRio.InterferenceAnalyzer.Data
 		{
 			switch(MeasurementMode)
 			{
-				case SaMeasModeEnum.eSaSpectrumMode: return DIM.Spectrum;
-				case SaMeasModeEnum.eSaCPAndPSDMode: return DIM.CP;
-				case SaMeasModeEnum.eSaOccupiedBandwidthMode: return DIM.OBW;
-				case SaMeasModeEnum.eSaTDMAMode: return DIM.TDMA;
-				case SaMeasModeEnum.eSaMonitorMode: throw new NotImplementedException();
-				case SaMeasModeEnum.eSaVectorMode: throw new NotImplementedException();
-				case SaMeasModeEnum.eSaAdjacentChannelLeakageMode: return DIM.ACLR;
-				case SaMeasModeEnum.eSaSpectrumEmissionMaskMode: return DIM.SEM;
-				case SaMeasModeEnum.eSaHarmDistMode: return DIM.HarmDist;
-				case SaMeasModeEnum.eSaAMModDepthMode: return DIM.AMModDepth;
-				case SaMeasModeEnum.eSaAnalogDemodMode: throw new NotImplementedException();
-				case SaMeasModeEnum.eSaSpectrogramMode: return DIM.Spectrogram;
-				case SaMeasModeEnum.eSaPulseMode: throw new NotImplementedException();
-				case SaMeasModeEnum.eSaSpurSearchMode: throw new NotImplementedException();
-				case SaMeasModeEnum.eSaSpuriousEmissionsMode: return DIM.Spurious;
+				case SaMeasModeEnum.Spectrum: return DIM.Spectrum;
+				case SaMeasModeEnum.ChannelPower: return DIM.CP;
+				case SaMeasModeEnum.OccupiedBW: return DIM.OBW;
+				case SaMeasModeEnum.TDMAPower: return DIM.TDMA;
+				case SaMeasModeEnum.AdjacentChannelPower: return DIM.ACLR;
+				case SaMeasModeEnum.SpectrumEmissionMask: return DIM.SEM;
+				case SaMeasModeEnum.HarmonicDistortion: return DIM.HarmDist;
+				case SaMeasModeEnum.AM_ModulationDepth: return DIM.AMModDepth;
+				case SaMeasModeEnum.Spectrogram: return DIM.Spectrogram;
+				case SaMeasModeEnum.SpuriousEmissionMeasurement: return DIM.Spurious;
 				default: throw new NotImplementedException();
 			}
 		}
@@ -168,21 +163,21 @@ namespace NorviRio.InterferenceAnalyzer.Data
 			List<DataContainer>[] DataItems = new List<DataContainer>[2] { new List<DataContainer>(), new List<DataContainer>() };
 
 			if (Show(Mode, Usage, RefLevel))
-				DataItems[0].Add(new DataContainer("{RefLevel}", data.Setup.AmplitudeSettings.ReferenceLevel(SelectedTrace), UnitsEnum.uDBm, data.Setup.AmplitudeSettings.RefLevelIndicator(SelectedTrace)));
+				DataItems[0].Add(new DataContainer("{RefLevel}", data.Setup.AmplitudeSettings.ReferenceLevel(SelectedTrace), UnitsEnum.dBm, data.Setup.AmplitudeSettings.RefLevelIndicator(SelectedTrace)));
 
 			if (Show(Mode, Usage, RFAttenuator))
-				DataItems[0].Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(SelectedTrace), UnitsEnum.uDB, data.Setup.AmplitudeSettings.RfAttenuationIndicator(SelectedTrace)));
+				DataItems[0].Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(SelectedTrace), UnitsEnum.dB, data.Setup.AmplitudeSettings.RfAttenuationIndicator(SelectedTrace)));
 
 			// The last argument marks the value as manually set, so it is the inverse of the auto
 			// flag; for the detector it is set whenever any detector is active.
 			if (Show(Mode, Usage, RBW))
-				DataItems[0].Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(SelectedTrace), UnitsEnum.uHz, !data.Setup.BandwidthSettings.AutoRbw(SelectedTrace)));
+				DataItems[0].Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(SelectedTrace), UnitsEnum.Hertz, !data.Setup.BandwidthSettings.AutoRbw(SelectedTrace)));
 
 			if (Show(Mode, Usage, VBW))
-				DataItems[0].Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(SelectedTrace), UnitsEnum.uHz, !data.Setup.BandwidthSettings.AutoVbw(SelectedTrace)));
+				DataItems[0].Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(SelectedTrace), UnitsEnum.Hertz, !data.Setup.BandwidthSettings.AutoVbw(SelectedTrace)));
 
 			if (Show(Mode, Usage, SWT))
-				DataItems[1].Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(SelectedTrace), UnitsEnum.uSec, !data.Setup.SweepSettings.AutoSweepTime(SelectedTrace)));
+				DataItems[1].Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(SelectedTrace), UnitsEnum.Second, !data.Setup.SweepSettings.AutoSweepTime(SelectedTrace)));
 
 			if (Show(Mode, Usage, TraceMode))
 				DataItems[1].Add(new DataContainer("{TraceMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.TraceSettings.TraceMode(SelectedTrace))));
@@ -192,7 +187,7 @@ namespace NorviRio.InterferenceAnalyzer.Data
 
 			if (Show(Mode, Usage, TraceDetector))
 				DataItems[1].Add(new DataContainer("{TraceDetector}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.TraceSettings.TraceDetector(SelectedTrace)),
-					data.Setup.TraceSettings.TraceDetector(SelectedTrace) != TraceDetectorEnum.eTraceDetectorAllOff));
+					data.Setup.TraceSettings.TraceDetector(SelectedTrace) != TraceDetectorEnum.AutoPeak));
 
 			//Display line
 			if (data.Setup.LineSettings.DisplayLineState(SelectedTrace))
@@ -204,8 +199,8 @@ namespace NorviRio.InterferenceAnalyzer.Data
 				UnitsEnum DisplayLineUnit = DisplayUnit;
 
 				//DisplayLine is displayed in percent if the trace is displayed in linear mode.
-				if (data.Setup.AmplitudeSettings.ScaleType(SelectedTrace) == ScaleTypeEnum.eScaleTypeLinear)
-					DisplayLineUnit = UnitsEnum.uPerc;
+				if (data.Setup.AmplitudeSettings.ScaleType(SelectedTrace) == ScaleTypeEnum.Lin)
+					DisplayLineUnit = UnitsEnum.Percent;
 
 				// The trace unit and the display unit can differ, so the stored line position is
 				// converted using the RF impedance and the reference level of the selected trace.
@@ -247,7 +242,7 @@ namespace NorviRio.InterferenceAnalyzer.Data
 			string DownlinkBandName = data.Setup.FrequencySettings.ChannelTable(1).GetTableName();
 			Instr_SpecWrapper.ChannelTableIndex ChannelTableIndex = data.Setup.FrequencySettings.SelectedChannelTableIndex();
 			// Any table index other than uplink is labelled as downlink.
-			string SelectedTableDescription = ChannelTableIndex == Instr_SpecWrapper.ChannelTableIndex.eChannelTableUplink ? "{ChannelUplink}" : "{ChannelDownlink}";
+			string SelectedTableDescription = ChannelTableIndex == Instr_SpecWrapper.ChannelTableIndex.Uplink ? "{ChannelUplink}" : "{ChannelDownlink}";
 			string ChannelName = "";
 			// Only channel numbers the selected table accepts give a name such as "<band> Ch: 12";
 			// otherwise the channel item is an empty string.
@@ -292,22 +287,22 @@ namespace NorviRio.InterferenceAnalyzer.Data
 				List.Add(new DataContainer(SelectedTableDescription, ChannelName));
 
 			if (Show(Mode, Usage, ChannelBW))
-				List.Add(new DataContainer("{ChannelBW}", data.Setup.MeasurementSettings.ChannelBandwidth(SelectedTrace), UnitsEnum.uHz));
+				List.Add(new DataContainer("{ChannelBW}", data.Setup.MeasurementSettings.ChannelBandwidth(SelectedTrace), UnitsEnum.Hertz));
 
 			if (Show(Mode, Usage, PercOfChanBW))
-				List.Add(new DataContainer("{PercOfCBW}", data.Setup.MeasurementSettings.PercentPowerBandwidth(), UnitsEnum.uPerc));
+				List.Add(new DataContainer("{PercOfCBW}", data.Setup.MeasurementSettings.PercentPowerBandwidth(), UnitsEnum.Percent));
 
 			if (Show(Mode, Usage, CenterFrequency))
-				List.Add(new DataContainer("{CenterFrequency}", data.Setup.FrequencySettings.Center(SelectedTrace), UnitsEnum.uHz));
+				List.Add(new DataContainer("{CenterFrequency}", data.Setup.FrequencySettings.Center(SelectedTrace), UnitsEnum.Hertz));
 
 			if (Show(Mode, Usage, FrequencyOffset))
-				List.Add(new DataContainer("{FrequencyOffset}", data.Setup.FrequencySettings.FrequencyOffset(), UnitsEnum.uHz));
+				List.Add(new DataContainer("{FrequencyOffset}", data.Setup.FrequencySettings.FrequencyOffset(), UnitsEnum.Hertz));
 
 			if (Show(Mode, Usage, Span))
 			{
 				//if span is 0, show Zero Span in span text
 				if (data.Setup.FrequencySettings.Span(SelectedTrace) != 0)
-					List.Add(new DataContainer("{Span}", data.Setup.FrequencySettings.Span(SelectedTrace), UnitsEnum.uHz));
+					List.Add(new DataContainer("{Span}", data.Setup.FrequencySettings.Span(SelectedTrace), UnitsEnum.Hertz));
 				else
 					List.Add(new DataContainer("{Span}", "{ZeroSpan}"));
 			}
@@ -326,25 +321,25 @@ namespace NorviRio.InterferenceAnalyzer.Data
 			}
 
 			if (Show(Mode, Usage, RefOffset))
-				List.Add(new DataContainer("{RefOffset}", data.Setup.AmplitudeSettings.ReferenceOffset(), UnitsEnum.uDB));
+				List.Add(new DataContainer("{RefOffset}", data.Setup.AmplitudeSettings.ReferenceOffset(), UnitsEnum.dB));
 
 			if (Show(Mode, Usage, RefPosition))
-				List.Add(new DataContainer("{RefPosition}", data.Setup.AmplitudeSettings.ReferencePosition(SelectedTrace), UnitsEnum.uNone));
+				List.Add(new DataContainer("{RefPosition}", data.Setup.AmplitudeSettings.ReferencePosition(SelectedTrace), UnitsEnum.NoUnit));
 
 			if (Show(Mode, Usage, Range))
 			{
 				// Linear scale has no dB range, so the label replaces the number.
-				if (data.Setup.AmplitudeSettings.ScaleType(SelectedTrace) == ScaleTypeEnum.eScaleTypeLinear)
+				if (data.Setup.AmplitudeSettings.ScaleType(SelectedTrace) == ScaleTypeEnum.Lin)
 					List.Add(new DataContainer("{Range}", "{Linear}"));
 				else
-					List.Add(new DataContainer("{Range}", data.Setup.AmplitudeSettings.ScaleRange(SelectedTrace), UnitsEnum.uDB));
+					List.Add(new DataContainer("{Range}", data.Setup.AmplitudeSettings.ScaleRange(SelectedTrace), UnitsEnum.dB));
 			}
 
 			if (Show(Mode, Usage, RFAttenuation))
 				List.Add(new DataContainer("{RFAttenuation}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.AmplitudeSettings.AutoRfAttenuationMode(SelectedTrace))));
 
 			if (Show(Mode, Usage, RFAttenuator))
-				List.Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(SelectedTrace), UnitsEnum.uDB));
+				List.Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(SelectedTrace), UnitsEnum.dB));
 
 			if (Show(Mode, Usage, PreAmp))
 			{
@@ -358,20 +353,20 @@ namespace NorviRio.InterferenceAnalyzer.Data
 				List.Add(new DataContainer("{RFInput}", EnumHelper.PrivateEnumToTranslatableEnum( data.Setup.AmplitudeSettings.RfInput())));
 
 			if (Show(Mode, Usage, RBW))
-				List.Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(SelectedTrace), UnitsEnum.uHz));
+				List.Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(SelectedTrace), UnitsEnum.Hertz));
 
 			if (Show(Mode, Usage, VBW))
-				List.Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(SelectedTrace), UnitsEnum.uHz));
+				List.Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(SelectedTrace), UnitsEnum.Hertz));
 
 			if (Show(Mode, Usage, SWT))
-				List.Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(SelectedTrace), UnitsEnum.uSec));
+				List.Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(SelectedTrace), UnitsEnum.Second));
 
 			if (Show(Mode, Usage, TriggerMode))
 				List.Add(new DataContainer("{TriggerMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.SweepSettings.TriggerMode(SelectedTrace))));
 
 			// With free-run triggering the level and delay items are still listed when visible,
 			// but with empty values, so the layout stays the same across trigger modes.
-			if (data.Setup.SweepSettings.TriggerMode(SelectedTrace) == Instr_SpecWrapper.TriggerMode.eTriggerModeFree)
+			if (data.Setup.SweepSettings.TriggerMode(SelectedTrace) == Instr_SpecWrapper.TriggerMode.FreeRun)
 			{
 				if (Show(Mode, Usage, TriggerLevel))
 					List.Add(new DataContainer("{TriggerLevel}", ""));
@@ -382,10 +377,10 @@ namespace NorviRio.InterferenceAnalyzer.Data
 			else
 			{
 				if (Show(Mode, Usage, TriggerLevel))
-					List.Add(new DataContainer("{TriggerLevel}", data.Setup.SweepSettings.TriggerLevelPercent(SelectedTrace), UnitsEnum.uPerc));
+					List.Add(new DataContainer("{TriggerLevel}", data.Setup.SweepSettings.TriggerLevelPercent(SelectedTrace), UnitsEnum.Percent));
 
 				if (Show(Mode, Usage, TriggerDelay))
-					List.Add(new DataContainer("{TriggerDelay}", data.Setup.SweepSettings.TriggerDelay(SelectedTrace), UnitsEnum.uSec));
+					List.Add(new DataContainer("{TriggerDelay}", data.Setup.SweepSettings.TriggerDelay(SelectedTrace), UnitsEnum.Second));
 			}
 
 			if (Show(Mode, Usage, TraceMode))
@@ -411,7 +406,7 @@ namespace NorviRio.InterferenceAnalyzer.Data
 			}
 
 			if (Show(Mode, Usage, LimitLine0Threshold))
-				if (LimitLine.GetLimitLineMode() == LimitLineModeEnum.eLimitLineModeUserDefined)
+				if (LimitLine.GetLimitLineMode() == LimitLineModeEnum.Threshold)
 					List.Add(new DataContainer("{LimitLine1Threshold}", LimitLine.GetY(0), LimitLine.GetYUnit()));
 
 			if (Show(Mode, Usage, LimitLine1))
@@ -423,7 +418,7 @@ namespace NorviRio.InterferenceAnalyzer.Data
 			}
 
 			if (Show(Mode, Usage, LimitLine1Threshold))
-				if (LimitLine.GetLimitLineMode() == LimitLineModeEnum.eLimitLineModeUserDefined)
+				if (LimitLine.GetLimitLineMode() == LimitLineModeEnum.Threshold)
 					List.Add(new DataContainer("{LimitLine2Threshold}", LimitLine.GetY(0), LimitLine.GetYUnit()));
 
 			if (Show(Mode, Usage, PrimaryTransducer))
@@ -445,10 +440,10 @@ namespace NorviRio.InterferenceAnalyzer.Data
 				List.Add(new DataContainer("{GateMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.SweepSettings.GateMode(SelectedTrace))));
 
 			if (Show(Mode, Usage, GateDelay))
-				List.Add(new DataContainer("{GateDelay}", data.Setup.SweepSettings.GateDelay(SelectedTrace), UnitsEnum.uSec));
+				List.Add(new DataContainer("{GateDelay}", data.Setup.SweepSettings.GateDelay(SelectedTrace), UnitsEnum.Second));
 
 			if (Show(Mode, Usage, GateLength))
-				List.Add(new DataContainer("{GateLength}", data.Setup.SweepSettings.GateLength(SelectedTrace), UnitsEnum.uSec));
+				List.Add(new DataContainer("{GateLength}", data.Setup.SweepSettings.GateLength(SelectedTrace), UnitsEnum.Second));
 
 			return List.ToArray();
 		}
@@ -473,45 +468,44 @@ namespace NorviRio.InterferenceAnalyzer.Data
 
 			switch (data.Setup.MeasurementSettings.MeasurementMode())
 			{
-				case SaMeasModeEnum.eSaCPAndPSDMode:
-					List.Add(new DataContainer("{Power}", data.ChannelPower, UnitsEnum.uDBmpHz));
+				case SaMeasModeEnum.ChannelPower:
+					List.Add(new DataContainer("{Power}", data.ChannelPower, InstrumentViewInterface.UnitsEnum.dBmPerHertz));
 					// C# forbids falling off the end of a case, so each mode jumps explicitly to
 					// the shared spectrum branch to append the average count.
-					goto case SaMeasModeEnum.eSaSpectrumMode;//common fall-through
+					goto case SaMeasModeEnum.Spectrum;//common fall-through
 
-				case SaMeasModeEnum.eSaOccupiedBandwidthMode:
-					List.Add(new DataContainer("{OBW}", data.OccupiedBandwidth.GetBandwidth(), UnitsEnum.uHz));
-					goto case SaMeasModeEnum.eSaSpectrumMode;//common fall-through
+				case SaMeasModeEnum.OccupiedBW:
+					List.Add(new DataContainer("{OBW}", data.OccupiedBandwidth.GetBandwidth(), UnitsEnum.Hertz));
+					goto case SaMeasModeEnum.Spectrum;//common fall-through
 
-				case SaMeasModeEnum.eSaSpectrumEmissionMaskMode:
+				case SaMeasModeEnum.SpectrumEmissionMask:
 					List.Add(new DataContainer("{TxPower}","placeholder"));
 					List.Add(new DataContainer("{SEMLimitResult}", "placeholder"));
-					goto case SaMeasModeEnum.eSaSpectrumMode;//common fall-through
+					goto case SaMeasModeEnum.Spectrum;//common fall-through
 
-				case SaMeasModeEnum.eSaHarmDistMode:
+				case SaMeasModeEnum.HarmonicDistortion:
 					List.Add(new DataContainer("{THDPercentage}", "placeholder"));
 					List.Add(new DataContainer("{Power}", "placeholder"));
-					goto case SaMeasModeEnum.eSaSpectrumMode;//common fall-through
+					goto case SaMeasModeEnum.Spectrum;//common fall-through
 
-				case SaMeasModeEnum.eSaAMModDepthMode:
+				case SaMeasModeEnum.AM_ModulationDepth:
 					List.Add(new DataContainer("{AMModDepth}", "placeholder"));
-					goto case SaMeasModeEnum.eSaSpectrumMode;//common fall-through
+					goto case SaMeasModeEnum.Spectrum;//common fall-through
 
-				case SaMeasModeEnum.eSaSpectrogramMode:
-				case SaMeasModeEnum.eSaPulseMode:
+				case SaMeasModeEnum.Spectrogram:
 					List.Add(new DataContainer("{TimeLine1} (0)","placeholder"));
 					List.Add(new DataContainer("{TimeLine2} (0)","placeholder"));
-					goto case SaMeasModeEnum.eSaSpectrumMode;//common fall-through
+					goto case SaMeasModeEnum.Spectrum;//common fall-through
 
-				case SaMeasModeEnum.eSaSpectrumMode:
-				case SaMeasModeEnum.eSaAdjacentChannelLeakageMode:
-				case SaMeasModeEnum.eSaSpuriousEmissionsMode:
+				case SaMeasModeEnum.Spectrum:
+				case SaMeasModeEnum.AdjacentChannelPower:
+				case SaMeasModeEnum.SpuriousEmissionMeasurement:
 					string AverageCount = "";
 
 					// The progress text, for example "{Sweep} 3 {Of} 10", appears only for
 					// averaging over more than one sweep; in other cases the item is still added
 					// with an empty value.
-					if (data.Setup.TraceSettings.TraceMode(SelectedTrace) == TraceModeEnum.eTraceModeAverage && data.Setup.SweepSettings.SweepCount(SelectedTrace) > 1)
+					if (data.Setup.TraceSettings.TraceMode(SelectedTrace) == TraceModeEnum.Average && data.Setup.SweepSettings.SweepCount(SelectedTrace) > 1)
 						AverageCount = "{Sweep} " + data.Trace[SelectedTrace].GetNrOfCompleteSweeps() + " {Of} " + data.Setup.SweepSettings.SweepCount(SelectedTrace).ToString();
 
 					List.Add(new DataContainer("{AverageCount}", AverageCount));

@@ -46,9 +46,9 @@ namespace NorviRio.InterferenceAnalyzer.Data
                 }
                 InstrumentViewInterface.UnitsEnum IfAmplitudeUnit;
                 // Linear scale has no level unit, so the column is marked unitless.
-                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Linear)
+                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin)
                 {
-                    IfAmplitudeUnit = InstrumentViewInterface.UnitsEnum.Unity;
+                    IfAmplitudeUnit = InstrumentViewInterface.UnitsEnum.Percent;
                 }
                 else
                 {
@@ -116,9 +116,9 @@ namespace NorviRio.InterferenceAnalyzer.Data
                 }
 
                 UnitsEnum AmplitudeUnit;
-                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Linear)
+                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin)
                 {
-                    AmplitudeUnit = UnitsEnum.Unity;
+                    AmplitudeUnit = UnitsEnum.Percent;
                 }
                 else
                 {

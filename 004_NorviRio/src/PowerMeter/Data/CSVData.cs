@@ -39,11 +39,11 @@ namespace NorviRio.PowerMeter.Data
                 }
                 else
                 {
-                    header[0] = new NorviRio.Generic.Data.DataContainer("Time", 0.0, InstrumentViewInterface.UnitsEnum.Seconds);
+                    header[0] = new NorviRio.Generic.Data.DataContainer("Time", 0.0, InstrumentViewInterface.UnitsEnum.Second);
                 }
 
                 InstrumentViewInterface.UnitsEnum amplitudeUnit;
-                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Linear)
+                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin)
                 {
                     amplitudeUnit = InstrumentViewInterface.UnitsEnum.Percent;
                 }
@@ -112,7 +112,7 @@ namespace NorviRio.PowerMeter.Data
                 }
 
                 UnitsEnum unit;
-                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Linear)
+                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin)
                 {
                     unit = UnitsEnum.Percent;
                 }

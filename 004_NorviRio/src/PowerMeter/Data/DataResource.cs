@@ -108,17 +108,17 @@ namespace NorviRio.PowerMeter.Data {
 		/// </summary>
 		private static DIM ConvertMode(ManagedPmDisplayMode displayMode) {
 			switch(displayMode) {
-				case ManagedPmDisplayMode.PmUnknown:
+				case ManagedPmDisplayMode.Unknown:
 					return DIM.Unknown;
-				case ManagedPmDisplayMode.PmSingle:
+				case ManagedPmDisplayMode.Single:
 					return DIM.Single;
-				case ManagedPmDisplayMode.PmDirectional:
+				case ManagedPmDisplayMode.Directional:
 					return DIM.Directional;
-				case ManagedPmDisplayMode.PmCdfTrace:
+				case ManagedPmDisplayMode.ChannelPower:
 					return DIM.ChannelPower;
-				case ManagedPmDisplayMode.PmPulseNumeric:
+				case ManagedPmDisplayMode.PulseNumeric:
 					return DIM.PulseNumeric;
-				case ManagedPmDisplayMode.PmPulseTrace:
+				case ManagedPmDisplayMode.PulseTrace:
 					return DIM.PulseTrace;
 				default:
 					throw new NotImplementedException();
@@ -136,16 +136,16 @@ namespace NorviRio.PowerMeter.Data {
 			// Pulse modes append "Average" in average measurement mode, and the trace algorithm
 			// name otherwise. Channel power mode (PmCdfTrace) yields an empty string.
 			switch(data.Setup.DisplayMode()) {
-				case ManagedPmDisplayMode.PmUnknown:
-				case ManagedPmDisplayMode.PmSingle:
+				case ManagedPmDisplayMode.Unknown:
+				case ManagedPmDisplayMode.Single:
 					return data.Identifier.GetModelType().ToString();
-				case ManagedPmDisplayMode.PmDirectional:
+				case ManagedPmDisplayMode.Directional:
 					return string.Format("{0} Std: {1}", data.Identifier.GetModelType().ToString(), EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.Standard()));
-				case ManagedPmDisplayMode.PmCdfTrace:
+				case ManagedPmDisplayMode.ChannelPower:
 					return string.Empty;
-				case ManagedPmDisplayMode.PmPulseNumeric:
-				case ManagedPmDisplayMode.PmPulseTrace:
-					return string.Format("{0} {1}", data.Identifier.GetModelType().ToString(), (data.Setup.MeasMode() == ManagedPmMeasMode.PmAverage) ? "Average" : data.Setup.TrcAlgorithm().ToString());
+				case ManagedPmDisplayMode.PulseNumeric:
+				case ManagedPmDisplayMode.PulseTrace:
+					return string.Format("{0} {1}", data.Identifier.GetModelType().ToString(), (data.Setup.MeasMode() == ManagedPmMeasMode.Numeric) ? "Average" : data.Setup.TrcAlgorithm().ToString());
 				default:
 					return string.Empty;
 			}
@@ -162,12 +162,12 @@ namespace NorviRio.PowerMeter.Data {
 			ListItemUsage usage = ListItemUsage.SweepHeader;
 			// Pulse trace mode gets three extra header lists, one for each list returned by
 			// GetPulseTraceData. Every other mode gets the two setup lists only.
-			int headerLists = displayMode == ManagedPmDisplayMode.PmPulseTrace ? 5 : 2;
+			int headerLists = displayMode == ManagedPmDisplayMode.PulseTrace ? 5 : 2;
 			List<DataContainer>[] containers = new List<DataContainer>[headerLists];
 			containers[0] = new List<DataContainer>();
 			containers[1] = new List<DataContainer>();
 
-			if(displayMode == ManagedPmDisplayMode.PmPulseTrace) {
+			if(displayMode == ManagedPmDisplayMode.PulseTrace) {
 				containers[2] = new List<DataContainer>();
 				containers[3] = new List<DataContainer>();
 				containers[4] = new List<DataContainer>();
@@ -180,18 +180,18 @@ namespace NorviRio.PowerMeter.Data {
 				containers[0].Add(new DataContainer("{RefOffset}", data.Setup.RefOffset(), UnitsEnum.dB));
 
 			if(DataResource.Show(mode, usage, DataResource.Frequency))
-				containers[0].Add(new DataContainer("{Frequency}", data.Setup.Frequency(), UnitsEnum.Hz));
+				containers[0].Add(new DataContainer("{Frequency}", data.Setup.Frequency(), UnitsEnum.Hertz));
 
 			if(DataResource.Show(mode, usage, DataResource.RFAttenuator))
 				containers[1].Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(traceIndex), UnitsEnum.dB));
 
 			if(DataResource.Show(mode, usage, DataResource.CBW))
-				containers[1].Add(new DataContainer("{CBW}", data.Setup.MeasurementSettings.ChannelBandwidth(traceIndex), UnitsEnum.Hz));
+				containers[1].Add(new DataContainer("{CBW}", data.Setup.MeasurementSettings.ChannelBandwidth(traceIndex), UnitsEnum.Hertz));
 
 			// The TrcTime mask for this usage is PulseTrace, so this entry can only appear in
 			// pulse trace mode.
 			if(DataResource.Show(mode, usage, DataResource.TrcTime) && mode == DIM.PulseTrace)
-				containers[1].Add(new DataContainer("{TrcTime}", data.Setup.TrcTime(), UnitsEnum.sec));
+				containers[1].Add(new DataContainer("{TrcTime}", data.Setup.TrcTime(), UnitsEnum.Second));
 
 			// Display Line
 			if(data.Setup.LineSettings.DisplayLineState(traceIndex)) {
@@ -202,7 +202,7 @@ namespace NorviRio.PowerMeter.Data {
 				UnitsEnum displayUnit = userLevelUnit;
 				// On a linear scale the display line is shown as a percentage rather than in the
 				// amplitude unit.
-				if(data.Setup.AmplitudeSettings.ScaleType(traceIndex) == ScaleTypeEnum.LINEAR)
+				if(data.Setup.AmplitudeSettings.ScaleType(traceIndex) == ScaleTypeEnum.Lin)
 					displayUnit = UnitsEnum.Percent;
 
 				LevelConverterWrapper converter = new LevelConverterWrapper(
@@ -221,7 +221,7 @@ namespace NorviRio.PowerMeter.Data {
 			result[0] = containers[0].Count > 0 ? containers[0].ToArray() : null;
 			result[1] = containers[1].Count > 0 ? containers[1].ToArray() : null;
 
-			if(displayMode == ManagedPmDisplayMode.PmPulseTrace) {
+			if(displayMode == ManagedPmDisplayMode.PulseTrace) {
 				result[2] = pulseContainers[0].Length > 0 ? pulseContainers[0] : null;
 				result[3] = pulseContainers[1].Length > 0 ? pulseContainers[1] : null;
 				result[4] = pulseContainers[2].Length > 0 ? pulseContainers[2] : null; ;
@@ -338,7 +338,7 @@ namespace NorviRio.PowerMeter.Data {
 			Instr_SpecWrapper.ChannelTableIndex tableIndex = data.Setup.FrequencySettings.SelectedChannelTableIndex();
 			// The label names whichever table is selected. Any table index other than uplink is
 			// treated as downlink.
-			channelDataName = (tableIndex == Instr_SpecWrapper.ChannelTableIndex.UplinkChannelTable) ? "{ChannelUplink}" : "{ChannelDownlink}";
+			channelDataName = (tableIndex == Instr_SpecWrapper.ChannelTableIndex.Uplink) ? "{ChannelUplink}" : "{ChannelDownlink}";
 			uint chNr = data.Setup.FrequencySettings.SelectedTableChannelNr(0);
 			// The channel text stays empty unless the selected table accepts the channel number. A
 			// valid number gives text like "<band> Ch: 12".
@@ -368,11 +368,11 @@ namespace NorviRio.PowerMeter.Data {
 
 			// PM Operating Mode
 			if(DataResource.Show(mode, usage, DataResource.InstrumentMode))
-				containers.Add(new DataContainer("{InstrumentMode}", displayMode == ManagedPmDisplayMode.PmNone ? EnumHelper.PrivateEnumToTranslatableEnum(data.GetApplicationType()) : EnumHelper.PrivateEnumToTranslatableEnum(displayMode)));
+				containers.Add(new DataContainer("{InstrumentMode}", displayMode == ManagedPmDisplayMode.Unknown ? EnumHelper.PrivateEnumToTranslatableEnum(data.GetApplicationType()) : EnumHelper.PrivateEnumToTranslatableEnum(displayMode)));
 
 			// Model
 			if(DataResource.Show(mode, usage, DataResource.Model))
-				containers.Add(new DataContainer("{Model}", displayMode != ManagedPmDisplayMode.PmNone ? GetApplicationInfo(data) : string.Empty));
+				containers.Add(new DataContainer("{Model}", displayMode != ManagedPmDisplayMode.Unknown ? GetApplicationInfo(data) : string.Empty));
 
 			if(DataResource.Show(mode, usage, DataResource.Uplink))
 				containers.Add(new DataContainer("{Uplink}", uplink));
@@ -384,13 +384,13 @@ namespace NorviRio.PowerMeter.Data {
 				containers.Add(new DataContainer(channelDataName, channel));
 
 			if(DataResource.Show(mode, usage, DataResource.Frequency))
-				containers.Add(new DataContainer("{Frequency}", data.Setup.Frequency(), InstrumentViewInterface.Data.UnitsEnum.Hz));
+				containers.Add(new DataContainer("{Frequency}", data.Setup.Frequency(), InstrumentViewInterface.UnitsEnum.Hertz));
 
 			if(DataResource.Show(mode, usage, DataResource.RefLevel))
-				containers.Add(new DataContainer("{RefLevel}", data.Setup.Reference(), InstrumentViewInterface.Data.UnitsEnum.dBm));
+				containers.Add(new DataContainer("{RefLevel}", data.Setup.Reference(), InstrumentViewInterface.UnitsEnum.dBm));
 
 			if(DataResource.Show(mode, usage, DataResource.RefOffset))
-				containers.Add(new DataContainer("{RefOffset}", data.Setup.RefOffset(), InstrumentViewInterface.Data.UnitsEnum.dB));
+				containers.Add(new DataContainer("{RefOffset}", data.Setup.RefOffset(), InstrumentViewInterface.UnitsEnum.dB));
 
 			if(DataResource.Show(mode, usage, DataResource.TriggerMode))
 				containers.Add(new DataContainer("{TriggerMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.TriggerMode())));
@@ -405,7 +405,7 @@ namespace NorviRio.PowerMeter.Data {
 				containers.Add(new DataContainer("{RFAttenuation}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.AmplitudeSettings.AutoRfAttenuationMode(traceIndex))));
 
 			if(DataResource.Show(mode, usage, DataResource.RFAttenuator))
-				containers.Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(traceIndex), InstrumentViewInterface.Data.UnitsEnum.dB));
+				containers.Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(traceIndex), InstrumentViewInterface.UnitsEnum.dB));
 
 			if(DataResource.Show(mode, usage, DataResource.PreAmplifier)) {
 				if(data.Setup.AmplitudeSettings.PreAmplifierEnabled(traceIndex))
@@ -418,13 +418,13 @@ namespace NorviRio.PowerMeter.Data {
 				containers.Add(new DataContainer("{MeasurementTime}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.MeasurementTime())));
 
 			if(DataResource.Show(mode, usage, DataResource.TrcTime))
-				containers.Add(new DataContainer("{TrcTime}", data.Setup.TrcTime(), UnitsEnum.sec));
+				containers.Add(new DataContainer("{TrcTime}", data.Setup.TrcTime(), UnitsEnum.Second));
 
 			if(DataResource.Show(mode, usage, DataResource.Standard))
 				containers.Add(new DataContainer("{Standard}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.Standard())));
 
 			if(DataResource.Show(mode, usage, DataResource.CBW))
-				containers.Add(new DataContainer("{CBW}", data.Setup.MeasurementSettings.ChannelBandwidth(traceIndex), UnitsEnum.Hz));
+				containers.Add(new DataContainer("{CBW}", data.Setup.MeasurementSettings.ChannelBandwidth(traceIndex), UnitsEnum.Hertz));
 
 			
 			// Each trace owns two limit lines at indexes 2*trace and 2*trace+1, so trace 1 uses
@@ -439,7 +439,7 @@ namespace NorviRio.PowerMeter.Data {
 
 				// The threshold is read at x = 0, which is only meaningful for a straight line, so
 				// other line modes show no threshold.
-				if(DataResource.Show(mode, usage, DataResource.LimitLine0Threshold) && line.GetLimitLineMode() == LimitLineModeEnum.STRAIGHT)
+				if(DataResource.Show(mode, usage, DataResource.LimitLine0Threshold) && line.GetLimitLineMode() == LimitLineModeEnum.Threshold)
 					containers.Add(new DataContainer("{LimitLine1Threshold}", line.GetY(0.0),line.GetYUnit()));
 			}
 
@@ -449,7 +449,7 @@ namespace NorviRio.PowerMeter.Data {
 				if(DataResource.Show(mode, usage, DataResource.LimitLine1))
 					containers.Add(new DataContainer("{LimitLine2}", line.GetLimitLineName() == "" ? "" : String.Format("{0} ({1})", line.GetLimitLineName(), line.GetLimitType().ToString())));
 
-				if(DataResource.Show(mode, usage, DataResource.LimitLine1Threshold) && line.GetLimitLineMode() == LimitLineModeEnum.STRAIGHT)
+				if(DataResource.Show(mode, usage, DataResource.LimitLine1Threshold) && line.GetLimitLineMode() == LimitLineModeEnum.Threshold)
 					containers.Add(new DataContainer("{LimitLine2Threshold}", line.GetY(0.0), line.GetYUnit()));
 			}
 			
@@ -473,9 +473,9 @@ namespace NorviRio.PowerMeter.Data {
 			ListItemUsage usage = ListItemUsage.Sweep;
 			List<DataContainer> containers = new List<DataContainer>();
 
-			if(data.Setup.MeasMode() == ManagedPmMeasMode.PmAverage) {
+			if(data.Setup.MeasMode() == ManagedPmMeasMode.Numeric) {
 				// only forward power for now
-				if(DataResource.Show(mode, usage, DataResource.Power) && data.Setup.MeasMode() == ManagedPmMeasMode.PmAverage ) {
+				if(DataResource.Show(mode, usage, DataResource.Power) && data.Setup.MeasMode() == ManagedPmMeasMode.Numeric ) {
 					// The target unit is chosen before the validity check, so an invalid reading
 					// still reports its unit with a null value.
 					UnitsEnum unit = EnumHelper.PmFwdPowerUnitToCommonUnit(data.Setup.ForwardedPowerUnit());
@@ -493,7 +493,7 @@ namespace NorviRio.PowerMeter.Data {
 						containers.Add(new DataContainer("{Power}", power, unit));
 					}
 					else
-						containers.Add(new DataContainer("{Power}", null, unit));
+						containers.Add(new DataContainer("{Power}", (double?)null, unit));
 
 
 				}
@@ -510,7 +510,7 @@ namespace NorviRio.PowerMeter.Data {
 
 				// The check uses the forward power bar value rather than the converted power shown
 				// above.
-				if(line.IsEnabled() && line.GetLimitLineMode() == LimitLineModeEnum.STRAIGHT)
+				if(line.IsEnabled() && line.GetLimitLineMode() == LimitLineModeEnum.Threshold)
 					result = EnumHelper.PrivateEnumToTranslatableEnum(GetThresholdResult(data.Measurement.GetForwardedPowerBar(),line.GetLimitLine()));
 
 				containers.Add(new DataContainer("{ResultLimitLine1}", result));
@@ -519,14 +519,14 @@ namespace NorviRio.PowerMeter.Data {
 				line = data.Setup.LineSettings.LimitLine(traceIndex * 2 + 1);
 				result = "";
 
-				if(line.IsEnabled() && line.GetLimitLineMode() == LimitLineModeEnum.STRAIGHT)
+				if(line.IsEnabled() && line.GetLimitLineMode() == LimitLineModeEnum.Threshold)
 					result = EnumHelper.PrivateEnumToTranslatableEnum(GetThresholdResult(data.Measurement.GetForwardedPowerBar(),line.GetLimitLine()));
          
 				 containers.Add(new DataContainer("{ResultLimitLine2}", result));
 			}
 
 			else {
-				if(data.Setup.MeasMode() == ManagedPmMeasMode.PmTrace) {
+				if(data.Setup.MeasMode() == ManagedPmMeasMode.Trace) {
 					DataContainer[][] pm = GetPulseTraceData(ref data, mode, usage);
 					foreach(DataContainer[] c in pm) {
 						containers.AddRange(c);
@@ -548,19 +548,19 @@ namespace NorviRio.PowerMeter.Data {
 			// A power exactly on the line passes either way. With a BELOW line at -10, -9.5 fails
 			// and -10 passes. Limit types other than BELOW and ABOVE give UNDEFINED.
 			switch(line.GetLimitType()) {
-				case LimitTypeEnum.BELOW:
+				case LimitTypeEnum.Upper:
 					if(power > line.GetY(0))
-						return ResultEnum.FAILED;
+						return ResultEnum.Fail;
 					break;
-				case LimitTypeEnum.ABOVE:
+				case LimitTypeEnum.Lower:
 					if(power < line.GetY(0))
-						return ResultEnum.FAILED;
+						return ResultEnum.Fail;
 					break;
 				default:
-					return ResultEnum.UNDEFINED;
+					return ResultEnum.Unknown;
 			}
 
-			return ResultEnum.PASSED;
+			return ResultEnum.Pass;
 		}
 
 		/// <summary>

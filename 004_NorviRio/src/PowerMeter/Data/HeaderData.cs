@@ -32,7 +32,7 @@ namespace NorviRio.PowerMeter.Data
         string Header = string.Empty;
 
         ManagedPmDisplayMode displayMode = _data.Setup.DisplayMode();
-        if (displayMode != ManagedPmDisplayMode.Gauge_FWD_RFL)
+        if (displayMode != ManagedPmDisplayMode.Directional)
         {
           Header = string.Format("{0} {1}", EnumHelper.PrivateEnumToTranslatableEnum(displayMode),
                                             DataResource.GetApplicationInfo(_data));

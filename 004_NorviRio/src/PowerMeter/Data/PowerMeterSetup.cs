@@ -39,7 +39,7 @@ namespace NorviRio.PowerMeter.Data
       get
       {
         // Forward power has no percent unit; only the reflected list offers it.
-        return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.W, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.dB};
+        return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.Watt, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.dB};
       }
     }
 
@@ -48,7 +48,7 @@ namespace NorviRio.PowerMeter.Data
       get
       {
         // Percent appears only here, for reflected power.
-        return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.W, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.PERCENT, InstrumentViewInterface.UnitsEnum.dB};
+        return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.Watt, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.Percent, InstrumentViewInterface.UnitsEnum.dB};
       }
     }
   }

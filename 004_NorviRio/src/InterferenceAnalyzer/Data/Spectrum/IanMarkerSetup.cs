@@ -220,9 +220,9 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
     public InstrumentViewInterface.UnitsEnum XUnit {
       get {
         if (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0)
-          return InstrumentViewInterface.UnitsEnum.UNITS_HERTZ;
+          return InstrumentViewInterface.UnitsEnum.Hertz;
         else
-          return InstrumentViewInterface.UnitsEnum.UNITS_SECONDS;
+          return InstrumentViewInterface.UnitsEnum.Second;
       }
     }
 

@@ -34,11 +34,11 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
       get {
         string s = string.Empty;
         switch (_data.Setup.MarkerSettings.MarkerType(_markerNumber)) {
-          case Instr_GenWrapper.MarkerType.MARKER_NORMAL:
+          case Instr_GenWrapper.MarkerType.Main:
             // Labels count from 1, so marker 0 is shown as M1 or D1.
             s = string.Format("M{0}", _markerNumber + 1);
             break;
-          case Instr_GenWrapper.MarkerType.MARKER_DELTA:
+          case Instr_GenWrapper.MarkerType.Delta:
             s = string.Format("D{0}", _markerNumber + 1);
             break;
           default:
@@ -74,13 +74,13 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
 
     bool InstrumentViewInterface.MarkerSetup.iMarker.IsDeltaMarker {
       get {
-        return _data.Setup.MarkerSettings.MarkerType(_markerNumber) == Instr_GenWrapper.MarkerType.MARKER_DELTA;
+        return _data.Setup.MarkerSettings.MarkerType(_markerNumber) == Instr_GenWrapper.MarkerType.Delta;
       }
       set {
         if (value)
-          _data.Setup.MarkerSettings.MarkerType(_markerNumber, Instr_GenWrapper.MarkerType.MARKER_DELTA);
+          _data.Setup.MarkerSettings.MarkerType(_markerNumber, Instr_GenWrapper.MarkerType.Delta);
         else
-          _data.Setup.MarkerSettings.MarkerType(_markerNumber, Instr_GenWrapper.MarkerType.MARKER_NORMAL);
+          _data.Setup.MarkerSettings.MarkerType(_markerNumber, Instr_GenWrapper.MarkerType.Main);
       }
     }
 
@@ -109,40 +109,40 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
     InstrumentViewInterface.SearchRange InstrumentViewInterface.MarkerSetup.iMarker.LimitSearch {
       get {
         switch (_data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber)) {
-          case Instr_SpecWrapper.MarkerSearchRangeType.MARKERSEARCH_OFF:
-            return InstrumentViewInterface.SearchRange.SEARCH_RANGE_OFF;
-          case Instr_SpecWrapper.MarkerSearchRangeType.MARKERSEARCH_RANGE_1:
-            return InstrumentViewInterface.SearchRange.SEARCH_RANGE_1;
-          case Instr_SpecWrapper.MarkerSearchRangeType.MARKERSEARCH_RANGE_2:
-            return InstrumentViewInterface.SearchRange.SEARCH_RANGE_2;
+          case Instr_SpecWrapper.MarkerSearchRangeType.Off:
+            return InstrumentViewInterface.SearchRange.Off;
+          case Instr_SpecWrapper.MarkerSearchRangeType.Range1:
+            return InstrumentViewInterface.SearchRange.Range1;
+          case Instr_SpecWrapper.MarkerSearchRangeType.Range2:
+            return InstrumentViewInterface.SearchRange.Range2;
           default:
-            return InstrumentViewInterface.SearchRange.SEARCH_RANGE_OFF;
+            return InstrumentViewInterface.SearchRange.Off;
         }
       }
       set {
         switch (value) {
-          case InstrumentViewInterface.SearchRange.SEARCH_RANGE_OFF:
-            _data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber, Instr_SpecWrapper.MarkerSearchRangeType.MARKERSEARCH_OFF);
+          case InstrumentViewInterface.SearchRange.Off:
+            _data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber, Instr_SpecWrapper.MarkerSearchRangeType.Off);
             break;
-          case InstrumentViewInterface.SearchRange.SEARCH_RANGE_1:
-            _data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber, Instr_SpecWrapper.MarkerSearchRangeType.MARKERSEARCH_RANGE_1);
+          case InstrumentViewInterface.SearchRange.Range1:
+            _data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber, Instr_SpecWrapper.MarkerSearchRangeType.Range1);
             break;
-          case InstrumentViewInterface.SearchRange.SEARCH_RANGE_2:
-            _data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber, Instr_SpecWrapper.MarkerSearchRangeType.MARKERSEARCH_RANGE_2);
+          case InstrumentViewInterface.SearchRange.Range2:
+            _data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber, Instr_SpecWrapper.MarkerSearchRangeType.Range2);
             break;
           default:
-            _data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber, Instr_SpecWrapper.MarkerSearchRangeType.MARKERSEARCH_OFF);
+            _data.Setup.MarkerSettings.MarkerActiveSearchRange(_markerNumber, Instr_SpecWrapper.MarkerSearchRangeType.Off);
             break;
         }
         // Turning a range on needs no further work if search ranges are already enabled globally.
-        if (value != InstrumentViewInterface.SearchRange.SEARCH_RANGE_OFF)
+        if (value != InstrumentViewInterface.SearchRange.Off)
           if (_data.Setup.MarkerSettings.SearchRangesEnabled())
             return;
 
         // Scans the marker slots; the global flag is set on when any marker uses a range and set
         // off only when none do.
         for (uint m = 0; m < 6; m++)
-          if (_data.Setup.MarkerSettings.MarkerActiveSearchRange(m) != Instr_SpecWrapper.MarkerSearchRangeType.MARKERSEARCH_OFF) {
+          if (_data.Setup.MarkerSettings.MarkerActiveSearchRange(m) != Instr_SpecWrapper.MarkerSearchRangeType.Off) {
             if (!_data.Setup.MarkerSettings.SearchRangesEnabled()) {
               _data.Setup.MarkerSettings.SearchRangesEnabled(true);
               EventHandlers.OnIndicatorsChanged();

@@ -49,16 +49,16 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
         public InstrumentViewInterface.UnitsEnum XUnit {
             get {
                 if (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0.0) {
-                    return InstrumentViewInterface.UnitsEnum.Hz;
+                    return InstrumentViewInterface.UnitsEnum.Hertz;
                 }
-                return InstrumentViewInterface.UnitsEnum.Seconds;
+                return InstrumentViewInterface.UnitsEnum.Second;
             }
         }
 
         public InstrumentViewInterface.UnitsEnum YUnit {
             get {
-                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Linear) {
-                    return InstrumentViewInterface.UnitsEnum.Linar;
+                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin) {
+                    return InstrumentViewInterface.UnitsEnum.Percent;
                 }
 
                 return EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace));
@@ -73,7 +73,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
         public bool YLabelConvertionRequired {
             get {
                 return
-                    YUnit != InstrumentViewInterface.UnitsEnum.Linar &&
+                    YUnit != InstrumentViewInterface.UnitsEnum.Percent &&
                     this.YUnit != EnumHelper.NativeUnitToIface(_data.Trace[_selectedTrace].YSeriesUnit(0));
             }
         }
@@ -131,7 +131,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                 }
 
                 // Without trace math on a log scale the raw series is returned unchanged.
-                if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) == TraceMathModeEnum.Off && scaleType == ScaleTypeEnum.Logarithmic)
+                if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) == TraceMathModeEnum.Off && scaleType == ScaleTypeEnum.Log)
                     return trace;
 
                 // Trace math runs before linear scaling, so the memory subtraction is done on the
@@ -139,7 +139,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                 if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.Off)
                     SaTraceHelper.DoTraceMath(_selectedTrace, traceIsTwoDimensional, _data.Setup.AmplitudeSettings, _data.Setup.TraceSettings, _data.MemoryTrace, ref trace);
 
-                if (scaleType == ScaleTypeEnum.Linear)
+                if (scaleType == ScaleTypeEnum.Lin)
                     SaTraceHelper.DoLinearScale(_selectedTrace, traceIsTwoDimensional, _data.Setup.AmplitudeSettings, ref trace);
 
                 return trace;
@@ -163,7 +163,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                     memoryTrace.Yseries2 = _data.MemoryTrace[_selectedTrace].GetYSeries(1);
                 }
 
-                if (scaleType == ScaleTypeEnum.Linear)
+                if (scaleType == ScaleTypeEnum.Lin)
                     SaTraceHelper.DoLinearScale(_selectedTrace, traceIsTwoDimensional, _data.Setup.AmplitudeSettings, ref memoryTrace);
 
                 return memoryTrace;
@@ -204,40 +204,40 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                 List<Indicator> indicators = new List<Indicator>();
 
                 switch (_data.Setup.MeasurementSettings.MeasurementMode()) {
-                    case SaMeasModeEnum.Chp: {
-                            indicators.Add(new Indicator(IndicatorType.Block, LineOrientation.Vertical,
+                    case SaMeasModeEnum.ChannelPower: {
+                            indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                                 _data.Setup.MeasurementSettings.CHPStartFrequency()));
-                            indicators.Add(new Indicator(IndicatorType.Block, LineOrientation.Vertical,
+                            indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                                 _data.Setup.MeasurementSettings.CHPStopFrequency()));
                             break;
                         }
-                    case SaMeasModeEnum.Obw: {
-                            indicators.Add(new Indicator(IndicatorType.Block, LineOrientation.Vertical,
+                    case SaMeasModeEnum.OccupiedBW: {
+                            indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                                 _data.OccupiedBandwidth.GetStartFreq()));
-                            indicators.Add(new Indicator(IndicatorType.Block, LineOrientation.Vertical,
+                            indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                                 _data.OccupiedBandwidth.GetStopFreq()));
                             break;
                         }
-                    case SaMeasModeEnum.Acp: {
+                    case SaMeasModeEnum.AdjacentChannelPower: {
                             AdjacentChannelPowerWrapper AdjacentChannelPower = _data.AdjChannelPower;
 
                             // Each transmit channel adds a start and stop line; each adjacent
                             // channel index adds four, the lower and upper pair.
                             for (uint txChannelIndex = 0; txChannelIndex < AdjacentChannelPower.GetNrOfTxChannels(); ++txChannelIndex) {
-                                indicators.Add(new Indicator(IndicatorType.Channel, LineOrientation.Vertical,
+                                indicators.Add(new Indicator(IndicatorType.TXChannelIndicatorLine, LineOrientation.Vertical,
                                     AdjacentChannelPower.GetTxChannelStartFreq(txChannelIndex)));
-                                indicators.Add(new Indicator(IndicatorType.Channel, LineOrientation.Vertical,
+                                indicators.Add(new Indicator(IndicatorType.TXChannelIndicatorLine, LineOrientation.Vertical,
                                     AdjacentChannelPower.GetTxChannelStopFreq(txChannelIndex)));
                             }
 
                             for (uint adjChannelIndex = 0; adjChannelIndex < AdjacentChannelPower.GetNrOfAdjChannels(); ++adjChannelIndex) {
-                                indicators.Add(new Indicator(IndicatorType.Adjacent, LineOrientation.Vertical,
+                                indicators.Add(new Indicator(IndicatorType.AjdChannelIndicatorLine, LineOrientation.Vertical,
                                     AdjacentChannelPower.GetLowerAdjChannelStartFreq(adjChannelIndex)));
-                                indicators.Add(new Indicator(IndicatorType.Adjacent, LineOrientation.Vertical,
+                                indicators.Add(new Indicator(IndicatorType.AjdChannelIndicatorLine, LineOrientation.Vertical,
                                     AdjacentChannelPower.GetLowerAdjChannelStopFreq(adjChannelIndex)));
-                                indicators.Add(new Indicator(IndicatorType.Adjacent, LineOrientation.Vertical,
+                                indicators.Add(new Indicator(IndicatorType.AjdChannelIndicatorLine, LineOrientation.Vertical,
                                     AdjacentChannelPower.GetUpperAdjChannelStartFreq(adjChannelIndex)));
-                                indicators.Add(new Indicator(IndicatorType.Adjacent, LineOrientation.Vertical,
+                                indicators.Add(new Indicator(IndicatorType.AjdChannelIndicatorLine, LineOrientation.Vertical,
                                     AdjacentChannelPower.GetUpperAdjChannelStopFreq(adjChannelIndex)));
                             }
 
@@ -247,13 +247,13 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
 
                 //Search ranges
                 if (_data.Setup.MarkerSettings.SearchRangesEnabled()) {
-                    indicators.Add(new Indicator(IndicatorType.SearchRange, LineOrientation.Vertical,
+                    indicators.Add(new Indicator(IndicatorType.SearchRangeIndicatorLine, LineOrientation.Vertical,
                         _data.Setup.MarkerSettings.SearchRange1FrequencyStart()));
-                    indicators.Add(new Indicator(IndicatorType.SearchRange, LineOrientation.Vertical,
+                    indicators.Add(new Indicator(IndicatorType.SearchRangeIndicatorLine, LineOrientation.Vertical,
                         _data.Setup.MarkerSettings.SearchRange1FrequencyStop()));
-                    indicators.Add(new Indicator(IndicatorType.SearchRange, LineOrientation.Vertical,
+                    indicators.Add(new Indicator(IndicatorType.SearchRangeIndicatorLine, LineOrientation.Vertical,
                         _data.Setup.MarkerSettings.SearchRange2FrequencyStart()));
-                    indicators.Add(new Indicator(IndicatorType.SearchRange, LineOrientation.Vertical,
+                    indicators.Add(new Indicator(IndicatorType.SearchRangeIndicatorLine, LineOrientation.Vertical,
                         _data.Setup.MarkerSettings.SearchRange2FrequencyStop()));
                 }
 
@@ -280,9 +280,9 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                     // Only edges the search reports as found are drawn; either side can be
                     // missing.
                     if (rightValid)
-                        indicators.Add(new Indicator(IndicatorType.NoiseBandwidth, LineOrientation.Vertical, frequencyPositionRight));
+                        indicators.Add(new Indicator(IndicatorType.NdBDownIndicatorLine, LineOrientation.Vertical, frequencyPositionRight));
                     if (leftValid)
-                        indicators.Add(new Indicator(IndicatorType.NoiseBandwidth, LineOrientation.Vertical, frequencyPositionLeft));
+                        indicators.Add(new Indicator(IndicatorType.NdBDownIndicatorLine, LineOrientation.Vertical, frequencyPositionLeft));
                 }
 
                 //Trace math line
@@ -294,7 +294,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                     // Position is a percent of the scale range below the reference level: range
                     // 100, position 50, reference 0 gives -50.
                     double lineAmplitudePosition = scaleRange * traceMathPosMode / 100 - scaleRange + referenceLevel;
-                    indicators.Add(new Indicator(IndicatorType.Block, LineOrientation.Horizontal, lineAmplitudePosition));
+                    indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Horizontal, lineAmplitudePosition));
                 }
 
                 return indicators.ToArray();
@@ -315,7 +315,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
 
                     int nofDataPoints = limitLineData.GetNofDataPoints();
                     // On a log scale the stored points are copied as they are.
-                    if (scaleType == ScaleTypeEnum.Logarithmic) {
+                    if (scaleType == ScaleTypeEnum.Log) {
                         limitLines[limitLineIndex] = new LimitLine();
                         limitLines[limitLineIndex].Xseries = new double[nofDataPoints];
                         limitLines[limitLineIndex].Yseries = new double[nofDataPoints];
@@ -325,7 +325,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                         }
                     } else { //Linear scale
                         LevelConverterWrapper levelConverter = new LevelConverterWrapper(
-                            UnitsEnum.dBm, UnitsEnum.Linear,
+                            UnitsEnum.dBm, UnitsEnum.Percent,
                             _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(0),
                             EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(0))));
 

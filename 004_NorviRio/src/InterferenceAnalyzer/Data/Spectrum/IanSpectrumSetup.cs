@@ -23,10 +23,10 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
         /// </summary>
         public List<InstrumentViewInterface.UnitsEnum> UnitsList {
             get { return _data.Setup.AmplitudeSettings.PrimaryTransducer.IsEnabled() ?
-            _data.Setup.AmplitudeSettings.PrimaryTransducer.GetUnit() == UnitsEnum.VoltsPerMeter
-            ? new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.VoltsPerMeter, InstrumentViewInterface.UnitsEnum.MicroVoltsPerMeter, InstrumentViewInterface.UnitsEnum.MilliVoltsPerMeter }
-            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.ampereperMeter, InstrumentViewInterface.UnitsEnum.MicroVoltsPerMeter, InstrumentViewInterface.UnitsEnum.MilliVoltsPerMeter }
-            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.Volts, InstrumentViewInterface.UnitsEnum.MicroVolts, InstrumentViewInterface.UnitsEnum.MilliVolts, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.W };
+            _data.Setup.AmplitudeSettings.PrimaryTransducer.GetUnit() == UnitsEnum.VoltPerMeter
+            ? new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.VoltPerMeter, InstrumentViewInterface.UnitsEnum.dBuVPerMeter }
+            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.dBuAPerMeter, InstrumentViewInterface.UnitsEnum.dBuVPerMeter }
+            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.Volt, InstrumentViewInterface.UnitsEnum.dBuV, InstrumentViewInterface.UnitsEnum.dBmV, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.Watt };
             }
         }
 
@@ -43,14 +43,14 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
         }
 
         public bool LogarithmicScale {
-            get { return _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Logarithmic; }
+            get { return _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Log; }
             // Scale type changes affect axis, trace values, markers, display line and limit lines,
             // so every one of these is told to refresh.
             set {
                 if (value)
-                    _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace, ScaleTypeEnum.Logarithmic);
+                    _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace, ScaleTypeEnum.Log);
                 else
-                    _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace, ScaleTypeEnum.Linear);
+                    _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace, ScaleTypeEnum.Lin);
 
                 EventHandlers.OnAxisChanged();
                 EventHandlers.OnTracesChanged();
@@ -181,11 +181,11 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
         }
 
         public List<InstrumentViewInterface.TraceRangeEnum> TraceRangeList {
-            get { return new List<InstrumentViewInterface.TraceRangeEnum>() { InstrumentViewInterface.TraceRangeEnum._150dB, InstrumentViewInterface.TraceRangeEnum._130dB, InstrumentViewInterface.TraceRangeEnum._120dB, InstrumentViewInterface.TraceRangeEnum._100dB, InstrumentViewInterface.TraceRangeEnum._50dB, InstrumentViewInterface.TraceRangeEnum._30dB, InstrumentViewInterface.TraceRangeEnum._20dB, InstrumentViewInterface.TraceRangeEnum._10dB, InstrumentViewInterface.TraceRangeEnum._5dB, InstrumentViewInterface.TraceRangeEnum._3dB, InstrumentViewInterface.TraceRangeEnum._2dB, InstrumentViewInterface.TraceRangeEnum._1dB, InstrumentViewInterface.TraceRangeEnum.dev }; }
+            get { return new List<InstrumentViewInterface.TraceRangeEnum>() { InstrumentViewInterface.TraceRangeEnum.Range150dB, InstrumentViewInterface.TraceRangeEnum.Range130dB, InstrumentViewInterface.TraceRangeEnum.Range120dB, InstrumentViewInterface.TraceRangeEnum.Range100dB, InstrumentViewInterface.TraceRangeEnum.Range50dB, InstrumentViewInterface.TraceRangeEnum.Range30dB, InstrumentViewInterface.TraceRangeEnum.Range20dB, InstrumentViewInterface.TraceRangeEnum.Range10dB, InstrumentViewInterface.TraceRangeEnum.Range5dB, InstrumentViewInterface.TraceRangeEnum.Range3dB, InstrumentViewInterface.TraceRangeEnum.Range2dB, InstrumentViewInterface.TraceRangeEnum.Range1dB, InstrumentViewInterface.TraceRangeEnum.Linear }; }
         }
 
         public List<InstrumentViewInterface.TraceMathModeEnum> TraceMathList {
-            get { return new List<InstrumentViewInterface.TraceMathModeEnum> { InstrumentViewInterface.TraceMathModeEnum.Off, InstrumentViewInterface.TraceMathModeEnum.DisplayMinusMemory, InstrumentViewInterface.TraceMathModeEnum.DisplayMinusMemory_AddMemory }; }
+            get { return new List<InstrumentViewInterface.TraceMathModeEnum> { InstrumentViewInterface.TraceMathModeEnum.Off, InstrumentViewInterface.TraceMathModeEnum.TraceMinMemory, InstrumentViewInterface.TraceMathModeEnum.MemoryMinTrace }; }
         }
 
         /// <summary>
@@ -194,10 +194,10 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
         public InstrumentViewInterface.TraceMathModeEnum TraceMath {
             get {
                 switch (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace)) {
-                    case TraceMathModeEnum.DisplayMinusMemory:
-                        return InstrumentViewInterface.TraceMathModeEnum.DisplayMinusMemory;
-                    case TraceMathModeEnum.DisplayMinusMemoryDisplay:
-                        return InstrumentViewInterface.TraceMathModeEnum.DisplayMinusMemory_AddMemory;
+                    case TraceMathModeEnum.MeasMinMem:
+                        return InstrumentViewInterface.TraceMathModeEnum.TraceMinMemory;
+                    case TraceMathModeEnum.MemMinMeas:
+                        return InstrumentViewInterface.TraceMathModeEnum.MemoryMinTrace;
                     default:
                         return InstrumentViewInterface.TraceMathModeEnum.Off;
                 }
@@ -207,8 +207,8 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
             set {
                 TraceMathModeEnum mode = TraceMathModeEnum.Off;
                 switch (value) {
-                    case InstrumentViewInterface.TraceMathModeEnum.DisplayMinusMemory_AddMemory: mode = TraceMathModeEnum.DisplayMinusMemoryDisplay; break;
-                    case InstrumentViewInterface.TraceMathModeEnum.DisplayMinusMemory: mode = TraceMathModeEnum.DisplayMinusMemory; break;
+                    case InstrumentViewInterface.TraceMathModeEnum.MemoryMinTrace: mode = TraceMathModeEnum.MemMinMeas; break;
+                    case InstrumentViewInterface.TraceMathModeEnum.TraceMinMemory: mode = TraceMathModeEnum.MeasMinMem; break;
                 }
                 _data.Setup.TraceSettings.TraceMathMode(_selectedTrace, mode);
 

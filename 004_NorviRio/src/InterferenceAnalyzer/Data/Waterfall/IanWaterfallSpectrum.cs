@@ -114,17 +114,17 @@ namespace NorviRio.InterferenceAnalyzer.Data.Waterfall {
       get {
         // A span of zero means a time-domain sweep, so the X axis is then in seconds.
         if (_data.Setup.FrequencySettings.Span(0) != 0)
-          return UnitsEnum.UNITS_HERTZ;
+          return UnitsEnum.Hertz;
         else
-          return UnitsEnum.UNITS_SECONDS;
+          return UnitsEnum.Second;
       }
     }
 
     public UnitsEnum YUnit {
       get {
         // The LGR scale type has no amplitude unit, so the axis is reported unitless.
-        if (_data.Setup.AmplitudeSettings.ScaleType(0) == ScaleTypeEnum.SCALE_LGR)
-          return UnitsEnum.UNITS_NONE;
+        if (_data.Setup.AmplitudeSettings.ScaleType(0) == ScaleTypeEnum.Lin)
+          return UnitsEnum.NoUnit;
         else
           return EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(0));
       }
@@ -134,7 +134,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Waterfall {
       get {
         // Conversion is needed only when the axis shows a real unit that differs from the unit
         // stored in the first trace.
-        return ((YUnit != UnitsEnum.UNITS_NONE) && (YUnit != EnumHelper.NativeUnitToIface(_data.Trace[0].YSeriesUnit(0))));
+        return ((YUnit != UnitsEnum.NoUnit) && (YUnit != EnumHelper.NativeUnitToIface(_data.Trace[0].YSeriesUnit(0))));
       }
     }
 

@@ -79,13 +79,13 @@ namespace NorviRio.PowerMeter.Data.Gauge
     {
       get
       {
-        return EnumHelper.PmFwdPowerUnitToCommonUnit(_data.Setup.ForwardedPowerUnit());
+        return EnumHelper.NativeUnitToIface(EnumHelper.PmFwdPowerUnitToCommonUnit(_data.Setup.ForwardedPowerUnit()));
       }
       set
       {
         // The unit is written to the setup first, because the recalculation below reads it back
         // from the setup.
-        _data.Setup.ForwardedPowerUnit(EnumHelper.CommonUnitToPmFwdPowerUnit(value));
+        _data.Setup.ForwardedPowerUnit(EnumHelper.CommonUnitToPmFwdPowerUnit(EnumHelper.IfaceUnitToNative(value)));
         DetermineCalculation();
         // Listeners rebuild from Content, which creates a fresh container, so this instance's
         // cached values are not what they will see.
@@ -208,11 +208,11 @@ namespace NorviRio.PowerMeter.Data.Gauge
     {
       get
       {
-        return EnumHelper.PmRflPowerUnitToCommonUnit(_data.Setup.ReflectedPowerUnit());
+        return EnumHelper.NativeUnitToIface(EnumHelper.PmRflPowerUnitToCommonUnit(_data.Setup.ReflectedPowerUnit()));
       }
       set
       {
-        _data.Setup.ReflectedPowerUnit(EnumHelper.CommonUnitToPmRflPowerUnit(value));
+        _data.Setup.ReflectedPowerUnit(EnumHelper.CommonUnitToPmRflPowerUnit(EnumHelper.IfaceUnitToNative(value)));
         DetermineCalculation();
         EventHandlers.OnGaugeDataChanged();
       }
@@ -254,13 +254,13 @@ namespace NorviRio.PowerMeter.Data.Gauge
       {
         default:
           return;
-        case PMDisplayMode.Spot:
-        case PMDisplayMode.Trace:
-        case PMDisplayMode.Slot:
-        case PMDisplayMode.Gauge:
+        case PMDisplayMode.Single:
+        case PMDisplayMode.PulseTrace:
+        case PMDisplayMode.PulseNumeric:
+        case PMDisplayMode.ChannelPower:
           CalculatePower();
           break;
-        case PMDisplayMode.Gauge_FWD_RFL:
+        case PMDisplayMode.Directional:
           CalculateFwdRflPower();
           break;
       }

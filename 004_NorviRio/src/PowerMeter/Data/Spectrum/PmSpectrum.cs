@@ -75,7 +75,7 @@ namespace NorviRio.PowerMeter.Data.Spectrum
 
     public InstrumentViewInterface.UnitsEnum XUnit
     {
-      get { return InstrumentViewInterface.UnitsEnum.HZ; }
+      get { return InstrumentViewInterface.UnitsEnum.Hertz; }
     }
 
     public InstrumentViewInterface.UnitsEnum YUnit
@@ -92,7 +92,7 @@ namespace NorviRio.PowerMeter.Data.Spectrum
       {
         // No conversion is needed in LOG scale, or when the display unit already matches the
         // stored series unit.
-        return YUnit != InstrumentViewInterface.UnitsEnum.LOG && YUnit != EnumHelper.NativeUnitToIface(_data.Trace[_selectedTrace].YSeriesUnit(0));
+        return YUnit != InstrumentViewInterface.UnitsEnum.NoUnit && YUnit != EnumHelper.NativeUnitToIface(_data.Trace[_selectedTrace].YSeriesUnit(0));
       }
     }
 
@@ -177,18 +177,18 @@ namespace NorviRio.PowerMeter.Data.Spectrum
         
         // Fast path: with no trace math and a log scale, the raw series is returned without
         // changes.
-        if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) == TraceMathModeEnum.NONE && scaletype == ScaleTypeEnum.Log)
+        if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) == TraceMathModeEnum.Off && scaletype == ScaleTypeEnum.Log)
         {
           return result;
         }
 
-        if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.NONE)
+        if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.Off)
         {
           // Trace math runs before linear scaling, so linear scaling operates on the math result.
           SaTraceHelper.DoTraceMath(_selectedTrace, hasYSeries2, _data.Setup.AmplitudeSettings, _data.Setup.TraceSettings, _data.MemoryTrace, ref result);
         }
 
-        if (scaletype == ScaleTypeEnum.Linear)
+        if (scaletype == ScaleTypeEnum.Lin)
         {
           SaTraceHelper.DoLinearScale(_selectedTrace, hasYSeries2, _data.Setup.AmplitudeSettings, ref result);
         }
