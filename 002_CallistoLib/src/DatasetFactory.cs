@@ -4,6 +4,7 @@ namespace CallistoLib
     using CallistoLib.FullSpectrumMode;
     using CallistoLib.Generic.Data;
     using CallistoLib.PowerMeter;
+    using NorviRio.PowerMeter;
     using InstrumentViewInterface;
     using System;
     using System.Collections.Generic;
@@ -54,19 +55,19 @@ namespace CallistoLib
             {
                 switch (mode)
                 {
-                    case InstrModeEnum.Power_Meter:
+                    case InstrModeEnum.PowerMeter:
                         {
                             var output = PmDatasetWrapper.FromFile(filename);
                             return new iDataset[] { new PmDataset(output) };
                         }
 
-                    case InstrModeEnum.Spec_An_Basic:
+                    case InstrModeEnum.SpectrumAnalyzer:
                         {
                             var output = SaDatasetWrapper.FromFile(filename);
                             return Split(output);
                         }
 
-                    case InstrModeEnum.AnalogModulationAnalyzer:
+                    case InstrModeEnum.AmaAnalyzer:
                         {
                             var output = AmaDatasetWrapper.FromFile(filename);
                             return new iDataset[] { new AmaDataset(output) };
@@ -91,19 +92,19 @@ namespace CallistoLib
             {
                 switch (mode)
                 {
-                    case InstrModeEnum.Power_Meter:
+                    case InstrModeEnum.PowerMeter:
                         {
                             var output = PmDatasetWrapper.FromMemory(data);
                             return new iDataset[] { new PmDataset(output) };
                         }
 
-                    case InstrModeEnum.Spec_An_Basic:
+                    case InstrModeEnum.SpectrumAnalyzer:
                         {
                             var output = SaDatasetWrapper.FromMemory(data);
                             return Split(output);
                         }
 
-                    case InstrModeEnum.AnalogModulationAnalyzer:
+                    case InstrModeEnum.AmaAnalyzer:
                     {
                         var output = AmaDatasetWrapper.FromMemory(data);
                         return new iDataset[] { new AmaDataset(output) };

@@ -76,11 +76,11 @@ namespace CallistoLib
                 // always returns one of the two interface values.
                 switch (_limitLine.GetXScaling())
                 {
-                    case XScalingEnum.XSCALING_LOGARITHMIC:
-                        return InstrumentViewInterface.XScalingEnum.XSCALING_LOGARITHMIC;
-                    case XScalingEnum.XSCALING_LINEAR:
+                    case XScalingEnum.Relative:
+                        return InstrumentViewInterface.XScalingEnum.Relative;
+                    case XScalingEnum.Absolute:
                     default:
-                        return InstrumentViewInterface.XScalingEnum.XSCALING_LINEAR;
+                        return InstrumentViewInterface.XScalingEnum.Absolute;
                 }
             }
             set
@@ -89,12 +89,12 @@ namespace CallistoLib
                 // receives one of the two values it knows.
                 switch (value)
                 {
-                    case InstrumentViewInterface.XScalingEnum.XSCALING_LOGARITHMIC:
-                        _limitLine.SetXScaling(XScalingEnum.XSCALING_LOGARITHMIC);
+                    case InstrumentViewInterface.XScalingEnum.Relative:
+                        _limitLine.SetXScaling(XScalingEnum.Relative);
                         break;
-                    case InstrumentViewInterface.XScalingEnum.XSCALING_LINEAR:
+                    case InstrumentViewInterface.XScalingEnum.Absolute:
                     default:
-                        _limitLine.SetXScaling(XScalingEnum.XSCALING_LINEAR);
+                        _limitLine.SetXScaling(XScalingEnum.Absolute);
                         break;
                 }
             }

@@ -18,7 +18,7 @@ namespace CallistoLib
         /// </summary>
         public uint MaxEntryLength
         {
-            get { return CallistoLib.QuickNameTableWrapper.GetMaxEntryLength(); }
+            get { return QuickNameTableWrapper.GetMaxEntryLength(); }
         }
         /// <summary>
         /// Value should not exceed MaxEntryLength; this layer does no check of its own.

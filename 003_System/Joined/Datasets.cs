@@ -60,7 +60,15 @@ public unsafe partial class AmaDatasetWrapper
     }
     public static AmaDatasetWrapper FromFile(string filename) { return FromMemory(File.ReadAllBytes(filename)); }
     public byte[] ToMemory() { return Datasets.ToBytes(pUnmanAmaDataset); }
-    public void SaveToFile(string filename) { File.WriteAllBytes(filename, ToMemory()); }
+
+    /// <summary>Writes the dataset; false if the file cannot be written.</summary>
+    public bool SaveToFile(string filename)
+    {
+        try { File.WriteAllBytes(filename, ToMemory()); }
+        catch (IOException) { return false; }
+        catch (System.UnauthorizedAccessException) { return false; }
+        return true;
+    }
 
     void dil()
     {

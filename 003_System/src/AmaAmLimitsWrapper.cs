@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.InteropServices;
 
-public class AmaAmLimitsWrapper : IDisposable
+public partial class AmaAmLimitsWrapper : IDisposable
 {
     private unsafe Sys.SA.AmaAmLimits* pData;
 

@@ -1,6 +1,6 @@
 using System;
 
-public class AmaAmResultsDOBWrapper : IDisposable
+public partial class AmaAmResultsDOBWrapper : IDisposable
 {
     private unsafe Sys.SA.AmaAmResultsDOB* refAmaAmDob;
 

@@ -2,7 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Runtime.InteropServices;
 
-public class AmaFmResultsDOBWrapper : System.IDisposable
+public partial class AmaFmResultsDOBWrapper : System.IDisposable
 {
     public unsafe AmaFmResultsDOBWrapper(Sys.SA.AmaFmResultsDOB* amaFmDob)
     {
@@ -30,7 +30,7 @@ public class AmaFmResultsDOBWrapper : System.IDisposable
     }
 }
 
-public class AmaFmLimitsWrapper : System.IDisposable
+public partial class AmaFmLimitsWrapper : System.IDisposable
 {
     public unsafe AmaFmLimitsWrapper()
     {

@@ -25,6 +25,7 @@
 //                     with content of another size is rejected (InvalidDataException).
 //
 //   So "DATASET FSH4 SpectrumAnalyzer\n" alone is a valid analyser dataset file.
+//   The modulation analyser's result objects and settings are laid out as Ama.cs describes.
 //
 // Timestamp: six ints at bytes 152..172 of the dataset block (C tm fields: year since 1900,
 // month 0..11, day, hour, minute, second). Dirty flag: byte 108 of the dirty object. Channel and
@@ -209,6 +210,7 @@ namespace NativeCore
             for (uint i = 0; i < 4; i++) SpectrumAnalyzer.Native.LimitLineSetting_Clear(
                 SpectrumAnalyzer.Native.SaLineSettings_Get_LimitLine((Osl.SA.SaLineSettings*)(setup + SetupLayout.Line), i));
             SpectrumAnalyzer.Native.LimitLineSetting_Clear(Osl.eDIF.cbx((Osl.SA.SaSpurEmSettings*)(setup + SetupLayout.SpurEm)));
+            if (kind == DatasetLayout.AmaAnalyzer) AmaResults.Init(ds + l.AmaAm, ds + l.AmaFm);
             return ds;
         }
 

@@ -26,7 +26,7 @@ namespace CallistoLib.AnalogModulationAnalyzer
 
             // Views are only created for the Ama mode; otherwise the pool stays empty and
             // GetObject returns the default of T.
-            if (_data.GetApplicationType() == InstrModeEnum.Ama)
+            if (_data.GetApplicationType() == InstrModeEnum.AmaAnalyzer)
             {
                 objectPool.Add(new AmaSpectrum(ref _data));
 
@@ -90,7 +90,7 @@ namespace CallistoLib.AnalogModulationAnalyzer
 
         public string GetModeString()
         {
-            return InstrModeEnum.Ama.ToString();
+            return InstrModeEnum.AmaAnalyzer.ToString();
         }
 
 

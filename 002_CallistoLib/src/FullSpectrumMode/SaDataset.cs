@@ -26,20 +26,20 @@ namespace CallistoLib.FullSpectrumMode {
 
             // For any other application type the pool stays empty and setupType stays null, so
             // GetObject returns the default value and Has returns false.
-            if (_data.GetApplicationType() == CallistoLib.InstrModeEnum.Comp_InstrMode_SA) {
+            if (_data.GetApplicationType() == InstrModeEnum.SpectrumAnalyzer) {
 
                 setupType = typeof(InstrumentViewInterface.Setup.iSpectrumSetup);
 
                 // Each view gets the same wrapper reference and reads from it live, so changes
                 // through one view are seen by the others.
-                objectPool.Add(new CallistoLib.FullSpectrumMode.Data.Spectrum.FsmSpectrum(ref _data));
-                objectPool.Add(new CallistoLib.FullSpectrumMode.Data.Spectrum.FsmSpectrumSetup(ref _data));
+                objectPool.Add(new NorviRio.FullSpectrumMode.Data.Spectrum.FsmSpectrum(ref _data));
+                objectPool.Add(new NorviRio.FullSpectrumMode.Data.Spectrum.FsmSpectrumSetup(ref _data));
                 objectPool.Add(new CallistoLib.FullSpectrumMode.Data.Spectrum.MarkerSetup(ref _data));
-                objectPool.Add(new CallistoLib.FullSpectrumMode.Data.HeaderData(ref _data));
-                objectPool.Add(new CallistoLib.FullSpectrumMode.Data.MeasurementSetupData(ref _data));
-                objectPool.Add(new CallistoLib.FullSpectrumMode.Data.MeasurementResultData(ref _data));
-                objectPool.Add(new CallistoLib.FullSpectrumMode.Data.MarkerData(ref _data));
-                objectPool.Add(new CallistoLib.FullSpectrumMode.Data.CSVData(ref _data));
+                objectPool.Add(new NorviRio.FullSpectrumMode.Data.HeaderData(ref _data));
+                objectPool.Add(new NorviRio.FullSpectrumMode.Data.MeasurementSetupData(ref _data));
+                objectPool.Add(new NorviRio.FullSpectrumMode.Data.MeasurementResultData(ref _data));
+                objectPool.Add(new NorviRio.FullSpectrumMode.Data.MarkerData(ref _data));
+                objectPool.Add(new NorviRio.FullSpectrumMode.Data.CSVData(ref _data));
                 objectPool.Add(new CallistoLib.Generic.Data.SystemApplicationData(_data.GetSystemApplicationDataWrapper()));
             }
         }
@@ -81,7 +81,7 @@ namespace CallistoLib.FullSpectrumMode {
 
         public string GetModeString() {
             // Always reports the SA mode, whatever application type the wrapped data has.
-            return CallistoLib.InstrModeEnum.Comp_InstrMode_SA.ToString();
+            return InstrModeEnum.SpectrumAnalyzer.ToString();
         }
 
         public bool DirtyFlag() {

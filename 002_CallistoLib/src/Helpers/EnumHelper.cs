@@ -43,7 +43,7 @@ namespace CallistoLib.Helpers
 
     public static InstrumentViewInterface.UnitsEnum NativeUnitToIface(UnitsEnum native)
     {
-      InstrumentViewInterface.UnitsEnum retval = InstrumentViewInterface.UnitsEnum.Unknown;
+      InstrumentViewInterface.UnitsEnum retval = InstrumentViewInterface.UnitsEnum.UnknownUnit;
 
       // The cast below is only valid because both enumerations share numeric values from 0 to
       // LastCommonUnit. For example, native 5 becomes interface 5, while 29 or any negative value
@@ -58,7 +58,7 @@ namespace CallistoLib.Helpers
 
     public static UnitsEnum IfaceUnitToNative(InstrumentViewInterface.UnitsEnum iface)
     {
-      UnitsEnum retval = UnitsEnum.InvalidUnits;
+      UnitsEnum retval = UnitsEnum.UnknownUnit;
 
       // The same shared range applies in this direction. Interface values outside
       // 0..LastCommonUnit map to InvalidUnits rather than to a neighbouring unit.
@@ -77,15 +77,9 @@ namespace CallistoLib.Helpers
     {
           switch (iface)
           {
-            case InstrumentViewInterface.UnitsEnum.Units_dB: return AmptUnitEnum.AmptUnit_dB;
-            case InstrumentViewInterface.UnitsEnum.Units_Counts: return AmptUnitEnum.AmptUnit_Point;
-            case InstrumentViewInterface.UnitsEnum.Units_Seconds: return AmptUnitEnum.AmptUnit_Second;
-            case InstrumentViewInterface.UnitsEnum.Units_Degrees: return AmptUnitEnum.AmptUnit_Degree;
-            case InstrumentViewInterface.UnitsEnum.Units_dBm: return AmptUnitEnum.AmptUnit_dBm;
-            case InstrumentViewInterface.UnitsEnum.Units_dBuV: return AmptUnitEnum.AmptUnit_dBuV;
-            case InstrumentViewInterface.UnitsEnum.Units_dBuVd: return AmptUnitEnum.AmptUnit_dBuVd;
-            case InstrumentViewInterface.UnitsEnum.Units_dBuVm: return AmptUnitEnum.AmptUnit_dBuVm;
-            case InstrumentViewInterface.UnitsEnum.Units_dBW: return AmptUnitEnum.AmptUnit_dBW;
+            case InstrumentViewInterface.UnitsEnum.dBm: return AmptUnitEnum.dBm;
+            case InstrumentViewInterface.UnitsEnum.dBuV: return AmptUnitEnum.dBuV;
+            case InstrumentViewInterface.UnitsEnum.dBuVPerMeter: return AmptUnitEnum.dBuV_m;
             default:
               throw new NotImplementedException("IfaceAmptUnitToNative");
           }
@@ -99,15 +93,9 @@ namespace CallistoLib.Helpers
     {
       switch (native)
       {
-        case AmptUnitEnum.AmptUnit_dB: return InstrumentViewInterface.UnitsEnum.Units_dB;
-        case AmptUnitEnum.AmptUnit_Point: return InstrumentViewInterface.UnitsEnum.Units_Counts;
-        case AmptUnitEnum.AmptUnit_Second: return InstrumentViewInterface.UnitsEnum.Units_Seconds;
-        case AmptUnitEnum.AmptUnit_Degree: return InstrumentViewInterface.UnitsEnum.Units_Degrees;
-        case AmptUnitEnum.AmptUnit_dBm: return InstrumentViewInterface.UnitsEnum.Units_dBm;
-        case AmptUnitEnum.AmptUnit_dBuV: return InstrumentViewInterface.UnitsEnum.Units_dBuV;
-        case AmptUnitEnum.AmptUnit_dBuVd: return InstrumentViewInterface.UnitsEnum.Units_dBuVd;
-        case AmptUnitEnum.AmptUnit_dBuVm: return InstrumentViewInterface.UnitsEnum.Units_dBuVm;
-        case AmptUnitEnum.AmptUnit_dBW: return InstrumentViewInterface.UnitsEnum.Units_dBW;
+        case AmptUnitEnum.dBm: return InstrumentViewInterface.UnitsEnum.dBm;
+        case AmptUnitEnum.dBuV: return InstrumentViewInterface.UnitsEnum.dBuV;
+        case AmptUnitEnum.dBuV_m: return InstrumentViewInterface.UnitsEnum.dBuVPerMeter;
         default:
           throw new NotImplementedException("NativeAmpUnitToIface");
       }
@@ -121,15 +109,13 @@ namespace CallistoLib.Helpers
     {
       switch(det)
       {
-          case TraceDetectorEnum.SANALOG_TRACDET_NORMAL: return InstrumentViewInterface.TraceDetectorEnum.Normal;
-          case TraceDetectorEnum.SANALOG_TRACDET_POSITIVE: return InstrumentViewInterface.TraceDetectorEnum.Positive;
-          case TraceDetectorEnum.SANALOG_TRACDET_RMS: return InstrumentViewInterface.TraceDetectorEnum.Rms;
-          case TraceDetectorEnum.SANALOG_TRACDET_SAMPLE: return InstrumentViewInterface.TraceDetectorEnum.Sample;
-          case TraceDetectorEnum.SANALOG_TRACDET_EMINUSAVG: return InstrumentViewInterface.TraceDetectorEnum.EMinusAvg;
-          case TraceDetectorEnum.SANALOG_TRACDET_P4: return InstrumentViewInterface.TraceDetectorEnum.P4;
-          case TraceDetectorEnum.SANALOG_TRACDET_CISPR_AVG: return InstrumentViewInterface.TraceDetectorEnum.CisprAvg; 
+          case TraceDetectorEnum.AutoPeak: return InstrumentViewInterface.TraceDetectorEnum.AutoPeak;
+          case TraceDetectorEnum.MaxPeak: return InstrumentViewInterface.TraceDetectorEnum.MaxPeak;
+          case TraceDetectorEnum.RMS: return InstrumentViewInterface.TraceDetectorEnum.RMS;
+          case TraceDetectorEnum.Sample: return InstrumentViewInterface.TraceDetectorEnum.Sample;
+          case TraceDetectorEnum.Average: return InstrumentViewInterface.TraceDetectorEnum.Average;
       }
-      return InstrumentViewInterface.TraceDetectorEnum.Normal;
+      return InstrumentViewInterface.TraceDetectorEnum.AutoPeak;
     }
 
     /// <summary>
@@ -139,15 +125,13 @@ namespace CallistoLib.Helpers
     {
       switch(det)
       {
-        case InstrumentViewInterface.TraceDetectorEnum.Normal:return TraceDetectorEnum.SANALOG_TRACDET_NORMAL;
-        case InstrumentViewInterface.TraceDetectorEnum.Positive:return TraceDetectorEnum.SANALOG_TRACDET_POSITIVE;
-        case InstrumentViewInterface.TraceDetectorEnum.Rms:return TraceDetectorEnum.SANALOG_TRACDET_RMS;
-        case InstrumentViewInterface.TraceDetectorEnum.Sample:return TraceDetectorEnum.SANALOG_TRACDET_SAMPLE;
-        case InstrumentViewInterface.TraceDetectorEnum.EMinusAvg:return TraceDetectorEnum.SANALOG_TRACDET_EMINUSAVG;
-        case InstrumentViewInterface.TraceDetectorEnum.P4:return TraceDetectorEnum.SANALOG_TRACDET_P4;
-        case InstrumentViewInterface.TraceDetectorEnum.CisprAvg: return TraceDetectorEnum.SANALOG_TRACDET_CISPR_AVG; 
+        case InstrumentViewInterface.TraceDetectorEnum.AutoPeak:return TraceDetectorEnum.AutoPeak;
+        case InstrumentViewInterface.TraceDetectorEnum.MaxPeak:return TraceDetectorEnum.MaxPeak;
+        case InstrumentViewInterface.TraceDetectorEnum.RMS:return TraceDetectorEnum.RMS;
+        case InstrumentViewInterface.TraceDetectorEnum.Sample:return TraceDetectorEnum.Sample;
+        case InstrumentViewInterface.TraceDetectorEnum.Average:return TraceDetectorEnum.Average;
       }
-      return TraceDetectorEnum.SANALOG_TRACDET_NORMAL;
+      return TraceDetectorEnum.AutoPeak;
     }
 
     /// <summary>
@@ -158,12 +142,12 @@ namespace CallistoLib.Helpers
     {
       switch (pfe)
       {
-        case PassFailEnum.PM_RESULT_PASS: return InstrumentViewInterface.PassFailEnum.ResultPass;
-        case PassFailEnum.PM_RESULT_FAIL: return InstrumentViewInterface.PassFailEnum.ResultFail;
+        case PassFailEnum.Pass: return InstrumentViewInterface.PassFailEnum.Pass;
+        case PassFailEnum.Fail: return InstrumentViewInterface.PassFailEnum.Fail;
         // We should flag this as not tested yet.
-        case PassFailEnum.PM_RESULT_UNTESTED: return InstrumentViewInterface.PassFailEnum.ResultUntested ;
+        case PassFailEnum.Unknown: return InstrumentViewInterface.PassFailEnum.Unknown ;
       }
-      return InstrumentViewInterface.PassFailEnum.ResultUntested;
+      return InstrumentViewInterface.PassFailEnum.Unknown;
     }
 
     /// <summary>
@@ -174,11 +158,11 @@ namespace CallistoLib.Helpers
     {
         switch (unit)
         {
-            case ManagedPmFwdPowerUnit.ManagedPmFwdPowerUnit_dB: return UnitsEnum.Units_dB;
-            case ManagedPmFwdPowerUnit.ManagedPmFwdPowerUnit_dBm: return UnitsEnum.Units_dBm;
-            case ManagedPmFwdPowerUnit.ManagedPmFwdPowerUnit_Watt: return UnitsEnum.Units_Watts;
+            case ManagedPmFwdPowerUnit.Power_dB: return UnitsEnum.dB;
+            case ManagedPmFwdPowerUnit.Power_dBm: return UnitsEnum.dBm;
+            case ManagedPmFwdPowerUnit.Power_Watt: return UnitsEnum.Watt;
         }
-        return UnitsEnum.UnknownUnits;
+        return UnitsEnum.UnknownUnit;
     }
 
     /// <summary>
@@ -188,11 +172,11 @@ namespace CallistoLib.Helpers
     {
         switch (unit)
         {
-            case UnitsEnum.Units_dB: return ManagedPmFwdPowerUnit.ManagedPmFwdPowerUnit_dB;
-            case UnitsEnum.Units_dBm: return ManagedPmFwdPowerUnit.ManagedPmFwdPowerUnit_dBm;
-            case UnitsEnum.Units_Watts: return ManagedPmFwdPowerUnit.ManagedPmFwdPowerUnit_Watt;
+            case UnitsEnum.dB: return ManagedPmFwdPowerUnit.Power_dB;
+            case UnitsEnum.dBm: return ManagedPmFwdPowerUnit.Power_dBm;
+            case UnitsEnum.Watt: return ManagedPmFwdPowerUnit.Power_Watt;
         }
-        return ManagedPmFwdPowerUnit.ManagedPmFwdPowerUnit_Unknown;
+        return ManagedPmFwdPowerUnit.Max;
     }
 
     /// <summary>
@@ -202,12 +186,12 @@ namespace CallistoLib.Helpers
     {
         switch (unit)
         {
-            case ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_dB: return UnitsEnum.Units_dB;
-            case ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_dBm: return UnitsEnum.Units_dBm;
-            case ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_Watt: return UnitsEnum.Units_Watts;
-            case ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_VSWR : return UnitsEnum.Units_VSWR;
+            case ManagedPmRflPowerUnit.ReturnLoss_dB: return UnitsEnum.dB;
+            case ManagedPmRflPowerUnit.Power_dBm: return UnitsEnum.dBm;
+            case ManagedPmRflPowerUnit.Power_Watt: return UnitsEnum.Watt;
+            case ManagedPmRflPowerUnit.VSWR : return UnitsEnum.VSWR;
         }
-        return UnitsEnum.UnknownUnits;
+        return UnitsEnum.UnknownUnit;
     }
 
     /// <summary>
@@ -217,12 +201,12 @@ namespace CallistoLib.Helpers
     {
         switch (unit)
         {
-            case UnitsEnum.Units_dB: return ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_dB;
-            case UnitsEnum.Units_dBm: return ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_dBm;
-            case UnitsEnum.Units_Watts: return ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_Watt;
-            case UnitsEnum.Units_VSWR : return ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_VSWR;
+            case UnitsEnum.dB: return ManagedPmRflPowerUnit.ReturnLoss_dB;
+            case UnitsEnum.dBm: return ManagedPmRflPowerUnit.Power_dBm;
+            case UnitsEnum.Watt: return ManagedPmRflPowerUnit.Power_Watt;
+            case UnitsEnum.VSWR : return ManagedPmRflPowerUnit.VSWR;
         }
-        return ManagedPmRflPowerUnit.ManagedPmRflPowerUnit_Unknown;
+        return ManagedPmRflPowerUnit.Max;
     }
 
     /// <summary>
@@ -232,13 +216,8 @@ namespace CallistoLib.Helpers
     {
         switch (mpd)
         {
-            case ManagedPmDisplayMode.ManagedPmDisplayMode_Zero: return PMDisplayMode.Zero;
-            case ManagedPmDisplayMode.ManagedPmDisplayMode_Combine: return PMDisplayMode.Combine;
-            case ManagedPmDisplayMode.ManagedPmDisplayMode_Multi: return PMDisplayMode.MultiTrace;
-            case ManagedPmDisplayMode.ManagedPmDisplayMode_ExceedChan: return PMDisplayMode.ChannelExceed;
-            case ManagedPmDisplayMode.ManagedPmDisplayMode_ExceedLine: return PMDisplayMode.LimitlineExceed;
-            case ManagedPmDisplayMode.ManagedPmDisplayMode_ExceedBoth: return PMDisplayMode.Both;
-            default: return PMDisplayMode.Zero;
+            case ManagedPmDisplayMode.Unknown: return PMDisplayMode.Unknown;
+            default: return PMDisplayMode.Unknown;
         }
     }
 
@@ -250,13 +229,8 @@ namespace CallistoLib.Helpers
     {
         switch (pdm)
         {
-            case PMDisplayMode.Zero: return ManagedPmDisplayMode.ManagedPmDisplayMode_Zero;
-            case PMDisplayMode.Combine: return ManagedPmDisplayMode.ManagedPmDisplayMode_Combine;
-            case PMDisplayMode.MultiTrace: return ManagedPmDisplayMode.ManagedPmDisplayMode_Multi;
-            case PMDisplayMode.ChannelExceed: return ManagedPmDisplayMode.ManagedPmDisplayMode_ExceedChan;
-            case PMDisplayMode.LimitlineExceed: return ManagedPmDisplayMode.ManagedPmDisplayMode_ExceedLine;
-            case PMDisplayMode.Both: return ManagedPmDisplayMode.ManagedPmDisplayMode_ExceedBoth;
-            default: return ManagedPmDisplayMode.ManagedPmDisplayMode_Zero;
+            case PMDisplayMode.Unknown: return ManagedPmDisplayMode.Unknown;
+            default: return ManagedPmDisplayMode.Unknown;
         }
     }
 
@@ -268,10 +242,8 @@ namespace CallistoLib.Helpers
     {
         switch (mpm)
         {
-            case ManagedPmMeasMode.ManagedPmMeasMode_Forward: return PmMeasMode.Forward;
-            case ManagedPmMeasMode.ManagedPmMeasMode_Reverse: return PmMeasMode.Reflected;
         }
-        return PmMeasMode.Unknown;
+        return PmMeasMode.Max;
     }
 
     /// <summary>
@@ -281,10 +253,8 @@ namespace CallistoLib.Helpers
     {
         switch (fmm)
         {
-            case ManagedPmFwdMeasMode.ManagedPmFwdMeasMode_CW: return PmFwdMeasMode.CW;
-            case ManagedPmFwdMeasMode.ManagedPmFwdMeasMode_Mod: return PmFwdMeasMode.Mod;
         }
-        return PmFwdMeasMode.Unknown;
+        return PmFwdMeasMode.Max;
     }
 
     /// <summary>
@@ -296,29 +266,11 @@ namespace CallistoLib.Helpers
     {
         switch (type)
         {
-            case ManagedCalibrationType.ManagedCalibrationType_Invalid: return InstrumentViewInterface.CalibrationType.None;
-            case ManagedCalibrationType.ManagedCalibrationType_Forward: return InstrumentViewInterface.CalibrationType.Power_FwdHeadCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_FwdHead: return InstrumentViewInterface.CalibrationType.Power_FwdHeadCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_FwdSensor: return InstrumentViewInterface.CalibrationType.Power_FwdSensorCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_Reverse: return InstrumentViewInterface.CalibrationType.Power_RevHeadCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_RevHead: return InstrumentViewInterface.CalibrationType.Power_RevHeadCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_RevSensor: return InstrumentViewInterface.CalibrationType.Power_RevSensorCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_Phase: return InstrumentViewInterface.CalibrationType.Phase_LineCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_PhaseLine: return InstrumentViewInterface.CalibrationType.Phase_LineCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_OpenPhase: return InstrumentViewInterface.CalibrationType.Phase_OpenCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_ShortPhase: return InstrumentViewInterface.CalibrationType.Phase_CloseCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_LoadPhase: return InstrumentViewInterface.CalibrationType.Phase_LoadCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_ThruPhase: return InstrumentViewInterface.CalibrationType.Phase_ThruCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_Cable: return InstrumentViewInterface.CalibrationType.Cable_SCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_CableS: return InstrumentViewInterface.CalibrationType.Cable_SCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_CableL: return InstrumentViewInterface.CalibrationType.Cable_LCalibration;
-            case ManagedCalibrationType.ManagedCalibrationType_Reflect: return InstrumentViewInterface.CalibrationType.Reflection_Calibration;
-            case ManagedCalibrationType.ManagedCalibrationType_ReflectSO: return InstrumentViewInterface.CalibrationType.Reflection_Calibration;
-            case ManagedCalibrationType.ManagedCalibrationType_ReflectLine: return InstrumentViewInterface.CalibrationType.Reflection_Calibration;
+            case ManagedCalibrationType.None: return InstrumentViewInterface.CalibrationType.Factory;
         }
         // Any native kind not listed, including ones added later, is reported as None rather than
         // raising an error.
-        return InstrumentViewInterface.CalibrationType.None;
+        return InstrumentViewInterface.CalibrationType.Factory;
     }
 
     /// <summary>
@@ -330,34 +282,10 @@ namespace CallistoLib.Helpers
     {
         switch (type)
         {
-            case InstrumentViewInterface.CalibrationType.None: return ManagedCalibrationType.ManagedCalibrationType_Invalid;
-            case InstrumentViewInterface.CalibrationType.Power_FwdHeadCalibration: return ManagedCalibrationType.ManagedCalibrationType_FwdHead;
-            case InstrumentViewInterface.CalibrationType.Power_FwdSensorCalibration: return ManagedCalibrationType.ManagedCalibrationType_FwdSensor;
-            case InstrumentViewInterface.CalibrationType.Power_FwdCalibration: return ManagedCalibrationType.ManagedCalibrationType_Forward;
-            case InstrumentViewInterface.CalibrationType.Power_FwdZeroCalibration: return ManagedCalibrationType.ManagedCalibrationType_Forward;
-            case InstrumentViewInterface.CalibrationType.Power_RevHeadCalibration: return ManagedCalibrationType.ManagedCalibrationType_RevHead;
-            case InstrumentViewInterface.CalibrationType.Power_RevSensorCalibration: return ManagedCalibrationType.ManagedCalibrationType_RevSensor;
-            case InstrumentViewInterface.CalibrationType.Power_RevCalibration: return ManagedCalibrationType.ManagedCalibrationType_Reverse;
-            case InstrumentViewInterface.CalibrationType.Power_RevZeroCalibration: return ManagedCalibrationType.ManagedCalibrationType_Reverse;
-            case InstrumentViewInterface.CalibrationType.Phase_Calibration: return ManagedCalibrationType.ManagedCalibrationType_Phase;
-            case InstrumentViewInterface.CalibrationType.Phase_ZeroCalibration: return ManagedCalibrationType.ManagedCalibrationType_Phase;
-            case InstrumentViewInterface.CalibrationType.Phase_LineCalibration: return ManagedCalibrationType.ManagedCalibrationType_PhaseLine;
-            case InstrumentViewInterface.CalibrationType.Phase_OpenCalibration: return ManagedCalibrationType.ManagedCalibrationType_OpenPhase;
-            case InstrumentViewInterface.CalibrationType.Phase_CloseCalibration: return ManagedCalibrationType.ManagedCalibrationType_ShortPhase;
-            case InstrumentViewInterface.CalibrationType.Phase_LoadCalibration: return ManagedCalibrationType.ManagedCalibrationType_LoadPhase;
-            case InstrumentViewInterface.CalibrationType.Phase_ThruCalibration: return ManagedCalibrationType.ManagedCalibrationType_ThruPhase;
-            case InstrumentViewInterface.CalibrationType.Cable_SCalibration: return ManagedCalibrationType.ManagedCalibrationType_CableS;
-            case InstrumentViewInterface.CalibrationType.Cable_OpenCalibration: return ManagedCalibrationType.ManagedCalibrationType_Cable;
-            case InstrumentViewInterface.CalibrationType.Cable_CloseCalibration: return ManagedCalibrationType.ManagedCalibrationType_Cable;
-            case InstrumentViewInterface.CalibrationType.Cable_LCalibration: return ManagedCalibrationType.ManagedCalibrationType_CableS;
-            case InstrumentViewInterface.CalibrationType.Reflection_Calibration: return ManagedCalibrationType.ManagedCalibrationType_Reflect;
-            case InstrumentViewInterface.CalibrationType.Reflection_OpenCalibration: return ManagedCalibrationType.ManagedCalibrationType_ReflectLine;
-            case InstrumentViewInterface.CalibrationType.Reflection_CloseCalibration: return ManagedCalibrationType.ManagedCalibrationType_ReflectLine;
-            case InstrumentViewInterface.CalibrationType.Reflection_Open2Calibration: return ManagedCalibrationType.ManagedCalibrationType_ReflectSO;
-            case InstrumentViewInterface.CalibrationType.Reflection_Close2Calibration: return ManagedCalibrationType.ManagedCalibrationType_ReflectSO;
+            case InstrumentViewInterface.CalibrationType.Factory: return ManagedCalibrationType.None;
         }
         // Unlisted interface kinds become Invalid, the same value that None maps to.
-        return ManagedCalibrationType.ManagedCalibrationType_Invalid;
+        return ManagedCalibrationType.None;
     }
 
     /// <summary>
@@ -367,11 +295,8 @@ namespace CallistoLib.Helpers
     {
         switch (mode)
         {
-            case Instr_GenWrapper.Bnc1Mode.Trigger: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Trigger;
-            case Instr_GenWrapper.Bnc1Mode.Gate: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Gate;
-            case Instr_GenWrapper.Bnc1Mode.Fault: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Fault;
-            case Instr_GenWrapper.Bnc1Mode.TxRxSwitch: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.TxRxSwitch;
-            default: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Fault;
+            case Instr_GenWrapper.Bnc1Mode.ExtTrigg: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_EXT_TRIG;
+            default: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_EXT_TRIG;
         }
     }
 
@@ -382,11 +307,8 @@ namespace CallistoLib.Helpers
     {
         switch (mode)
         {
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Trigger: return Instr_GenWrapper.Bnc1Mode.Trigger;
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Gate: return Instr_GenWrapper.Bnc1Mode.Gate;
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.Fault: return Instr_GenWrapper.Bnc1Mode.Fault;
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.TxRxSwitch: return Instr_GenWrapper.Bnc1Mode.TxRxSwitch;
-            default: return Instr_GenWrapper.Bnc1Mode.Fault;
+            case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc1Mode.BNC1MODE_EXT_TRIG: return Instr_GenWrapper.Bnc1Mode.ExtTrigg;
+            default: return Instr_GenWrapper.Bnc1Mode.ExtTrigg;
         }
     }
 
@@ -397,10 +319,7 @@ namespace CallistoLib.Helpers
     {
         switch (mode)
         {
-            case Instr_GenWrapper.Bnc2Mode.Trigger: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Trigger;
-            case Instr_GenWrapper.Bnc2Mode.Gate: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Gate;
-            case Instr_GenWrapper.Bnc2Mode.Fault: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Fault;
-            default: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Gate;
+            default: return InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.BNC2MODE_IF3;
         }
     }
 
@@ -411,10 +330,7 @@ namespace CallistoLib.Helpers
     {
         switch (mode)
         {
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Trigger: return Instr_GenWrapper.Bnc2Mode.Trigger;
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Gate: return Instr_GenWrapper.Bnc2Mode.Gate;
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.Bnc2Mode.Fault: return Instr_GenWrapper.Bnc2Mode.Fault;
-            default: return Instr_GenWrapper.Bnc2Mode.Gate;
+            default: return Instr_GenWrapper.Bnc2Mode.IF3;
         }
     }
 
@@ -425,10 +341,9 @@ namespace CallistoLib.Helpers
     {
         switch (mode)
         {
-            case Instr_SpecWrapper.BiasTMode.Off: return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.Off;
-            case Instr_SpecWrapper.BiasTMode.On: return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.On;
-            case Instr_SpecWrapper.BiasTMode.DCPower: return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.DCPower;
-            default: return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.Off;
+            case Instr_SpecWrapper.BiasTMode.Off: return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_OFF;
+            case Instr_SpecWrapper.BiasTMode.Port1: return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_PORT_1;
+            default: return InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_OFF;
         }
     }
 
@@ -439,9 +354,8 @@ namespace CallistoLib.Helpers
     {
         switch (mode)
         {
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.Off: return Instr_SpecWrapper.BiasTMode.Off;
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.On: return Instr_SpecWrapper.BiasTMode.On;
-            case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.DCPower: return Instr_SpecWrapper.BiasTMode.DCPower;
+            case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_OFF: return Instr_SpecWrapper.BiasTMode.Off;
+            case InstrumentViewInterface.Wizard.BiasTInterfaces.BiasTMode.BIAS_T_MODE_PORT_1: return Instr_SpecWrapper.BiasTMode.Port1;
             default: return Instr_SpecWrapper.BiasTMode.Off;
         }
     }

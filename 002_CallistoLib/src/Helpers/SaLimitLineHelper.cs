@@ -5,6 +5,7 @@ namespace CallistoLib.Helpers
     using CallistoLib.FullSpectrumMode;
     using System.Collections.Generic;
     using InstrumentViewInterface;
+    using NorviRio.Generic.Data;
     internal class SaLimitLineHelper
     {
         /// <summary>

@@ -5,6 +5,8 @@ namespace CallistoLib.Helpers
     using CallistoLib.FullSpectrumMode;
     using InstrumentViewInterface;
     using CallistoLib.Generic.Data;
+    using NorviRio.Generic.Data;
+    using ListItemUsage = NorviRio.Helpers.ListItemUsage;
 
     public class SaMarkerHelper
     {
@@ -26,8 +28,8 @@ namespace CallistoLib.Helpers
             double mNdbVal = NA;
             double noiseRef;
             // Zero span puts marker positions in seconds, otherwise in hertz.
-            if (frequencySettings.Span(selectedTrace) != 0) uf = UnitsEnum.Hz;
-            else uf = UnitsEnum.S;
+            if (frequencySettings.Span(selectedTrace) != 0) uf = UnitsEnum.Hertz;
+            else uf = UnitsEnum.Second;
 
             var xMax = SaTraceHelper.GetXMax(selectedTrace, frequencySettings, sweepSettings);
             var xMin = SaTraceHelper.GetXMin(selectedTrace, frequencySettings);
@@ -67,7 +69,7 @@ namespace CallistoLib.Helpers
                 // The first row carries only a heading; the second carries the counted frequency
                 // in hertz.
                 markerData.Add(new DataContainer(pre, " "));
-                markerData.Add(new DataContainer(pre, new double?(markerSettings.FrequencyCountFrequency()), UnitsEnum.Hz));
+                markerData.Add(new DataContainer(pre, new double?(markerSettings.FrequencyCountFrequency()), UnitsEnum.Hertz));
             }
             // Six marker slots are checked; disabled ones add no rows.
             for (uint i = 0; i < 6; i++)
@@ -85,11 +87,11 @@ namespace CallistoLib.Helpers
                         val = markerSettings.MarkerTimeAbsPosition(i);
                     }
                     mNdbVal = SaTraceHelper.GetYAtX(val, xMax, xMin, yMax, yMin, selectedTrace, amplitudeSettings, traceSettings, trace, mTrace);
-                    if (markerSettings.MarkerType(i) == Instr_GenWrapper.MarkerType.Normal)
+                    if (markerSettings.MarkerType(i) == Instr_GenWrapper.MarkerType.Main)
                     {
                         pre = usage == ListItemUsage.CSV ? "{Marker}" : "{Marker_Short}";
                         unitView = EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace));
-                        if (traceSettings.TraceMathMode(selectedTrace) != TraceMathModeEnum.Off && (unitView != UnitsEnum.V || unitView != UnitsEnum.W))
+                        if (traceSettings.TraceMathMode(selectedTrace) != global::TraceMathModeEnum.Off && (unitView != UnitsEnum.Volt || unitView != UnitsEnum.Watt))
                             unitView = UnitsEnum.dB;
                     }
                     else
@@ -108,17 +110,14 @@ namespace CallistoLib.Helpers
 
                         switch (ampUnit)
                         {
-                            case UnitsEnum.V:
-                                unitView = UnitsEnum.V;
+                            case UnitsEnum.Volt:
+                                unitView = UnitsEnum.Volt;
                                 break;
-                            case UnitsEnum.W:
-                                unitView = UnitsEnum.W;
+                            case UnitsEnum.Watt:
+                                unitView = UnitsEnum.Watt;
                                 break;
-                            case UnitsEnum.degrees:
-                                unitView = UnitsEnum.degrees;
-                                break;
-                            case UnitsEnum.radians:
-                                unitView = UnitsEnum.radians;
+                            case UnitsEnum.Degree:
+                                unitView = UnitsEnum.Degree;
                                 break;
                             default:
                                 unitView = UnitsEnum.dB;
@@ -151,22 +150,22 @@ namespace CallistoLib.Helpers
                         switch (ampUnit)
                         {
                             case UnitsEnum.dBm:
-                                unitView = UnitsEnum.dBm_Hz;
+                                unitView = UnitsEnum.dBmPerHertz;
                                 break;
                             case UnitsEnum.dBmV:
-                                unitView = UnitsEnum.dBmV_Hz;
+                                unitView = UnitsEnum.dBmVPerHertz;
                                 break;
                             case UnitsEnum.dBuV:
-                                unitView = UnitsEnum.dBuV_Hz;
+                                unitView = UnitsEnum.dBuVPerHertz;
                                 break;
-                            case UnitsEnum.V:
-                                unitView = UnitsEnum.V_SqrtHz;
+                            case UnitsEnum.Volt:
+                                unitView = UnitsEnum.VoltPerSqrtHertz;
                                 break;
-                            case UnitsEnum.W:
-                                unitView = UnitsEnum.W_Hz;
+                            case UnitsEnum.Watt:
+                                unitView = UnitsEnum.WattPerHertz;
                                 break;
                             default:
-                                unitView = UnitsEnum.dB_Hz;
+                                unitView = UnitsEnum.dBCPerHertz;
                                 break;
                         }
                     }
@@ -176,10 +175,9 @@ namespace CallistoLib.Helpers
                         // marker 1; for log units marker 1's plain value is the reference.
                         switch (ampUnit)
                         {
-                            case UnitsEnum.V:
-                            case UnitsEnum.W:
-                            case UnitsEnum.degrees:
-                            case UnitsEnum.radians:
+                            case UnitsEnum.Volt:
+                            case UnitsEnum.Watt:
+                            case UnitsEnum.Degree:
                                 noiseRef = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(0), ref noVal);
                                 if (noVal)
                                 {
@@ -203,14 +201,14 @@ namespace CallistoLib.Helpers
                         }
                         switch (ampUnit)
                         {
-                            case UnitsEnum.V:
-                                unitView = UnitsEnum.V_SqrtHz_Rel;
+                            case UnitsEnum.Volt:
+                                unitView = UnitsEnum.VoltCPerSqrtHertz;
                                 break;
-                            case UnitsEnum.W:
-                                unitView = UnitsEnum.W_Hz_Rel;
+                            case UnitsEnum.Watt:
+                                unitView = UnitsEnum.WattCPerHertz;
                                 break;
                             default:
-                                unitView = UnitsEnum.dBr_Hz;
+                                unitView = UnitsEnum.dBCPerHertz;
                                 break;
                         }
                     }

@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using CallistoLib.Generic.Data;
 using CallistoLib.Generic.Data.Spectrum;
+using Trace = NorviRio.Generic.Data.Spectrum.Trace;
 
 namespace CallistoLib.Helpers
 {
@@ -47,7 +48,7 @@ namespace CallistoLib.Helpers
 
             // Any non-logarithmic scale uses a fixed 0 to 100 axis, independent of reference level
             // and range.
-            if (amplitudeSettings.ScaleType(selectedTrace) != ScaleTypeEnum.LOGARITHMIC)
+            if (amplitudeSettings.ScaleType(selectedTrace) != ScaleTypeEnum.Log)
             {
                 return 100;
             }
@@ -56,7 +57,7 @@ namespace CallistoLib.Helpers
 
         public static double GetYMin(uint selectedTrace, SaAmplitudeSettingsWrapper amplitudeSettings)
         {
-            if (amplitudeSettings.ScaleType(selectedTrace) != ScaleTypeEnum.LOGARITHMIC)
+            if (amplitudeSettings.ScaleType(selectedTrace) != ScaleTypeEnum.Log)
             {
                 return 0;
             }
@@ -86,7 +87,7 @@ namespace CallistoLib.Helpers
             // Any other mode, including NONE, leaves the trace unchanged.
             switch (traceSettings.TraceMathMode(selectedTrace))
             {
-                case TraceMathModeEnum.AB_SUBTRACT:
+                case TraceMathModeEnum.MeasMinMem:
                     for (int i = 0; i < retVal.Yseries.Length; i++)
                     {
                         retVal.Yseries[i] = retVal.Yseries[i] - seriesData[i] + offset;
@@ -96,7 +97,7 @@ namespace CallistoLib.Helpers
                         }
                     }
                     break;
-                case TraceMathModeEnum.BA_SUBTRACT:
+                case TraceMathModeEnum.MemMinMeas:
                     for (int i = 0; i < retVal.Yseries.Length; i++)
                     {
                         retVal.Yseries[i] = seriesData[i] - retVal.Yseries[i] + offset;
@@ -115,7 +116,7 @@ namespace CallistoLib.Helpers
         /// </summary>
         public static void DoLinearScale(uint selectedTrace, bool drawBand, SaAmplitudeSettingsWrapper amplitudeSettings, ref Trace retVal)
         {
-            var conv = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.V, amplitudeSettings.RfImpedance(),
+            var conv = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.Volt, amplitudeSettings.RfImpedance(),
                                                  amplitudeSettings.ReferenceLevel(selectedTrace), EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace))));
             for (int i = 0; i < retVal.Yseries.Length; i++)
             {
@@ -159,10 +160,10 @@ namespace CallistoLib.Helpers
 
                 switch (traceSettings.TraceMathMode(selectedTrace))
                 {
-                    case TraceMathModeEnum.NONE:
+                    case TraceMathModeEnum.Off:
                         val = GetYAtX(sampleIndex, false, 0, selectedTrace, trace, memoryTrace);
                         break;
-                    case TraceMathModeEnum.AB_SUBTRACT:
+                    case TraceMathModeEnum.MeasMinMem:
                         // For band only maximum difference is taken into account.
                         val = GetYAtX(sampleIndex, false, 0, selectedTrace, trace, memoryTrace) -
                             GetYAtX(sampleIndex, true, 0, selectedTrace, trace, memoryTrace);
@@ -175,7 +176,7 @@ namespace CallistoLib.Helpers
                         // result depends on the YMax and YMin passed in.
                         val = val + YMin + (YMax - YMin) * (traceSettings.TraceMathPos(selectedTrace) / 100);
                         break;
-                    case TraceMathModeEnum.BA_SUBTRACT:
+                    case TraceMathModeEnum.MemMinMeas:
                         // For band only maximum difference is taken into account.
                         val = GetYAtX(sampleIndex, true, 0, selectedTrace, trace, memoryTrace) -
                             GetYAtX(sampleIndex, false, 0, selectedTrace, trace, memoryTrace);
@@ -187,9 +188,9 @@ namespace CallistoLib.Helpers
                 }
 
                 // The linear check reads the scale type of trace 0, not of the selected trace.
-                if (amplitudeSettings.ScaleType(0) == ScaleTypeEnum.LINEAR)
+                if (amplitudeSettings.ScaleType(0) == ScaleTypeEnum.Lin)
                 {
-                    return (new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.V, amplitudeSettings.RfImpedance(),
+                    return (new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.Volt, amplitudeSettings.RfImpedance(),
                         amplitudeSettings.ReferenceLevel(selectedTrace), EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace)))).Convert(val));
                 }
                 else

@@ -5,6 +5,8 @@ using InstrumentViewInterface;
 using InstrumentViewInterface.Data;
 using CallistoLib.Generic.Data.Spectrum;
 using CallistoLib.Generic.Data;
+using NorviRio.Generic.Data;
+using Trace = NorviRio.Generic.Data.Spectrum.Trace;
 
 namespace CallistoLib.AnalogModulationAnalyzer.Data
 {
@@ -49,13 +51,13 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
             {
                 ManagedAmaMeasurementMode measMode = _data.Setup.MeasurementSettings.MeasurementMode();
                 // These modes have no demodulation trace, so no header columns are exported.
-                if (measMode == ManagedAmaMeasurementMode.None || measMode == ManagedAmaMeasurementMode.BasebandFFT)
+                if (measMode == ManagedAmaMeasurementMode.AmSummary || measMode == ManagedAmaMeasurementMode.FmSummary)
                     return new iDataContainer[0];
 
                 // One column per y series plus the time column.
-                DataContainer[] data = new DataContainer[measMode == ManagedAmaMeasurementMode.AM ? _data.AmTrace.GetySerieIDsSize() + 1 : _data.FmTrace.GetySerieIDsSize() + 1];
-                data[0] = new DataContainer("Time", 0, InstrumentViewInterface.UnitsEnum.s);
-                InstrumentViewInterface.UnitsEnum unit = measMode == ManagedAmaMeasurementMode.AM ? InstrumentViewInterface.UnitsEnum.Percent : InstrumentViewInterface.UnitsEnum.Hz;
+                DataContainer[] data = new DataContainer[measMode == ManagedAmaMeasurementMode.AmTimeDomain ? _data.AmTrace.GetySerieIDsSize() + 1 : _data.FmTrace.GetySerieIDsSize() + 1];
+                data[0] = new DataContainer("Time", 0, InstrumentViewInterface.UnitsEnum.Second);
+                InstrumentViewInterface.UnitsEnum unit = measMode == ManagedAmaMeasurementMode.AmTimeDomain ? InstrumentViewInterface.UnitsEnum.Percent : InstrumentViewInterface.UnitsEnum.Hertz;
                 // Two series are labelled as a minimum/maximum pair; a single series is labelled
                 // as magnitude.
                 if (data.Length >= 3)
@@ -118,7 +120,7 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
                 trace.Xseries = XSeries;
 
-                FsmSpectrumDOBWrapper dataObject = (_data.Setup.MeasurementSettings.MeasurementMode() == ManagedAmaMeasurementMode.AM) ?
+                FsmSpectrumDOBWrapper dataObject = (_data.Setup.MeasurementSettings.MeasurementMode() == ManagedAmaMeasurementMode.AmTimeDomain) ?
                                     _data.AmTrace : _data.FmTrace;
 
                 trace.Yseries = dataObject.GetYSeries(0);
@@ -128,9 +130,9 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
                     trace.Yseries2 = dataObject.GetYSeries(1);
                 }
 
-                UnitsEnum unit_dest = _data.Setup.MeasurementSettings.MeasurementMode() == ManagedAmaMeasurementMode.AM ? UnitsEnum.Percent : UnitsEnum.Hz;
+                UnitsEnum unit_dest = _data.Setup.MeasurementSettings.MeasurementMode() == ManagedAmaMeasurementMode.AmTimeDomain ? UnitsEnum.Percent : UnitsEnum.Hertz;
 
-                LevelConverterWrapper converter = new LevelConverterWrapper(UnitsEnum.W, unit_dest, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(0), UnitsEnum.W);
+                LevelConverterWrapper converter = new LevelConverterWrapper(UnitsEnum.Watt, unit_dest, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(0), UnitsEnum.Watt);
 
                 for (int i = 0; i < trace.Yseries.Length; i++)
                 {

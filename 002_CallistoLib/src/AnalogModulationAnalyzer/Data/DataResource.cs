@@ -3,6 +3,8 @@ using System.Collections.Generic;
 using CallistoLib.Generic.Data;
 using CallistoLib.Helpers;
 using InstrumentViewInterface.Data;
+using NorviRio.Generic.Data;
+using ListItemUsage = NorviRio.Helpers.ListItemUsage;
 
 namespace CallistoLib.AnalogModulationAnalyzer.Data
 {
@@ -109,10 +111,10 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
         {
             switch (MeasurementMode)
             {
-                case ManagedAmaMeasurementMode.Amsummary:   return DIM.AmSummary;
-                case ManagedAmaMeasurementMode.Amtimedomain:return DIM.AmTimeDomain;
-                case ManagedAmaMeasurementMode.Fmsummary:   return DIM.FmSummary;
-                case ManagedAmaMeasurementMode.Fmtimedomain:return DIM.FmTimeDomain;
+                case ManagedAmaMeasurementMode.AmSummary:   return DIM.AmSummary;
+                case ManagedAmaMeasurementMode.AmTimeDomain:return DIM.AmTimeDomain;
+                case ManagedAmaMeasurementMode.FmSummary:   return DIM.FmSummary;
+                case ManagedAmaMeasurementMode.FmTimeDomain:return DIM.FmTimeDomain;
 
                 // A mode with no bit would otherwise make every item hidden or every item shown,
                 // so it fails loudly instead.
@@ -138,61 +140,61 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
             if (Show(DisplayMode, usage, CarrierPower))
             {
-                col0.Add(new DataContainer("{CarrierPower}", GetResult(data, mode, ManagedAmaAmResults.Carrierpower, ManagedAmaFmResults.Carrierpower), GetUnitType(data, mode, ManagedAmaAmResults.Carrierpower, ManagedAmaFmResults.Carrierpower)));
+                col0.Add(new DataContainer("{CarrierPower}", GetResult(data, mode, ManagedAmaAmResults.CarrierPower, ManagedAmaFmResults.CarrierPower), GetUnitType(data, mode, ManagedAmaAmResults.CarrierPower, ManagedAmaFmResults.CarrierPower)));
             }
 
             if (Show(DisplayMode, usage, CarrierOffset))
             {
-                col0.Add(new DataContainer("{CarrierOffset}", GetResult(data, mode, ManagedAmaAmResults.Carrieroffset, ManagedAmaFmResults.Carrieroffset), GetUnitType(data, mode, ManagedAmaAmResults.Carrieroffset, ManagedAmaFmResults.Carrieroffset)));
+                col0.Add(new DataContainer("{CarrierOffset}", GetResult(data, mode, ManagedAmaAmResults.CarrierOffset, ManagedAmaFmResults.CarrierOffset), GetUnitType(data, mode, ManagedAmaAmResults.CarrierOffset, ManagedAmaFmResults.CarrierOffset)));
             }
 
             if (Show(DisplayMode, usage, ModDepth))
             {
                 // Mod depth exists only in AM results, so it reads the AM results directly. Its
                 // visibility table hides it in both FM modes.
-                col0.Add(new DataContainer("{ModDepth}", data.AmResultsDOB.GetResult(ManagedAmaAmResults.Moddepth), data.AmResultsDOB.GetResultUnit(ManagedAmaAmResults.Moddepth)));
+                col0.Add(new DataContainer("{ModDepth}", data.AmResultsDOB.GetResult(ManagedAmaAmResults.ModulationIndex), data.AmResultsDOB.GetResultUnit(ManagedAmaAmResults.ModulationIndex)));
             }
 
             if (Show(DisplayMode, usage, FreqDiv))
             {
                 // Frequency deviation exists only in FM results, so it reads the FM results
                 // directly and is hidden in both AM modes.
-                col0.Add(new DataContainer("{FreqDiv}", data.FmResultsDOB.GetResult(ManagedAmaFmResults.Freqdiv), data.FmResultsDOB.GetResultUnit(ManagedAmaFmResults.Freqdiv)));
+                col0.Add(new DataContainer("{FreqDiv}", data.FmResultsDOB.GetResult(ManagedAmaFmResults.FreqDiv), data.FmResultsDOB.GetResultUnit(ManagedAmaFmResults.FreqDiv)));
             }
 
             if (Show(DisplayMode, usage, ModulationFreq))
             {
-                col0.Add(new DataContainer("{ModulationFreq}", GetResult(data, mode, ManagedAmaAmResults.Modfreq,  ManagedAmaFmResults.Modfreq), GetUnitType(data, mode, ManagedAmaAmResults.Modfreq, ManagedAmaFmResults.Modfreq)));
+                col0.Add(new DataContainer("{ModulationFreq}", GetResult(data, mode, ManagedAmaAmResults.ModulationFreq,  ManagedAmaFmResults.ModulationFreq), GetUnitType(data, mode, ManagedAmaAmResults.ModulationFreq, ManagedAmaFmResults.ModulationFreq)));
             }
 
             if (Show(DisplayMode, usage, PosPeak))
             {
-                col1.Add(new DataContainer("{PosPeak}", GetResult(data, mode, ManagedAmaAmResults.Pospeak, ManagedAmaFmResults.Pospeak), GetUnitType(data, mode, ManagedAmaAmResults.Pospeak, ManagedAmaFmResults.Pospeak)));
+                col1.Add(new DataContainer("{PosPeak}", GetResult(data, mode, ManagedAmaAmResults.PosPeak, ManagedAmaFmResults.PosPeak), GetUnitType(data, mode, ManagedAmaAmResults.PosPeak, ManagedAmaFmResults.PosPeak)));
             }
 
             if (Show(DisplayMode, usage, NegPeak))
             {
-                col1.Add(new DataContainer("{NegPeak}", GetResult(data, mode, ManagedAmaAmResults.Negpeak, ManagedAmaFmResults.Negpeak), GetUnitType(data, mode, ManagedAmaAmResults.Negpeak, ManagedAmaFmResults.Negpeak)));
+                col1.Add(new DataContainer("{NegPeak}", GetResult(data, mode, ManagedAmaAmResults.NegPeak, ManagedAmaFmResults.NegPeak), GetUnitType(data, mode, ManagedAmaAmResults.NegPeak, ManagedAmaFmResults.NegPeak)));
             }
 
             if (Show(DisplayMode, usage, PosNegPeak))
             {
-                col1.Add(new DataContainer("{PosNegPeak}", GetResult(data, mode, ManagedAmaAmResults.Posnegpeak, ManagedAmaFmResults.Posnegpeak), GetUnitType(data, mode, ManagedAmaAmResults.Posnegpeak, ManagedAmaFmResults.Posnegpeak)));
+                col1.Add(new DataContainer("{PosNegPeak}", GetResult(data, mode, ManagedAmaAmResults.PosNegPeak, ManagedAmaFmResults.PosNegPeak), GetUnitType(data, mode, ManagedAmaAmResults.PosNegPeak, ManagedAmaFmResults.PosNegPeak)));
             }
 
             if (Show(DisplayMode, usage, RMS))
             {
-                col1.Add(new DataContainer("{RMS}", GetResult(data, mode, ManagedAmaAmResults.Rms, ManagedAmaFmResults.Rms), GetUnitType(data, mode, ManagedAmaAmResults.Rms, ManagedAmaFmResults.Rms)));
+                col1.Add(new DataContainer("{RMS}", GetResult(data, mode, ManagedAmaAmResults.RMS, ManagedAmaFmResults.RMS), GetUnitType(data, mode, ManagedAmaAmResults.RMS, ManagedAmaFmResults.RMS)));
             }
 
             if (Show(DisplayMode, usage, SINAD))
             {
-                col1.Add(new DataContainer("{SINAD}", GetResult(data, mode, ManagedAmaAmResults.Sinad, ManagedAmaFmResults.Sinad), GetUnitType(data, mode, ManagedAmaAmResults.Sinad, ManagedAmaFmResults.Sinad)));
+                col1.Add(new DataContainer("{SINAD}", GetResult(data, mode, ManagedAmaAmResults.SINAD, ManagedAmaFmResults.SINAD), GetUnitType(data, mode, ManagedAmaAmResults.SINAD, ManagedAmaFmResults.SINAD)));
             }
 
             if (Show(DisplayMode, usage, THD))
             {
-                col1.Add(new DataContainer("{THD}", GetResult(data, mode, ManagedAmaAmResults.Thd, ManagedAmaFmResults.Thd), GetUnitType(data, mode, ManagedAmaAmResults.Thd, ManagedAmaFmResults.Thd)));
+                col1.Add(new DataContainer("{THD}", GetResult(data, mode, ManagedAmaAmResults.THD, ManagedAmaFmResults.THD), GetUnitType(data, mode, ManagedAmaAmResults.THD, ManagedAmaFmResults.THD)));
             }
 
             // The result always holds exactly two entries, which matches ColumnCount in
@@ -228,11 +230,11 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
             // so the name stays plain "Sweep".
             switch (mode)
             {
-                case ManagedAmaMeasurementMode.Amtimedomain:
+                case ManagedAmaMeasurementMode.AmTimeDomain:
                         traceData = data.AmTrace.GetYSeries(0);
                         break;
 
-                case ManagedAmaMeasurementMode.Fmtimedomain:
+                case ManagedAmaMeasurementMode.FmTimeDomain:
                         traceData = data.FmTrace.GetYSeries(0);
                         break;                    
             }
@@ -281,12 +283,12 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
             if (Show(DisplayMode, usage, CenterFrequency))
             {
-                ans.Add(new DataContainer("{CenterFrequency}", data.Setup.FrequencySettings.Center(currentTrace), UnitsEnum.FREQ_HZ));
+                ans.Add(new DataContainer("{CenterFrequency}", data.Setup.FrequencySettings.Center(currentTrace), UnitsEnum.Hertz));
             }
 
             if (Show(DisplayMode, usage, FrequencyOffset))
             {
-                ans.Add(new DataContainer("{FrequencyOffset}", data.Setup.FrequencySettings.FrequencyOffset(), UnitsEnum.FREQ_HZ));
+                ans.Add(new DataContainer("{FrequencyOffset}", data.Setup.FrequencySettings.FrequencyOffset(), UnitsEnum.Hertz));
             }
 
             if (Show(DisplayMode, usage, Span))
@@ -294,7 +296,7 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
                 // A span of 0 Hz is shown as the zero-span text instead of as a frequency.
                 if (data.Setup.FrequencySettings.Span(currentTrace) != 0)
                 {
-                    ans.Add(new DataContainer("{Span}", data.Setup.FrequencySettings.Span(currentTrace), UnitsEnum.FREQ_HZ));
+                    ans.Add(new DataContainer("{Span}", data.Setup.FrequencySettings.Span(currentTrace), UnitsEnum.Hertz));
                 }
                 else
                 {
@@ -304,17 +306,17 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
             if (Show(DisplayMode, usage, RefLevel))
             {
-                ans.Add(new DataContainer("{RefLevel}", data.Setup.AmplitudeSettings.ReferenceLevel(currentTrace), UnitsEnum.ABS_PWR_DBM));
+                ans.Add(new DataContainer("{RefLevel}", data.Setup.AmplitudeSettings.ReferenceLevel(currentTrace), UnitsEnum.dBm));
             }
 
             if (Show(DisplayMode, usage, RefOffset))
             {
-                ans.Add(new DataContainer("{RefOffset}", data.Setup.AmplitudeSettings.ReferenceOffset(),UnitsEnum.REL_LVL_DB));
+                ans.Add(new DataContainer("{RefOffset}", data.Setup.AmplitudeSettings.ReferenceOffset(),UnitsEnum.dB));
             }
 
             if (Show(DisplayMode, usage, RefPosition))
             {
-                ans.Add(new DataContainer("{RefPosition}", data.Setup.AmplitudeSettings.ReferencePosition(currentTrace),UnitsEnum.UNIT_NONE));
+                ans.Add(new DataContainer("{RefPosition}", data.Setup.AmplitudeSettings.ReferencePosition(currentTrace),UnitsEnum.NoUnit));
             }
 
             if (Show(DisplayMode, usage, RFAttenuation))
@@ -324,7 +326,7 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
             if (Show(DisplayMode, usage, RFAttenuator))
             {
-                ans.Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(currentTrace), UnitsEnum.REL_LVL_DB));
+                ans.Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(currentTrace), UnitsEnum.dB));
             }
 
             if (Show(DisplayMode, usage, RFInput))
@@ -334,17 +336,17 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
             if (Show(DisplayMode, usage, RBW))
             {
-                ans.Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(currentTrace), UnitsEnum.FREQ_HZ));
+                ans.Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(currentTrace), UnitsEnum.Hertz));
             }
 
             if (Show(DisplayMode, usage, VBW))
             {
-                ans.Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(currentTrace), UnitsEnum.FREQ_HZ));
+                ans.Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(currentTrace), UnitsEnum.Hertz));
             }
 
             if (Show(DisplayMode, usage, SWT))
             {
-                ans.Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(currentTrace), UnitsEnum.TIME_S));
+                ans.Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(currentTrace), UnitsEnum.Second));
             }
 
             if (Show(DisplayMode, usage, TraceMode))
@@ -381,66 +383,66 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
             if (Show(DisplayMode, usage, CarrierFrequency))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Carrierfrequency, ManagedAmaFmResults.Carrierfrequency));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.CarrierFreq, ManagedAmaFmResults.CarrierFreq));
             }
 
             if(Show(DisplayMode, usage, CarrierPower))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Carrierpower, ManagedAmaFmResults.Carrierpower));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.CarrierPower, ManagedAmaFmResults.CarrierPower));
             }
 
             if(Show(DisplayMode, usage, CarrierOffset))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Carrieroffset, ManagedAmaFmResults.Carrieroffset));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.CarrierOffset, ManagedAmaFmResults.CarrierOffset));
             }
 
             if(Show(DisplayMode, usage, ModDepth))
             {
                 // The Invalid FM key is never read here, because ModDepth is visible only in the
                 // AM modes and GetMeasurementData then takes the AM branch.
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Moddepth, ManagedAmaFmResults.Invalid));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.ModulationIndex, ManagedAmaFmResults.Max));
             }
 
             if (Show(DisplayMode, usage, FreqDiv))
             {
                 // The Invalid AM key is likewise unread, because FreqDiv is visible only in the FM
                 // modes.
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Invalid, ManagedAmaFmResults.Freqdiv));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Max, ManagedAmaFmResults.FreqDiv));
             }
 
             if(Show(DisplayMode, usage, PosPeak))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Pospeak, ManagedAmaFmResults.Pospeak));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.PosPeak, ManagedAmaFmResults.PosPeak));
             }
 
             if(Show(DisplayMode, usage, NegPeak))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Negpeak, ManagedAmaFmResults.Negpeak));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.NegPeak, ManagedAmaFmResults.NegPeak));
             }
 
             if(Show(DisplayMode, usage, PosNegPeak))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Posnegpeak, ManagedAmaFmResults.Posnegpeak));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.PosNegPeak, ManagedAmaFmResults.PosNegPeak));
             }
 
             if(Show(DisplayMode, usage, RMS))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Rms, ManagedAmaFmResults.Rms));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.RMS, ManagedAmaFmResults.RMS));
             }
 
             if(Show(DisplayMode, usage, ModulationFreq))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Modfreq, ManagedAmaFmResults.Modfreq));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.ModulationFreq, ManagedAmaFmResults.ModulationFreq));
             }
 
            if(Show(DisplayMode, usage, SINAD))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Sinad, ManagedAmaFmResults.Sinad));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.SINAD, ManagedAmaFmResults.SINAD));
             }
 
             if(Show(DisplayMode, usage, THD))
             {
-                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.Thd, ManagedAmaFmResults.Thd));
+                ans.Add(GetMeasurementData(data, mode, ManagedAmaAmResults.THD, ManagedAmaFmResults.THD));
             }
             
              return ans.ToArray();
@@ -471,14 +473,14 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
         {
             switch (mode)
             {
-                case ManagedAmaMeasurementMode.Amtimedomain:
-                case ManagedAmaMeasurementMode.Amsummary:
+                case ManagedAmaMeasurementMode.AmTimeDomain:
+                case ManagedAmaMeasurementMode.AmSummary:
                     {
                         return data.AmResultsDOB.GetResult((ManagedAmaAmResults)amResult);
                     }
 
-                case ManagedAmaMeasurementMode.Fmtimedomain:
-                case ManagedAmaMeasurementMode.Fmsummary:
+                case ManagedAmaMeasurementMode.FmTimeDomain:
+                case ManagedAmaMeasurementMode.FmSummary:
                     {
                         return data.FmResultsDOB.GetResult((ManagedAmaFmResults)fmResult);
                     }
@@ -495,21 +497,21 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
         {
             switch (mode)
             {
-                case ManagedAmaMeasurementMode.Amtimedomain:
-                case ManagedAmaMeasurementMode.Amsummary:
+                case ManagedAmaMeasurementMode.AmTimeDomain:
+                case ManagedAmaMeasurementMode.AmSummary:
                     {
                         return data.AmResultsDOB.GetResultUnit((ManagedAmaAmResults)amResult);
                     }
 
-                case ManagedAmaMeasurementMode.Fmtimedomain:
-                case ManagedAmaMeasurementMode.Fmsummary:
+                case ManagedAmaMeasurementMode.FmTimeDomain:
+                case ManagedAmaMeasurementMode.FmSummary:
                     {
                         return data.FmResultsDOB.GetResultUnit((ManagedAmaFmResults)fmResult);
                     }
 
             }
 
-            return UnitsEnum.UNIT_NONE;
+            return UnitsEnum.NoUnit;
 
         }
 
@@ -521,8 +523,8 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
         {
             switch (mode)
             {
-                case ManagedAmaMeasurementMode.Amtimedomain:
-                case ManagedAmaMeasurementMode.Amsummary:
+                case ManagedAmaMeasurementMode.AmTimeDomain:
+                case ManagedAmaMeasurementMode.AmSummary:
                     {
                         string name = String.Format("{0}", amResult.ToString());
 
@@ -537,8 +539,8 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
                                                   data.AmResultsDOB.GetLowerLimitResult((ManagedAmaAmResults)amResult));
                     }
 
-                case ManagedAmaMeasurementMode.Fmtimedomain:
-                case ManagedAmaMeasurementMode.Fmsummary:
+                case ManagedAmaMeasurementMode.FmTimeDomain:
+                case ManagedAmaMeasurementMode.FmSummary:
                     {
                         string name = String.Format("{0}", fmResult.ToString());
 

@@ -2,6 +2,7 @@ using System;
 using CallistoLib.AnalogModulationAnalyzer.Data;
 using InstrumentViewInterface.Data;
 using CallistoLib.Helpers;
+using EventHandlers = NorviRio.EventHandlers;
 
 namespace CallistoLib.AnalogModulationAnalyzer.Data
 {

@@ -2,6 +2,7 @@ using System;
 using CallistoLib.AnalogModulationAnalyzer.Data;
 using InstrumentViewInterface.Data;
 using InstrumentViewInterface.Data.AnalogModulationAnalyzer;
+using EventHandlers = NorviRio.EventHandlers;
 
 namespace CallistoLib.AnalogModulationAnalyzer.Data
 {

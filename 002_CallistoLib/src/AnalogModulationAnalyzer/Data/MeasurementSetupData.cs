@@ -6,6 +6,7 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
     using InstrumentViewInterface;
     using InstrumentViewInterface.Data;
     using System;
+    using EventHandlers = NorviRio.EventHandlers;
     
     /// <summary>
     /// Setup view for analog modulation datasets; the content is rebuilt from the wrapped dataset

@@ -1,6 +1,9 @@
 using System.Collections.Generic;
 using CallistoLib.Generic.Data;
 using CallistoLib.Helpers;
+using NorviRio.Generic.Data;
+using ListItemUsage = NorviRio.Helpers.ListItemUsage;
+using Trace = NorviRio.Generic.Data.Spectrum.Trace;
 
 namespace CallistoLib.FullSpectrumMode.Data {
 	internal static class DataResource {
@@ -143,34 +146,24 @@ namespace CallistoLib.FullSpectrumMode.Data {
 		/// </summary>
 		private static DIM ConvertMode(SaMeasModeEnum MeasurementMode) {
 			switch(MeasurementMode) {
-				case SaMeasModeEnum.SA_MEAS_NORMAL:
+				case SaMeasModeEnum.Spectrum:
 					return DataResource.DIM.Spectrum;
-				case SaMeasModeEnum.SA_MEAS_CHPOWERMODE:
+				case SaMeasModeEnum.ChannelPower:
 					return DataResource.DIM.CP;
-				case SaMeasModeEnum.SA_MEAS_OBWMODE:
+				case SaMeasModeEnum.OccupiedBW:
 					return DataResource.DIM.OBW;
-				case SaMeasModeEnum.SA_MEAS_TDMAMODE:
+				case SaMeasModeEnum.TDMAPower:
 					return DataResource.DIM.TDMA;
-				case SaMeasModeEnum.SA_MEAS_MCPWRMODE:
-					throw new System.NotImplementedException();
-				case SaMeasModeEnum.SA_MEAS_MOBWMODE:
-					throw new System.NotImplementedException();
-				case SaMeasModeEnum.SA_MEAS_ACLRMODE:
+				case SaMeasModeEnum.AdjacentChannelPower:
 					return DataResource.DIM.ACLR;
-				case SaMeasModeEnum.SA_MEAS_SEMMODE:
+				case SaMeasModeEnum.SpectrumEmissionMask:
 					return DataResource.DIM.SEM;
-				case SaMeasModeEnum.SA_MEAS_HARMDISTORTIONMODE:
+				case SaMeasModeEnum.HarmonicDistortion:
 					return DataResource.DIM.HarmDist;
-				case SaMeasModeEnum.SA_MEAS_AMMODULATIONDEPTH:
+				case SaMeasModeEnum.AM_ModulationDepth:
 					return DataResource.DIM.AMModDepth;
-				case SaMeasModeEnum.SA_MEAS_LEAKINGCOAXPARAMETERMODE:
-					throw new System.NotImplementedException();
-				case SaMeasModeEnum.SA_MEAS_SPECTROGRAM:
+				case SaMeasModeEnum.Spectrogram:
 					return DataResource.DIM.Spectrogram;
-				case SaMeasModeEnum.SA_MEAS_49921M_TDMA_TX:
-					throw new System.NotImplementedException();
-				case SaMeasModeEnum.SA_MEAS_RGW_HARM_AIS:
-					throw new System.NotImplementedException();
 				default:
 					throw new System.NotImplementedException();
 			}
@@ -222,11 +215,11 @@ namespace CallistoLib.FullSpectrumMode.Data {
 			if(DataResource.Show(MeasurementMode, usage, Uplink)) y.Add(new DataContainer("{Uplink}", strUplink));
 			if(DataResource.Show(MeasurementMode, usage, Downlink)) y.Add(new DataContainer("{Downlink}", strDownlink));
 			if(DataResource.Show(MeasurementMode, usage, Channel)) y.Add(new DataContainer(UPorDOWN, strChannelBandCh));
-			if(DataResource.Show(MeasurementMode, usage, CenterFrequency)) y.Add(new DataContainer("{CenterFrequency}", data.Setup.FrequencySettings.Center(Trace), UnitsEnum.FREQUENCY_HZ));
-			if(DataResource.Show(MeasurementMode, usage, FrequencyOffset)) y.Add(new DataContainer("{FrequencyOffset}", data.Setup.FrequencySettings.FrequencyOffset(), UnitsEnum.FREQUENCY_HZ));
+			if(DataResource.Show(MeasurementMode, usage, CenterFrequency)) y.Add(new DataContainer("{CenterFrequency}", data.Setup.FrequencySettings.Center(Trace), UnitsEnum.Hertz));
+			if(DataResource.Show(MeasurementMode, usage, FrequencyOffset)) y.Add(new DataContainer("{FrequencyOffset}", data.Setup.FrequencySettings.FrequencyOffset(), UnitsEnum.Hertz));
 			// A zero span is shown as the ZeroSpan text instead of 0 Hz; the else belongs to the
 			// inner if, so nothing is added when Span is hidden.
-			if(DataResource.Show(MeasurementMode, usage, Span)) if(data.Setup.FrequencySettings.Span(Trace) != 0) y.Add(new DataContainer("{Span}", data.Setup.FrequencySettings.Span(Trace), UnitsEnum.FREQUENCY_HZ)); else y.Add(new DataContainer("{Span}", "{ZeroSpan}"));
+			if(DataResource.Show(MeasurementMode, usage, Span)) if(data.Setup.FrequencySettings.Span(Trace) != 0) y.Add(new DataContainer("{Span}", data.Setup.FrequencySettings.Span(Trace), UnitsEnum.Hertz)); else y.Add(new DataContainer("{Span}", "{ZeroSpan}"));
 			if(DataResource.Show(MeasurementMode, usage, RefLevel)) {
 				UnitsEnum Unit;
 				UnitsEnum nativeUnit;
@@ -240,25 +233,25 @@ namespace CallistoLib.FullSpectrumMode.Data {
 				converter.Convert(data.Setup.AmplitudeSettings.ReferenceLevel(Trace)),
 				nativeUnit));
 			}
-			if(DataResource.Show(MeasurementMode, usage, RefOffset)) y.Add(new DataContainer("{RefOffset}", data.Setup.AmplitudeSettings.ReferenceOffset(), UnitsEnum.RELATIVEPOWER_DB));
-			if(DataResource.Show(MeasurementMode, usage, RefPosition)) y.Add(new DataContainer("{RefPosition}", data.Setup.AmplitudeSettings.ReferencePosition(Trace), UnitsEnum.NONE));
-			if(DataResource.Show(MeasurementMode, usage, Range)) { if(data.Setup.AmplitudeSettings.ScaleType(Trace) == ScaleTypeEnum.Linear) { y.Add(new DataContainer("{Range}", "{Linear}")); } else { y.Add(new DataContainer("{Range}", data.Setup.AmplitudeSettings.ScaleRange(Trace), UnitsEnum.RELATIVEPOWER_DB)); }; }
+			if(DataResource.Show(MeasurementMode, usage, RefOffset)) y.Add(new DataContainer("{RefOffset}", data.Setup.AmplitudeSettings.ReferenceOffset(), UnitsEnum.dB));
+			if(DataResource.Show(MeasurementMode, usage, RefPosition)) y.Add(new DataContainer("{RefPosition}", data.Setup.AmplitudeSettings.ReferencePosition(Trace), UnitsEnum.NoUnit));
+			if(DataResource.Show(MeasurementMode, usage, Range)) { if(data.Setup.AmplitudeSettings.ScaleType(Trace) == ScaleTypeEnum.Lin) { y.Add(new DataContainer("{Range}", "{Linear}")); } else { y.Add(new DataContainer("{Range}", data.Setup.AmplitudeSettings.ScaleRange(Trace), UnitsEnum.dB)); }; }
 			if(DataResource.Show(MeasurementMode, usage, RFAttenuation)) { y.Add(new DataContainer("{RFAttenuation}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.AmplitudeSettings.AutoRfAttenuationMode(Trace)))); }
-			if(DataResource.Show(MeasurementMode, usage, RFAttenuator)) y.Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(Trace), UnitsEnum.RELATIVEPOWER_DB));
+			if(DataResource.Show(MeasurementMode, usage, RFAttenuator)) y.Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(Trace), UnitsEnum.dB));
 			if(DataResource.Show(MeasurementMode, usage, PreAmp)) { if(data.Setup.AmplitudeSettings.PreAmplifierEnabled(Trace)) { y.Add(new DataContainer("{PreAmplifier}", "{On}")); } else { y.Add(new DataContainer("{PreAmplifier}", "{Off}")); } }
 			if(DataResource.Show(MeasurementMode, usage, RFInput)) y.Add(new DataContainer("{RFInput}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.AmplitudeSettings.RfInput())));
-			if(DataResource.Show(MeasurementMode, usage, RBW)) y.Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(Trace), UnitsEnum.FREQUENCY_HZ));
-			if(DataResource.Show(MeasurementMode, usage, VBW)) y.Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(Trace), UnitsEnum.FREQUENCY_HZ));
-			if(DataResource.Show(MeasurementMode, usage, SWT)) y.Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(Trace), UnitsEnum.TIME_S));
+			if(DataResource.Show(MeasurementMode, usage, RBW)) y.Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(Trace), UnitsEnum.Hertz));
+			if(DataResource.Show(MeasurementMode, usage, VBW)) y.Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(Trace), UnitsEnum.Hertz));
+			if(DataResource.Show(MeasurementMode, usage, SWT)) y.Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(Trace), UnitsEnum.Second));
 			if(DataResource.Show(MeasurementMode, usage, TriggerMode)) y.Add(new DataContainer("{TriggerMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.SweepSettings.TriggerMode(Trace))));
 			// In Free trigger mode the level and delay rows are still added, but left empty, so
 			// the list keeps the same rows whatever the trigger mode.
-			if(data.Setup.SweepSettings.TriggerMode(Trace) == Instr_SpecWrapper.TriggerMode.Free) {
+			if(data.Setup.SweepSettings.TriggerMode(Trace) == Instr_SpecWrapper.TriggerMode.FreeRun) {
 				if(DataResource.Show(MeasurementMode, usage, TriggerLevel)) y.Add(new DataContainer("{TriggerLevel}", ""));
 				if(DataResource.Show(MeasurementMode, usage, TriggerDelay)) y.Add(new DataContainer("{TriggerDelay}", ""));
 			} else {
-				if(DataResource.Show(MeasurementMode, usage, TriggerLevel)) y.Add(new DataContainer("{TriggerLevel}", data.Setup.SweepSettings.TriggerLevelPercent(Trace), UnitsEnum.PERCENT));
-				if(DataResource.Show(MeasurementMode, usage, TriggerDelay)) y.Add(new DataContainer("{TriggerDelay}", data.Setup.SweepSettings.TriggerDelay(Trace), UnitsEnum.TIME_S));
+				if(DataResource.Show(MeasurementMode, usage, TriggerLevel)) y.Add(new DataContainer("{TriggerLevel}", data.Setup.SweepSettings.TriggerLevelPercent(Trace), UnitsEnum.Percent));
+				if(DataResource.Show(MeasurementMode, usage, TriggerDelay)) y.Add(new DataContainer("{TriggerDelay}", data.Setup.SweepSettings.TriggerDelay(Trace), UnitsEnum.Second));
 			}
 			if(DataResource.Show(MeasurementMode, usage, TraceMode)) y.Add(new DataContainer("{TraceMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.TraceSettings.TraceMode(Trace))));
 			if(DataResource.Show(MeasurementMode, usage, TraceMath)) y.Add(new DataContainer("{TraceMath}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.TraceSettings.TraceMathMode(Trace))));
@@ -276,7 +269,7 @@ namespace CallistoLib.FullSpectrumMode.Data {
 			// on LimitLine0 being shown for every mode and usage where LimitLine0Threshold is;
 			// today both are Always for SweepHeader, but narrowing LimitLine0 alone would leave
 			// limitLine null here.
-			if(DataResource.Show(MeasurementMode, usage, LimitLine0Threshold) && limitLine.GetLimitLineMode() == LimitLineModeEnum.ABSOLUTE) {
+			if(DataResource.Show(MeasurementMode, usage, LimitLine0Threshold) && limitLine.GetLimitLineMode() == LimitLineModeEnum.Threshold) {
 				y.Add(new DataContainer("{LimitLine1Threshold}", limitLine.GetY(0), limitLine.GetYUnit()));
 			}
 			if(DataResource.Show(MeasurementMode, usage, LimitLine1)) {
@@ -288,7 +281,7 @@ namespace CallistoLib.FullSpectrumMode.Data {
 			// Same dependency on the LimitLine1 block above; if LimitLine1 were hidden while this
 			// threshold is shown, the check would read the first limit line or null instead of the
 			// second.
-			if(DataResource.Show(MeasurementMode, usage, LimitLine1Threshold) && limitLine.GetLimitLineMode() == LimitLineModeEnum.ABSOLUTE) {
+			if(DataResource.Show(MeasurementMode, usage, LimitLine1Threshold) && limitLine.GetLimitLineMode() == LimitLineModeEnum.Threshold) {
 				y.Add(new DataContainer("{LimitLine2Threshold}", limitLine.GetY(0), limitLine.GetYUnit()));
 			}
 			if(DataResource.Show(MeasurementMode, usage, PrimaryTransducer)) y.Add(new DataContainer("{PrimaryTransducer}", data.Setup.AmplitudeSettings.PrimaryTransducer.GetTransducerName()));
@@ -297,8 +290,8 @@ namespace CallistoLib.FullSpectrumMode.Data {
 			if(DataResource.Show(MeasurementMode, usage, SEMTxBandwidth)) y.Add(new DataContainer("{SEMTxBandwidth}", "--NOT IMPLEMENTED--"));
 			if(DataResource.Show(MeasurementMode, usage, GatedTrigger)) y.Add(new DataContainer("{GatedTrigger}", data.Setup.SweepSettings.GatedTriggerEnabled(Trace) ? "{On}" : "{Off}"));
 			if(DataResource.Show(MeasurementMode, usage, GateMode)) y.Add(new DataContainer("{GateMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.SweepSettings.GateMode(Trace))));
-			if(DataResource.Show(MeasurementMode, usage, GateDelay)) y.Add(new DataContainer("{GateDelay}", data.Setup.SweepSettings.GateDelay(Trace), UnitsEnum.TIME_S));
-			if(DataResource.Show(MeasurementMode, usage, GateLength)) y.Add(new DataContainer("{GateLength}", data.Setup.SweepSettings.GateLength(Trace), UnitsEnum.TIME_S));
+			if(DataResource.Show(MeasurementMode, usage, GateDelay)) y.Add(new DataContainer("{GateDelay}", data.Setup.SweepSettings.GateDelay(Trace), UnitsEnum.Second));
+			if(DataResource.Show(MeasurementMode, usage, GateLength)) y.Add(new DataContainer("{GateLength}", data.Setup.SweepSettings.GateLength(Trace), UnitsEnum.Second));
 			return y.ToArray();
 		}
 
@@ -322,11 +315,11 @@ namespace CallistoLib.FullSpectrumMode.Data {
 
 			var y = new List<DataContainer>[2] { new List<DataContainer>(), new List<DataContainer>() };
 
-			if(DataResource.Show(MeasurementMode, unit, RefLevel)) y[0].Add(new DataContainer("{RefLevel}", data.Setup.AmplitudeSettings.ReferenceLevel(Trace), UnitsEnum.POWER_DBM, data.Setup.AmplitudeSettings.RefLevelIndicator(Trace)));
-			if(DataResource.Show(MeasurementMode, unit, RFAttenuator)) y[0].Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(Trace), UnitsEnum.RELATIVEPOWER_DB, data.Setup.AmplitudeSettings.RfAttenuationIndicator(Trace)));
-			if(DataResource.Show(MeasurementMode, unit, RBW)) y[0].Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(Trace), UnitsEnum.FREQUENCY_HZ, !data.Setup.BandwidthSettings.AutoRbw(Trace)));
-			if(DataResource.Show(MeasurementMode, unit, VBW)) y[0].Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(Trace), UnitsEnum.FREQUENCY_HZ, !data.Setup.BandwidthSettings.AutoVbw(Trace)));
-			if(DataResource.Show(MeasurementMode, unit, SWT)) y[1].Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(Trace), UnitsEnum.TIME_S, !data.Setup.SweepSettings.AutoSweepTime(Trace)));
+			if(DataResource.Show(MeasurementMode, unit, RefLevel)) y[0].Add(new DataContainer("{RefLevel}", data.Setup.AmplitudeSettings.ReferenceLevel(Trace), UnitsEnum.dBm, data.Setup.AmplitudeSettings.RefLevelIndicator(Trace)));
+			if(DataResource.Show(MeasurementMode, unit, RFAttenuator)) y[0].Add(new DataContainer("{RFAttenuator}", data.Setup.AmplitudeSettings.RfAttenuation(Trace), UnitsEnum.dB, data.Setup.AmplitudeSettings.RfAttenuationIndicator(Trace)));
+			if(DataResource.Show(MeasurementMode, unit, RBW)) y[0].Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(Trace), UnitsEnum.Hertz, !data.Setup.BandwidthSettings.AutoRbw(Trace)));
+			if(DataResource.Show(MeasurementMode, unit, VBW)) y[0].Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(Trace), UnitsEnum.Hertz, !data.Setup.BandwidthSettings.AutoVbw(Trace)));
+			if(DataResource.Show(MeasurementMode, unit, SWT)) y[1].Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(Trace), UnitsEnum.Second, !data.Setup.SweepSettings.AutoSweepTime(Trace)));
 			if(DataResource.Show(MeasurementMode, unit, TraceMode)) y[1].Add(new DataContainer("{TraceMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.TraceSettings.TraceMode(Trace))));
 			if(DataResource.Show(MeasurementMode, unit, TriggerMode)) y[1].Add(new DataContainer("{TriggerMode}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.SweepSettings.TriggerMode(Trace))));
 			// Any detector other than Average is flagged, in the same way as the manual settings
@@ -342,7 +335,7 @@ namespace CallistoLib.FullSpectrumMode.Data {
 				presentationUnit = nativeUnit;
 				// On a linear scale the display line is given in percent instead of the amplitude
 				// unit.
-				if(data.Setup.AmplitudeSettings.ScaleType(Trace) == ScaleTypeEnum.Linear) presentationUnit = UnitsEnum.PERCENT;
+				if(data.Setup.AmplitudeSettings.ScaleType(Trace) == ScaleTypeEnum.Lin) presentationUnit = UnitsEnum.Percent;
 				converter = new LevelConverterWrapper(Unit, presentationUnit, data.Setup.AmplitudeSettings.RfImpedance(), data.Setup.AmplitudeSettings.ReferenceLevel(Trace), nativeUnit);
 				y[0].Add(new DataContainer("{DisplayLine}", converter.Convert(data.Setup.LineSettings.DisplayLinePosition(Trace)), presentationUnit));
 			}
@@ -357,39 +350,34 @@ namespace CallistoLib.FullSpectrumMode.Data {
 			// case, so the limit-line results and average count always come last. Modes without a
 			// case throw.
 			switch(data.Setup.MeasurementSettings.MeasurementMode()) {
-				case SaMeasModeEnum.SA_MEAS_CHPOWERMODE:
+				case SaMeasModeEnum.ChannelPower:
 					y.Add(new DataContainer("{Power}", "placeholder"));
-					goto case SaMeasModeEnum.SA_MEAS_NORMAL;
-				case SaMeasModeEnum.SA_MEAS_TDMAMODE:
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.TDMAPower:
 					y.Add(new DataContainer("{Power}", "placeholder"));
-					goto case SaMeasModeEnum.SA_MEAS_NORMAL;
-				case SaMeasModeEnum.SA_MEAS_OBWMODE:
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.OccupiedBW:
 					y.Add(new DataContainer("{OBW}", "placeholder"));
-					goto case SaMeasModeEnum.SA_MEAS_NORMAL;
-				case SaMeasModeEnum.SA_MEAS_SEMMODE:
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.SpectrumEmissionMask:
 					y.Add(new DataContainer("{TxPower}", "placeholder"));
 					y.Add(new DataContainer("{SEMLimitResult}", "placeholder"));
-					goto case SaMeasModeEnum.SA_MEAS_NORMAL;
-				case SaMeasModeEnum.SA_MEAS_HARMDISTORTIONMODE:
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.HarmonicDistortion:
 					y.Add(new DataContainer("{THDPercentage}", "placeholder"));
 					y.Add(new DataContainer("{Power}", "placeholder"));
-					goto case SaMeasModeEnum.SA_MEAS_NORMAL;
-				case SaMeasModeEnum.SA_MEAS_AMMODULATIONDEPTH:
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.AM_ModulationDepth:
 					y.Add(new DataContainer("{AMModDepth}", "placeholder"));
-					goto case SaMeasModeEnum.SA_MEAS_NORMAL;
-				case SaMeasModeEnum.SA_MEAS_SPECTROGRAM:
-				case SaMeasModeEnum.SA_MEAS_49921M_TDMA_TX:
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.Spectrogram:
 					y.Add(new DataContainer("{TimeLine1} (0)", "placeholder"));
 					y.Add(new DataContainer("{TimeLine2} (0)", "placeholder"));
-					goto case SaMeasModeEnum.SA_MEAS_NORMAL;
-				case SaMeasModeEnum.SA_MEAS_MCPWRMODE:
-				case SaMeasModeEnum.SA_MEAS_MOBWMODE:
-				case SaMeasModeEnum.SA_MEAS_LEAKINGCOAXPARAMETERMODE:
-				case SaMeasModeEnum.SA_MEAS_RGW_HARM_AIS:
+					goto case SaMeasModeEnum.Spectrum;
 				default:
 					throw new System.NotImplementedException();
-				case SaMeasModeEnum.SA_MEAS_NORMAL:
-				case SaMeasModeEnum.SA_MEAS_ACLRMODE:
+				case SaMeasModeEnum.Spectrum:
+				case SaMeasModeEnum.AdjacentChannelPower:
 					// A disabled limit line gives an empty result; an enabled one gives its result
 					// in braces, matching the other bracketed text keys.
 					string limitLine1Result = data.Setup.LineSettings.LimitLine(trace * 2).IsEnabled() ? "{" + System.SaCalcLimitLineResultWrapper.CalculateResult(data, data.Setup.GetLimitLine(trace * 2).GetLimitLine()).ToString() + "}" : "";

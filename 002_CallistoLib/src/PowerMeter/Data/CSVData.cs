@@ -6,6 +6,9 @@ using CallistoLib.Generic.Data.Spectrum;
 using CallistoLib.Helpers;
 using InstrumentViewInterface;
 using InstrumentViewInterface.Data;
+using NorviRio.Generic.Data;
+using Trace = NorviRio.Generic.Data.Spectrum.Trace;
+using DataResource = NorviRio.PowerMeter.Data.DataResource;
 
 namespace CallistoLib.PowerMeter.Data
 {
@@ -41,7 +44,7 @@ namespace CallistoLib.PowerMeter.Data
                 // seconds.
                 if (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0)
                 {
-                    retVal[0] = new DataContainer("Frequency", 0.0, InstrumentViewInterface.UnitsEnum.Hz);
+                    retVal[0] = new DataContainer("Frequency", 0.0, InstrumentViewInterface.UnitsEnum.Hertz);
                 }
                 else
                 {
@@ -49,9 +52,9 @@ namespace CallistoLib.PowerMeter.Data
                 }
 
                 InstrumentViewInterface.UnitsEnum utEnum;
-                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.LINEAR)
+                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin)
                 {
-                    utEnum = InstrumentViewInterface.UnitsEnum.V;
+                    utEnum = InstrumentViewInterface.UnitsEnum.Volt;
                 }
                 else
                 {
@@ -120,9 +123,9 @@ namespace CallistoLib.PowerMeter.Data
                     retVal.Yseries2 = _data.Trace[_selectedTrace].GetYSeries(1);
                 }
                 UnitsEnum utEnum;
-                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.LINEAR)
+                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin)
                 {
-                    utEnum = UnitsEnum.V;
+                    utEnum = UnitsEnum.Volt;
                 }
                 else
                 {

@@ -5,6 +5,7 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data.Spectrum
     using CallistoLib.Helpers;
     using InstrumentViewInterface;
     using System;
+    using Trace = NorviRio.Generic.Data.Spectrum.Trace;
 
     internal class AmaSpectrum : iSpectrum
     {
@@ -64,8 +65,8 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data.Spectrum
             get
             {
                 if (_data.Setup.FrequencySettings.Span(_selectedTrace) == 0)
-                    return UnitsEnum.S;
-                return UnitsEnum.Hz;
+                    return UnitsEnum.Second;
+                return UnitsEnum.Hertz;
             }
         }
         public UnitsEnum YUnit
@@ -82,7 +83,7 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data.Spectrum
         public bool YLabelConvertionRequired 
         {
             get { 
-                return (YUnit != UnitsEnum.UndefAmplitudeUnit) && (YUnit != EnumHelper.NativeUnitToIface(_spectrum.YSeriesUnit(0))); 
+                return (YUnit != UnitsEnum.UnknownUnit) && (YUnit != EnumHelper.NativeUnitToIface(_spectrum.YSeriesUnit(0))); 
             } 
         }
         #region Event
@@ -105,12 +106,12 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data.Spectrum
         {
             _data = data;
             _selectedTrace = _data.Setup.TraceSettings.SelectedTrace();
-            if (_data.Setup.MeasurementSettings.MeasurementMode() == ManagedAmaMeasurementMode.ManagedAmaMeasurementMode_Am)
+            if (_data.Setup.MeasurementSettings.MeasurementMode() == ManagedAmaMeasurementMode.AmTimeDomain)
             {
                 _spectrum = _data.AmTrace;
                 _scaleRange = _data.Setup.AmplitudeSettings.AmScaleRange();
             }
-            else if (_data.Setup.MeasurementSettings.MeasurementMode() == ManagedAmaMeasurementMode.ManagedAmaMeasurementMode_Fm)
+            else if (_data.Setup.MeasurementSettings.MeasurementMode() == ManagedAmaMeasurementMode.FmTimeDomain)
             {
                 _spectrum = _data.FmTrace;
                 _scaleRange = _data.Setup.AmplitudeSettings.FmScaleRange();

@@ -1,6 +1,8 @@
 using System;
 
 using InstrumentViewInterface.MarkerSetup;
+using EventHandlers = NorviRio.EventHandlers;
+using MarkerSetupMarker = NorviRio.FullSpectrumMode.Data.Spectrum.MarkerSetupMarker;
 
 namespace CallistoLib.FullSpectrumMode.Data.Spectrum
 {

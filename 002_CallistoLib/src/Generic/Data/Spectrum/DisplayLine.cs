@@ -2,6 +2,7 @@ using System;
 using System.Text;
 using InstrumentViewInterface;
 using CallistoLib.Helpers;
+using EventHandlers = NorviRio.EventHandlers;
 
 namespace CallistoLib.Generic.Data.Spectrum {
     /// <summary>
@@ -26,7 +27,7 @@ namespace CallistoLib.Generic.Data.Spectrum {
         }
 
         public MarkerType Type {
-            get { return MarkerType.Line; }
+            get { return MarkerType.DisplayLine; }
         }
 
         public LineOrientation Orientation {
@@ -49,11 +50,11 @@ namespace CallistoLib.Generic.Data.Spectrum {
                 
                 // On a logarithmic scale the stored value and the shown value are in different
                 // units, so it is converted both ways; a linear scale uses the stored value as is.
-                if (_amplitudeSettings.ScaleType(traceIndex) == CallistoLib.ScaleTypeEnum.LOGARITHMIC) {
+                if (_amplitudeSettings.ScaleType(traceIndex) == ScaleTypeEnum.Log) {
                     // Round trip from the native amplitude unit through the interface enum, to get
                     // the unit type the level converter takes.
                     UnitsEnum unit = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_amplitudeSettings.AmplitudeUnit(traceIndex)));
-                    LevelConverterWrapper converter = new LevelConverterWrapper(UnitsEnum.DBM, UnitsEnum.Decibel, _amplitudeSettings.RfImpedance(), _amplitudeSettings.ReferenceLevel(traceIndex), unit);
+                    LevelConverterWrapper converter = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.dB, _amplitudeSettings.RfImpedance(), _amplitudeSettings.ReferenceLevel(traceIndex), unit);
 
                     return converter.Convert(_lineSettings.DisplayLinePosition(traceIndex));
                 }
@@ -64,11 +65,11 @@ namespace CallistoLib.Generic.Data.Spectrum {
             set {
                 uint traceIndex = _traceSettings.SelectedTrace();
                 
-                if (_amplitudeSettings.ScaleType(traceIndex) == CallistoLib.ScaleTypeEnum.LOGARITHMIC) {
+                if (_amplitudeSettings.ScaleType(traceIndex) == ScaleTypeEnum.Log) {
                     UnitsEnum unit = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_amplitudeSettings.AmplitudeUnit(traceIndex)));
                     // Reverse of the getter: from the displayed unit back to the stored one, so a
                     // value read and written back should stay the same.
-                    LevelConverterWrapper converter = new LevelConverterWrapper(UnitsEnum.Decibel, UnitsEnum.DBM, _amplitudeSettings.RfImpedance(), _amplitudeSettings.ReferenceLevel(traceIndex), unit);
+                    LevelConverterWrapper converter = new LevelConverterWrapper(UnitsEnum.dB, UnitsEnum.dBm, _amplitudeSettings.RfImpedance(), _amplitudeSettings.ReferenceLevel(traceIndex), unit);
 
                     _lineSettings.DisplayLinePosition(traceIndex, converter.Convert(value));
                 }

@@ -1,5 +1,6 @@
 using System;
 using InstrumentViewInterface;
+using EventHandlers = NorviRio.EventHandlers;
 
 namespace CallistoLib.Generic.Data.Spectrum {
     /// <summary>
@@ -27,8 +28,8 @@ namespace CallistoLib.Generic.Data.Spectrum {
 
                     switch (_markerSettings.MarkerType(_markerIndex)) {
                         // Labels are one based, so marker index 0 reads as M1 or D1.
-                        case Instr_GenWrapper.MarkerType.Mk_MT_Normal: result = string.Format("M{0}", _markerIndex + 1); break;
-                        case Instr_GenWrapper.MarkerType.Mk_MT_Delta: result = string.Format("D{0}", _markerIndex + 1); break;
+                        case Instr_GenWrapper.MarkerType.Main: result = string.Format("M{0}", _markerIndex + 1); break;
+                        case Instr_GenWrapper.MarkerType.Delta: result = string.Format("D{0}", _markerIndex + 1); break;
                         // Only normal and delta markers have a label; any other type throws
                         // instead of showing an empty label.
                         default: throw new System.IndexOutOfRangeException("Invalid marker type");
@@ -40,8 +41,8 @@ namespace CallistoLib.Generic.Data.Spectrum {
         public MarkerType Type {
             get {
                 switch (_markerSettings.MarkerType(_markerIndex)) {
-                    case Instr_GenWrapper.MarkerType.Mk_MT_Delta:  return InstrumentViewInterface.MarkerType.Delta;
-                    case Instr_GenWrapper.MarkerType.Mk_MT_Normal: return InstrumentViewInterface.MarkerType.Normal;
+                    case Instr_GenWrapper.MarkerType.Delta:  return InstrumentViewInterface.MarkerType.DeltaMarker;
+                    case Instr_GenWrapper.MarkerType.Main: return InstrumentViewInterface.MarkerType.Marker;
                     default: throw new System.IndexOutOfRangeException("Invalid marker type");
                 }
             }
