@@ -48,6 +48,11 @@ public static class visa32
         return IsOpen(sesn) ? VI_ERROR_RSRC_NFOUND : VI_ERROR_INV_OBJECT;
     }
 
+    public static int viFindNext(int vi, StringBuilder desc)
+    {
+        return VI_ERROR_RSRC_NFOUND;
+    }
+
     public static int viOpen(int sesn, string viDesc, int mode, int timeout, out int vi)
     {
         vi = 0;
