@@ -1,4 +1,5 @@
 using System;
+using System.Threading;
 using System.Windows.Input;
 using System.Windows.Threading;
 
@@ -12,9 +13,13 @@ namespace InstrumentView.Helpers
     {
         private static bool _isBusy;
 
+        /// <summary>
+        /// Only a UI thread (STA) has a cursor to set; work on other threads shows none.
+        /// </summary>
         public static void SetBusyState()
         {
-            SetBusyState(true);
+            if (Thread.CurrentThread.GetApartmentState() == ApartmentState.STA)
+                SetBusyState(true);
         }
 
         private static void SetBusyState(bool busy)

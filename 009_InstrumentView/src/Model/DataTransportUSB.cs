@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading;
@@ -60,6 +61,38 @@ namespace InstrumentView.Model
             if (_visaStatus != visa32.VI_SUCCESS && _visaStatus != visa32.VI_WARN_CONFIG_NLOADED)
             {
                 throw new Exception("viOpen() failed. VisaStatus = " + new VisaErrorCode(status));
+            }
+        }
+
+        /// <summary>
+        /// The USB instruments VISA finds, from resource names "USB0::0xVID::0xPID::SN::INSTR";
+        /// throws with VISA's status when it finds none or fails.
+        /// </summary>
+        public static List<UsbDevice> FindDevices()
+        {
+            int resourceManager, findList, count;
+            StringBuilder desc = new StringBuilder(1000);
+            int status = visa32.viOpenDefaultRM(out resourceManager);
+            if (status != visa32.VI_SUCCESS)
+                throw new Exception("viOpenDefaultRM() failed. VisaStatus = " + new VisaErrorCode(status));
+            try
+            {
+                status = visa32.viFindRsrc(resourceManager, "USB?*INSTR", out findList, out count, desc);
+                if (status != visa32.VI_SUCCESS)
+                    throw new Exception("viFindRsrc() failed. VisaStatus = " + new VisaErrorCode(status));
+                List<UsbDevice> devices = new List<UsbDevice>();
+                for (int i = 0; i < count; i++)
+                {
+                    if (i > 0)
+                        visa32.viFindNext(findList, desc);
+                    string[] parts = desc.ToString().Split(new[] { "::" }, StringSplitOptions.None);
+                    devices.Add(new UsbDevice(desc.ToString(), parts[1].Substring(2), parts[2].Substring(2), parts[3]));
+                }
+                return devices;
+            }
+            finally
+            {
+                visa32.viClose(resourceManager);
             }
         }
 
