@@ -55,6 +55,8 @@ namespace InstrumentView.Tests
             Assert.False(connection.Connect(new UsbDevice("FSH", "0AAD", "0C9B", "100001")));
             Assert.False(connection.IsConnected);
             Assert.Null(connection.GetDataTransport());
+            // What the main window shows when it looks for USB instruments.
+            Assert.Contains("VI_ERROR_RSRC_NFOUND", Assert.ThrowsAny<System.Exception>(() => DataTransportUSB.FindDevices()).Message);
         }
     }
 }
