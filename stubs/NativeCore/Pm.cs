@@ -42,7 +42,7 @@ namespace Osl.SA
     /// <summary>Power computations of the power meter's gauge. Units are UnitsEnum numbers.</summary>
     public static class PmCalc
     {
-        public const int dBm = 1, dB = 4, Watt = 7, Percent = 17, VSWR = 23;
+        public const int dBm = 1, dB = 4, Watt = 7, VSWR = 23;
 
         /// <summary>A power in dBm from a value in dBm or W.</summary>
         public static double ToDbm(double value, int unit)
@@ -59,8 +59,7 @@ namespace Osl.SA
         }
 
         /// <summary>Reflected power of a directional sensor, shown in dBm or W (bar in dBm), as return
-        /// loss in dB, as VSWR or as reflected share of the forward power in percent (bar in the same
-        /// unit).</summary>
+        /// loss in dB or as VSWR (bar in the same unit).</summary>
         public static void Reflected(double fwdDbm, double raw, int rawUnit, int unit, double refOffset, out double value, out double bar, out int barUnit)
         {
             double rfl = ToDbm(raw, rawUnit) + refOffset;
@@ -73,7 +72,6 @@ namespace Osl.SA
                 case Watt: value = Math.Pow(10, rfl / 10) / 1000; return;
                 case dB: value = returnLoss; break;
                 case VSWR: value = gamma >= 1 ? double.PositiveInfinity : (1 + gamma) / (1 - gamma); break;
-                case Percent: value = 100 * gamma * gamma; break;
                 default: value = rfl; return;
             }
             bar = value;
@@ -100,6 +98,48 @@ namespace Osl.SA
                 case PmRflPowerUnit.Type.ReturnLoss: min = 0; max = 40; steps = 8; break;
                 default: min = 0; max = 50; steps = 10; break;
             }
+        }
+    }
+
+    /// <summary>Plays the power sensor: writes a reading into a power meter dataset in the format of
+    /// Format.cs (sensor model, display and measurement mode, frequency, reference level and
+    /// offset, forward and reflected power in dBm, all valid).</summary>
+    public static unsafe class PmRecorder
+    {
+        public static byte[] Reading(byte[] dataset, int model, int displayMode, int measMode, double frequency,
+            double reference, double refOffset, double forwardDbm, double reflectedDbm)
+        {
+            byte* ds = NativeCore.Datasets.FromBytes(dataset, NativeCore.DatasetLayout.PowerMeter);
+            try
+            {
+                var pm = (PmDataset*)ds;
+                ((PmIdentifier*)pm->refIdentifierDOB())->Model = model;
+                PmSetup* setup = pm->refSetup();
+                setup->displayMode = displayMode; setup->measMode = measMode; setup->frequency = frequency;
+                setup->reference = reference; setup->refOffset = refOffset;
+                var v = (PmValues*)pm->refMeasurementDOB();
+                v->RawForward = forwardDbm; v->RawReflected = reflectedDbm; v->ForwardBar = forwardDbm + refOffset;
+                v->ForwardUnit = v->ReflectedUnit = PmCalc.dBm;
+                v->ForwardValid = v->RawForwardValid = v->ReflectedValid = 1;
+                return NativeCore.Datasets.ToBytes(ds);
+            }
+            finally { NativeCore.Mem.Free(ds); }
+        }
+
+        /// <summary>Sets limit line <paramref name="index"/> (0..3) of the setup to an enabled
+        /// threshold at <paramref name="level"/> dBm, upper or lower.</summary>
+        public static byte[] Limit(byte[] dataset, uint index, bool upper, double level)
+        {
+            byte* ds = NativeCore.Datasets.FromBytes(dataset, NativeCore.DatasetLayout.PowerMeter);
+            try
+            {
+                var line = SpectrumAnalyzer.Native.SaLineSettings_Get_LimitLine(Osl.eDIF.cha(((PmDataset*)ds)->refSetup()), index);
+                SpectrumAnalyzer.Native.LimitLineSetting_SetInThresHoldMode(line, upper ? global::Sys.SA.LimitType.Type.Upper : global::Sys.SA.LimitType.Type.Lower,
+                    (global::Sys.Unit.Type)16, (global::Sys.Unit.Type)PmCalc.dBm, 0, 0, level, global::TraceId.Type.TraceOne);
+                SpectrumAnalyzer.Native.LimitLineSetting_SetXable_Enabled(line, true);
+                return NativeCore.Datasets.ToBytes(ds);
+            }
+            finally { NativeCore.Mem.Free(ds); }
         }
     }
 }
