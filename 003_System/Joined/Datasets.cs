@@ -13,7 +13,16 @@ public unsafe partial class SaDatasetWrapper
     }
     public static SaDatasetWrapper FromFile(string filename) { return FromMemory(File.ReadAllBytes(filename)); }
     public byte[] ToMemory() { return Datasets.ToBytes(pUnmanSaDataset); }
-    public void SaveToFile(string filename) { File.WriteAllBytes(filename, ToMemory()); }
+
+    /// <summary>Writes the dataset and clears its dirty flag; false if the file cannot be written.</summary>
+    public bool SaveToFile(string filename)
+    {
+        try { File.WriteAllBytes(filename, ToMemory()); }
+        catch (IOException) { return false; }
+        catch (System.UnauthorizedAccessException) { return false; }
+        Dirty.Clear(pUnmanSaDataset);
+        return true;
+    }
 
     void __Dispose()
     {

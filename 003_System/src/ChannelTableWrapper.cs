@@ -7,7 +7,7 @@ using Sys.NetRte;
 using Sys.S;
 
 /// <summary> Wrapper for an interface to the CChannelTableSetting </summary> 
-public class ChannelTableSettingWrapper
+public partial class ChannelTableSettingWrapper
 {
     // Pointer to the unmanaged DOB 
     unsafe ChannelTableSetting* pInternalData;

@@ -3,7 +3,7 @@ using Sys.SA;
 /// <summary>
 /// Wrapper for an interface to the FsmSpectrumDOB
 /// </summary>
-public class FsmSpectrumDOBWrapper
+public partial class FsmSpectrumDOBWrapper
 {
     // Pointer to the unmanaged FsmSpectrumDOB
     unsafe FsmSpectrumDOB* pSpectrumDOB;

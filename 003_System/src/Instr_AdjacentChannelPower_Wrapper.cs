@@ -34,7 +34,7 @@ public class AdjacentChannelPowerLimitsWrapper
 /// <summary>
 /// Wrapper class for CAdjacentChannelPowerDOB
 /// </summary>
-public class AdjacentChannelPowerWrapper
+public partial class AdjacentChannelPowerWrapper
 {
     // Pointer to unmanaged CAdjacentChannelPowerDOB 
     unsafe AdjacentChannelPowerDOB* pInternalData;

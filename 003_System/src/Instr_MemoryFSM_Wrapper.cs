@@ -5,7 +5,7 @@ using Osl.SA;
 /// <summary>
 /// Wrapper for an interface to the CFsmMemoryDOB
 /// </summary>
-public class FsmMemoryDOBWrapper
+public partial class FsmMemoryDOBWrapper
 {
     // Pointer to the unmanaged FsmMemoryDOB
     unsafe FsmMemoryDOB* pSpectrumDOB;
@@ -23,7 +23,7 @@ public class FsmMemoryDOBWrapper
 /// <summary>
 /// Wrapper for an interface to the COccupiedBandwidthDOBBase
 /// </summary>
-public class OccupiedBandwidthDOBWrapper
+public partial class OccupiedBandwidthDOBWrapper
 {
     // Pointer to the unmanaged COccupiedBandwidthDOBBase
     unsafe COccupiedBandwidthDOBBase* pInternalData;

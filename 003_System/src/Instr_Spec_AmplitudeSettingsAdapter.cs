@@ -2,7 +2,7 @@ using Osl.SA;
 using Sys.SA;
 
 #region FSM wrapper classes
-public class TransducerSettingWrapper
+public partial class TransducerSettingWrapper
 {
     unsafe TransducerSetting* pInternalData;
     public unsafe TransducerSettingWrapper(TransducerSetting* pDOB)
@@ -30,7 +30,7 @@ public class TransducerSettingWrapper
     }
 }
 
-public class SaAmplitudeSettingsWrapper
+public partial class SaAmplitudeSettingsWrapper
 {
     unsafe SaAmplitudeSettings* pAmplSet;
     public TransducerSettingWrapper PrimaryTransducer;

@@ -1,7 +1,7 @@
 using Osl.SA;
 
 
-public class SaBandwidthSettingsWrapper
+public partial class SaBandwidthSettingsWrapper
 {
     unsafe SaBandwidthSettings* pInternalData;
     public unsafe SaBandwidthSettingsWrapper(SaBandwidthSettings* pDOB)

@@ -9,7 +9,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Holds only a pointer to native application data and exposes nothing from it yet.
 /// </summary>
-public class SystemApplicationDataWrapper
+public partial class SystemApplicationDataWrapper
 {
     private unsafe Osl.SA.SystemDataSet.SystemApplicationData* pInternalData;
 

@@ -1,7 +1,7 @@
 using Osl.SA;
 using Sys.SA;
 
-public class SaFrequencySettingsWrapper
+public partial class SaFrequencySettingsWrapper
 {
     public unsafe SaFrequencySettingsWrapper(SaFrequencySettings* sasetup)
     {

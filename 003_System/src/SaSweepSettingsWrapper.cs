@@ -2,7 +2,7 @@
 /// Holds a raw pointer to native sweep settings; the wrapper never frees it, so the native object
 /// must outlive this instance.
 /// </summary>
-public class SaSweepSettingsWrapper {
+public partial class SaSweepSettingsWrapper {
     private unsafe Osl.SA.SaSweepSettings* pInternalData;
     public unsafe SaSweepSettingsWrapper(Osl.SA.SaSweepSettings* pDOB)
     {

@@ -6,7 +6,7 @@ using Osl.SA;
     /// <summary>
     /// Wraps one native limit line setting; the pointer is borrowed and never freed here.
     /// </summary>
-    public class LimitLineSettingWrapper
+    public partial class LimitLineSettingWrapper
     {
         unsafe private LimitLineSetting* pInternalData;
 

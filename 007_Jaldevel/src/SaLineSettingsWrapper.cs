@@ -5,7 +5,7 @@ using Osl.SA;
     /// Gives access to the limit lines, display lines and beep state inside a native line settings
     /// block.
     /// </summary>
-    public class SaLineSettingsWrapper
+    public partial class SaLineSettingsWrapper
     {
         unsafe private SaLineSettings* pInternalData;
 

@@ -6,7 +6,7 @@ using Osl.SA;
     /// Read-only view of the native measurement settings, used to find out the active measurement
     /// mode.
     /// </summary>
-    public class SaMeasurementSettingsWrapper
+    public partial class SaMeasurementSettingsWrapper
     {
         unsafe private SaMeasurementSettings* pInternalData;
 

@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 /// Thin view over a native marker settings block; it owns nothing and only stays valid while that
 /// block is alive.
 /// </summary>
-public unsafe class SaMarkerSettingsWrapper
+public unsafe partial class SaMarkerSettingsWrapper
 {
     /// <summary>
     /// Never freed here; the owning dataset controls its lifetime.
@@ -207,7 +207,7 @@ public unsafe class SaSpurEmSettingsWrapper
 /// <summary>
 /// Groups the per-area setting wrappers of one native setup, all built once in the constructor.
 /// </summary>
-public unsafe class SaSetupWrapper
+public unsafe partial class SaSetupWrapper
 {
     Osl.SA.SaSetup* refSaSetup;
 
@@ -362,6 +362,7 @@ public unsafe partial class SaDatasetWrapper : System.IDisposable
 
         OccupiedBandwidth = new OccupiedBandwidthDOBWrapper(Osl.eDIF.byh(ds));
         Waterfall = new WaterfallDOBWrapper(Osl.eDIF.byl(ds));
+        ContainsWaterfall = Waterfall.GetNumTraces() > 0;
     }
     /// <summary>
     /// Cloning goes through a serialized copy, so the result holds its own native data rather than

@@ -5,7 +5,7 @@ using Osl.SA;
     /// Every call views the SaTraceSettings pointer as a TraceSettings pointer, so the two native
     /// layouts must agree for the shared fields.
     /// </summary>
-    public class SaTraceSettingsWrapper
+    public partial class SaTraceSettingsWrapper
     {
         unsafe private SaTraceSettings* pInternalData;
 

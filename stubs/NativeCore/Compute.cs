@@ -69,6 +69,7 @@ namespace NativeCore
             pos->Value = tr->X(index);
             m->refMarkerLevel(marker)->Value = tr->Y[index];
             NativeCore.Mem.Slot(m, Markers.Enabled + (int)marker)->OpMode = 1;
+            Dirty.Mark(m);
             return true;
         }
 

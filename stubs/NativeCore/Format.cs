@@ -28,8 +28,9 @@
 //   The modulation analyser's result objects and settings are laid out as Ama.cs describes.
 //
 // Timestamp: six ints at bytes 152..172 of the dataset block (C tm fields: year since 1900,
-// month 0..11, day, hour, minute, second). Dirty flag: byte 108 of the dirty object. Channel and
-// TDMA power: double at byte 108 of their value objects.
+// month 0..11, day, hour, minute, second). Dirty flag: byte 108 of the dirty object, set by a change
+// through a setter and cleared by a save (Analyser.cs). Channel and TDMA power: double at byte 108
+// of their value objects.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -71,6 +72,16 @@ namespace NativeCore
         }
 
         public static T* At<T>(void* p, int offset) where T : unmanaged { return (T*)((byte*)p + offset); }
+
+        /// <summary>Start and size of the block from Alloc that holds p; null when none does.</summary>
+        public static byte* BlockOf(void* p, out int size)
+        {
+            lock (sizes)
+                foreach (var block in sizes)
+                    if ((byte*)p >= (byte*)block.Key && (byte*)p < (byte*)block.Key + block.Value) { size = block.Value; return (byte*)block.Key; }
+            size = 0;
+            return null;
+        }
 
         /// <summary>Option number <paramref name="slot"/> of a settings block.</summary>
         public static T* Slot<T>(void* block, int slot) where T : unmanaged { return (T*)((byte*)block + slot * Option.Size); }
@@ -167,7 +178,7 @@ namespace NativeCore
             Memory = new int[traces];
             for (int i = 0; i < traces; i++) Trace[i] = p.Add(sizeof(Sys.SA.FsmSpectrumDOB));
             for (int i = 0; i < traces; i++) Memory[i] = p.Add(sizeof(Sys.SA.FsmMemoryDOB));
-            Acp = p.Add(DobSize); AcpLimits = p.Add(DobSize); Obw = p.Add(DobSize); Waterfall = p.Add(DobSize);
+            Acp = p.Add(sizeof(AcpResult)); AcpLimits = p.Add(DobSize); Obw = p.Add(DobSize); Waterfall = p.Add(sizeof(Spectrogram));
             PmIdentifier = p.Add(DobSize); PmValue = p.Add(DobSize); PmPulse = p.Add(DobSize);
             AmaAm = p.Add(DobSize); AmaFm = p.Add(DobSize);
             Size = p.Next;
@@ -211,6 +222,7 @@ namespace NativeCore
                 SpectrumAnalyzer.Native.SaLineSettings_Get_LimitLine((Osl.SA.SaLineSettings*)(setup + SetupLayout.Line), i));
             SpectrumAnalyzer.Native.LimitLineSetting_Clear(Osl.eDIF.cbx((Osl.SA.SaSpurEmSettings*)(setup + SetupLayout.SpurEm)));
             if (kind == DatasetLayout.AmaAnalyzer) AmaResults.Init(ds + l.AmaAm, ds + l.AmaFm);
+            SaDefaults.Apply(ds, kind);
             return ds;
         }
 

@@ -64,11 +64,11 @@ public static unsafe class Module1
     public static bool csm(FsmRFAttenuation v) { return v.State != 0; }
     public static bool csm(FsmReferenceLevel v) { return v.State != 0; }
     public static uint cuj(Option* o) { return (uint)o->OpMode; }
-    public static void cun(Option* o, uint v) { o->OpMode = (int)v; }
-    public static void byz(TraceInterface* o, Osl.SA.OffOnType v) { o->OpMode = (int)v; }
-    public static void bza(TraceMathSetting* o, TraceMathMode v) { o->OpMode = (int)v; }
-    public static void cay(ScaleSetting* o, ScaleType v) { o->OpMode = (int)v; }
-    public static void bvz(AmptUnitSetting* o, AmptUnit v) { o->OpMode = (int)v; }
+    public static void cun(Option* o, uint v) { o->OpMode = (int)v; Dirty.Mark(o); }
+    public static void byz(TraceInterface* o, Osl.SA.OffOnType v) { o->OpMode = (int)v; Dirty.Mark(o); }
+    public static void bza(TraceMathSetting* o, TraceMathMode v) { o->OpMode = (int)v; Dirty.Mark(o); }
+    public static void cay(ScaleSetting* o, ScaleType v) { o->OpMode = (int)v; Dirty.Mark(o); }
+    public static void bvz(AmptUnitSetting* o, AmptUnit v) { o->OpMode = (int)v; Dirty.Mark(o); }
 
     // modulation analyser dataset and setup
     public static AmaSetup* ctq(AmaDataset* ds) { return DatasetLayout.Part<AmaSetup>(ds, l => l.Setup); }

@@ -93,6 +93,10 @@ namespace Osl.SA
             public string ModelNumber { get { fixed (byte* p = model) return Mem.GetString(p, 32); } set { fixed (byte* p = model) Mem.SetString(p, 32, value); } }
             public string SerialNumber { get { fixed (byte* p = serial) return Mem.GetString(p, 32); } set { fixed (byte* p = serial) Mem.SetString(p, 32, value); } }
             public string SoftwareVersion { get { fixed (byte* p = software) return Mem.GetString(p, 32); } set { fixed (byte* p = software) Mem.SetString(p, 32, value); } }
+            fixed byte comments[256], site[64], user[64];
+            public string Comments { get { fixed (byte* p = comments) return Mem.GetString(p, 256); } set { fixed (byte* p = comments) Mem.SetString(p, 256, value); } }
+            public string SiteName { get { fixed (byte* p = site) return Mem.GetString(p, 64); } set { fixed (byte* p = site) Mem.SetString(p, 64, value); } }
+            public string UserName { get { fixed (byte* p = user) return Mem.GetString(p, 64); } set { fixed (byte* p = user) Mem.SetString(p, 64, value); } }
         }
     }
 

@@ -39,7 +39,7 @@ namespace SpectrumAnalyzer
 
         // trace settings (slots: NativeCore.Slots)
         public static UIntValue TraceSettings_Get_SelectedTrace(TraceSettings* ts) { return new UIntValue { value = (uint)Mem.Slot(ts, Slots.SelectedTrace)->OpMode }; }
-        public static void TraceSettings_SetXable_SelectedTrace(TraceSettings* ts, uint v) { Mem.Slot(ts, Slots.SelectedTrace)->OpMode = (int)v; }
+        public static void TraceSettings_SetXable_SelectedTrace(TraceSettings* ts, uint v) { Mem.Slot(ts, Slots.SelectedTrace)->OpMode = (int)v; Dirty.Mark(ts); }
         public static OnOffValue TraceSettings_Get_MemoryProcessActive(TraceSettings* ts) { return OnOff(Mem.Slot(ts, Slots.MemoryProcessActive)); }
         public static OnOffValue TraceSettings_Get_ViewMode(TraceSettings* ts) { return OnOff(Mem.Slot(ts, Slots.ViewMode)); }
         public static IntValue TraceSettings_Get_TraceMode(TraceSettings* ts, uint t) { return Int(T(ts, Slots.TraceMode, t)->OpMode); }
@@ -48,15 +48,15 @@ namespace SpectrumAnalyzer
         public static BoolValue TraceSettings_Get_TraceDetectorIndicator(TraceSettings* ts, uint t) { return new BoolValue { value = T(ts, Slots.DetectorIndicator, t)->OpMode != 0 }; }
         public static OnOffValue TraceSettings_Get_MeasureTrace(TraceSettings* ts, uint t) { return OnOff(T(ts, Slots.MeasureTrace, t)); }
         public static OnOffValue TraceSettings_Get_ShowTraceEnabled(TraceSettings* ts, uint t) { return OnOff(T(ts, Slots.ShowTraceEnabled, t)); }
-        public static void TraceSettings_SetXable_ShowTraceEnabled(TraceSettings* ts, uint t, OffOnType v) { T(ts, Slots.ShowTraceEnabled, t)->OpMode = (int)v; }
+        public static void TraceSettings_SetXable_ShowTraceEnabled(TraceSettings* ts, uint t, OffOnType v) { T(ts, Slots.ShowTraceEnabled, t)->OpMode = (int)v; Dirty.Mark(ts); }
         public static OnOffValue TraceSettings_Get_ShowTrace(TraceSettings* ts, uint t) { return OnOff(T(ts, Slots.ShowTrace, t)); }
-        public static void TraceSettings_SetXable_ShowTrace(TraceSettings* ts, uint t, OffOnType v) { T(ts, Slots.ShowTrace, t)->OpMode = (int)v; }
+        public static void TraceSettings_SetXable_ShowTrace(TraceSettings* ts, uint t, OffOnType v) { T(ts, Slots.ShowTrace, t)->OpMode = (int)v; Dirty.Mark(ts); }
         public static OnOffValue TraceSettings_Get_ShowSecondaryTrace(TraceSettings* ts, uint t) { return OnOff(T(ts, Slots.ShowSecondary, t)); }
         public static OnOffValue TraceSettings_Get_ShowMemoryTrace(TraceSettings* ts, uint t) { return OnOff(T(ts, Slots.ShowMemoryTrace, t)); }
-        public static void TraceSettings_SetXable_ShowMemoryTrace(TraceSettings* ts, uint t, OffOnType v) { T(ts, Slots.ShowMemoryTrace, t)->OpMode = (int)v; }
+        public static void TraceSettings_SetXable_ShowMemoryTrace(TraceSettings* ts, uint t, OffOnType v) { T(ts, Slots.ShowMemoryTrace, t)->OpMode = (int)v; Dirty.Mark(ts); }
         public static BoolValue TraceSettings_Get_TraceToMemory(TraceSettings* ts, uint t) { return new BoolValue { value = T(ts, Slots.TraceToMemory, t)->OpMode != 0 }; }
         public static IntValue TraceSettings_Get_TraceMathMode(TraceSettings* ts, uint t) { return Int(T(ts, Slots.MathMode, t)->OpMode); }
-        public static void TraceSettings_SetXable_TraceMathMode(TraceSettings* ts, uint t, TraceMathMode v) { T(ts, Slots.MathMode, t)->OpMode = (int)v; }
+        public static void TraceSettings_SetXable_TraceMathMode(TraceSettings* ts, uint t, TraceMathMode v) { T(ts, Slots.MathMode, t)->OpMode = (int)v; Dirty.Mark(ts); }
         public static OnOffValue TraceSettings_Get_TraceMathState(TraceSettings* ts, uint t) { return OnOff(T(ts, Slots.MathState, t)); }
         public static IntValue TraceSettings_Get_TraceMathExpression(TraceSettings* ts, uint t) { return Int(T(ts, Slots.MathExpression, t)->OpMode); }
         public static OnOffValue TraceSettings_Get_IsMemoryTraceFilled(TraceSettings* ts, uint t) { return OnOff(T(ts, Slots.MemoryFilled, t)); }
@@ -71,35 +71,36 @@ namespace SpectrumAnalyzer
         public static OnOffValue SaLineSettings_Get_LimitLineBeepState(SaLineSettings* p) { return OnOff(Mem.Slot(p, Slots.LimitBeep)); }
         public static OnOffValue SaLineSettings_Get_LimitLinesEnabled(SaLineSettings* p) { return OnOff(Mem.Slot(p, Slots.LimitLinesEnabled)); }
         public static OnOffValue SaLineSettings_Get_DisplayLineEnabled(SaLineSettings* p, uint i) { return OnOff(Mem.Slot(p, Slots.DisplayLineEnabled, i, 2)); }
-        public static void SaLineSettings_SetXable_DisplayLineEnabled(SaLineSettings* p, uint i, OffOnType* v) { Mem.Slot(p, Slots.DisplayLineEnabled, i, 2)->OpMode = (int)*v; }
+        public static void SaLineSettings_SetXable_DisplayLineEnabled(SaLineSettings* p, uint i, OffOnType* v) { Mem.Slot(p, Slots.DisplayLineEnabled, i, 2)->OpMode = (int)*v; Dirty.Mark(p); }
         public static IntValue SaMeasurementSettings_Get_MeasurementMode(SaMeasurementSettings* p) { return Int(Mem.Slot(p, Slots.MeasurementMode)->OpMode); }
 
         // limit line settings
         public static void LimitLineSetting_Clear(LimitLineSetting* s) { s->Enabled = 0; LimitLine_Clear(&s->Line); }
-        public static void LimitLineSetting_SetXable_Enabled(LimitLineSetting* s, bool on) { s->Enabled = on ? 1 : 0; }
+        public static void LimitLineSetting_SetXable_Enabled(LimitLineSetting* s, bool on) { s->Enabled = on ? 1 : 0; Dirty.Mark(s); }
         public static bool LimitLineSetting_IsEnabled(LimitLineSetting* s) { return s->Enabled != 0; }
         public static IntValue LimitLineSetting_Get_XUnit(LimitLineSetting* s) { return LimitLine_Get_XUnit(&s->Line); }
         public static IntValue LimitLineSetting_Get_YUnit(LimitLineSetting* s) { return LimitLine_Get_YUnit(&s->Line); }
         public static IntValue LimitLineSetting_Get_XScaling(LimitLineSetting* s) { return LimitLine_Get_XScaling(&s->Line); }
-        public static void LimitLineSetting_SetXable_LimitType(LimitLineSetting* s, LimitType.Type t) { LimitLine_Set_LimitType(&s->Line, t); }
+        public static void LimitLineSetting_SetXable_LimitType(LimitLineSetting* s, LimitType.Type t) { LimitLine_Set_LimitType(&s->Line, t); Dirty.Mark(s); }
         public static IntValue LimitLineSetting_Get_LimitType(LimitLineSetting* s) { return LimitLine_Get_LimitType(&s->Line); }
         public static bool LimitLineSetting_IsUpperLimitLine(LimitLineSetting* s) { return LimitLine_IsUpperLimitLine(&s->Line); }
         public static bool LimitLineSetting_IsLowerLimitLine(LimitLineSetting* s) { return LimitLine_IsLowerLimitLine(&s->Line); }
-        public static void LimitLineSetting_SetXable_AssignedTrace(LimitLineSetting* s, TraceId.Type t) { LimitLine_Set_AssignedTrace(&s->Line, t); }
+        public static void LimitLineSetting_SetXable_AssignedTrace(LimitLineSetting* s, TraceId.Type t) { LimitLine_Set_AssignedTrace(&s->Line, t); Dirty.Mark(s); }
         public static IntValue LimitLineSetting_Get_AssignedTrace(LimitLineSetting* s) { return LimitLine_Get_AssignedTrace(&s->Line); }
         public static bool LimitLineSetting_IsValid(LimitLineSetting* s) { return LimitLine_IsValid(&s->Line); }
         public static bool LimitLineSetting_IsEmpty(LimitLineSetting* s) { return LimitLine_IsEmpty(&s->Line); }
         public static double LimitLineSetting_GetY(LimitLineSetting* s, double x) { return LimitLine_GetInterpolatedY(&s->Line, x); }
         public static LimitLine* LimitLineSetting_Get_DerivedLimitLine(LimitLineSetting* s) { return &s->Line; }
-        public static void LimitLineSetting_SetXable_DerivedLimitLine(LimitLineSetting* s, LimitLine* l) { s->Line = *l; }
+        public static void LimitLineSetting_SetXable_DerivedLimitLine(LimitLineSetting* s, LimitLine* l) { s->Line = *l; Dirty.Mark(s); }
         public static void LimitLineSetting_SetInThresHoldMode(LimitLineSetting* s, LimitType.Type t, global::Sys.Unit.Type xUnit, global::Sys.Unit.Type yUnit, double xMin, double xMax, double y, TraceId.Type trace)
         {
             LimitLine_SetInThresHoldMode(&s->Line, t, trace);
             LimitLine_SetThresHoldValues(&s->Line, xUnit, yUnit, xMin, xMax, y);
+            Dirty.Mark(s);
         }
         public static IntValue LimitLineSetting_Get_LimitLineMode(LimitLineSetting* s) { return Int(s->Line.Mode); }
-        public static void LimitLineSetting_SetThresHoldLevel(LimitLineSetting* s, double y) { s->Line.Threshold = y; }
-        public static void LimitLineSetting_SetThresHoldLevelYUnit(LimitLineSetting* s, global::Sys.Unit.Type u) { s->Line.YUnit = (int)u; }
+        public static void LimitLineSetting_SetThresHoldLevel(LimitLineSetting* s, double y) { s->Line.Threshold = y; Dirty.Mark(s); }
+        public static void LimitLineSetting_SetThresHoldLevelYUnit(LimitLineSetting* s, global::Sys.Unit.Type u) { s->Line.YUnit = (int)u; Dirty.Mark(s); }
 
         // limit lines
         public static LimitLine* LimitLine_Construct(LimitLine* l) { LimitLine_Clear(l); return l; }

@@ -19,11 +19,11 @@ namespace Osl
         }
 
         // option setters and uint options
-        public static void bix(Option* o, OffOnType v) { o->OpMode = (int)v; }
-        public static void bjm(Option* o, MarkerType v) { o->OpMode = (int)v; }
-        public static void bjn(Option* o, MarkerSearchRangeType v) { o->OpMode = (int)v; }
-        public static void bjo(Option* o, MarkerDispMode v) { o->OpMode = (int)v; }
-        public static void cal(Option* o, uint v) { o->OpMode = (int)v; }
+        public static void bix(Option* o, OffOnType v) { o->OpMode = (int)v; Dirty.Mark(o); }
+        public static void bjm(Option* o, MarkerType v) { o->OpMode = (int)v; Dirty.Mark(o); }
+        public static void bjn(Option* o, MarkerSearchRangeType v) { o->OpMode = (int)v; Dirty.Mark(o); }
+        public static void bjo(Option* o, MarkerDispMode v) { o->OpMode = (int)v; Dirty.Mark(o); }
+        public static void cal(Option* o, uint v) { o->OpMode = (int)v; Dirty.Mark(o); }
         public static uint byz(Option* o) { return (uint)o->OpMode; }
 
         // analyser dataset

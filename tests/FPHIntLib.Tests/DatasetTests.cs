@@ -9,10 +9,10 @@ public unsafe class DatasetTests
 {
     static byte[] Header(string type, string mode) { return Encoding.ASCII.GetBytes("DATASET " + type + " " + mode + "\n"); }
 
-    static T ThroughFile<T>(Action<string> save, Func<string, T> load)
+    static T ThroughFile<T>(Func<string, bool> save, Func<string, T> load)
     {
         string file = Path.GetTempFileName();
-        try { save(file); return load(file); }
+        try { Assert.True(save(file)); return load(file); }
         finally { File.Delete(file); }
     }
 

@@ -8,7 +8,7 @@ using System.Runtime.InteropServices;
 /// <summary>
 /// Holds a LevelConverter in unmanaged heap memory that this wrapper allocates itself.
 /// </summary>
-public unsafe class LevelConverterWrapper
+public unsafe partial class LevelConverterWrapper
 {
     Osl.Sys.LevelConverter* pInternalData;
     public LevelConverterWrapper()
@@ -27,7 +27,7 @@ namespace System
     /// Both the field and the constructor work on a static pointer, so building any instance resets
     /// that shared pointer to null for all instances.
     /// </summary>
-    public class SaCalcLimitLineResultWrapper
+    public partial class SaCalcLimitLineResultWrapper
     {
         private static unsafe Osl.SA.SaDataset* pInternalData;
         public unsafe SaCalcLimitLineResultWrapper()
@@ -51,11 +51,11 @@ namespace System
         } // IntToTraceId
    } // SaCalcLimitLineResultWrapper    
 
-    public class SaCalcNoiseWrapper
+    public partial class SaCalcNoiseWrapper
     {
     } // SaCalcNoiseWrapper    
 
-    public class SaFindNdbDownPosWrapper
+    public partial class SaFindNdbDownPosWrapper
     {
     } // SaFindNdbDownPosWrapper    
 

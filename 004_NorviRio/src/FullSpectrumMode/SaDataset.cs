@@ -27,7 +27,7 @@ namespace NorviRio.FullSpectrumMode
     public SaDataset(SaDatasetWrapper data)
     {
       _data = data;
-      if (_data.GetApplicationType() == InstrModeEnum.FSM)
+      if (_data.GetApplicationType() == InstrModeEnum.SpectrumAnalyzer)
       {
         setupType = typeof(iSpectrumSetup);
         {// Each of those instances must be at least accessible to the  Plugin.cs of Setup modules of this project.
@@ -95,9 +95,9 @@ namespace NorviRio.FullSpectrumMode
       // FSM.
       if(_data.ContainsWaterfall)
       {
-        return InstrModeEnum.WTF.ToString();
+        return InstrModeEnum.Waterfall.ToString();
       }
-      return InstrModeEnum.FSM.ToString();
+      return InstrModeEnum.SpectrumAnalyzer.ToString();
     }
 
     public bool DirtyFlag()

@@ -19,8 +19,8 @@ namespace NorviRio.Helpers
             double marker1Value = double.NaN;
 
             IfaceUnitsEnum xUnit = frequencySettings.Span(selectedTrace) != 0
-                ? IfaceUnitsEnum.Hz
-                : IfaceUnitsEnum.s;
+                ? IfaceUnitsEnum.Hertz
+                : IfaceUnitsEnum.Second;
 
             double xMax = SaTraceHelper.GetXMax(selectedTrace, frequencySettings, sweepSettings);
             double xMin = SaTraceHelper.GetXMin(selectedTrace, frequencySettings);
@@ -62,7 +62,7 @@ namespace NorviRio.Helpers
             {
                 name = usage == ListItemUsage.CSV ? "{FrequencyCount}" : "{FrequencyCount_Short}";
                 retVal.Add(new DataContainer(name, " "));
-                retVal.Add(new DataContainer(name, markerSettings.FrequencyCountFrequency(), IfaceUnitsEnum.Hz));
+                retVal.Add(new DataContainer(name, markerSettings.FrequencyCountFrequency(), IfaceUnitsEnum.Hertz));
             }
 
             // Six markers at most. Marker 1 (index 0) is always the reference for delta readouts
@@ -79,13 +79,13 @@ namespace NorviRio.Helpers
                 double yValue = SaTraceHelper.GetYAtX(xValue, xMax, xMin, yMax, yMin, selectedTrace, amplitudeSettings, traceSettings, trace, mTrace, waterfall);
 
                 IfaceUnitsEnum valueUnit;
-                if (markerSettings.MarkerType(marker) == Instr_GenWrapper.MarkerType.NORMAL)
+                if (markerSettings.MarkerType(marker) == Instr_GenWrapper.MarkerType.Main)
                 {
                     name = usage == ListItemUsage.CSV ? "{Marker}" : "{Marker_Short}";
                     valueUnit = ampUnit;
                     // With trace math on, a log level becomes a difference, so the unit is shown
                     // as dB; linear V and W stay as they are.
-                    if (traceSettings.TraceMathMode(selectedTrace) != TraceMathModeEnum.OFF && (ampUnit != IfaceUnitsEnum.V && ampUnit != IfaceUnitsEnum.W))
+                    if (traceSettings.TraceMathMode(selectedTrace) != TraceMathModeEnum.Off && (ampUnit != IfaceUnitsEnum.Volt && ampUnit != IfaceUnitsEnum.Watt))
                         valueUnit = IfaceUnitsEnum.dB;
                 }
                 else
@@ -99,10 +99,8 @@ namespace NorviRio.Helpers
 
                     switch (ampUnit)
                     {
-                        case IfaceUnitsEnum.V:
-                        case IfaceUnitsEnum.W:
-                        case IfaceUnitsEnum.mV:
-                        case IfaceUnitsEnum.mW:
+                        case IfaceUnitsEnum.Volt:
+                        case IfaceUnitsEnum.Watt:
                             valueUnit = ampUnit;
                             break;
                         default:
@@ -124,7 +122,7 @@ namespace NorviRio.Helpers
                 // Marker 1 shows absolute noise density only when marker 2 is not a delta marker;
                 // otherwise marker 2 shows the noise relative to it.
                 if (marker == 0 && markerSettings.MarkerNoiseState(marker)
-                    && (!markerSettings.MarkerEnabled(1) || markerSettings.MarkerType(1) != Instr_GenWrapper.MarkerType.DELTA))
+                    && (!markerSettings.MarkerEnabled(1) || markerSettings.MarkerType(1) != Instr_GenWrapper.MarkerType.Delta))
                 {
                     yValue = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(marker), ref valid);
                     // A failed noise calculation is zeroed here, and the valid flag still hides
@@ -137,22 +135,22 @@ namespace NorviRio.Helpers
                     switch (ampUnit)
                     {
                         case IfaceUnitsEnum.dBm:
-                            valueUnit = IfaceUnitsEnum.dBm_Hz;
+                            valueUnit = IfaceUnitsEnum.dBmPerHertz;
                             break;
                         case IfaceUnitsEnum.dBmV:
-                            valueUnit = IfaceUnitsEnum.dBmV_Hz;
+                            valueUnit = IfaceUnitsEnum.dBmVPerHertz;
                             break;
                         case IfaceUnitsEnum.dBuV:
-                            valueUnit = IfaceUnitsEnum.dBuV_Hz;
+                            valueUnit = IfaceUnitsEnum.dBuVPerHertz;
                             break;
-                        case IfaceUnitsEnum.V:
-                            valueUnit = IfaceUnitsEnum.V_Hz;
+                        case IfaceUnitsEnum.Volt:
+                            valueUnit = IfaceUnitsEnum.VoltPerSqrtHertz;
                             break;
-                        case IfaceUnitsEnum.W:
-                            valueUnit = IfaceUnitsEnum.W_Hz;
+                        case IfaceUnitsEnum.Watt:
+                            valueUnit = IfaceUnitsEnum.WattPerHertz;
                             break;
                         default:
-                            valueUnit = IfaceUnitsEnum.dB_Hz;
+                            valueUnit = IfaceUnitsEnum.UnknownUnit;
                             break;
                     }
                 }
@@ -161,10 +159,8 @@ namespace NorviRio.Helpers
                     double refNoise;
                     switch (ampUnit)
                     {
-                        case IfaceUnitsEnum.V:
-                        case IfaceUnitsEnum.W:
-                        case IfaceUnitsEnum.mV:
-                        case IfaceUnitsEnum.mW:
+                        case IfaceUnitsEnum.Volt:
+                        case IfaceUnitsEnum.Watt:
                             refNoise = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(marker), ref valid);
                             if (valid)
                                 refNoise = lvlConv.Convert(refNoise);
@@ -188,14 +184,14 @@ namespace NorviRio.Helpers
 
                     switch (ampUnit)
                     {
-                        case IfaceUnitsEnum.V:
-                            valueUnit = IfaceUnitsEnum.Vc_Hz;
+                        case IfaceUnitsEnum.Volt:
+                            valueUnit = IfaceUnitsEnum.VoltCPerSqrtHertz;
                             break;
-                        case IfaceUnitsEnum.W:
-                            valueUnit = IfaceUnitsEnum.Wc_Hz;
+                        case IfaceUnitsEnum.Watt:
+                            valueUnit = IfaceUnitsEnum.WattCPerHertz;
                             break;
                         default:
-                            valueUnit = IfaceUnitsEnum.dBc_Hz;
+                            valueUnit = IfaceUnitsEnum.dBCPerHertz;
                             break;
                     }
                 }
@@ -204,7 +200,7 @@ namespace NorviRio.Helpers
                     if (traceUnit != EnumHelper.IfaceUnitToNative(valueUnit))
                         yValue = lvlConv.Convert(yValue);
 
-                    if (markerSettings.MarkerType(marker) == Instr_GenWrapper.MarkerType.DELTA)
+                    if (markerSettings.MarkerType(marker) == Instr_GenWrapper.MarkerType.Delta)
                     {
                         // If either level is NaN, the delta is NaN and the value row is left
                         // empty.

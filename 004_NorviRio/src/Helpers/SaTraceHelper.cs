@@ -36,7 +36,7 @@ namespace NorviRio.Helpers
             // gives YMax 10.
             double refLevelPos = amplitudeSettings.ScaleRange(selectedTrace) / 1 * ((1) - amplitudeSettings.ReferencePosition(selectedTrace));
             // Linear scale uses a fixed 0..100 axis whatever the reference level.
-            return amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.LOGARITHMIC
+            return amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.Log
                 ? amplitudeSettings.ReferenceLevel(selectedTrace) + refLevelPos
                 : 100.0;
         }
@@ -47,7 +47,7 @@ namespace NorviRio.Helpers
         /// </summary>
         public static double GetYMin(uint selectedTrace, SaAmplitudeSettingsWrapper amplitudeSettings)
         {
-            return amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.LOGARITHMIC
+            return amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.Log
                 ? GetYMax(selectedTrace, amplitudeSettings) - amplitudeSettings.ScaleRange(selectedTrace)
                 : 0.0;
         }
@@ -68,7 +68,7 @@ namespace NorviRio.Helpers
 
             switch (traceSettings.TraceMathMode(selectedTrace))
             {
-                case TraceMathModeEnum.CURRENT_MINUS_REFERENCE:
+                case TraceMathModeEnum.MeasMinMem:
                     for (int i = 0; i < retVal.Yseries.Length; i++)
                     {
                         retVal.Yseries[i] = retVal.Yseries[i] - data[i] + offset;
@@ -78,7 +78,7 @@ namespace NorviRio.Helpers
                             retVal.Yseries2[i] = retVal.Yseries2[i] - data2[i] + offset;
                     }
                     break;
-                case TraceMathModeEnum.REFERENCE_MINUS_CURRENT:
+                case TraceMathModeEnum.MemMinMeas:
                     for (int i = 0; i < retVal.Yseries.Length; i++)
                     {
                         retVal.Yseries[i] = data[i] - retVal.Yseries[i] + offset;
@@ -95,7 +95,7 @@ namespace NorviRio.Helpers
         /// </summary>
         public static void DoLinearScale(uint selectedTrace, bool drawBand, SaAmplitudeSettingsWrapper amplitudeSettings, ref Trace retVal)
         {
-            LevelConverterWrapper lvlConv = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.WATT, amplitudeSettings.RfImpedance(), amplitudeSettings.ReferenceLevel(selectedTrace), EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace))));
+            LevelConverterWrapper lvlConv = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.Watt, amplitudeSettings.RfImpedance(), amplitudeSettings.ReferenceLevel(selectedTrace), EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace))));
             for (int i = 0; i < retVal.Yseries.Length; i++)
                 retVal.Yseries[i] = lvlConv.Convert(retVal.Yseries[i]);
 
@@ -121,10 +121,10 @@ namespace NorviRio.Helpers
 
                 switch (traceSettings.TraceMathMode(selectedTrace))
                 {
-                    case TraceMathModeEnum.OFF:
+                    case TraceMathModeEnum.Off:
                         retVal = GetYAtX(sampleIndex, false, 0, selectedTrace, trace, memoryTrace, waterfall);
                         break;
-                    case TraceMathModeEnum.CURRENT_MINUS_REFERENCE:
+                    case TraceMathModeEnum.MeasMinMem:
                         retVal = GetYAtX(sampleIndex, false, 0, selectedTrace, trace, memoryTrace, waterfall) - GetYAtX(sampleIndex, true, 0, selectedTrace, trace, memoryTrace, waterfall);
                         // With two series the larger of the two differences is kept, so the band's
                         // upper edge wins.
@@ -133,7 +133,7 @@ namespace NorviRio.Helpers
                         // measured from YMin as a percentage of the visible range.
                         retVal += YMin + ((YMax - YMin) * (traceSettings.TraceMathPos(selectedTrace) / 100.0));
                         break;
-                    case TraceMathModeEnum.REFERENCE_MINUS_CURRENT:
+                    case TraceMathModeEnum.MemMinMeas:
                         retVal = GetYAtX(sampleIndex, true, 0, selectedTrace, trace, memoryTrace, waterfall) - GetYAtX(sampleIndex, false, 0, selectedTrace, trace, memoryTrace, waterfall);
                         retVal = System.Math.Max(retVal, GetYAtX(sampleIndex, true, 1, selectedTrace, trace, memoryTrace, waterfall) - GetYAtX(sampleIndex, false, 1, selectedTrace, trace, memoryTrace, waterfall));
                         retVal += YMin + ((YMax - YMin) * (traceSettings.TraceMathPos(selectedTrace) / 100.0));
@@ -141,9 +141,9 @@ namespace NorviRio.Helpers
                 }
 
                 // Scale type is read for trace 0 here, not for selectedTrace.
-                if (amplitudeSettings.ScaleType(0) == ScaleTypeEnum.LINEAR)
+                if (amplitudeSettings.ScaleType(0) == ScaleTypeEnum.Lin)
                 {
-                    LevelConverterWrapper lvlConv = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.WATT, amplitudeSettings.RfImpedance(), amplitudeSettings.ReferenceLevel(selectedTrace), EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace))));
+                    LevelConverterWrapper lvlConv = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.Watt, amplitudeSettings.RfImpedance(), amplitudeSettings.ReferenceLevel(selectedTrace), EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace))));
                     return lvlConv.Convert(retVal);
                 }
                 else
@@ -163,7 +163,7 @@ namespace NorviRio.Helpers
             int i1 = floor < 0 ? 0 : floor;
             int i2 = ceiling > Instr_SpecWrapper.NumberOfSamples - 1 ? Instr_SpecWrapper.NumberOfSamples - 1 : ceiling;
 
-            if (waterfall != null)
+            if (waterfall != null && waterfall.GetNumTraces() > 0)
             {
                 double X1 = waterfall.GetSample(i1);
                 // An integer index needs no interpolation and avoids reading a second sample.

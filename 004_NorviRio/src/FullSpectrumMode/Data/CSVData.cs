@@ -35,11 +35,11 @@ namespace NorviRio.FullSpectrumMode.Data
                 // One column for X plus one for each Y series.
                 DataContainer[] retVal = new DataContainer[_data.Trace[_selectedTrace].GetySerieIDsSize() + 1];
                 retVal[0] = _data.Setup.FrequencySettings.Span(_selectedTrace) != 0
-                    ? new DataContainer("Frequency", 0, InstrumentViewInterface.UnitsEnum.Hz)
-                    : new DataContainer("Time", 0, InstrumentViewInterface.UnitsEnum.s);
+                    ? new DataContainer("Frequency", 0, InstrumentViewInterface.UnitsEnum.Hertz)
+                    : new DataContainer("Time", 0, InstrumentViewInterface.UnitsEnum.Second);
 
-                InstrumentViewInterface.UnitsEnum ampUnit = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.LINEAR
-                    ? InstrumentViewInterface.UnitsEnum.WATT
+                InstrumentViewInterface.UnitsEnum ampUnit = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin
+                    ? InstrumentViewInterface.UnitsEnum.Watt
                     : EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace));
 
                 // Two Y series are written as minimum and maximum columns, one as magnitude.
@@ -92,8 +92,8 @@ namespace NorviRio.FullSpectrumMode.Data
                 if (_data.Trace[_selectedTrace].GetySerieIDsSize() >= 2)
                     retVal.Yseries2 = _data.Trace[_selectedTrace].GetYSeries(1);
 
-                UnitsEnum ampUnit = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.LINEAR
-                    ? UnitsEnum.WATT
+                UnitsEnum ampUnit = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin
+                    ? UnitsEnum.Watt
                     : EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace)));
 
                 // Trace data is taken as dBm and converted to the display unit, or to watts on a

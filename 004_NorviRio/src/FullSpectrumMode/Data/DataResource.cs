@@ -148,35 +148,25 @@ namespace NorviRio.FullSpectrumMode.Data
 		{
 			switch (MeasurementMode)
 			{
-				case SaMeasModeEnum.saMeasMode_SigAn:
+				case SaMeasModeEnum.Spectrum:
 					return DIM.Spectrum;
-				case SaMeasModeEnum.saMeasMode_ChanPower:
+				case SaMeasModeEnum.ChannelPower:
 					return DIM.CP;
-				case SaMeasModeEnum.saMeasMode_OccupiedBW:
+				case SaMeasModeEnum.OccupiedBW:
 					return DIM.OBW;
-				case SaMeasModeEnum.saMeasMode_TDMAPower:
+				case SaMeasModeEnum.TDMAPower:
 					return DIM.TDMA;
-				case SaMeasModeEnum.saMeasMode_Transmitter:
-					throw new NotImplementedException();
-				case SaMeasModeEnum.saMeasMode_TxMeasurements:
-					throw new NotImplementedException();
-				case SaMeasModeEnum.saMeasMode_ACLR:
+				case SaMeasModeEnum.AdjacentChannelPower:
 					return DIM.ACLR;
-				case SaMeasModeEnum.saMeasMode_SpectrumEmissionMask:
+				case SaMeasModeEnum.SpectrumEmissionMask:
 					return DIM.SEM;
-				case SaMeasModeEnum.saMeasMode_Harmonics:
+				case SaMeasModeEnum.HarmonicDistortion:
 					return DIM.HarmDist;
-				case SaMeasModeEnum.saMeasMode_ModulationDepth:
+				case SaMeasModeEnum.AM_ModulationDepth:
 					return DIM.AMModDepth;
-				case SaMeasModeEnum.saMeasMode_PowerVsTime:
-					throw new NotImplementedException();
-				case SaMeasModeEnum.saMeasMode_Spectrogram:
+				case SaMeasModeEnum.Spectrogram:
 					return DIM.Spectrogram;
-				case SaMeasModeEnum.saMeasMode_ComplementaryCumulativeDistributionFunction:
-					throw new NotImplementedException();
-				case SaMeasModeEnum.saMeasMode_Discovery:
-					throw new NotImplementedException();
-				case SaMeasModeEnum.saMeasMode_Spurious:
+				case SaMeasModeEnum.SpuriousEmissionMeasurement:
 					return DIM.Spurious;
 				default:
 					throw new NotImplementedException();
@@ -212,17 +202,17 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			if (Show(Mode, Usage, RBW))
 			{
-				Lists[0].Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(SelectedTrace), UnitsEnum.Hz, !data.Setup.BandwidthSettings.AutoRbw(SelectedTrace)));
+				Lists[0].Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(SelectedTrace), UnitsEnum.Hertz, !data.Setup.BandwidthSettings.AutoRbw(SelectedTrace)));
 			}
 
 			if (Show(Mode, Usage, VBW))
 			{
-				Lists[0].Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(SelectedTrace), UnitsEnum.Hz, !data.Setup.BandwidthSettings.AutoVbw(SelectedTrace)));
+				Lists[0].Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(SelectedTrace), UnitsEnum.Hertz, !data.Setup.BandwidthSettings.AutoVbw(SelectedTrace)));
 			}
 
 			if (Show(Mode, Usage, SWT))
 			{
-				Lists[1].Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(SelectedTrace), UnitsEnum.Seconds, !data.Setup.SweepSettings.AutoSweepTime(SelectedTrace)));
+				Lists[1].Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(SelectedTrace), UnitsEnum.Second, !data.Setup.SweepSettings.AutoSweepTime(SelectedTrace)));
 			}
 
 			if (Show(Mode, Usage, TraceMode))
@@ -237,7 +227,7 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			if (Show(Mode, Usage, TraceDetector))
 			{
-				Lists[1].Add(new DataContainer("{TraceDetector}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.TraceSettings.TraceDetector(SelectedTrace)), (data.Setup.TraceSettings.TraceDetector(SelectedTrace) != TraceDetectorEnum.saTraceDet_Normal)));
+				Lists[1].Add(new DataContainer("{TraceDetector}", EnumHelper.PrivateEnumToTranslatableEnum(data.Setup.TraceSettings.TraceDetector(SelectedTrace)), (data.Setup.TraceSettings.TraceDetector(SelectedTrace) != TraceDetectorEnum.AutoPeak)));
 			}
 
 			// The display line ignores the tables and depends only on the line's own state. It is
@@ -248,7 +238,7 @@ namespace NorviRio.FullSpectrumMode.Data
 				UnitsEnum FromUnit = data.Trace[SelectedTrace].YSeriesUnit(0);
 				UnitsEnum NativeUnit = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(data.Setup.AmplitudeSettings.AmplitudeUnit(SelectedTrace)));
 				UnitsEnum ToUnit = NativeUnit;
-				if (data.Setup.AmplitudeSettings.ScaleType(SelectedTrace) == ScaleTypeEnum.saScaleType_Linear)
+				if (data.Setup.AmplitudeSettings.ScaleType(SelectedTrace) == ScaleTypeEnum.Lin)
 				{
 					ToUnit = UnitsEnum.Percent;
 				}
@@ -280,7 +270,7 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			List<DataContainer> List = new List<DataContainer>();
 
-            DateTime DateAndTime = new DateTime((int)data.GetYear(), (int)data.GetMonth(), (int)data.GetDay(), (int)data.GetHour(), (int)data.GetMinute(), (int)data.GetSecond());
+            DateTime DateAndTime = new DateTime((int)data.GetYear() + 1900, (int)data.GetMonth() + 1, (int)data.GetDay(), (int)data.GetHour(), (int)data.GetMinute(), (int)data.GetSecond());
 
             string TraceName = "Sweep";
             // Assumes exactly two traces, 0 and 1: 1 - selected gives the other trace. When that
@@ -295,7 +285,7 @@ namespace NorviRio.FullSpectrumMode.Data
             string UplinkTableName = data.Setup.FrequencySettings.ChannelTable(0).GetTableName();
             string DownlinkTableName = data.Setup.FrequencySettings.ChannelTable(1).GetTableName();
             Instr_SpecWrapper.ChannelTableIndex Index = data.Setup.FrequencySettings.SelectedChannelTableIndex();
-            string ChannelSelectorResourceID = (Index == Instr_SpecWrapper.ChannelTableIndex.ctUplink) ? "{ChannelUplink}" : "{ChannelDownlink}";
+            string ChannelSelectorResourceID = (Index == Instr_SpecWrapper.ChannelTableIndex.Uplink) ? "{ChannelUplink}" : "{ChannelDownlink}";
             string ChannelBandName = "";
             // The channel number is read from table index 0 but checked and named against the
             // selected table. ChannelBandName stays empty when the number is invalid, giving for
@@ -361,7 +351,7 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			if (Show(Mode, Usage, ChannelBW))
 			{
-                List.Add(new DataContainer("{ChannelBW}", data.Setup.MeasurementSettings.ChannelBandwidth(SelectedTrace), UnitsEnum.Hz));
+                List.Add(new DataContainer("{ChannelBW}", data.Setup.MeasurementSettings.ChannelBandwidth(SelectedTrace), UnitsEnum.Hertz));
 			}
 
 			if (Show(Mode, Usage, PercOfChanBW))
@@ -371,19 +361,19 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			if (Show(Mode, Usage, CenterFrequency))
 			{
-				List.Add(new DataContainer("{CenterFrequency}", data.Setup.FrequencySettings.Center(SelectedTrace), UnitsEnum.Hz));
+				List.Add(new DataContainer("{CenterFrequency}", data.Setup.FrequencySettings.Center(SelectedTrace), UnitsEnum.Hertz));
 			}
 
 			if (Show(Mode, Usage, FrequencyOffset))
 			{
-				List.Add(new DataContainer("{FrequencyOffset}", data.Setup.FrequencySettings.FrequencyOffset(), UnitsEnum.Hz));
+				List.Add(new DataContainer("{FrequencyOffset}", data.Setup.FrequencySettings.FrequencyOffset(), UnitsEnum.Hertz));
 			}
 
 			if (Show(Mode, Usage, Span))
 			{
 				if (data.Setup.FrequencySettings.Span(SelectedTrace) != 0)
 				{
-					List.Add(new DataContainer("{Span}", data.Setup.FrequencySettings.Span(SelectedTrace), UnitsEnum.Hz));
+					List.Add(new DataContainer("{Span}", data.Setup.FrequencySettings.Span(SelectedTrace), UnitsEnum.Hertz));
 				}
 				else
 				{
@@ -393,7 +383,7 @@ namespace NorviRio.FullSpectrumMode.Data
 			
 			if (Show(Mode, Usage, BurstLength))
 			{
-                List.Add(new DataContainer("{BurstLength}", data.Setup.MeasurementSettings.BurstLength(), UnitsEnum.Seconds));
+                List.Add(new DataContainer("{BurstLength}", data.Setup.MeasurementSettings.BurstLength(), UnitsEnum.Second));
 			}
 
 			if (Show(Mode, Usage, RefLevel))
@@ -415,12 +405,12 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			if (Show(Mode, Usage, RefPosition))
 			{
-				List.Add(new DataContainer("{RefPosition}", data.Setup.AmplitudeSettings.ReferencePosition(SelectedTrace), UnitsEnum.none));
+				List.Add(new DataContainer("{RefPosition}", data.Setup.AmplitudeSettings.ReferencePosition(SelectedTrace), UnitsEnum.NoUnit));
 			}
 
 			if (Show(Mode, Usage, Range))
 			{
-				if(data.Setup.AmplitudeSettings.ScaleType(SelectedTrace) == ScaleTypeEnum.saScaleType_Linear)
+				if(data.Setup.AmplitudeSettings.ScaleType(SelectedTrace) == ScaleTypeEnum.Lin)
 				{
 					List.Add(new DataContainer("{Range}", "{Linear}"));
 				}
@@ -459,17 +449,17 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			if (Show(Mode, Usage, RBW))
 			{
-                List.Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(SelectedTrace), UnitsEnum.Hz));
+                List.Add(new DataContainer("{RBW}", data.Setup.BandwidthSettings.Rbw(SelectedTrace), UnitsEnum.Hertz));
 			}
 
 			if (Show(Mode, Usage, VBW))
 			{
-                List.Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(SelectedTrace), UnitsEnum.Hz));
+                List.Add(new DataContainer("{VBW}", data.Setup.BandwidthSettings.Vbw(SelectedTrace), UnitsEnum.Hertz));
 			}
 
 			if (Show(Mode, Usage, SWT))
 			{
-                List.Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(SelectedTrace), UnitsEnum.Seconds));
+                List.Add(new DataContainer("{SWT}", data.Setup.SweepSettings.SweepTime(SelectedTrace), UnitsEnum.Second));
 			}
 
 			if (Show(Mode, Usage, TriggerMode))
@@ -479,7 +469,7 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			// In free-run trigger mode the level and delay rows are still added, but with empty
 			// values. This keeps the row count the same whatever the trigger mode.
-			if (data.Setup.SweepSettings.TriggerMode(SelectedTrace) == Instr_SpecWrapper.TriggerMode.smFree_Run)
+			if (data.Setup.SweepSettings.TriggerMode(SelectedTrace) == Instr_SpecWrapper.TriggerMode.FreeRun)
 			{
 				if (Show(Mode, Usage, TriggerLevel))
 				{
@@ -498,7 +488,7 @@ namespace NorviRio.FullSpectrumMode.Data
 				}
 				if (Show(Mode, Usage, TriggerDelay))
 				{
-					List.Add(new DataContainer("{TriggerDelay}", data.Setup.SweepSettings.TriggerDelay(SelectedTrace), UnitsEnum.Seconds));
+					List.Add(new DataContainer("{TriggerDelay}", data.Setup.SweepSettings.TriggerDelay(SelectedTrace), UnitsEnum.Second));
 				}
 			}
 
@@ -536,7 +526,7 @@ namespace NorviRio.FullSpectrumMode.Data
 			// Show is tested first so that LimitLine is read only when the threshold row is
 			// enabled. In that case the LimitLine0 row above has already assigned it. Only
 			// fixed-mode lines report their first Y point as the threshold.
-			if (Show(Mode, Usage, LimitLine0Threshold) && LimitLine.GetLimitLineMode() == LimitLineModeEnum.modeFixed)
+			if (Show(Mode, Usage, LimitLine0Threshold) && LimitLine.GetLimitLineMode() == LimitLineModeEnum.Threshold)
 			{
 				List.Add(new DataContainer("{LimitLine1Threshold}", LimitLine.GetY(0), LimitLine.GetYUnit()));
 			}
@@ -550,7 +540,7 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			// LimitLine was reassigned by the LimitLine1 block, so this reads the second line of
 			// the pair.
-			if (Show(Mode, Usage, LimitLine1Threshold) && LimitLine.GetLimitLineMode() == LimitLineModeEnum.modeFixed)
+			if (Show(Mode, Usage, LimitLine1Threshold) && LimitLine.GetLimitLineMode() == LimitLineModeEnum.Threshold)
 			{
 				List.Add(new DataContainer("{LimitLine2Threshold}", LimitLine.GetY(0), LimitLine.GetYUnit()));
 			}
@@ -587,12 +577,12 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			if (Show(Mode, Usage, GateDelay))
 			{
-				List.Add(new DataContainer("{GateDelay}", data.Setup.SweepSettings.GateDelay(SelectedTrace), UnitsEnum.Seconds));
+				List.Add(new DataContainer("{GateDelay}", data.Setup.SweepSettings.GateDelay(SelectedTrace), UnitsEnum.Second));
 			}
 
 			if (Show(Mode, Usage, GateLength))
 			{
-				List.Add(new DataContainer("{GateLength}", data.Setup.SweepSettings.GateLength(SelectedTrace), UnitsEnum.Seconds));
+				List.Add(new DataContainer("{GateLength}", data.Setup.SweepSettings.GateLength(SelectedTrace), UnitsEnum.Second));
 			}
 
 			return List.ToArray();
@@ -625,47 +615,46 @@ namespace NorviRio.FullSpectrumMode.Data
 
 			switch (data.Setup.MeasurementSettings.MeasurementMode())
 			{
-				case SaMeasModeEnum.saMeasMode_ChanPower:
+				case SaMeasModeEnum.ChannelPower:
 					// Doc: 1.6
 					// Doc: Due to the fact that other resulting units are possible in addition to the default dBm, the unit is already updated here, so that it allows the further processing (e.g. adjacent channel power) and avoids multiple values where possible
-					List.Add(new DataContainer("{Power}", data.ChannelPower, UnitsEnum.dBmPower));
-					goto case SaMeasModeEnum.saMeasMode_SigAn;
-				case SaMeasModeEnum.saMeasMode_TDMAPower:
+					List.Add(new DataContainer("{Power}", data.ChannelPower, UnitsEnum.dBm));
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.TDMAPower:
 					// Doc: 1.6
-					List.Add(new DataContainer("{Power}", data.TDMAPower, UnitsEnum.dBmPower));
-					goto case SaMeasModeEnum.saMeasMode_SigAn;
-				case SaMeasModeEnum.saMeasMode_OccupiedBW:
+					List.Add(new DataContainer("{Power}", data.TDMAPower, UnitsEnum.dBm));
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.OccupiedBW:
 					// Doc: 1.6
-					List.Add(new DataContainer("{OBW}", data.OccupiedBandwidth.GetBandwidth(), UnitsEnum.Hz));
-					goto case SaMeasModeEnum.saMeasMode_SigAn;
-				case SaMeasModeEnum.saMeasMode_SpectrumEmissionMask:
+					List.Add(new DataContainer("{OBW}", data.OccupiedBandwidth.GetBandwidth(), UnitsEnum.Hertz));
+					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.SpectrumEmissionMask:
 					// Doc: 1.6
 					List.Add(new DataContainer("{TxPower}", "placeholder"));
 
 					List.Add(new DataContainer("{SEMLimitResult}", "placeholder"));
-					goto case SaMeasModeEnum.saMeasMode_SigAn;
+					goto case SaMeasModeEnum.Spectrum;
 
-				case SaMeasModeEnum.saMeasMode_Harmonics:
+				case SaMeasModeEnum.HarmonicDistortion:
 					// Doc: 1.6
 					List.Add(new DataContainer("{THDPercentage}", "placeholder"));
 					List.Add(new DataContainer("{Power}", "placeholder"));
-					goto case SaMeasModeEnum.saMeasMode_SigAn;
+					goto case SaMeasModeEnum.Spectrum;
 
-				case SaMeasModeEnum.saMeasMode_ModulationDepth:
+				case SaMeasModeEnum.AM_ModulationDepth:
 					// Doc: 1.6
 					List.Add(new DataContainer("{AMModDepth}", "placeholder"));
-					goto case SaMeasModeEnum.saMeasMode_SigAn;
+					goto case SaMeasModeEnum.Spectrum;
 
-				case SaMeasModeEnum.saMeasMode_Spectrogram:
-				case SaMeasModeEnum.saMeasMode_ComplementaryCumulativeDistributionFunction:
+				case SaMeasModeEnum.Spectrogram:
 					// Doc: 1.6
 					List.Add(new DataContainer("{TimeLine1} (0)", "placeholder"));
 					List.Add(new DataContainer("{TimeLine2} (0)", "placeholder"));
-					goto case SaMeasModeEnum.saMeasMode_SigAn;
+					goto case SaMeasModeEnum.Spectrum;
 
-				case SaMeasModeEnum.saMeasMode_SigAn:
-				case SaMeasModeEnum.saMeasMode_ACLR:
-				case SaMeasModeEnum.saMeasMode_Spurious:
+				case SaMeasModeEnum.Spectrum:
+				case SaMeasModeEnum.AdjacentChannelPower:
+				case SaMeasModeEnum.SpuriousEmissionMeasurement:
 					// The result name returned by the calculator is wrapped in braces, making it a
 					// resource key like the other labels. A disabled line gives an empty value.
 					string Result = (data.Setup.LineSettings.LimitLine(SelectedTrace*2).IsEnabled()) ? "{" + SaCalcLimitLineResultWrapper.CalculateResult(data, data.Setup.GetLimitLine(SelectedTrace * 2).GetLimitLine()) + "}" : "";
@@ -677,17 +666,12 @@ namespace NorviRio.FullSpectrumMode.Data
 					string Average = "";
 					// The average progress is shown only in averaging mode with more than one
 					// sweep, for example "{Sweep} 3 {Of} 10". Otherwise the value is empty.
-					if (data.Setup.TraceSettings.TraceMode(SelectedTrace) == TraceModeEnum.modeAvg && data.Setup.SweepSettings.SweepCount(SelectedTrace) > 1)
+					if (data.Setup.TraceSettings.TraceMode(SelectedTrace) == TraceModeEnum.Average && data.Setup.SweepSettings.SweepCount(SelectedTrace) > 1)
 					{
 						Average = "{Sweep} " + data.Trace[SelectedTrace].GetNrOfCompleteSweeps() + " {Of} " + data.Setup.SweepSettings.SweepCount(SelectedTrace);
 					}
 					List.Add(new DataContainer("{AverageCount}", Average));
 					return List.ToArray();
-				case SaMeasModeEnum.saMeasMode_Discovery:
-				case SaMeasModeEnum.saMeasMode_PowerVsTime:
-				case SaMeasModeEnum.saMeasMode_Transmitter:
-				case SaMeasModeEnum.saMeasMode_TxMeasurements:
-					throw new NotImplementedException();
 				default:
 					throw new NotImplementedException();
 			}

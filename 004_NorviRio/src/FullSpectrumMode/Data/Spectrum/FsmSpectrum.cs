@@ -139,16 +139,16 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
 
                 // With trace math off and a log scale the raw series is shown as it is, so the
                 // early return skips both transformations.
-                if ((_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) == TraceMathModeEnum.TraceMathModeOff) && 
-                    scaleType == ScaleTypeEnum.Logarithmic)
+                if ((_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) == TraceMathModeEnum.Off) && 
+                    scaleType == ScaleTypeEnum.Log)
                     return trace;
 
                 // Trace math runs before linear scaling, so the difference against the memory
                 // trace is taken in the native log values.
-                if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.TraceMathModeOff)
+                if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.Off)
                     SaTraceHelper.DoTraceMath(_selectedTrace, hasSeries2, _data.Setup.AmplitudeSettings, _data.Setup.TraceSettings, _data.MemoryTrace, ref trace);
 
-                if (scaleType == ScaleTypeEnum.Linear)
+                if (scaleType == ScaleTypeEnum.Lin)
                     SaTraceHelper.DoLinearScale(_selectedTrace, hasSeries2, _data.Setup.AmplitudeSettings, ref trace);
 
                 return trace;
@@ -178,7 +178,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                     trace.Yseries2 = _data.MemoryTrace[_selectedTrace].GetYSeries(1);
                 }
 
-                if (scaleType == ScaleTypeEnum.Linear)
+                if (scaleType == ScaleTypeEnum.Lin)
                     SaTraceHelper.DoLinearScale(_selectedTrace, hasSeries2, _data.Setup.AmplitudeSettings, ref trace);
 
                 return trace;
@@ -236,33 +236,33 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 // mode adds none.
                 switch (_data.Setup.MeasurementSettings.MeasurementMode())
                 {
-                    case SaMeasModeEnum.Chp:
+                    case SaMeasModeEnum.ChannelPower:
 
-                        indicators.Add(new Indicator(IndicatorType.Marker, LineOrientation.Vertical,
+                        indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                             _data.Setup.MeasurementSettings.CHPStartFrequency()));
 
-                        indicators.Add(new Indicator(IndicatorType.Marker, LineOrientation.Vertical,
+                        indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                             _data.Setup.MeasurementSettings.CHPStopFrequency()));
 
                         break;
-                    case SaMeasModeEnum.Tdma:
+                    case SaMeasModeEnum.TDMAPower:
 
-                        indicators.Add(new Indicator(IndicatorType.Marker, LineOrientation.Vertical,
+                        indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                             _data.Setup.MeasurementSettings.TDMAStartTime()));
 
-                        indicators.Add(new Indicator(IndicatorType.Marker, LineOrientation.Vertical,
+                        indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                             _data.Setup.MeasurementSettings.TDMAStopTime()));
 
                         break;
-                    case SaMeasModeEnum.Obw:
+                    case SaMeasModeEnum.OccupiedBW:
 
-                        indicators.Add(new Indicator(IndicatorType.Marker, LineOrientation.Vertical,
+                        indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                             _data.OccupiedBandwidth.GetStartFreq()));
 
-                        indicators.Add(new Indicator(IndicatorType.Marker, LineOrientation.Vertical,
+                        indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Vertical,
                             _data.OccupiedBandwidth.GetStopFreq()));
                         break;
-                    case SaMeasModeEnum.Acp:
+                    case SaMeasModeEnum.AdjacentChannelPower:
 
                         AdjacentChannelPowerWrapper acp = _data.AdjChannelPower;
 
@@ -270,21 +270,21 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                         // four lines, lower start and stop, then upper start and stop.
                         for (uint i = 0; i < acp.GetNrOfTxChannels(); i++)
                         {
-                            indicators.Add(new Indicator(IndicatorType.TxChannel, LineOrientation.Vertical,
+                            indicators.Add(new Indicator(IndicatorType.TXChannelIndicatorLine, LineOrientation.Vertical,
                             acp.GetTxChannelStartFreq(i)));
-                            indicators.Add(new Indicator(IndicatorType.TxChannel, LineOrientation.Vertical,
+                            indicators.Add(new Indicator(IndicatorType.TXChannelIndicatorLine, LineOrientation.Vertical,
                             acp.GetTxChannelStopFreq(i)));
                         }
 
                         for (uint i = 0; i < acp.GetNrOfAdjChannels(); i++)
                         {
-                            indicators.Add(new Indicator(IndicatorType.AdjChannel, LineOrientation.Vertical,
+                            indicators.Add(new Indicator(IndicatorType.AjdChannelIndicatorLine, LineOrientation.Vertical,
                                 acp.GetLowerAdjChannelStartFreq(i)));
-                            indicators.Add(new Indicator(IndicatorType.AdjChannel, LineOrientation.Vertical,
+                            indicators.Add(new Indicator(IndicatorType.AjdChannelIndicatorLine, LineOrientation.Vertical,
                                 acp.GetLowerAdjChannelStopFreq(i)));
-                            indicators.Add(new Indicator(IndicatorType.AdjChannel, LineOrientation.Vertical,
+                            indicators.Add(new Indicator(IndicatorType.AjdChannelIndicatorLine, LineOrientation.Vertical,
                                 acp.GetUpperAdjChannelStartFreq(i)));
-                            indicators.Add(new Indicator(IndicatorType.AdjChannel, LineOrientation.Vertical,
+                            indicators.Add(new Indicator(IndicatorType.AjdChannelIndicatorLine, LineOrientation.Vertical,
                                 acp.GetUpperAdjChannelStopFreq(i)));
                         }
                         break;
@@ -296,17 +296,17 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 if (_data.Setup.MarkerSettings.SearchRangesEnabled())
                 {
                     // Search range 1
-                    indicators.Add(new Indicator(IndicatorType.SearchRange, LineOrientation.Vertical,
+                    indicators.Add(new Indicator(IndicatorType.SearchRangeIndicatorLine, LineOrientation.Vertical,
                             _data.Setup.MarkerSettings.SearchRange1FrequencyStart()));
 
-                    indicators.Add(new Indicator(IndicatorType.SearchRange, LineOrientation.Vertical,
+                    indicators.Add(new Indicator(IndicatorType.SearchRangeIndicatorLine, LineOrientation.Vertical,
                         _data.Setup.MarkerSettings.SearchRange1FrequencyStop()));
 
                     // Search range 2
-                    indicators.Add(new Indicator(IndicatorType.SearchRange, LineOrientation.Vertical,
+                    indicators.Add(new Indicator(IndicatorType.SearchRangeIndicatorLine, LineOrientation.Vertical,
                             _data.Setup.MarkerSettings.SearchRange2FrequencyStart()));
 
-                    indicators.Add(new Indicator(IndicatorType.SearchRange, LineOrientation.Vertical,
+                    indicators.Add(new Indicator(IndicatorType.SearchRangeIndicatorLine, LineOrientation.Vertical,
                         _data.Setup.MarkerSettings.SearchRange2FrequencyStop()));
                 }
 
@@ -340,15 +340,15 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
   
                     // A side is drawn only when its n dB down point falls on the trace.
                     if (xPosDownLeftOnTrace)
-                        indicators.Add(new Indicator(IndicatorType.Ndb, LineOrientation.Vertical,
+                        indicators.Add(new Indicator(IndicatorType.NdBDownIndicatorLine, LineOrientation.Vertical,
                             xPosDownLeftFrequency));
 
                     if (xPosDownRightOnTrace)
-                        indicators.Add(new Indicator(IndicatorType.Ndb, LineOrientation.Vertical,
+                        indicators.Add(new Indicator(IndicatorType.NdBDownIndicatorLine, LineOrientation.Vertical,
                             xPosDownRightFrequency));
                 }
 
-                if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.TraceMathModeOff)
+                if (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.Off)
                 {
                     double selectedRange = _data.Setup.AmplitudeSettings.ScaleRange(_selectedTrace);
                     double selectedRef = _data.Setup.AmplitudeSettings.ReferenceLevel(_selectedTrace);
@@ -359,7 +359,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                     // reference level.
                     double yPosition = selectedRange * mathPos / 100 - selectedRange + selectedRef;
 
-                    indicators.Add(new Indicator(IndicatorType.Marker, LineOrientation.Horizontal, yPosition));
+                    indicators.Add(new Indicator(IndicatorType.IndicatorLine, LineOrientation.Horizontal, yPosition));
                 }
 
                 return indicators.ToArray();
@@ -387,7 +387,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                         int nofDataPoints = _data.Setup.GetLimitLine(i + lowerIndex).GetLimitLine().GetNofDataPoints();
 
                         // On a log scale the stored points are copied unchanged.
-                        if (scaleType == ScaleTypeEnum.Logarithmic)
+                        if (scaleType == ScaleTypeEnum.Log)
                         {
                             limitLines[i] = new LimitLine();
                             limitLines[i].Xseries = new double[nofDataPoints];
@@ -406,7 +406,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                             // Limit points are stored in dBm; for a linear display each y value is
                             // converted to a linear level.
                             LevelConverterWrapper converter = new LevelConverterWrapper(
-                                UnitsEnum.Dbm, UnitsEnum.Linear,
+                                UnitsEnum.dBm, UnitsEnum.Watt,
                                 _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(0),
                                 EnumHelper.IfaceUnitToNative(
                                 EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(0))));
@@ -489,7 +489,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
         {
             get
             {
-                return (YUnit != InstrumentViewInterface.UnitsEnum.Linear) && (YUnit != EnumHelper.NativeUnitToIface(_data.Trace[_selectedTrace].YSeriesUnit(0)));
+                return (YUnit != InstrumentViewInterface.UnitsEnum.Watt) && (YUnit != EnumHelper.NativeUnitToIface(_data.Trace[_selectedTrace].YSeriesUnit(0)));
             }
         }
  
@@ -499,10 +499,10 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             {
                 // Note: View returns frequency unit as Hz, interpreted as zero span or full span in the view
 
-                if (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0)
-                    return InstrumentViewInterface.UnitsEnum.Sec;
+                if (_data.Setup.FrequencySettings.Span(_selectedTrace) == 0)
+                    return InstrumentViewInterface.UnitsEnum.Second;
 
-                return InstrumentViewInterface.UnitsEnum.Hz;
+                return InstrumentViewInterface.UnitsEnum.Hertz;
             }
         }
 
@@ -512,8 +512,8 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             {
                 // Note: View returns amplitude scale Lin when scale type is linear 
                 // or amplitude unit when scale is logarithmic
-                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Linear)
-                    return InstrumentViewInterface.UnitsEnum.Linear;
+                if (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Lin)
+                    return InstrumentViewInterface.UnitsEnum.Watt;
 
                 return EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace));
             }

@@ -32,14 +32,14 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 // without one, the plain level units are offered.
                 if (_data.Setup.AmplitudeSettings.PrimaryTransducer.IsEnabled())
                 {
-                    if (_data.Setup.AmplitudeSettings.PrimaryTransducer.GetUnit() == UnitsEnum.Dbuv_per_m)
-                        return new List<InstrumentViewInterface.UnitsEnum>{InstrumentViewInterface.UnitsEnum.Dbuv_per_m, InstrumentViewInterface.UnitsEnum.Dbpw, InstrumentViewInterface.UnitsEnum.Dbpt};
+                    if (_data.Setup.AmplitudeSettings.PrimaryTransducer.GetUnit() == UnitsEnum.dBuVPerMeter)
+                        return new List<InstrumentViewInterface.UnitsEnum>{InstrumentViewInterface.UnitsEnum.dBuVPerMeter};
                     else
-                        return new List<InstrumentViewInterface.UnitsEnum> { InstrumentViewInterface.UnitsEnum.Dbua_per_m, InstrumentViewInterface.UnitsEnum.Dbpw, InstrumentViewInterface.UnitsEnum.Dbpt };
+                        return new List<InstrumentViewInterface.UnitsEnum> { InstrumentViewInterface.UnitsEnum.dBuAPerMeter };
                 }
                 else
-                    return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.Dbm, InstrumentViewInterface.UnitsEnum.Dbmv,
-                        InstrumentViewInterface.UnitsEnum.Dbuv, InstrumentViewInterface.UnitsEnum.Volt, InstrumentViewInterface.UnitsEnum.Watt};
+                    return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.dBmV,
+                        InstrumentViewInterface.UnitsEnum.dBuV, InstrumentViewInterface.UnitsEnum.Volt, InstrumentViewInterface.UnitsEnum.Watt};
             }
         }
 
@@ -73,15 +73,15 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             get
             {
                 // Any scale type other than Logarithmic reads as false.
-                return (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Logarithmic) ? true : false;
+                return (_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace) == ScaleTypeEnum.Log) ? true : false;
             }
 
             set
             {
                 if (value)
-                    _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace, ScaleTypeEnum.Logarithmic);
+                    _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace, ScaleTypeEnum.Log);
                 else
-                    _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace, ScaleTypeEnum.Linear);
+                    _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace, ScaleTypeEnum.Lin);
 
                 // Changing the scale affects every plotted item, so all views get refreshed.
                 EventHandlers.OnAxisChanged();
@@ -223,9 +223,9 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             }
             set 
             {
-                LimitTypeEnum newType = LimitTypeEnum.UpperLimitLine;
+                LimitTypeEnum newType = LimitTypeEnum.Upper;
                 if (!value)
-                    newType = LimitTypeEnum.LowerLimitLine;
+                    newType = LimitTypeEnum.Lower;
                 
                 _data.Setup.LineSettings.LimitLine(_selectedTrace * 2).SetLimitType(newType);
                 EventHandlers.OnLimitLinesChanged();
@@ -243,9 +243,9 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             }
             set 
             {
-                LimitTypeEnum newType = LimitTypeEnum.UpperLimitLine;
+                LimitTypeEnum newType = LimitTypeEnum.Upper;
                 if (!value)
-                    newType = LimitTypeEnum.LowerLimitLine;
+                    newType = LimitTypeEnum.Lower;
                 
                 _data.Setup.LineSettings.LimitLine(_selectedTrace * 2 + 1).SetLimitType(newType);
                 // Only limit line 2's type setter also raises the dataset's property-changed
@@ -265,7 +265,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             {
                 return !(_data.Setup.LineSettings.LimitLine(_selectedTrace * 2).IsEmpty() ||
                     !(_data.Setup.LineSettings.LimitLine(_selectedTrace * 2).IsValid()) ||
-                    (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.TraceMathModeOff));
+                    (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.Off));
             }
         }
 
@@ -275,7 +275,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             {
                 return !(_data.Setup.LineSettings.LimitLine(_selectedTrace * 2 + 1).IsEmpty() ||
                     !(_data.Setup.LineSettings.LimitLine(_selectedTrace * 2 + 1).IsValid()) ||
-                    (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.TraceMathModeOff));
+                    (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) != TraceMathModeEnum.Off));
             }
         }
 
@@ -283,7 +283,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
         {
             get 
             {
-                return !(_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) == TraceMathModeEnum.TraceMathModeOff);
+                return !(_data.Setup.TraceSettings.TraceMathMode(_selectedTrace) == TraceMathModeEnum.Off);
             }
         }
 
@@ -294,19 +294,19 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             get 
             {
                 // Listed from widest to narrowest range; the view shows them in this order.
-                return new List<TraceRangeEnum>() { TraceRangeEnum.DispRange150,
-                                                    TraceRangeEnum.DispRange130,
-                                                    TraceRangeEnum.DispRange120,
-                                                    TraceRangeEnum.DispRange100,
-                                                    TraceRangeEnum.DispRange50,
-                                                    TraceRangeEnum.DispRange30,
-                                                    TraceRangeEnum.DispRange20,
-                                                    TraceRangeEnum.DispRange10,
-                                                    TraceRangeEnum.DispRange5,
-                                                    TraceRangeEnum.DispRange3,
-                                                    TraceRangeEnum.DispRange2,
-                                                    TraceRangeEnum.DispRange1,
-                                                    TraceRangeEnum.DispRange0};
+                return new List<TraceRangeEnum>() { TraceRangeEnum.Range150dB,
+                                                    TraceRangeEnum.Range130dB,
+                                                    TraceRangeEnum.Range120dB,
+                                                    TraceRangeEnum.Range100dB,
+                                                    TraceRangeEnum.Range50dB,
+                                                    TraceRangeEnum.Range30dB,
+                                                    TraceRangeEnum.Range20dB,
+                                                    TraceRangeEnum.Range10dB,
+                                                    TraceRangeEnum.Range5dB,
+                                                    TraceRangeEnum.Range3dB,
+                                                    TraceRangeEnum.Range2dB,
+                                                    TraceRangeEnum.Range1dB,
+                                                    TraceRangeEnum.Linear};
             }
         }
 
@@ -314,7 +314,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
         {
             get 
             {
-                return new List<InstrumentViewInterface.TraceMathModeEnum> { InstrumentViewInterface.TraceMathModeEnum.Off, InstrumentViewInterface.TraceMathModeEnum.B_Minus_A, InstrumentViewInterface.TraceMathModeEnum.C_Minus_A };
+                return new List<InstrumentViewInterface.TraceMathModeEnum> { InstrumentViewInterface.TraceMathModeEnum.Off, InstrumentViewInterface.TraceMathModeEnum.TraceMinMemory, InstrumentViewInterface.TraceMathModeEnum.MemoryMinTrace };
             }
         }
 
@@ -324,12 +324,12 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             {
                 switch (_data.Setup.TraceSettings.TraceMathMode(_selectedTrace))
                 {
-                    case TraceMathModeEnum.TraceMathModeOff:
+                    case TraceMathModeEnum.Off:
                         return InstrumentViewInterface.TraceMathModeEnum.Off;
-                    case TraceMathModeEnum.TraceMathMode_B_Minus_A:
-                        return InstrumentViewInterface.TraceMathModeEnum.B_Minus_A;
-                    case TraceMathModeEnum.TraceMathMode_C_Minus_A:
-                        return InstrumentViewInterface.TraceMathModeEnum.C_Minus_A;
+                    case TraceMathModeEnum.MeasMinMem:
+                        return InstrumentViewInterface.TraceMathModeEnum.TraceMinMemory;
+                    case TraceMathModeEnum.MemMinMeas:
+                        return InstrumentViewInterface.TraceMathModeEnum.MemoryMinTrace;
                     default:
                         // Any native mode outside the three mapped ones shows as Off.
                         return InstrumentViewInterface.TraceMathModeEnum.Off;
@@ -337,15 +337,15 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             }
             set
             {
-                TraceMathModeEnum newSetting = TraceMathModeEnum.TraceMathModeOff;
+                TraceMathModeEnum newSetting = TraceMathModeEnum.Off;
 
                 switch (value)
                 {
-                    case InstrumentViewInterface.TraceMathModeEnum.C_Minus_A:
-                        newSetting = TraceMathModeEnum.TraceMathMode_C_Minus_A;
+                    case InstrumentViewInterface.TraceMathModeEnum.MemoryMinTrace:
+                        newSetting = TraceMathModeEnum.MemMinMeas;
                         break;
-                    case InstrumentViewInterface.TraceMathModeEnum.B_Minus_A:
-                        newSetting = TraceMathModeEnum.TraceMathMode_B_Minus_A;
+                    case InstrumentViewInterface.TraceMathModeEnum.TraceMinMemory:
+                        newSetting = TraceMathModeEnum.MeasMinMem;
                         break;
                     // Any value other than B-A or C-A switches trace math off.
                     default:
@@ -382,9 +382,9 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
         public void LoadLimitLine1(string FileName, Boolean AsUpperLimitLine)
         {
             if (AsUpperLimitLine)
-                _data.Setup.LineSettings.LimitLine(_selectedTrace * 2).Load(FileName, LimitTypeEnum.UpperLimitLine);
+                _data.Setup.LineSettings.LimitLine(_selectedTrace * 2).Load(FileName, LimitTypeEnum.Upper);
             else
-                _data.Setup.LineSettings.LimitLine(_selectedTrace * 2).Load(FileName, LimitTypeEnum.LowerLimitLine);
+                _data.Setup.LineSettings.LimitLine(_selectedTrace * 2).Load(FileName, LimitTypeEnum.Lower);
 
             EventHandlers.OnLimitLinesChanged();
         }
@@ -392,9 +392,9 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
         public void LoadLimitLine2(string FileName, Boolean AsUpperLimitLine)
         {
             if (AsUpperLimitLine)
-                _data.Setup.LineSettings.LimitLine(_selectedTrace * 2 + 1).Load(FileName, LimitTypeEnum.UpperLimitLine);
+                _data.Setup.LineSettings.LimitLine(_selectedTrace * 2 + 1).Load(FileName, LimitTypeEnum.Upper);
             else
-                _data.Setup.LineSettings.LimitLine(_selectedTrace * 2 + 1).Load(FileName, LimitTypeEnum.LowerLimitLine);
+                _data.Setup.LineSettings.LimitLine(_selectedTrace * 2 + 1).Load(FileName, LimitTypeEnum.Lower);
 
             EventHandlers.OnLimitLinesChanged();
         }

@@ -176,9 +176,9 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
             get 
             {
                 if (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0)
-                    return UnitsEnum.Frequency;
+                    return InstrumentViewInterface.UnitsEnum.Hertz;
                 else
-                    return UnitsEnum.Time;
+                    return InstrumentViewInterface.UnitsEnum.Second;
             }
         }
 
@@ -315,7 +315,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 string ret = string.Empty;
                 switch (_data.Setup.MarkerSettings.MarkerType(_markerNumber))
                 {
-                    case Instr_GenWrapper.MarkerType.Normal:
+                    case Instr_GenWrapper.MarkerType.Main:
                         ret = string.Format("M{0}", _markerNumber + 1);
                         break;
                     case Instr_GenWrapper.MarkerType.Delta:
@@ -373,7 +373,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 if (value == true)
                     _data.Setup.MarkerSettings.MarkerType(_markerNumber, Instr_GenWrapper.MarkerType.Delta);
                 else
-                    _data.Setup.MarkerSettings.MarkerType(_markerNumber, Instr_GenWrapper.MarkerType.Normal);
+                    _data.Setup.MarkerSettings.MarkerType(_markerNumber, Instr_GenWrapper.MarkerType.Main);
             }
         }
 

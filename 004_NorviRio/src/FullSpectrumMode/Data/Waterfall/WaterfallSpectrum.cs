@@ -100,9 +100,9 @@ namespace NorviRio.FullSpectrumMode.Data.Waterfall
                 // Any other span gives hertz.
                 if (_data.Setup.FrequencySettings.Span(0) != 0)
                 {
-                    return UnitsEnum.hertz;
+                    return InstrumentViewInterface.UnitsEnum.Hertz;
                 }
-                return UnitsEnum.seconds;
+                return InstrumentViewInterface.UnitsEnum.Second;
             }
         }
 
@@ -111,9 +111,9 @@ namespace NorviRio.FullSpectrumMode.Data.Waterfall
             get
             {
                // Logarithmic scaling always reports dB, whatever amplitude unit is configured.
-               if (_data.Setup.AmplitudeSettings.ScaleType(0) == ScaleTypeEnum.logarithmic)
+               if (_data.Setup.AmplitudeSettings.ScaleType(0) == ScaleTypeEnum.Log)
                 {
-                    return UnitsEnum.dB;
+                    return InstrumentViewInterface.UnitsEnum.dB;
                 }
                 return EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(0));
             }
@@ -123,7 +123,7 @@ namespace NorviRio.FullSpectrumMode.Data.Waterfall
         {
             // Conversion is needed only when the display unit differs from the unit of the first
             // trace's stored Y series. dB is never converted.
-            get { return YUnit != UnitsEnum.dB && YUnit != EnumHelper.NativeUnitToIface(_data.Trace[0].YSeriesUnit(0)); }
+            get { return YUnit != InstrumentViewInterface.UnitsEnum.dB && YUnit != EnumHelper.NativeUnitToIface(_data.Trace[0].YSeriesUnit(0)); }
         }
 
         public iMarker DisplayLine

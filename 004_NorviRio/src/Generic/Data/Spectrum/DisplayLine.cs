@@ -26,7 +26,7 @@ namespace NorviRio.Generic.Data.Spectrum
 
     public MarkerType Type
     {
-      get { return MarkerType.Display; }
+      get { return MarkerType.DisplayLine; }
     }
 
     public LineOrientation Orientation
@@ -53,12 +53,12 @@ namespace NorviRio.Generic.Data.Spectrum
       get
       {
         uint selectedTrace = _traceSettings.SelectedTrace();
-        if(_amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.Linear)
+        if(_amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.Lin)
         {
           // The unit is taken through a round trip from native to interface and back to get the
           // native enum the converter expects.
           UnitsEnum unit = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_amplitudeSettings.AmplitudeUnit(selectedTrace)));
-          LevelConverterWrapper levelConverter = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.W, _amplitudeSettings.RfImpedance(), _amplitudeSettings.ReferenceLevel(selectedTrace), unit);
+          LevelConverterWrapper levelConverter = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.Watt, _amplitudeSettings.RfImpedance(), _amplitudeSettings.ReferenceLevel(selectedTrace), unit);
           return levelConverter.Convert(_lineSettings.DisplayLinePosition(selectedTrace));
         }
         return _lineSettings.DisplayLinePosition(selectedTrace);
@@ -66,10 +66,10 @@ namespace NorviRio.Generic.Data.Spectrum
       set
       {
         uint selectedTrace = _traceSettings.SelectedTrace();
-        if(_amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.Linear)
+        if(_amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.Lin)
         {
           UnitsEnum unit = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_amplitudeSettings.AmplitudeUnit(selectedTrace)));
-          LevelConverterWrapper levelConverter = new LevelConverterWrapper(UnitsEnum.W, UnitsEnum.dBm, _amplitudeSettings.RfImpedance(), _amplitudeSettings.ReferenceLevel(selectedTrace), unit);
+          LevelConverterWrapper levelConverter = new LevelConverterWrapper(UnitsEnum.Watt, UnitsEnum.dBm, _amplitudeSettings.RfImpedance(), _amplitudeSettings.ReferenceLevel(selectedTrace), unit);
           _lineSettings.DisplayLinePosition(selectedTrace, levelConverter.Convert(value));
         }
         else

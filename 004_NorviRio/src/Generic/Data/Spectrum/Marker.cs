@@ -32,7 +32,7 @@ namespace NorviRio.Generic.Data.Spectrum
                 // a marker to delta changes M1 to D1 without a separate notification.
                 switch (_markerSettings.MarkerType(_markerIndex))
                 {
-                    case Instr_GenWrapper.MarkerType.Normal:
+                    case Instr_GenWrapper.MarkerType.Main:
                         ret = string.Format("M{0}", _markerIndex + 1);
                         break;
                     case Instr_GenWrapper.MarkerType.Delta:
@@ -55,9 +55,9 @@ namespace NorviRio.Generic.Data.Spectrum
                 switch (_markerSettings.MarkerType(_markerIndex))
                 {
                     case Instr_GenWrapper.MarkerType.Delta:
-                        return MarkerType.Delta;
-                    case Instr_GenWrapper.MarkerType.Normal:
-                        return MarkerType.Normal;
+                        return MarkerType.DeltaMarker;
+                    case Instr_GenWrapper.MarkerType.Main:
+                        return MarkerType.Marker;
                     default:
                         throw new IndexOutOfRangeException("Invalid marker type");
                 }
