@@ -408,7 +408,11 @@ public unsafe partial class WizardWrapper
     public uint GetBinaryDataSize(uint dataID) { return (uint)Data(dataID).Length; }
 
     /// <summary>Adds the dataset file's bytes; its data id is the number of datasets before.</summary>
-    public void AddDataset(string fileName) { AddBinaryData(File.ReadAllBytes(fileName), (uint)new FileInfo(fileName).Length); }
+    public void AddDataset(string fileName)
+    {
+        byte[] data = File.ReadAllBytes(fileName);
+        AddBinaryData(data, (uint)data.Length);
+    }
 
     public void AddBinaryData(byte[] binaryData, uint size)
     {
