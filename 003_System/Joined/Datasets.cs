@@ -14,14 +14,18 @@ public unsafe partial class SaDatasetWrapper
     public static SaDatasetWrapper FromFile(string filename) { return FromMemory(File.ReadAllBytes(filename)); }
     public byte[] ToMemory() { return Datasets.ToBytes(pUnmanSaDataset); }
 
-    /// <summary>Writes the dataset and clears its dirty flag; false if the file cannot be written.</summary>
+    /// <summary>Clears the dirty flag and writes the dataset; false, the flag kept, if the file
+    /// cannot be written.</summary>
     public bool SaveToFile(string filename)
     {
-        try { File.WriteAllBytes(filename, ToMemory()); }
-        catch (IOException) { return false; }
-        catch (System.UnauthorizedAccessException) { return false; }
+        bool dirty = DirtyFlag();
         Dirty.Clear(pUnmanSaDataset);
-        return true;
+        try { File.WriteAllBytes(filename, ToMemory()); return true; }
+        catch (System.Exception e) when (e is IOException || e is System.UnauthorizedAccessException)
+        {
+            if (dirty) Dirty.Mark(pUnmanSaDataset);
+            return false;
+        }
     }
 
     void __Dispose()
@@ -45,11 +49,14 @@ public unsafe partial class PmDatasetWrapper
     /// <summary>Writes the dataset and clears its dirty flag; false if the file cannot be written.</summary>
     public bool SaveToFile(string filename)
     {
-        try { File.WriteAllBytes(filename, ToMemory()); }
-        catch (IOException) { return false; }
-        catch (System.UnauthorizedAccessException) { return false; }
-        ((Osl.SA.SaDataset*)pUnmanPmDataset)->refDirtyFlag(false);
-        return true;
+        var ds = (Osl.SA.SaDataset*)pUnmanPmDataset;
+        bool dirty = ds->refDirtyFlag();
+        ds->refDirtyFlag(false);
+        try { File.WriteAllBytes(filename, ToMemory()); return true; }
+        catch (IOException) { }
+        catch (System.UnauthorizedAccessException) { }
+        ds->refDirtyFlag(dirty);
+        return false;
     }
 
     void DisposeManaged()

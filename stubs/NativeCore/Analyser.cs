@@ -281,6 +281,23 @@ namespace NativeCore
             });
         }
 
+        /// <summary>Marker i switched on at x on the selected trace.</summary>
+        public static byte[] Marker(byte[] dataset, uint marker, double x)
+        {
+            return Edit(dataset, ds =>
+            {
+                SaMarkerSettings* m = Osl.eDIF.caj(ds->refSetup());
+                Osl.eDIF.cad(m, marker)->OpMode = 1;
+                MarkerPositions.Set(m, marker, x);
+            });
+        }
+
+        /// <summary>The amplitude unit (AmptUnit number) of a trace.</summary>
+        public static byte[] AmplitudeUnit(byte[] dataset, uint trace, int unit)
+        {
+            return Edit(dataset, ds => Module1.cww(Osl.eDIF.cbr(ds->refSetup()), trace)->OpMode = unit);
+        }
+
         delegate void Change(SaDataset* ds);
 
         static byte[] Edit(byte[] dataset, Change change)
@@ -292,6 +309,7 @@ namespace NativeCore
             try
             {
                 change((SaDataset*)ds);
+                Dirty.Clear(ds);
                 return Datasets.ToBytes(ds);
             }
             finally { Mem.Free(ds); }
