@@ -20,9 +20,10 @@
 //                     or the dataset block exactly as it is held in memory (little endian,
 //                     DatasetLayout.Of(kind).Size bytes, laid out as DatasetLayout/SetupLayout
 //                     below; byte 0 holds the kind: 1 analyser, 2 power meter, 3 modulation
-//                     analyser, 4 interference analyser, laid out as the analyser). A buffer
-//                     without the header line, with another mode than the reader expects, or
-//                     with content of another size is rejected (InvalidDataException).
+//                     analyser, 4 interference analyser, laid out as the analyser with its
+//                     traces in volts). A buffer without the header line, with another mode
+//                     than the reader expects, or with content of another size is rejected
+//                     (InvalidDataException).
 //
 //   So "DATASET FSH4 SpectrumAnalyzer\n" alone is a valid analyser dataset file.
 //   The modulation analyser's result objects and settings are laid out as Ama.cs describes.

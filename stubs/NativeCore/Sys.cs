@@ -33,7 +33,7 @@ namespace Sys.SA
         public void Init(int kind)
         {
             Count = Points;
-            YUnit = 1; // dBm
+            YUnit = kind == DatasetLayout.InterferenceAnalyzer ? 5 : 1; // Volt; dBm
             bool spectrum = kind == DatasetLayout.SpectrumAnalyzer || kind == DatasetLayout.InterferenceAnalyzer;
             XUnit = spectrum ? 16 : 13; // Hertz; Second
             StartX = 0;

@@ -72,9 +72,9 @@ namespace Osl.SA
     /// <summary>Power meter unit and display mode rules.</summary>
     public static unsafe class PmFunctions
     {
-        public static void SetPowerUnit(int* field, PmPowerUnit.Type v) { *field = (int)v; }
-        public static void SetForwardPowerUnit(int* field, PmFwdPowerUnit.Type v) { *field = (int)v; }
-        public static void SetReflectedPowerUnit(int* field, PmRflPowerUnit.Type v) { *field = (int)v; }
+        public static void SetPowerUnit(int* field, PmPowerUnit.Type v) { *field = (int)v; Dirty.Mark(field); }
+        public static void SetForwardPowerUnit(int* field, PmFwdPowerUnit.Type v) { *field = (int)v; Dirty.Mark(field); }
+        public static void SetReflectedPowerUnit(int* field, PmRflPowerUnit.Type v) { *field = (int)v; Dirty.Mark(field); }
 
         /// <summary>The forward unit shown: the forward unit of a directional sensor, else the
         /// power unit.</summary>
