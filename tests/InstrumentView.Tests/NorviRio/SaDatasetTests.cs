@@ -136,6 +136,10 @@ namespace InstrumentView.Tests.NorviRio
             Assert.Equal(Levels(-30), datasets[1].GetObject<iSpectrum>().Trace.Yseries);
             Assert.True(datasets[0].GetObject<iSpectrumSetup>().ShowTrace);
             Assert.Single(FileTypeHelper.GetDatasetFromMemory(datasets[1].ToMemory()));
+
+            // n dB down is measured around marker 1 whichever trace the dataset shows
+            datasets[1].GetObject<iMarkerSetup>().NdBDownIndicatorEnabled = true;
+            Assert.Equal(2, datasets[1].GetObject<iSpectrum>().Indicators.Count(i => i.Type == IndicatorType.NdBDownIndicatorLine));
         }
 
         [Fact]
@@ -190,9 +194,37 @@ namespace InstrumentView.Tests.NorviRio
         }
 
         [Fact]
+        public void LimitLineLoadedIntoTheSetupIsCheckedAgainstTheTrace()
+        {
+            iEditorLimitLine editor = DllLoader.GetInstance<iEditorLimitLine>("FSH4");
+            editor.Clear();
+            editor.Name = "Mask";
+            foreach (double x in new[] { Start, Stop }) editor.SetX(editor.CreateDataPoint(), x);
+            for (int i = 0; i < 2; i++) editor.SetY(i, -30);
+            editor.Save(file);
+
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(Sweep()).Single();
+            iSpectrumSetup setup = ds.GetObject<iSpectrumSetup>();
+            setup.LoadLimitLine1(file, true);
+            setup.ShowLimitLine1 = true;
+
+            iLimitLine line = ds.GetObject<iSpectrum>().LimitLines[0];
+            Assert.True(line.IsUpperLimit);
+            Assert.Equal(new[] { -30.0, -30.0 }, line.Yseries);
+            Assert.Equal("Mask (Upper)", Row(ds.GetObject<iMeasurementSetupData>().Content, "{LimitLine1}").TextValue);
+            Assert.Equal("{Fail}", Row(ds.GetObject<iMeasurementResultData>().Content, "{ResultLimitLine1}").TextValue);
+
+            for (int i = 0; i < 2; i++) editor.SetY(i, -10);
+            editor.Save(file);
+            setup.LoadLimitLine1(file, true);
+            Assert.Equal("{Pass}", Row(ds.GetObject<iMeasurementResultData>().Content, "{ResultLimitLine1}").TextValue);
+        }
+
+        [Fact]
         public void CsvRowsGiveTheTraceInTheDisplayUnit()
         {
-            iCSVData csv = FileTypeHelper.GetDatasetFromMemory(Sweep()).Single().GetObject<iCSVData>();
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(Sweep()).Single();
+            iCSVData csv = ds.GetObject<iCSVData>();
 
             Assert.Equal(new[] { "Frequency", "Magnitude" }, csv.TraceValuesHeader.Select(h => h.Name));
             Assert.Equal(UnitsEnum.dBuV, csv.TraceValuesHeader[1].Unit);
@@ -201,16 +233,19 @@ namespace InstrumentView.Tests.NorviRio
             Assert.Equal(-20 + 106.99, csv.TraceValues.Yseries[PeakPoint], 2);
             Assert.Equal(PeakX, Row(csv.MeasurementData, "{Marker}1").OriginalValue);
             Assert.Equal(-20 + 106.99, Row(csv.MeasurementData, "{Marker}1 {Value}").OriginalValue.Value, 2);
+            GC.KeepAlive(ds);
         }
 
         [Fact]
         public void ReportConvertsTheReferenceLevelToTheAmplitudeUnit()
         {
-            iDataContainer refLevel = Row(FileTypeHelper.GetDatasetFromMemory(Sweep()).Single().GetObject<iMeasurementSetupData>().Content, "{RefLevel}");
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(Sweep()).Single();
+            iDataContainer refLevel = Row(ds.GetObject<iMeasurementSetupData>().Content, "{RefLevel}");
             Assert.Equal(UnitsEnum.dBuV, refLevel.Unit);
             Assert.Equal(106.99, refLevel.OriginalValue.Value, 2);
 
-            iDataContainer marker = Row(FileTypeHelper.GetDatasetFromMemory(Record("AmplitudeUnit", Sweep(), 0u, 4)).Single().GetObject<iMarkerData>().Content, "{Marker_Short}1 {Value}");
+            ds = FileTypeHelper.GetDatasetFromMemory(Record("AmplitudeUnit", Sweep(), 0u, 4)).Single();
+            iDataContainer marker = Row(ds.GetObject<iMarkerData>().Content, "{Marker_Short}1 {Value}");
             Assert.Equal(UnitsEnum.Watt, marker.Unit);
             Assert.Equal(1e-5, marker.OriginalValue.Value, 12);
         }

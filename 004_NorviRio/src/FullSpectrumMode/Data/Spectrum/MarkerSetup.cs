@@ -201,11 +201,11 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
         {
             get
             {
-                return _data.Setup.MarkerSettings.MarkerNdbDownState(_selectedTrace);
+                return _data.Setup.MarkerSettings.MarkerNdbDownState(0);
             }
             set
             {
-                _data.Setup.MarkerSettings.MarkerNdbDownState(_selectedTrace, value);
+                _data.Setup.MarkerSettings.MarkerNdbDownState(0, value);
                 EventHandlers.OnIndicatorsChanged(); 
             }
         }
@@ -214,11 +214,11 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
         {
             get
             {
-                return _data.Setup.MarkerSettings.MarkerNdbDownValue(_selectedTrace);
+                return _data.Setup.MarkerSettings.MarkerNdbDownValue(0);
             }
             set
             {
-                _data.Setup.MarkerSettings.MarkerNdbDownValue(_selectedTrace, value);
+                _data.Setup.MarkerSettings.MarkerNdbDownValue(0, value);
                 EventHandlers.OnIndicatorsChanged(); 
             }
         }
