@@ -61,6 +61,7 @@ namespace InstrumentView.Tests.NorviRio
             Assert.Equal(1e9, Value(measSetup, "{Frequency}"));
             Assert.Equal(-20, Value(measSetup, "{RefLevel}"));
             Assert.Equal(3, Value(measSetup, "{RefOffset}"));
+            Assert.Equal(DateTime.Now.ToShortDateString(), measSetup.Single(i => i.Name == "{Date}").TextValue);
             Assert.Contains("FshZ1", ds.GetObject<iHeaderData>().Header);
             Assert.NotNull(ds.GetObject<iMarkerData>().Content);
             Assert.Equal(-7, Value(ds.GetObject<iCSVData>().MeasurementData, "{Power}"), 9);
@@ -164,7 +165,7 @@ namespace InstrumentView.Tests.NorviRio
             Assert.True(ds.DirtyFlag());
 
             Assert.NotEmpty(ds.GetObject<iHeaderData>().Content.SelectMany(c => c ?? new iDataContainer[0]));
-            Assert.NotEmpty(ds.GetObject<iMeasurementSetupData>().Content);
+            Assert.Equal(DateTime.Now.ToShortDateString(), ds.GetObject<iMeasurementSetupData>().Content.Single(i => i.Name == "{Date}").TextValue);
             Assert.NotNull(ds.GetObject<iMeasurementResultData>().Content);
             Assert.NotEmpty(ds.GetObject<iMarkerData>().Content);
             // exported in dBm: 10 mV at 50 ohm

@@ -229,7 +229,7 @@ namespace NorviRio.InterferenceAnalyzer.Data
 			List<DataContainer> List = new List<DataContainer>();
 			// Builds the timestamp from the dataset's own date fields; values out of range for
 			// DateTime make the constructor throw before any item is added.
-			DateTime TracePointTime = new DateTime((int)data.GetYear(), (int)data.GetMonth(), (int)data.GetDay(), (int)data.GetHour(), (int)data.GetMinute(), (int)data.GetSecond());
+			DateTime TracePointTime = new DateTime((int)data.GetYear() + 1900, (int)data.GetMonth() + 1, (int)data.GetDay(), (int)data.GetHour(), (int)data.GetMinute(), (int)data.GetSecond());
 
 			string SweepName = "Sweep";
 			// The trace suffix is numbered from 1, so selected trace 0 shows as "Sweep (T1)"; it

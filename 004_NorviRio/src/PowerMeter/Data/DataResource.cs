@@ -327,9 +327,9 @@ namespace NorviRio.PowerMeter.Data {
 			ListItemUsage usage = ListItemUsage.Sweep;
 			List<DataContainer> containers = new List<DataContainer>();
 
-			// DateTime throws ArgumentOutOfRangeException if the dataset holds an out-of-range
-			// field, such as a month of 0.
-			DateTime measurementTime = new DateTime((int) data.GetYear(), (int) data.GetMonth(), (int) data.GetDay(), (int) data.GetHour(), (int) data.GetMinute(), (int) data.GetSecond());
+			// The dataset holds C tm fields (years since 1900, months from 0). DateTime throws
+			// ArgumentOutOfRangeException if one is out of range, such as a month of 12.
+			DateTime measurementTime = new DateTime((int) data.GetYear() + 1900, (int) data.GetMonth() + 1, (int) data.GetDay(), (int) data.GetHour(), (int) data.GetMinute(), (int) data.GetSecond());
 			string uplink, downlink;
 			string channel = "";
 			string channelDataName = "";
