@@ -149,6 +149,8 @@ namespace InstrumentView.Tests.NorviRio
             ds.GetObject<iSpectrumSetup>().YUnit = UnitsEnum.Watt;
             ds.GetObject<iMarkerSetup>().Markers[1].Enabled = true;
             ds.GetObject<iMarkerSetup>().Markers[1].Value = X(SecondPeakPoint);
+            ds.GetObject<iSpectrum>().DisplayLineEnabled = true;
+            ds.GetObject<iSpectrum>().DisplayLine.Position = -50;
             Assert.True(ds.DirtyFlag());
 
             Assert.True(ds.Save(file));
@@ -156,6 +158,7 @@ namespace InstrumentView.Tests.NorviRio
             iDataset reopened = FileTypeHelper.GetDatasetFromFile(file).Single();
             Assert.Equal(UnitsEnum.Watt, reopened.GetObject<iSpectrumSetup>().YUnit);
             Assert.Equal(new[] { PeakX, X(SecondPeakPoint) }, reopened.GetObject<iSpectrum>().Markers.Select(m => m.Position));
+            Assert.Equal(-50, reopened.GetObject<iSpectrum>().DisplayLine.Position);
             Assert.False(reopened.DirtyFlag());
         }
 
