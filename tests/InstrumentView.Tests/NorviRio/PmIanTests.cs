@@ -146,8 +146,7 @@ namespace InstrumentView.Tests.NorviRio
         [Fact]
         public void InterferenceAnalyzerDatasetGivesSpectrumMarkersAndWaterfall()
         {
-            File.WriteAllBytes(file, IanRecording(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc)));
-            iDataset ds = FileTypeHelper.GetDatasetFromFile(file).Single();
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(IanRecording(new DateTime(2024, 5, 1, 12, 0, 0, DateTimeKind.Utc))).Single();
             Assert.Equal("Waterfall", ds.GetModeString());
             Assert.Equal(typeof(iSpectrumSetup), ds.GetSetupType());
 
@@ -173,8 +172,11 @@ namespace InstrumentView.Tests.NorviRio
             Assert.NotNull(ds.GetObject<iSystemApplicationData>());
             Assert.Equal(3u, ds.GetObject<iWaterfall>().GetNumTraces());
 
-            var reopened = FileTypeHelper.GetDatasetFromMemory(ds.ToMemory()).Single();
+            Assert.True(ds.Save(file));
+            Assert.False(ds.DirtyFlag());
+            var reopened = FileTypeHelper.GetDatasetFromFile(file).Single();
             Assert.Equal(1.05e9, reopened.GetObject<iMarkerSetup>().Markers[0].Value, 0);
+            Assert.Equal(ds.ToMemory(), reopened.ToMemory());
         }
 
         [Fact]
