@@ -65,6 +65,9 @@ namespace InstrumentStandIn
                 while (true)
                 {
                     var client = _listener.AcceptTcpClient();
+                    // The switch comes over the SCPI port and may still be on its way.
+                    for (int wait = 0; wait < 20 && !Enabled; wait++)
+                        Thread.Sleep(50);
                     if (Enabled)
                         new Thread(() => Serve(client)) { IsBackground = true }.Start();
                     else
