@@ -40,10 +40,9 @@ public enum InstrModeEnum
     CableAntennaTester = 13, 
     TDSCDMA = 14, 
     GSM = 15, 
-    IAN = 16, 
+    InterferenceAnalyzer = 16, 
     AmaAnalyzer = 17, 
-    InterferenceAnalyzer = 18,
-    Waterfall = 19,
+    Waterfall = 18,
 };
 public enum CableLossRangeEnum
 {
