@@ -35,10 +35,17 @@ namespace InstrumentView.Controls
             NotifyOfPropertyChange(() => Active);
         }
 
-        protected override async Task OnDeactivateAsync(bool close, CancellationToken cancellationToken)
+        /// <summary>
+        /// Caliburn.Micro 5 clears IsActive only after OnDeactivateAsync, so the change of Active is
+        /// raised once it is deactivated.
+        /// </summary>
+        public EnhancedScreen()
         {
-            await base.OnDeactivateAsync(close, cancellationToken);
-            NotifyOfPropertyChange(() => Active);
+            Deactivated += (sender, e) =>
+            {
+                NotifyOfPropertyChange(() => Active);
+                return Task.CompletedTask;
+            };
         }
 
         /// <summary>

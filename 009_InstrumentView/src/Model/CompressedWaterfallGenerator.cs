@@ -144,7 +144,7 @@ namespace InstrumentView.Model
             iDataset[] wfm = FileTypeHelper.GetDatasetFromFile(fileName);
             iWaterfall wfl = wfm[0].GetObject<iWaterfall>();
             int NumberTraces = 0;
-            while (wfl.IsTraceValid(NumberTraces++)) ;
+            while (wfl.IsTraceValid(NumberTraces)) NumberTraces++;
             return NumberTraces;
         }
 
@@ -284,15 +284,24 @@ namespace InstrumentView.Model
             catch (ModeNotSupportedByApplicationException)
             {
                 ResultWaterfall = null;
-                MessageBox.Show("The measurement mode of the spectrogram is not supported.");
+                ShowMessage("The measurement mode of the spectrogram is not supported.");
             }
             catch
             {
                 ResultWaterfall = null;
-                MessageBox.Show("An unknown error occurred while loading the spectrogram.");
+                ShowMessage("An unknown error occurred while loading the spectrogram.");
             }
             // Done is set after failures too. A null ResultWaterfall marks them.
             Status = CompressionStatus.Done;
+        }
+
+        /// <summary>
+        /// The worker's messages go through here, so that DoWork itself holds no WPF call (Mono,
+        /// which has no WPF, runs the compression in the tests).
+        /// </summary>
+        private static void ShowMessage(string text)
+        {
+            MessageBox.Show(text);
         }
 
         private void ReportProgress(int progress)

@@ -103,6 +103,12 @@ namespace InstrumentView.ViewModels
         /// </summary>
         void _datasets_CollectionChanged(object sender, NotifyCollectionChangedEventArgs e)
         {            
+            // A cleared collection names no old items: its labels go, and no trace is selected.
+            if (e.Action == NotifyCollectionChangedAction.Reset)
+            {
+                Traces.Clear();
+                _selectedTrace = -1;
+            }
             if (e.OldItems != null && e.OldItems.Count > 0)
             {
                 // Keeps the selection on the same dataset when an earlier item is removed, or
@@ -129,6 +135,9 @@ namespace InstrumentView.ViewModels
                 // acts if the index actually changes.
                 if (SelectedTrace >= e.NewStartingIndex) 
                     SelectedTrace += 1;
+                // With none selected (the collection was cleared), the first trace is.
+                if (SelectedTrace < 0)
+                    SelectedTrace = 0;
             }
             NotifyOfPropertyChange(() => ShowTraceSelection);
         }

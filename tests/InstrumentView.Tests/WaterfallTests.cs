@@ -1,0 +1,245 @@
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Runtime.Serialization;
+using System.Text;
+using System.Threading;
+using System.Threading.Tasks;
+using Caliburn.Micro;
+using InstrumentView.Controls;
+using InstrumentView.Helpers;
+using InstrumentView.Model;
+using InstrumentView.ViewModels;
+using InstrumentViewInterface;
+using InstrumentViewInterface.Setup;
+using Xunit;
+
+namespace InstrumentView.Tests
+{
+    /// <summary>The spectrogram workspace's parts over NorviRioLib's datasets, as the workspace
+    /// joins them. The workspace, the sweep setup and the colour manager hold WPF types that Mono
+    /// lacks; their plain parts are called as they call them. Sweeps are written by the native core
+    /// stand-in's recorder, loaded from the viewer's Libraries folder.</summary>
+    public class WaterfallTests : IDisposable
+    {
+        const int Points = 711, Lines = 3;
+        const double Start = 1e9, Stop = 2e9;
+        static readonly DateTime Began = new DateTime(2024, 5, 6, 7, 8, 0, DateTimeKind.Utc);
+        readonly string folder = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
+
+        public WaterfallTests() { Directory.CreateDirectory(folder); }
+
+        public void Dispose() { Directory.Delete(folder, true); }
+
+        static byte[] Record(string method, params object[] args)
+        {
+            var native = Assembly.LoadFrom(Path.Combine(DllLoader.AssemblyDirectory, "Libraries", "NativeCore.dll"));
+            return (byte[])native.GetType("NativeCore.Recorder").GetMethod(method).Invoke(null, args);
+        }
+
+        static double X(int point) { return Start + point * (Stop - Start) / (Points - 1); }
+
+        /// <summary>-80 dBm with a -20 dBm peak, a -40 dBm peak and a -100 dBm dip, all lowered by
+        /// offset.</summary>
+        static double[] Levels(double offset, int peak = 355, int secondPeak = 100)
+        {
+            double[] y = Enumerable.Repeat(-80.0 + offset, Points).ToArray();
+            y[peak] = -20 + offset;
+            y[secondPeak] = -40 + offset;
+            y[600] = -100 + offset;
+            return y;
+        }
+
+        static byte[] Sweep(int peak = 355, int secondPeak = 100)
+        {
+            return Record("Sweep", Encoding.ASCII.GetBytes("DATASET FSH4 SpectrumAnalyzer\n"), 0u, Start, Stop, Levels(0, peak, secondPeak));
+        }
+
+        /// <summary>A sweep file of a recording: sweep n of the recording (counted over all files)
+        /// is one dB below sweep n - 1 and a second after it.</summary>
+        string SweepFile(string name, int firstSweep)
+        {
+            byte[] data = Sweep();
+            for (int n = firstSweep; n < firstSweep + Lines; n++)
+                data = Record("SpectrogramLine", data, 16, Levels(-n), Began.AddSeconds(n));
+            string path = Path.Combine(folder, name);
+            File.WriteAllBytes(path, data);
+            return path;
+        }
+
+        /// <summary>What WaterfallFolder does with a folder that has no index.cwf.</summary>
+        CompressedWaterfall Compress(List<int> missing, List<string> groups)
+        {
+            var compressor = new CompressedWaterfallGenerator();
+            compressor.SetTargetFolder(folder);
+            compressor.CheckFileSequence(ref missing, ref groups);
+            var complete = new ManualResetEventSlim();
+            compressor.CompressionComplete += complete.Set;
+            compressor.Compress();
+            Assert.True(complete.Wait(TimeSpan.FromSeconds(30)));
+            return compressor.ResultWaterfall;
+        }
+
+        static double[] Row(CompressedWaterfall waterfall, int row)
+        {
+            return Enumerable.Range(0, Points).Select(i => waterfall.Data[row, i]).ToArray();
+        }
+
+        [Fact]
+        public void FolderOfSweepsIsCompressedIntoIndexCwfAndReadBack()
+        {
+            string first = SweepFile("REC_001.spm", 0), second = SweepFile("REC_002.spm", Lines);
+            File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a sweep");
+            var missing = new List<int>();
+            var groups = new List<string>();
+
+            CompressedWaterfall waterfall = Compress(missing, groups);
+
+            Assert.Empty(missing);
+            Assert.Equal(new[] { "REC" }, groups);
+            Assert.False(waterfall.Error);
+            // Every file but the last counts as a full ring of 1024 sweeps: 1027 sweeps in 1000
+            // rows, so sweeps 0 and 1 share row 0 and sweep 5 is row 4.
+            Assert.Equal(1024 + Lines, waterfall.TotalNumberOfLines);
+            Assert.Equal(new[] { 1000, Points }, new[] { waterfall.Data.GetLength(0), waterfall.Data.GetLength(1) });
+            Assert.Equal(Levels(0), Row(waterfall, 0));
+            Assert.Equal(Levels(-5), Row(waterfall, 4));
+            Assert.All(Row(waterfall, 5), v => Assert.Equal(double.MinValue, v));
+            Assert.Equal(new[] { first, second }, waterfall.FileList.Select(f => f.Path));
+            Assert.Equal(new[] { Began.AddSeconds(Lines), Began.AddSeconds(2 * Lines - 1) },
+                new[] { waterfall.FileList[1].StartDateTime, waterfall.FileList[1].EndDateTime }.Select(d => d.ToUniversalTime()));
+
+            string index = Path.Combine(folder, "index.cwf");
+            Assert.True(CompressedWaterfall.ToFile(index, waterfall));
+            CompressedWaterfall read = CompressedWaterfall.FromFile(index);
+            Assert.True(read.CheckVersion());
+            Assert.True(read.AllFilesAvailable());
+            Assert.Equal(waterfall.TotalNumberOfLines, read.TotalNumberOfLines);
+            Assert.Equal(waterfall.ReferenceLevel, read.ReferenceLevel);
+            Assert.Equal(waterfall.Data.Cast<double>(), read.Data.Cast<double>());
+            Assert.Equal(new[] { first, second }, read.FileList.Select(f => f.Path));
+
+            File.Delete(second);
+            Assert.False(CompressedWaterfall.FromFile(index).AllFilesAvailable());
+        }
+
+        [Fact]
+        public void FolderWithoutNumberedSweepsHoldsNoRecording()
+        {
+            File.WriteAllBytes(Path.Combine(folder, "REC.spm"), Sweep());
+            File.WriteAllText(Path.Combine(folder, "REC_001.txt"), "not a sweep");
+            var missing = new List<int>();
+            var groups = new List<string>();
+
+            var compressor = new CompressedWaterfallGenerator();
+            compressor.SetTargetFolder(folder);
+            compressor.CheckFileSequence(ref missing, ref groups);
+
+            Assert.Empty(groups);
+            Assert.Empty(missing);
+        }
+
+        [Fact]
+        public void GapInTheSequenceMarksTheResultWhichIsNotSaved()
+        {
+            SweepFile("REC_001.spm", 0);
+            SweepFile("REC_003.spm", Lines);
+            var missing = new List<int>();
+            var groups = new List<string>();
+
+            CompressedWaterfall waterfall = Compress(missing, groups);
+
+            Assert.Equal(new[] { 2 }, missing);
+            Assert.True(waterfall.Error);
+            Assert.False(CompressedWaterfall.ToFile(Path.Combine(folder, "index.cwf"), waterfall));
+            Assert.False(File.Exists(Path.Combine(folder, "index.cwf")));
+        }
+
+        [Fact]
+        public void AutoRangeSpansTheMeasuredValuesOnly()
+        {
+            var waterfall = new CompressedWaterfall(2, 3);
+            waterfall.Data = new[,] { { -50.04, -20.04, double.MinValue }, { -90.0, double.NaN, double.PositiveInfinity } };
+            // The dialog's constructor reads the colour manager, whose WPF colours Mono cannot load.
+            var dialog = (ColorRangeDialogViewModel)FormatterServices.GetUninitializedObject(typeof(ColorRangeDialogViewModel));
+            typeof(ColorRangeDialogViewModel).GetField("_compressedWaterfall", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(dialog, waterfall);
+
+            dialog.ButtonAuto();
+
+            Assert.Equal(-20.0, dialog.Level);
+            Assert.Equal(70.0, dialog.Range);
+        }
+
+        [Fact]
+        public void MarkerSetupSearchesPeakAndNextPeakOfTheShownDataset()
+        {
+            var datasets = new ObservableCollection<iDataset>(FileTypeHelper.GetDatasetFromMemory(Sweep()));
+            var setup = new MarkerSetupViewModel(ref datasets);
+            MarkerInfo marker = setup.MarkerData[0];
+
+            marker.MarkerType = 1;
+            setup.ButtonClickToPeak(marker);
+            Assert.Equal(X(355), marker.MarkerFrequency);
+            setup.ButtonClickToNextPeak(marker);
+            Assert.Equal(X(100), marker.MarkerFrequency);
+
+            // The workspace shows another file of the recording: its dataset replaces the first.
+            datasets.Clear();
+            datasets.Add(FileTypeHelper.GetDatasetFromMemory(Sweep(500, 200)).Single());
+            marker = setup.MarkerData[0];
+            marker.MarkerType = 1;
+            setup.ButtonClickToPeak(marker);
+            Assert.Equal(X(500), marker.MarkerFrequency);
+            setup.ButtonClickToNextPeak(marker);
+            Assert.Equal(X(200), datasets[0].GetObject<InstrumentViewInterface.MarkerSetup.iMarkerSetup>().Markers[0].Value);
+        }
+
+        [Fact]
+        public void LimitLineIsLoadedAsTheSweepSetupLoadsIt()
+        {
+            string file = Path.Combine(folder, "mask.lim");
+            iEditorLimitLine writer = DllLoader.GetInstance<iEditorLimitLine>("FSH4");
+            writer.Clear();
+            writer.Name = "Mask";
+            foreach (double x in new[] { Start, Stop }) writer.SetX(writer.CreateDataPoint(), x);
+            for (int i = 0; i < 2; i++) writer.SetY(i, -30);
+            writer.Save(file);
+            iSpectrumSetup setup = FileTypeHelper.GetDatasetFromMemory(Sweep()).Single().GetObject<iSpectrumSetup>();
+
+            // ButtonSelectLimitLine1: the library's editor checks the file's X unit. (The sweep
+            // setup asks for the selected library, which reads the settings Mono cannot load.)
+            iEditorLimitLine editor = DllLoader.GetInstance<iEditorLimitLine>("FSH4");
+            editor.Load(file);
+            Assert.Equal(setup.XUnit, editor.XUnit);
+            setup.LoadLimitLine1(file, true);
+            setup.ShowLimitLine1 = setup.LimitLine1Valid;
+
+            Assert.True(setup.ShowLimitLine1);
+            Assert.True(setup.LimitLine1IsUpperLimit);
+            Assert.Equal("Mask", setup.LimitLine1Name);
+            Assert.False(setup.LimitLine2Valid);
+        }
+
+        class Workspace : EnhancedScreen { }
+
+        [Fact]
+        public async Task DeactivatedWorkspaceReportsItIsNotActive()
+        {
+            var shell = new Conductor<EnhancedScreen>.Collection.OneActive();
+            Workspace first = new Workspace(), second = new Workspace();
+            await shell.ActivateAsync();
+            await shell.ActivateItemAsync(first);
+            shell.Items.Add(second);
+            var reported = new List<bool>();
+            first.PropertyChanged += (s, e) => { if (e.PropertyName == "Active") reported.Add(first.Active); };
+
+            second.Active = true;
+
+            Assert.Same(second, shell.ActiveItem);
+            Assert.Equal(new[] { false }, reported);
+        }
+    }
+}
