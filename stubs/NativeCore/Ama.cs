@@ -21,6 +21,9 @@
 //              (AutoRFAttnEnum), amplitude unit 12..13 (AmptUnitEnum)
 //   bandwidth  Value: RBW 0..1, VBW 2..3 (Hz)          sweep  Value: sweep time 0..1 (s)
 //
+// The demodulated AM and FM signals are the dataset's traces 0 and 1 (FsmSpectrumDOB), 631 points
+// over the sweep time in zero span. AmaRecorder writes measurements into a dataset.
+//
 // AM and FM limits files (*.amlim, *.fmlim) are text in invariant number format: a first line
 // AMLIMITS or FMLIMITS, then one line per result in the order above:
 //   <upper value> <upper unit> <upper on 0|1> <lower value> <lower unit> <lower on 0|1>
@@ -146,6 +149,60 @@ namespace NativeCore
                 };
             }
             catch (FormatException e) { throw new InvalidDataException("bad limits value", e); }
+        }
+    }
+
+    /// <summary>Plays the modulation analyser: writes a measurement into a dataset in the format of
+    /// Format.cs.</summary>
+    public static unsafe class AmaRecorder
+    {
+        public const int TracePoints = 631;
+
+        /// <summary>A measurement in the given mode (ManagedAmaMeasurementMode number; even modes
+        /// are AM, odd ones FM): the 11 results of that family and, in zero span over the sweep
+        /// time, its demodulated signal.</summary>
+        public static byte[] Measure(byte[] dataset, int mode, double sweepTime, double[] results, double[] signal)
+        {
+            return Edit(dataset, (ds, l) =>
+            {
+                bool fm = mode % 2 == 1;
+                byte* setup = ds + l.Setup;
+                Mem.Slot(setup + SetupLayout.Meas, Slots.MeasurementMode)->OpMode = mode;
+                for (uint c = 0; c < Slots.Channels; c++)
+                {
+                    AmaSlots.Get(setup + SetupLayout.Freq, AmaSlots.Span, c)->Value = 0;
+                    AmaSlots.Get(setup + SetupLayout.Sweep, AmaSlots.SweepTime, c)->Value = sweepTime;
+                }
+                for (int i = 0; i < AmaResults.Count; i++) AmaResults.At(ds + (fm ? l.AmaFm : l.AmaAm), i)->Value = results[i];
+                Sys.SA.FsmSpectrumDOB* tr = (Sys.SA.FsmSpectrumDOB*)(ds + l.Trace[fm ? 1 : 0]);
+                tr->StartX = 0; tr->StopX = sweepTime; tr->Count = TracePoints;
+                for (int i = 0; i < TracePoints; i++) tr->Y[i] = signal[(int)((long)i * signal.Length / TracePoints)];
+                tr->Filled = 1; tr->Sweeps++;
+            });
+        }
+
+        /// <summary>An upper or lower limit switched on for a result, in the result's unit.</summary>
+        public static byte[] Limit(byte[] dataset, bool fm, int result, bool upper, double value)
+        {
+            return Edit(dataset, (ds, l) =>
+            {
+                AmaResult* r = AmaResults.At(ds + (fm ? l.AmaFm : l.AmaAm), result);
+                if (upper) { r->Upper = value; r->UpperUnit = (byte)r->Unit; r->UpperOn = 1; }
+                else { r->Lower = value; r->LowerUnit = (byte)r->Unit; r->LowerOn = 1; }
+            });
+        }
+
+        delegate void Change(byte* ds, DatasetLayout l);
+
+        static byte[] Edit(byte[] dataset, Change change)
+        {
+            byte* ds = Datasets.FromBytes(dataset, DatasetLayout.AmaAnalyzer);
+            try
+            {
+                change(ds, DatasetLayout.Of(DatasetLayout.AmaAnalyzer));
+                return Datasets.ToBytes(ds);
+            }
+            finally { Mem.Free(ds); }
         }
     }
 }

@@ -218,9 +218,9 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
             var ans = new List<DataContainer>();
 
-            // DateTime throws ArgumentOutOfRangeException if any stored part is outside its
-            // calendar range, for example a month of 0.
-            var sweepDate = new DateTime((int)data.GetYear(), (int)data.GetMonth(), (int)data.GetDay(), (int)data.GetHour(), (int)data.GetMinute(), (int)data.GetSecond());
+            // The time stamp holds C tm fields (years since 1900, months from 0). DateTime throws
+            // ArgumentOutOfRangeException if any part is outside its calendar range, for example a day of 0.
+            var sweepDate = new DateTime((int)data.GetYear() + 1900, (int)data.GetMonth() + 1, (int)data.GetDay(), (int)data.GetHour(), (int)data.GetMinute(), (int)data.GetSecond());
 
             var name = "Sweep";
 
