@@ -149,15 +149,16 @@ namespace NativeCore
     }
 
     /// <summary>Level conversion with a reference: Percent gives the level as a share of the
-    /// reference level (of its power, or of its voltage for a voltage reference unit); the other
+    /// reference level (of its power, or of its voltage for a voltage reference unit); Hertz, a
+    /// unit of any measured quantity, keeps the number (an FM trace holds its deviation); the other
     /// units convert as Levels does (numbers as UnitsEnum).</summary>
     public static class LevelRules
     {
-        public const int Percent = 17;
+        public const int Hertz = 16, Percent = 17;
 
         public static double Convert(double value, int from, int to, double impedance, double reference, int referenceUnit)
         {
-            if (from == to) return value;
+            if (from == to || to == Hertz) return value;
             if (to == Percent)
             {
                 bool voltage = referenceUnit == Levels.dBmV || referenceUnit == Levels.dBuV || referenceUnit == Levels.Volt;

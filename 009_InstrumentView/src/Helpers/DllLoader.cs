@@ -127,6 +127,7 @@ namespace InstrumentView.Helpers
 				return default(T);
 			}
 
+			_instance._rememberedSessionLib = instrumentType;
 			Assembly instrumentAssembly = _assemblies[instrumentType];
 			// Takes the first exported type assignable to T, which can be T itself if the library
 			// exports that interface; CreateInstance then fails on it.

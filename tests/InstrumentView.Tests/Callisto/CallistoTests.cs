@@ -128,8 +128,11 @@ namespace InstrumentView.Tests.Callisto
             Assert.Equal(SweepTime, trace.Xseries.Last(), 12);
             Assert.Equal(631, trace.Yseries.Length);
 
-            var fm = (byte[])Record("NativeCore.AmaRecorder", "Measure", Empty("AmaAnalyzer"), FmTimeDomain, SweepTime, Results(), new double[] { 0 });
-            Assert.Equal(UnitsEnum.Hertz, FileTypeHelper.GetDatasetFromMemory(fm).Single().GetObject<iCSVData>().TraceValuesHeader[1].Unit);
+            // the FM signal is its deviation, in Hertz as it was measured
+            var fm = (byte[])Record("NativeCore.AmaRecorder", "Measure", Empty("AmaAnalyzer"), FmTimeDomain, SweepTime, Results(), new double[] { 2500 });
+            iCSVData fmCsv = FileTypeHelper.GetDatasetFromMemory(fm).Single().GetObject<iCSVData>();
+            Assert.Equal(UnitsEnum.Hertz, fmCsv.TraceValuesHeader[1].Unit);
+            Assert.All(fmCsv.TraceValues.Yseries, y => Assert.Equal(2500, y));
         }
 
         [Fact]
