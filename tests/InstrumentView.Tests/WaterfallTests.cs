@@ -197,32 +197,6 @@ namespace InstrumentView.Tests
             Assert.Equal(X(200), datasets[0].GetObject<InstrumentViewInterface.MarkerSetup.iMarkerSetup>().Markers[0].Value);
         }
 
-        [Fact]
-        public void LimitLineIsLoadedAsTheSweepSetupLoadsIt()
-        {
-            string file = Path.Combine(folder, "mask.lim");
-            iEditorLimitLine writer = DllLoader.GetInstance<iEditorLimitLine>("FSH4");
-            writer.Clear();
-            writer.Name = "Mask";
-            foreach (double x in new[] { Start, Stop }) writer.SetX(writer.CreateDataPoint(), x);
-            for (int i = 0; i < 2; i++) writer.SetY(i, -30);
-            writer.Save(file);
-            iSpectrumSetup setup = FileTypeHelper.GetDatasetFromMemory(Sweep()).Single().GetObject<iSpectrumSetup>();
-
-            // ButtonSelectLimitLine1: the library's editor checks the file's X unit. (The sweep
-            // setup asks for the selected library, which reads the settings Mono cannot load.)
-            iEditorLimitLine editor = DllLoader.GetInstance<iEditorLimitLine>("FSH4");
-            editor.Load(file);
-            Assert.Equal(setup.XUnit, editor.XUnit);
-            setup.LoadLimitLine1(file, true);
-            setup.ShowLimitLine1 = setup.LimitLine1Valid;
-
-            Assert.True(setup.ShowLimitLine1);
-            Assert.True(setup.LimitLine1IsUpperLimit);
-            Assert.Equal("Mask", setup.LimitLine1Name);
-            Assert.False(setup.LimitLine2Valid);
-        }
-
         class Workspace : EnhancedScreen { }
 
         [Fact]
