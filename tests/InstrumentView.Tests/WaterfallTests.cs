@@ -16,6 +16,7 @@ using InstrumentView.ViewModels;
 using InstrumentViewInterface;
 using InstrumentViewInterface.Setup;
 using Xunit;
+using static InstrumentView.Tests.Recording;
 
 namespace InstrumentView.Tests
 {
@@ -33,12 +34,6 @@ namespace InstrumentView.Tests
         public WaterfallTests() { Directory.CreateDirectory(folder); }
 
         public void Dispose() { Directory.Delete(folder, true); }
-
-        static byte[] Record(string method, params object[] args)
-        {
-            var native = Assembly.LoadFrom(Path.Combine(DllLoader.AssemblyDirectory, "Libraries", "NativeCore.dll"));
-            return (byte[])native.GetType("NativeCore.Recorder").GetMethod(method).Invoke(null, args);
-        }
 
         static double X(int point) { return Start + point * (Stop - Start) / (Points - 1); }
 

@@ -10,6 +10,7 @@ using InstrumentViewInterface.Data.AnalogModulationAnalyzer;
 using InstrumentViewInterface.Data.PowerMeter;
 using InstrumentViewInterface.Setup;
 using Xunit;
+using static InstrumentView.Tests.Recording;
 
 namespace InstrumentView.Tests.Callisto
 {
@@ -29,12 +30,6 @@ namespace InstrumentView.Tests.Callisto
         string File(string name) { return Path.Combine(dir, name); }
         static T Get<T>() { return DllLoader.GetInstance<T>("FPH"); }
         static byte[] Empty(string mode) { return Encoding.ASCII.GetBytes("DATASET FPH " + mode + "\n"); }
-
-        static object Record(string type, string method, params object[] args)
-        {
-            var native = Assembly.LoadFrom(Path.Combine(DllLoader.AssemblyDirectory, "Libraries", "NativeCore.dll"));
-            return native.GetType(type).GetMethod(method).Invoke(null, args);
-        }
 
         static double[] Results(params double[] values) { return values.Concat(new double[11 - values.Length]).ToArray(); }
 

@@ -10,6 +10,7 @@ using InstrumentViewInterface.Data.PowerMeter;
 using InstrumentViewInterface.MarkerSetup;
 using InstrumentViewInterface.Setup;
 using Xunit;
+using static InstrumentView.Tests.Recording;
 
 namespace InstrumentView.Tests.NorviRio
 {
@@ -22,12 +23,6 @@ namespace InstrumentView.Tests.NorviRio
         readonly string file = Path.GetTempFileName();
 
         public void Dispose() { File.Delete(file); }
-
-        static object Record(string type, string method, params object[] args)
-        {
-            var native = Assembly.LoadFrom(Path.Combine(DllLoader.AssemblyDirectory, "Libraries", "NativeCore.dll"));
-            return native.GetType(type).GetMethod(method).Invoke(null, args);
-        }
 
         static byte[] Empty(string mode) { return Encoding.ASCII.GetBytes("DATASET FSH4 " + mode + "\n"); }
 
