@@ -99,7 +99,7 @@ namespace SpectrumAnalyzer
             Dirty.Mark(s);
         }
         public static IntValue LimitLineSetting_Get_LimitLineMode(LimitLineSetting* s) { return Int(s->Line.Mode); }
-        public static void LimitLineSetting_SetThresHoldLevel(LimitLineSetting* s, double y) { s->Line.Threshold = y; Dirty.Mark(s); }
+        public static void LimitLineSetting_SetThresHoldLevel(LimitLineSetting* s, double y) { LimitLine_SetThresHoldLevel(&s->Line, y); Dirty.Mark(s); }
         public static void LimitLineSetting_SetThresHoldLevelYUnit(LimitLineSetting* s, global::Sys.Unit.Type u) { s->Line.YUnit = (int)u; Dirty.Mark(s); }
 
         // limit lines
@@ -203,9 +203,18 @@ namespace SpectrumAnalyzer
         }
         public static void LimitLine_SetThresHoldValues(LimitLine* l, global::Sys.Unit.Type xUnit, global::Sys.Unit.Type yUnit, double xMin, double xMax, double y)
         {
-            l->XUnit = (int)xUnit; l->YUnit = (int)yUnit; l->XMin = xMin; l->XMax = xMax; l->Threshold = y;
+            l->XUnit = (int)xUnit; l->YUnit = (int)yUnit; l->XMin = xMin; l->XMax = xMax;
+            LimitLine_SetThresHoldLevel(l, y);
         }
-        public static void LimitLine_SetThresHoldLevel(LimitLine* l, double y) { l->Threshold = y; }
+        /// <summary>The threshold; a line in threshold mode carries it as its points, at XMin and XMax.</summary>
+        public static void LimitLine_SetThresHoldLevel(LimitLine* l, double y)
+        {
+            l->Threshold = y;
+            if (l->Mode != LimitLine.ThresholdMode) return;
+            l->Count = 0;
+            Insert(l, 0, l->XMin, y);
+            Insert(l, 1, l->XMax, y);
+        }
 
         static int Insert(LimitLine* l, int at, double x, double y)
         {

@@ -49,7 +49,8 @@ namespace Sys.SA
     public static class LimitType { public enum Type { Upper = 0, Lower = 1 } }
     public static class XScaling { public enum Type { Absolute = 0, Relative = 1 } }
 
-    /// <summary>A limit line: up to MaxPoints points, or a threshold in threshold mode.</summary>
+    /// <summary>A limit line: up to MaxPoints points, or a threshold in threshold mode (carried
+    /// also as two points, at XMin and XMax).</summary>
     [StructLayout(LayoutKind.Sequential)]
     public unsafe struct LimitLine
     {

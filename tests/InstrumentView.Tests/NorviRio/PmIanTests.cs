@@ -103,6 +103,23 @@ namespace InstrumentView.Tests.NorviRio
 
             gauge.RflPowerValueUnit = UnitsEnum.dB;
             Assert.Equal(10, gaugeData.Content.RflPowerValue, 9);
+
+            // the report checks the forward power (reading plus the 3 dB offset: 37.5, 42.5 dBm) against the thresholds
+            Assert.All(ThresholdResults(34.5), r => Assert.EndsWith("Pass}", r));
+            Assert.EndsWith("Fail}", ThresholdResults(39.5)[0]);
+        }
+
+        /// <summary>The report's results of limit line 1 (upper threshold 40 dBm, which the report
+        /// shows) and 2 (lower threshold 30 dBm) for a reading.</summary>
+        static string[] ThresholdResults(double forwardDbm)
+        {
+            byte[] data = PmReading(FshZ14, DirectionalMode, forwardDbm, 27);
+            data = (byte[])Record("Osl.SA.PmRecorder", "Limit", data, 0u, true, 40.0);
+            data = (byte[])Record("Osl.SA.PmRecorder", "Limit", data, 1u, false, 30.0);
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(data).Single();
+            var results = ds.GetObject<iMeasurementResultData>().Content;
+            Assert.Equal(40, Value(ds.GetObject<iMeasurementSetupData>().Content, "{LimitLine1Threshold}"));
+            return new[] { "{ResultLimitLine1}", "{ResultLimitLine2}" }.Select(r => results.Single(i => i.Name == r).TextValue).ToArray();
         }
 
         [Fact]
