@@ -8,6 +8,7 @@ using InstrumentViewInterface;
 using InstrumentViewInterface.Data;
 using InstrumentViewInterface.Data.AnalogModulationAnalyzer;
 using InstrumentViewInterface.Data.PowerMeter;
+using InstrumentViewInterface.MarkerSetup;
 using InstrumentViewInterface.Setup;
 using Xunit;
 using static InstrumentView.Tests.Recording;
@@ -187,15 +188,20 @@ namespace InstrumentView.Tests.Callisto
             Assert.Equal(typeof(iPowerMeterSetup), meter.GetSetupType());
             Assert.Equal(-7, meter.GetObject<iGaugeData>().Content.FwdPowerValue, 9);
 
-            double[] levels = Enumerable.Repeat(-80.0, 711).ToArray();
+            double[] levels = Enumerable.Range(0, 711).Select(i => i == 355 ? -20.0 : -80.0).ToArray();
             byte[] sa = (byte[])Record("NativeCore.Recorder", "Sweep", Empty("SpectrumAnalyzer"), 0u, 1e9, 2e9, levels);
             sa = (byte[])Record("NativeCore.Recorder", "Sweep", sa, 1u, 1e9, 2e9, levels.Select(l => l - 10).ToArray());
+            sa = Record("Marker", sa, 0u, 1.5e9);
             iDataset[] split = FileTypeHelper.GetDatasetFromMemory(sa);
             Assert.Equal(2, split.Length);
             Assert.Equal("SpectrumAnalyzer", split[0].GetModeString());
             Assert.Equal(-80, split[0].GetObject<iSpectrum>().Trace.Yseries[0]);
             Assert.Equal(-90, split[1].GetObject<iSpectrum>().Trace.Yseries[0]);
             Assert.Equal(typeof(iSpectrumSetup), split[1].GetSetupType());
+
+            // n dB down is measured around marker 1 whichever trace the dataset shows
+            split[1].GetObject<iMarkerSetup>().NdBDownIndicatorEnabled = true;
+            Assert.Equal(2, split[1].GetObject<iSpectrum>().Indicators.Count(i => i.Type == IndicatorType.NdBDownIndicatorLine));
         }
 
         [Fact]

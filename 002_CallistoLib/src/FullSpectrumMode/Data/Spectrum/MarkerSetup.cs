@@ -277,11 +277,11 @@ namespace CallistoLib.FullSpectrumMode.Data.Spectrum
         {
             get
             {
-                return _data.Setup.MarkerSettings.MarkerNdbDownState(_selectedTrace);
+                return _data.Setup.MarkerSettings.MarkerNdbDownState(0);
             }
             set
             {
-                _data.Setup.MarkerSettings.MarkerNdbDownState(_selectedTrace, value);
+                _data.Setup.MarkerSettings.MarkerNdbDownState(0, value);
                 EventHandlers.OnIndicatorsChanged();
             }
         }
@@ -290,11 +290,11 @@ namespace CallistoLib.FullSpectrumMode.Data.Spectrum
         {
             get
             {
-                return _data.Setup.MarkerSettings.MarkerNdbDownValue(_selectedTrace);
+                return _data.Setup.MarkerSettings.MarkerNdbDownValue(0);
             }
             set
             {
-                _data.Setup.MarkerSettings.MarkerNdbDownValue(_selectedTrace, value);
+                _data.Setup.MarkerSettings.MarkerNdbDownValue(0, value);
                 EventHandlers.OnIndicatorsChanged();
             }
         }
