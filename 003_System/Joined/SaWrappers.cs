@@ -187,16 +187,16 @@ public unsafe partial class FsmSpectrumDOBWrapper
 {
     /// <summary>The levels of a series; empty while the trace holds no sweep or has no such series.</summary>
     public double[] GetYSeries(uint seriesId) { return Series(pSpectrumDOB, seriesId); }
-    public uint GetySerieIDsSize() { return 1; }
+    public uint GetySerieIDsSize() { return (uint)pSpectrumDOB->Series; }
     public UnitsEnum YSeriesUnit(uint seriesId) { return (UnitsEnum)pSpectrumDOB->YUnit; }
     public UnitsEnum XSeriesUnit(uint seriesId) { return (UnitsEnum)pSpectrumDOB->XUnit; }
     public uint GetNrOfCompleteSweeps() { return (uint)pSpectrumDOB->Sweeps; }
 
     internal static double[] Series(FsmSpectrumDOB* tr, uint seriesId)
     {
-        if (seriesId != 0 || tr->Filled == 0) return new double[0];
+        if (seriesId >= tr->Series || tr->Filled == 0) return new double[0];
         var y = new double[tr->Count];
-        for (int i = 0; i < y.Length; i++) y[i] = tr->Y[i];
+        for (int i = 0; i < y.Length; i++) y[i] = seriesId == 0 ? tr->Y[i] : tr->Y2[i];
         return y;
     }
 }
@@ -204,7 +204,7 @@ public unsafe partial class FsmSpectrumDOBWrapper
 public unsafe partial class FsmMemoryDOBWrapper
 {
     public double[] GetYSeries(uint seriesId) { return FsmSpectrumDOBWrapper.Series(&pSpectrumDOB->Trace, seriesId); }
-    public uint GetySerieIDsSize() { return 1; }
+    public uint GetySerieIDsSize() { return (uint)pSpectrumDOB->Trace.Series; }
 }
 
 public unsafe partial class OccupiedBandwidthDOBWrapper

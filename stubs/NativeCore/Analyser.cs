@@ -293,6 +293,18 @@ namespace NativeCore
             });
         }
 
+        /// <summary>A sweep of trace (0 or 1) with two series, the minimum and the maximum of each
+        /// point, as Sweep writes one.</summary>
+        public static byte[] MinMaxSweep(byte[] dataset, uint trace, double start, double stop, double[] min, double[] max)
+        {
+            return Edit(Sweep(dataset, trace, start, stop, min), ds =>
+            {
+                FsmSpectrumDOB* tr = ds->refTrace(trace == 0 ? Osl.TraceId.Type.Tra0 : Osl.TraceId.Type.Tra1);
+                tr->Series = 2;
+                for (int i = 0; i < tr->Count; i++) tr->Y2[i] = max[(int)((long)i * max.Length / tr->Count)];
+            });
+        }
+
         /// <summary>The amplitude unit (AmptUnit number) of a trace.</summary>
         public static byte[] AmplitudeUnit(byte[] dataset, uint trace, int unit)
         {

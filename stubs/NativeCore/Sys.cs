@@ -19,20 +19,23 @@ namespace Sys
 
 namespace Sys.SA
 {
-    /// <summary>A trace: 711 points (Instr_SpecWrapper.NumberOfSamples) from StartX to StopX.</summary>
+    /// <summary>A trace: 711 points (Instr_SpecWrapper.NumberOfSamples) from StartX to StopX, in
+    /// Series series (1 or 2): Y, and with two, Y the minimum and Y2 the maximum of each point.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public unsafe struct FsmSpectrumDOB
     {
         public const int Points = 711;
         public int Count, YUnit;
         public double StartX, StopX;
-        public int XUnit, Sweeps, Filled, pad;
+        public int XUnit, Sweeps, Filled, Series;
         public fixed double Reserved[3];
         public fixed double Y[Points];
+        public fixed double Y2[Points];
 
         public void Init(int kind)
         {
             Count = Points;
+            Series = 1;
             YUnit = kind == DatasetLayout.InterferenceAnalyzer ? 5 : 1; // Volt; dBm
             bool spectrum = kind == DatasetLayout.SpectrumAnalyzer || kind == DatasetLayout.InterferenceAnalyzer;
             XUnit = spectrum ? 16 : 13; // Hertz; Second

@@ -235,6 +235,19 @@ namespace InstrumentView.Tests.NorviRio
         }
 
         [Fact]
+        public void TraceWithTwoSeriesGivesTheMinimumAndMaximumColumns()
+        {
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(Record("MinMaxSweep", Empty("SpectrumAnalyzer"), 0u, Start, Stop, Levels(-10), Levels())).Single();
+            Assert.Equal(Levels(), ds.GetObject<iSpectrum>().Trace.Yseries2);
+
+            iCSVData csv = ds.GetObject<iCSVData>();
+            Assert.Equal(new[] { "Frequency", "Minimum", "Maximum" }, csv.TraceValuesHeader.Select(h => h.Name));
+            Assert.Equal(Levels(-10), csv.TraceValues.Yseries);
+            Assert.Equal(Levels(), csv.TraceValues.Yseries2);
+            GC.KeepAlive(ds);
+        }
+
+        [Fact]
         public void ReportConvertsTheReferenceLevelToTheAmplitudeUnit()
         {
             iDataset ds = FileTypeHelper.GetDatasetFromMemory(Sweep()).Single();
