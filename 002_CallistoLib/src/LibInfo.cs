@@ -26,7 +26,7 @@ namespace CallistoLib
             Features.MenuLimitsFileAmaFm
     };
 
-    private List<HardwareType> SupportedHardware = new List<HardwareType>() { HardwareType.Bias_T };
+    private List<HardwareType> SupportedHardware = new List<HardwareType>() { HardwareType.RNDIS, HardwareType.Bias_T };
     #region iLibraryInformation Members
 
     public string[] GetSupportedInstrumentTypes()

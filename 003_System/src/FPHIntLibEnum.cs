@@ -16,6 +16,15 @@ public enum AmptUnitEnum
     dBuA_m = 6, 
     V_m = 7, 
     W_m2 = 8, 
+    dBuW = 9, 
+    dBV = 10, 
+    LinearW = 11, 
+    dBpW = 12, 
+    dBpT = 13, 
+    MicroVoltPerMeter = 14, 
+    MilliVoltPerMeter = 15, 
+    MicroVolt = 16, 
+    MilliVolt = 17, 
 };
 
 /// <summary>
@@ -152,6 +161,7 @@ public enum ManagedPmFwdPowerUnit
     Power_Watt = 1, 
     Power_dB = 2, 
     Max = 3, 
+    Power_dBuW = 4, 
 };
 
 public enum ManagedPmMeasMode
@@ -277,6 +287,8 @@ public enum ManagedPmRflPowerUnit
     VSWR = 2, 
     ReturnLoss_dB = 3, 
     Max = 4, 
+    Percent = 5, 
+    Power_dBuW = 6, 
 };
 
 public enum ManagedPmStandard
@@ -449,9 +461,25 @@ public enum SaMeasModeEnum
     ISDB_T_Spectrum = 13, 
     SpuriousEmissionMeasurement = 14,
     /// <summary>
-    /// Max is 15 while the last entry is 13, so a range check against Max lets 14 pass.
+    /// Max is 15, one past SpuriousEmissionMeasurement; the modes after it were added later, so a
+    /// range check against Max refuses them.
     /// </summary>
     Max = 15, 
+    Transmitter = 16, 
+    TxMeasurements = 17, 
+    PowerVsTime = 18, 
+    ComplementaryCumulativeDistributionFunction = 19, 
+    Discovery = 20, 
+    MultiCarrierPower = 21, 
+    MultiCarrierOccupiedBW = 22, 
+    LeakingCoaxParameter = 23, 
+    TDMA_49921M_Tx = 24, 
+    RGW_Harm_AIS = 25, 
+    Monitor = 26, 
+    Vector = 27, 
+    AnalogDemod = 28, 
+    Pulse = 29, 
+    SpurSearch = 30, 
 };
 
 public enum TraceDetectorEnum
@@ -463,6 +491,7 @@ public enum TraceDetectorEnum
     Average = 4, 
     Sample = 5, 
     QuasiPeak = 6, 
+    FinalAverage = 7, 
 };
 
 public enum TraceIdEnum

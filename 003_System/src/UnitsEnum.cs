@@ -99,4 +99,27 @@ public enum UnitsEnum
     /// </summary>
     UnitMax = 37,
 
+    /// The units below follow UnitMax, with the numbers the interface's UnitsEnum gives them.
+    dBuW = (38),
+    dBV = (39),
+    Kelvin = (40),
+    Radian = (41),
+    Tesla = (42),
+    /// The power meter's linear watt.
+    LinearW = (43),
+    dBuWPerMHz = (44),
+    ComplexIQ = (45),
+    Count = (46),
+    /// A ratio in percent (the ratio times 100).
+    PercentX100 = (47),
+    LSB = (48),
+    /// dB(pW); from a field strength, the power density in dB(pW/m2).
+    dBpW = (49),
+    /// dB(pT), magnetic flux density.
+    dBpT = (50),
+    MicroVoltPerMeter = (51),
+    MilliVoltPerMeter = (52),
+    MicroVolt = (53),
+    MilliVolt = (54),
+
 };

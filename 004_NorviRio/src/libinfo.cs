@@ -26,6 +26,13 @@ namespace NorviRio {
     };
 
     List<HardwareType> SupportedHardware = new List<HardwareType>() { 
+      HardwareType.Harddisk,
+      HardwareType.USB,
+      HardwareType.LAN,
+      HardwareType.Clock,
+      HardwareType.LocalHeap,
+      HardwareType.Printer,
+      HardwareType.NoiseSource
     };
 
     public string[] GetSupportedInstrumentTypes() {

@@ -37,7 +37,9 @@ namespace InstrumentViewInterface
         Easy_1_Port_S11 = 21,
         Easy_1_Port_Calibration_Port_2 = 22,
         Easy_1_Port_S22 = 23,
-        Reflection_Port_2_and_Transmission_Rev = 24
+        Reflection_Port_2_and_Transmission_Rev = 24,
+        CalibrateTransmissionFull2Port = 25,
+        CalibrateFullTGPort = 26
     }
 
     /// <summary>
@@ -51,7 +53,15 @@ namespace InstrumentViewInterface
         Tracking_Generator = 3,
         Internal_Bridge = 4,
         Port_1 = 5,
-        Port_2 = 6
+        Port_2 = 6,
+        Harddisk = 7,
+        USB = 8,
+        LAN = 9,
+        Clock = 10,
+        LocalHeap = 11,
+        Printer = 12,
+        NoiseSource = 13,
+        RNDIS = 14
     }
 
     /// <summary>
@@ -221,7 +231,8 @@ namespace InstrumentViewInterface
         RMS = 3,
         Average = 4,
         Sample = 5,
-        QuasiPeak = 6
+        QuasiPeak = 6,
+        FinalAverage = 7
     }
 
     /// <summary>
@@ -318,7 +329,42 @@ namespace InstrumentViewInterface
         WattPerHertz = 34,
         dBCPerHertz = 35,
         VoltCPerSqrtHertz = 36,
-        WattCPerHertz = 37
+        WattCPerHertz = 37,
+        dBuW = 38,
+        dBV = 39,
+        Kelvin = 40,
+        Radian = 41,
+        Tesla = 42,
+        /// <summary>
+        /// The power meter's linear watt, apart from Watt.
+        /// </summary>
+        LinearW = 43,
+        dBuWPerMHz = 44,
+        ComplexIQ = 45,
+        Count = 46,
+        /// <summary>
+        /// A ratio shown in percent (the ratio times 100), as the power meter's reflected power.
+        /// </summary>
+        PercentX100 = 47,
+        LSB = 48,
+        dBpW = 49,
+        dBpT = 50,
+        MicroVoltPerMeter = 51,
+        MilliVoltPerMeter = 52,
+        MicroVolt = 53,
+        MilliVolt = 54,
+        MilliWatt = 55,
+        g = 56,
+        Pa = 57,
+        Bq = 58,
+        degC = 59,
+        Km = 60,
+        WpPa = 61,
+        MpMeterSquared = 62,
+        PA = 63,
+        Ns = 64,
+        kgps = 65,
+        MpMeter = 66
     }
 
     /// <summary>

@@ -311,6 +311,18 @@ namespace NativeCore
             return Edit(dataset, ds => Module1.cww(Osl.eDIF.cbr(ds->refSetup()), trace)->OpMode = unit);
         }
 
+        /// <summary>The primary transducer switched on, in its unit (UnitsEnum number), which the
+        /// traces are then measured in.</summary>
+        public static byte[] Transducer(byte[] dataset, int unit)
+        {
+            return Edit(dataset, ds =>
+            {
+                TransducerSetting* t = Module1.cxa(Osl.eDIF.cbr(ds->refSetup()));
+                t->Unit = unit; t->OpMode = 1;
+                ds->refTrace(Osl.TraceId.Type.Tra0)->YUnit = ds->refTrace(Osl.TraceId.Type.Tra1)->YUnit = unit;
+            });
+        }
+
         delegate void Change(SaDataset* ds);
 
         static byte[] Edit(byte[] dataset, Change change)

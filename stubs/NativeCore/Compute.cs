@@ -7,33 +7,84 @@ using Sys.SA;
 
 namespace NativeCore
 {
-    /// <summary>Level conversion between UnitsEnum units (numbers as UnitsEnum).</summary>
+    /// <summary>Level conversion between UnitsEnum units (numbers as UnitsEnum). Voltages and powers
+    /// are related by the impedance; field strengths by a plane wave in free space (H = E / Z0,
+    /// B = E / c), where dBpW gives the power density, in dB(pW/m2).</summary>
     public static class Levels
     {
-        public const int dBm = 1, dBmV = 2, dBuV = 3, dB = 4, Volt = 5, Watt = 7;
+        public const int dBm = 1, dBmV = 2, dBuV = 3, dB = 4, Volt = 5, Watt = 7, dBuVPerMeter = 8, dBuAPerMeter = 9,
+            VoltPerMeter = 10, WattPerSquaredMeter = 11, dBuW = 38, dBV = 39, LinearW = 43, dBpW = 49, dBpT = 50,
+            MicroVoltPerMeter = 51, MilliVoltPerMeter = 52, MicroVolt = 53, MilliVolt = 54;
+        const double Z0 = 376.730313668, C = 299792458;
 
         /// <summary>Converts a level; voltages and powers are related by the impedance (ohm).</summary>
         public static double Convert(double value, int from, int to, double impedance)
         {
             if (from == to) return value;
+            double e;
+            if (Field(value, from, out e)) return FromField(e, to);
             if (impedance <= 0) throw new ArgumentOutOfRangeException(nameof(impedance));
             double watt;
             switch (from)
             {
                 case dBm: watt = Math.Pow(10, value / 10) / 1000; break;
-                case Watt: watt = value; break;
+                case dBuW: watt = Math.Pow(10, value / 10) * 1e-6; break;
+                case dBpW: watt = Math.Pow(10, value / 10) * 1e-12; break;
+                case Watt: case LinearW: watt = value; break;
                 case Volt: watt = value * value / impedance; break;
+                case MilliVolt: watt = Sq(value * 1e-3) / impedance; break;
+                case MicroVolt: watt = Sq(value * 1e-6) / impedance; break;
+                case dBV: watt = Sq(Math.Pow(10, value / 20)) / impedance; break;
                 case dBmV: watt = Sq(Math.Pow(10, value / 20) * 1e-3) / impedance; break;
                 case dBuV: watt = Sq(Math.Pow(10, value / 20) * 1e-6) / impedance; break;
                 default: throw new NotSupportedException("level unit " + from);
             }
+            double volt = Math.Sqrt(watt * impedance);
             switch (to)
             {
                 case dBm: return 10 * Math.Log10(watt * 1000);
-                case Watt: return watt;
-                case Volt: return Math.Sqrt(watt * impedance);
-                case dBmV: return 20 * Math.Log10(Math.Sqrt(watt * impedance) / 1e-3);
-                case dBuV: return 20 * Math.Log10(Math.Sqrt(watt * impedance) / 1e-6);
+                case dBuW: return 10 * Math.Log10(watt * 1e6);
+                case dBpW: return 10 * Math.Log10(watt * 1e12);
+                case Watt: case LinearW: return watt;
+                case Volt: return volt;
+                case MilliVolt: return volt * 1e3;
+                case MicroVolt: return volt * 1e6;
+                case dBV: return 20 * Math.Log10(volt);
+                case dBmV: return 20 * Math.Log10(volt / 1e-3);
+                case dBuV: return 20 * Math.Log10(volt / 1e-6);
+                default: throw new NotSupportedException("level unit " + to);
+            }
+        }
+
+        /// <summary>The electric field strength (V/m) of a level in a field unit; false for the
+        /// other units.</summary>
+        static bool Field(double value, int unit, out double e)
+        {
+            switch (unit)
+            {
+                case VoltPerMeter: e = value; return true;
+                case MilliVoltPerMeter: e = value * 1e-3; return true;
+                case MicroVoltPerMeter: e = value * 1e-6; return true;
+                case dBuVPerMeter: e = Math.Pow(10, value / 20) * 1e-6; return true;
+                case dBuAPerMeter: e = Math.Pow(10, value / 20) * 1e-6 * Z0; return true;
+                case dBpT: e = Math.Pow(10, value / 20) * 1e-12 * C; return true;
+                case WattPerSquaredMeter: e = Math.Sqrt(value * Z0); return true;
+                default: e = double.NaN; return false;
+            }
+        }
+
+        static double FromField(double e, int to)
+        {
+            switch (to)
+            {
+                case VoltPerMeter: return e;
+                case MilliVoltPerMeter: return e * 1e3;
+                case MicroVoltPerMeter: return e * 1e6;
+                case dBuVPerMeter: return 20 * Math.Log10(e / 1e-6);
+                case dBuAPerMeter: return 20 * Math.Log10(e / Z0 / 1e-6);
+                case dBpT: return 20 * Math.Log10(e / C / 1e-12);
+                case WattPerSquaredMeter: return e * e / Z0;
+                case dBpW: return 10 * Math.Log10(e * e / Z0 * 1e12);
                 default: throw new NotSupportedException("level unit " + to);
             }
         }

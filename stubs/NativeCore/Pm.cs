@@ -42,7 +42,7 @@ namespace Osl.SA
     /// <summary>Power computations of the power meter's gauge. Units are UnitsEnum numbers.</summary>
     public static class PmCalc
     {
-        public const int dBm = 1, dB = 4, Watt = 7, VSWR = 23;
+        public const int dBm = 1, dB = 4, Watt = 7, VSWR = 23, dBuW = 38, PercentX100 = 47;
 
         /// <summary>A power in dBm from a value in dBm or W.</summary>
         public static double ToDbm(double value, int unit)
@@ -50,16 +50,17 @@ namespace Osl.SA
             return unit == Watt ? 10 * Math.Log10(value * 1000) : value;
         }
 
-        /// <summary>Forward power: the raw reading plus the reference offset, shown in dBm, W or dB
-        /// relative to the reference level; the bar shows it in dBm.</summary>
+        /// <summary>Forward power: the raw reading plus the reference offset, shown in dBm, dBµW, W or
+        /// dB relative to the reference level; the bar shows it in dBm.</summary>
         public static void Power(double raw, int rawUnit, int unit, double reference, double refOffset, out double value, out double bar)
         {
             bar = ToDbm(raw, rawUnit) + refOffset;
-            value = unit == Watt ? Math.Pow(10, bar / 10) / 1000 : unit == dB ? bar - reference : bar;
+            value = unit == Watt ? Math.Pow(10, bar / 10) / 1000 : unit == dB ? bar - reference : unit == dBuW ? bar + 30 : bar;
         }
 
-        /// <summary>Reflected power of a directional sensor, shown in dBm or W (bar in dBm), as return
-        /// loss in dB or as VSWR (bar in the same unit).</summary>
+        /// <summary>Reflected power of a directional sensor, shown in dBm, dBµW or W (bar in dBm), as
+        /// return loss in dB, as VSWR or as a percentage of the forward power (bar in the same
+        /// unit).</summary>
         public static void Reflected(double fwdDbm, double raw, int rawUnit, int unit, double refOffset, out double value, out double bar, out int barUnit)
         {
             double rfl = ToDbm(raw, rawUnit) + refOffset;
@@ -70,6 +71,8 @@ namespace Osl.SA
             switch (unit)
             {
                 case Watt: value = Math.Pow(10, rfl / 10) / 1000; return;
+                case dBuW: value = rfl + 30; return;
+                case PercentX100: value = 100 * Math.Pow(10, -returnLoss / 10); break;
                 case dB: value = returnLoss; break;
                 case VSWR: value = gamma >= 1 ? double.PositiveInfinity : (1 + gamma) / (1 - gamma); break;
                 default: value = rfl; return;
@@ -89,13 +92,14 @@ namespace Osl.SA
         }
 
         /// <summary>Reflected scale by the reflected unit: power 0 to 50 dBm in ten steps, VSWR 1 to
-        /// 10 in nine, return loss 0 to 40 dB in eight.</summary>
+        /// 10 in nine, return loss 0 to 40 dB in eight, percent 0 to 100 in ten.</summary>
         public static void ReflectedScale(PmRflPowerUnit.Type unit, out double min, out double max, out uint steps)
         {
             switch (unit)
             {
                 case PmRflPowerUnit.Type.VSWR: min = 1; max = 10; steps = 9; break;
                 case PmRflPowerUnit.Type.ReturnLoss: min = 0; max = 40; steps = 8; break;
+                case PmRflPowerUnit.Type.Percent: min = 0; max = 100; steps = 10; break;
                 default: min = 0; max = 50; steps = 10; break;
             }
         }

@@ -63,8 +63,8 @@ public static unsafe class libvcrt
 namespace Osl.SA
 {
     public static class PmPowerUnit { public enum Type { dBm = 0, Watt = 1, dB = 2 } }
-    public static class PmFwdPowerUnit { public enum Type { dBm = 0, Watt = 1, dB = 2 } }
-    public static class PmRflPowerUnit { public enum Type { dBm = 0, Watt = 1, VSWR = 2, ReturnLoss = 3 } }
+    public static class PmFwdPowerUnit { public enum Type { dBm = 0, Watt = 1, dB = 2, dBuW = 4 } }
+    public static class PmRflPowerUnit { public enum Type { dBm = 0, Watt = 1, VSWR = 2, ReturnLoss = 3, Percent = 5, dBuW = 6 } }
     public static class PmDisplayMode { public enum Type { Unknown = 0, Single = 1, Directional = 2, ChannelPower = 3, PulseNumeric = 4, PulseTrace = 5 } }
     public static class PmModel { public enum Type { Unknown = 0, FshZ1 = 1, FshZ18 = 2, FshZ14 = 3, FshZ44 = 4 } }
     public static class PmMeasMode { public enum Type { Numeric = 0, Trace = 1 } }

@@ -119,6 +119,9 @@ namespace CallistoLib.Helpers
                             case UnitsEnum.Degree:
                                 unitView = UnitsEnum.Degree;
                                 break;
+                            case UnitsEnum.Radian:
+                                unitView = UnitsEnum.Radian;
+                                break;
                             default:
                                 unitView = UnitsEnum.dB;
                                 break;
@@ -178,6 +181,7 @@ namespace CallistoLib.Helpers
                             case UnitsEnum.Volt:
                             case UnitsEnum.Watt:
                             case UnitsEnum.Degree:
+                            case UnitsEnum.Radian:
                                 noiseRef = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(0), ref noVal);
                                 if (noVal)
                                 {

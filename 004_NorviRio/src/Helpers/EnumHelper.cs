@@ -79,6 +79,40 @@ namespace NorviRio.Helpers
                     return InstrumentViewInterface.UnitsEnum.dBPerMeter;
                 case UnitsEnum.ppm:
                     return InstrumentViewInterface.UnitsEnum.ppm;
+                case UnitsEnum.dBuW:
+                    return InstrumentViewInterface.UnitsEnum.dBuW;
+                case UnitsEnum.dBV:
+                    return InstrumentViewInterface.UnitsEnum.dBV;
+                case UnitsEnum.Kelvin:
+                    return InstrumentViewInterface.UnitsEnum.Kelvin;
+                case UnitsEnum.Radian:
+                    return InstrumentViewInterface.UnitsEnum.Radian;
+                case UnitsEnum.Tesla:
+                    return InstrumentViewInterface.UnitsEnum.Tesla;
+                case UnitsEnum.LinearW:
+                    return InstrumentViewInterface.UnitsEnum.LinearW;
+                case UnitsEnum.dBuWPerMHz:
+                    return InstrumentViewInterface.UnitsEnum.dBuWPerMHz;
+                case UnitsEnum.ComplexIQ:
+                    return InstrumentViewInterface.UnitsEnum.ComplexIQ;
+                case UnitsEnum.Count:
+                    return InstrumentViewInterface.UnitsEnum.Count;
+                case UnitsEnum.PercentX100:
+                    return InstrumentViewInterface.UnitsEnum.PercentX100;
+                case UnitsEnum.LSB:
+                    return InstrumentViewInterface.UnitsEnum.LSB;
+                case UnitsEnum.dBpW:
+                    return InstrumentViewInterface.UnitsEnum.dBpW;
+                case UnitsEnum.dBpT:
+                    return InstrumentViewInterface.UnitsEnum.dBpT;
+                case UnitsEnum.MicroVoltPerMeter:
+                    return InstrumentViewInterface.UnitsEnum.MicroVoltPerMeter;
+                case UnitsEnum.MilliVoltPerMeter:
+                    return InstrumentViewInterface.UnitsEnum.MilliVoltPerMeter;
+                case UnitsEnum.MicroVolt:
+                    return InstrumentViewInterface.UnitsEnum.MicroVolt;
+                case UnitsEnum.MilliVolt:
+                    return InstrumentViewInterface.UnitsEnum.MilliVolt;
                 default:
                     return InstrumentViewInterface.UnitsEnum.UnknownUnit;
             }
@@ -150,13 +184,47 @@ namespace NorviRio.Helpers
                     return UnitsEnum.dBPerMeter;
                 case InstrumentViewInterface.UnitsEnum.ppm:
                     return UnitsEnum.ppm;
+                case InstrumentViewInterface.UnitsEnum.dBuW:
+                    return UnitsEnum.dBuW;
+                case InstrumentViewInterface.UnitsEnum.dBV:
+                    return UnitsEnum.dBV;
+                case InstrumentViewInterface.UnitsEnum.Kelvin:
+                    return UnitsEnum.Kelvin;
+                case InstrumentViewInterface.UnitsEnum.Radian:
+                    return UnitsEnum.Radian;
+                case InstrumentViewInterface.UnitsEnum.Tesla:
+                    return UnitsEnum.Tesla;
+                case InstrumentViewInterface.UnitsEnum.LinearW:
+                    return UnitsEnum.LinearW;
+                case InstrumentViewInterface.UnitsEnum.dBuWPerMHz:
+                    return UnitsEnum.dBuWPerMHz;
+                case InstrumentViewInterface.UnitsEnum.ComplexIQ:
+                    return UnitsEnum.ComplexIQ;
+                case InstrumentViewInterface.UnitsEnum.Count:
+                    return UnitsEnum.Count;
+                case InstrumentViewInterface.UnitsEnum.PercentX100:
+                    return UnitsEnum.PercentX100;
+                case InstrumentViewInterface.UnitsEnum.LSB:
+                    return UnitsEnum.LSB;
+                case InstrumentViewInterface.UnitsEnum.dBpW:
+                    return UnitsEnum.dBpW;
+                case InstrumentViewInterface.UnitsEnum.dBpT:
+                    return UnitsEnum.dBpT;
+                case InstrumentViewInterface.UnitsEnum.MicroVoltPerMeter:
+                    return UnitsEnum.MicroVoltPerMeter;
+                case InstrumentViewInterface.UnitsEnum.MilliVoltPerMeter:
+                    return UnitsEnum.MilliVoltPerMeter;
+                case InstrumentViewInterface.UnitsEnum.MicroVolt:
+                    return UnitsEnum.MicroVolt;
+                case InstrumentViewInterface.UnitsEnum.MilliVolt:
+                    return UnitsEnum.MilliVolt;
                 default:
                     return UnitsEnum.UnknownUnit;
             }
         }
 
         /// <summary>
-        /// Only the nine amplitude units below have a native counterpart. Any other interface
+        /// Only the eighteen amplitude units below have a native counterpart. Any other interface
         /// unit, including dB and UnknownUnit, reaches the throw. Callers must only pass
         /// amplitude units.
         /// </summary>
@@ -182,6 +250,24 @@ namespace NorviRio.Helpers
                     return AmptUnitEnum.V_m;
                 case InstrumentViewInterface.UnitsEnum.WattPerSquaredMeter:
                     return AmptUnitEnum.W_m2;
+                case InstrumentViewInterface.UnitsEnum.dBuW:
+                    return AmptUnitEnum.dBuW;
+                case InstrumentViewInterface.UnitsEnum.dBV:
+                    return AmptUnitEnum.dBV;
+                case InstrumentViewInterface.UnitsEnum.LinearW:
+                    return AmptUnitEnum.LinearW;
+                case InstrumentViewInterface.UnitsEnum.dBpW:
+                    return AmptUnitEnum.dBpW;
+                case InstrumentViewInterface.UnitsEnum.dBpT:
+                    return AmptUnitEnum.dBpT;
+                case InstrumentViewInterface.UnitsEnum.MicroVoltPerMeter:
+                    return AmptUnitEnum.MicroVoltPerMeter;
+                case InstrumentViewInterface.UnitsEnum.MilliVoltPerMeter:
+                    return AmptUnitEnum.MilliVoltPerMeter;
+                case InstrumentViewInterface.UnitsEnum.MicroVolt:
+                    return AmptUnitEnum.MicroVolt;
+                case InstrumentViewInterface.UnitsEnum.MilliVolt:
+                    return AmptUnitEnum.MilliVolt;
                 default:
                     break;
             }
@@ -190,7 +276,7 @@ namespace NorviRio.Helpers
         }
 
         /// <summary>
-        /// This is the reverse of IfaceAmptUnitToNative and covers the same nine units. Any other
+        /// This is the reverse of IfaceAmptUnitToNative and covers the same eighteen units. Any other
         /// native value throws rather than returning UnitUnknown.
         /// </summary>
         public static InstrumentViewInterface.UnitsEnum NativeAmpUnitToIface(global::AmptUnitEnum native)
@@ -215,6 +301,24 @@ namespace NorviRio.Helpers
                     return InstrumentViewInterface.UnitsEnum.VoltPerMeter;
                 case AmptUnitEnum.W_m2:
                     return InstrumentViewInterface.UnitsEnum.WattPerSquaredMeter;
+                case AmptUnitEnum.dBuW:
+                    return InstrumentViewInterface.UnitsEnum.dBuW;
+                case AmptUnitEnum.dBV:
+                    return InstrumentViewInterface.UnitsEnum.dBV;
+                case AmptUnitEnum.LinearW:
+                    return InstrumentViewInterface.UnitsEnum.LinearW;
+                case AmptUnitEnum.dBpW:
+                    return InstrumentViewInterface.UnitsEnum.dBpW;
+                case AmptUnitEnum.dBpT:
+                    return InstrumentViewInterface.UnitsEnum.dBpT;
+                case AmptUnitEnum.MicroVoltPerMeter:
+                    return InstrumentViewInterface.UnitsEnum.MicroVoltPerMeter;
+                case AmptUnitEnum.MilliVoltPerMeter:
+                    return InstrumentViewInterface.UnitsEnum.MilliVoltPerMeter;
+                case AmptUnitEnum.MicroVolt:
+                    return InstrumentViewInterface.UnitsEnum.MicroVolt;
+                case AmptUnitEnum.MilliVolt:
+                    return InstrumentViewInterface.UnitsEnum.MilliVolt;
                 default:
                     break;
             }
@@ -244,6 +348,8 @@ namespace NorviRio.Helpers
                     return TraceDetectorEnum.QuasiPeak;
                 case InstrumentViewInterface.TraceDetectorEnum.MinPeak:
                     return TraceDetectorEnum.MinPeak;
+                case InstrumentViewInterface.TraceDetectorEnum.FinalAverage:
+                    return TraceDetectorEnum.FinalAverage;
 
                 default:
                     return TraceDetectorEnum.AutoPeak;
@@ -271,6 +377,8 @@ namespace NorviRio.Helpers
                     return InstrumentViewInterface.TraceDetectorEnum.QuasiPeak;
                 case TraceDetectorEnum.MinPeak:
                     return InstrumentViewInterface.TraceDetectorEnum.MinPeak;
+                case TraceDetectorEnum.FinalAverage:
+                    return InstrumentViewInterface.TraceDetectorEnum.FinalAverage;
 
                 default:
                     return InstrumentViewInterface.TraceDetectorEnum.AutoPeak;
@@ -325,7 +433,7 @@ namespace NorviRio.Helpers
         };
 
         /// <summary>
-        /// Power_Watt maps to Watt and Power_dB to dB. The reverse method accepts only these, so
+        /// Power_Watt maps to Watt and Power_dB to dB. The reverse method accepts only these four, so
         /// the two must be changed together.
         /// </summary>
         public static UnitsEnum PmFwdPowerUnitToCommonUnit(ManagedPmFwdPowerUnit unit)
@@ -338,13 +446,15 @@ namespace NorviRio.Helpers
                     return UnitsEnum.dBm;
                 case ManagedPmFwdPowerUnit.Power_dB:
                     return UnitsEnum.dB;
+                case ManagedPmFwdPowerUnit.Power_dBuW:
+                    return UnitsEnum.dBuW;
                 default:
                     return UnitsEnum.UnknownUnit;
             }
         }
 
         /// <summary>
-        /// Every unit other than the three below becomes Max, the end marker, rather than
+        /// Every unit other than the four below becomes Max, the end marker, rather than
         /// throwing.
         /// </summary>
         public static ManagedPmFwdPowerUnit CommonUnitToPmFwdPowerUnit(UnitsEnum unit)
@@ -357,14 +467,16 @@ namespace NorviRio.Helpers
                     return ManagedPmFwdPowerUnit.Power_dBm;
                 case UnitsEnum.dB:
                     return ManagedPmFwdPowerUnit.Power_dB;
+                case UnitsEnum.dBuW:
+                    return ManagedPmFwdPowerUnit.Power_dBuW;
                 default:
                     return ManagedPmFwdPowerUnit.Max;
             }
         }
 
         /// <summary>
-        /// ReturnLoss_dB maps to dB. In the reverse direction, Percent, having no counterpart,
-        /// gives Max.
+        /// Percent maps to PercentX100, not Percent, and ReturnLoss_dB to dB. In the reverse
+        /// direction, Percent gives Max.
         /// </summary>
         public static UnitsEnum PmRflPowerUnitToCommonUnit(ManagedPmRflPowerUnit unit)
         {
@@ -378,13 +490,17 @@ namespace NorviRio.Helpers
                     return UnitsEnum.dB;
                 case ManagedPmRflPowerUnit.VSWR:
                     return UnitsEnum.VSWR;
+                case ManagedPmRflPowerUnit.Power_dBuW:
+                    return UnitsEnum.dBuW;
+                case ManagedPmRflPowerUnit.Percent:
+                    return UnitsEnum.PercentX100;
                 default:
                     return UnitsEnum.UnknownUnit;
             }
         }
 
         /// <summary>
-        /// Only these four units are recognised. Everything else, including Percent and
+        /// Only these six units are recognised. Everything else, including Percent and
         /// Ampere, becomes Max.
         /// </summary>
         public static ManagedPmRflPowerUnit CommonUnitToPmRflPowerUnit(UnitsEnum unit)
@@ -399,6 +515,10 @@ namespace NorviRio.Helpers
                     return ManagedPmRflPowerUnit.ReturnLoss_dB;
                 case UnitsEnum.VSWR:
                     return ManagedPmRflPowerUnit.VSWR;
+                case UnitsEnum.dBuW:
+                    return ManagedPmRflPowerUnit.Power_dBuW;
+                case UnitsEnum.PercentX100:
+                    return ManagedPmRflPowerUnit.Percent;
                 default:
                     return ManagedPmRflPowerUnit.Max;
             }
@@ -526,6 +646,10 @@ namespace NorviRio.Helpers
                     return CalibrationType.Normalize_S11;
                 case ManagedCalibrationType.NormalizeS22Open:
                     return CalibrationType.Normalize_S22;
+                case ManagedCalibrationType.CalibrateTransmissionFull2Port:
+                    return CalibrationType.CalibrateTransmissionFull2Port;
+                case ManagedCalibrationType.CalibrateFullTGPortFSH20_13:
+                    return CalibrationType.CalibrateFullTGPort;
                 default:
                     break;
             }
@@ -535,7 +659,7 @@ namespace NorviRio.Helpers
         /// <summary>
         /// Normalize_S11 and Normalize_S22 map to the short normalizations, so
         /// NormalizeS11Open and NormalizeS22Open, read as these, come back as the short ones and
-        /// do not round-trip.
+        /// do not round-trip. The one-port kinds of each port share that port's native kind.
         /// </summary>
         public static ManagedCalibrationType IFaceCalibrationTypeToNative(InstrumentViewInterface.CalibrationType type)
         {
@@ -571,6 +695,23 @@ namespace NorviRio.Helpers
                     return ManagedCalibrationType.CalibrateFull2PortExact;
                 case CalibrationType.NormalizeTransmissionFull2Port:
                     return ManagedCalibrationType.NormalizeTransmissionFull2Port;
+                case CalibrationType.Full_2_Port_High_Acc:
+                    return ManagedCalibrationType.CalibrateFull2PortExact;
+                case CalibrationType.Full_1_Port_S11:
+                case CalibrationType.Full_1_Port_S22:
+                    return ManagedCalibrationType.CalibrateFull1Port;
+                case CalibrationType.Easy_1_Port_Calibration_Port_1:
+                case CalibrationType.Easy_1_Port_S11:
+                    return ManagedCalibrationType.CalibrateS11;
+                case CalibrationType.Easy_1_Port_Calibration_Port_2:
+                case CalibrationType.Easy_1_Port_S22:
+                    return ManagedCalibrationType.CalibrateS22;
+                case CalibrationType.Normalize_Transmission:
+                    return ManagedCalibrationType.NormalizeS21;
+                case CalibrationType.CalibrateTransmissionFull2Port:
+                    return ManagedCalibrationType.CalibrateTransmissionFull2Port;
+                case CalibrationType.CalibrateFullTGPort:
+                    return ManagedCalibrationType.CalibrateFullTGPortFSH20_13;
                 default:
                     return ManagedCalibrationType.None;
             }
@@ -709,6 +850,8 @@ namespace NorviRio.Helpers
                     return SemLimitCheckModeEnum.SEM_LIM_CHECK_RELATIVE;
                 case SemLimitCheckModeClass.SEM_LIM_CHECK_ABS_AND_REL:
                     return SemLimitCheckModeEnum.SEM_LIM_CHECK_ABS_AND_REL;
+                case SemLimitCheckModeClass.SEM_LIM_CHECK_MAX:
+                    return SemLimitCheckModeEnum.SEM_LIM_CHECK_MAX;
                 default:
                     throw new NotImplementedException("Invalid SemLimitCheckModeClass / SemLimitCheckModeEnum");
             }
@@ -733,6 +876,8 @@ namespace NorviRio.Helpers
                     return SemLimitCheckModeClass.SEM_LIM_CHECK_RELATIVE;
                 case SemLimitCheckModeEnum.SEM_LIM_CHECK_ABS_AND_REL:
                     return SemLimitCheckModeClass.SEM_LIM_CHECK_ABS_AND_REL;
+                case SemLimitCheckModeEnum.SEM_LIM_CHECK_MAX:
+                    return SemLimitCheckModeClass.SEM_LIM_CHECK_MAX;
                 default:
                     throw new NotImplementedException("Invalid SemLimitCheckModeClass / SemLimitCheckModeEnum");
             }

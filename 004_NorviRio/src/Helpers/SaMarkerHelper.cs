@@ -101,6 +101,8 @@ namespace NorviRio.Helpers
                     {
                         case IfaceUnitsEnum.Volt:
                         case IfaceUnitsEnum.Watt:
+                        case IfaceUnitsEnum.MilliVolt:
+                        case IfaceUnitsEnum.MilliWatt:
                             valueUnit = ampUnit;
                             break;
                         default:
@@ -161,6 +163,8 @@ namespace NorviRio.Helpers
                     {
                         case IfaceUnitsEnum.Volt:
                         case IfaceUnitsEnum.Watt:
+                        case IfaceUnitsEnum.MilliVolt:
+                        case IfaceUnitsEnum.MilliWatt:
                             refNoise = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(marker), ref valid);
                             if (valid)
                                 refNoise = lvlConv.Convert(refNoise);

@@ -51,10 +51,22 @@ namespace InstrumentView.Helpers
             {
                 switch (unit)
                 {
+                    case UnitsEnum.g:
+                    case UnitsEnum.Pa:
+                    case UnitsEnum.Bq:
+                    case UnitsEnum.degC:
+                    case UnitsEnum.Km:
+                    case UnitsEnum.Radian:
                     case UnitsEnum.Hertz:
 
                     // Seconds appear only in the small-value list, so 5000 s stays "5000 s" while
                     // 0.005 s becomes "5 ms".
+                    case UnitsEnum.WpPa:
+                    case UnitsEnum.MpMeterSquared:
+                    case UnitsEnum.PA:
+                    case UnitsEnum.Ns:
+                    case UnitsEnum.kgps:
+                    case UnitsEnum.MpMeter:
                         if (Math.Abs(value) >= 1000)
                         {
                             value /= 1000;
@@ -127,8 +139,20 @@ namespace InstrumentView.Helpers
             {
                 switch (unit)
                 {
+                    case UnitsEnum.g:
+                    case UnitsEnum.Pa:
+                    case UnitsEnum.Bq:
+                    case UnitsEnum.degC:
+                    case UnitsEnum.Km:
+                    case UnitsEnum.Radian:
                     case UnitsEnum.Second:
                     case UnitsEnum.Hertz:
+                    case UnitsEnum.WpPa:
+                    case UnitsEnum.MpMeterSquared:
+                    case UnitsEnum.PA:
+                    case UnitsEnum.Ns:
+                    case UnitsEnum.kgps:
+                    case UnitsEnum.MpMeter:
                         if (Math.Abs(value) < 1)
                         {
                             // The small-value side leaves DotShift at 0, so decimalsIsPrecision

@@ -104,6 +104,13 @@ namespace InstrumentView.Tests.NorviRio
             gauge.RflPowerValueUnit = UnitsEnum.dB;
             Assert.Equal(10, gaugeData.Content.RflPowerValue, 9);
 
+            // the percent the setup offers: 30 dBm reflected of 40 dBm forward is 10 % of the power
+            gauge.RflPowerValueUnit = ds.GetObject<iPowerMeterSetup>().ReflectedUnitsList[2];
+            gauge = gaugeData.Content;
+            Assert.Equal(UnitsEnum.PercentX100, gauge.RflPowerValueUnit);
+            Assert.Equal(10, gauge.RflPowerValue, 9);
+            Assert.Equal(new double[] { 0, 100, 10 }, new double[] { gauge.RflScaleMin, gauge.RflScaleMax, gauge.RflScaleSteps });
+
             // the report checks the forward power (reading plus the 3 dB offset: 37.5, 42.5 dBm) against the thresholds
             Assert.All(ThresholdResults(34.5), r => Assert.EndsWith("Pass}", r));
             Assert.EndsWith("Fail}", ThresholdResults(39.5)[0]);

@@ -248,6 +248,22 @@ namespace InstrumentView.Tests.NorviRio
         }
 
         [Fact]
+        public void TransducerUnitsShowTheLevelsInTheUnitChosen()
+        {
+            const int dBuVPerMeter = 8, AmptdBuVPerMeter = 5;
+            byte[] data = Record("Transducer", Sweep(), dBuVPerMeter);
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(Record("AmplitudeUnit", data, 0u, AmptdBuVPerMeter)).Single();
+            iSpectrumSetup setup = ds.GetObject<iSpectrumSetup>();
+            Assert.Equal(new[] { UnitsEnum.dBuVPerMeter, UnitsEnum.dBpW, UnitsEnum.dBpT }, setup.UnitsList.ToArray());
+
+            // a plane wave of -20 dBuV/m: B = E / c, -69.54 dBpT
+            setup.YUnit = setup.UnitsList[2];
+            iDataContainer marker = Row(ds.GetObject<iMarkerData>().Content, "{Marker_Short}1 {Value}");
+            Assert.Equal(UnitsEnum.dBpT, marker.Unit);
+            Assert.Equal(-69.54, marker.OriginalValue.Value, 2);
+        }
+
+        [Fact]
         public void ReportConvertsTheReferenceLevelToTheAmplitudeUnit()
         {
             iDataset ds = FileTypeHelper.GetDatasetFromMemory(Sweep()).Single();

@@ -154,6 +154,10 @@ namespace CallistoLib.FullSpectrumMode.Data {
 					return DataResource.DIM.OBW;
 				case SaMeasModeEnum.TDMAPower:
 					return DataResource.DIM.TDMA;
+				case SaMeasModeEnum.MultiCarrierPower:
+					throw new System.NotImplementedException();
+				case SaMeasModeEnum.MultiCarrierOccupiedBW:
+					throw new System.NotImplementedException();
 				case SaMeasModeEnum.AdjacentChannelPower:
 					return DataResource.DIM.ACLR;
 				case SaMeasModeEnum.SpectrumEmissionMask:
@@ -162,8 +166,14 @@ namespace CallistoLib.FullSpectrumMode.Data {
 					return DataResource.DIM.HarmDist;
 				case SaMeasModeEnum.AM_ModulationDepth:
 					return DataResource.DIM.AMModDepth;
+				case SaMeasModeEnum.LeakingCoaxParameter:
+					throw new System.NotImplementedException();
 				case SaMeasModeEnum.Spectrogram:
 					return DataResource.DIM.Spectrogram;
+				case SaMeasModeEnum.TDMA_49921M_Tx:
+					throw new System.NotImplementedException();
+				case SaMeasModeEnum.RGW_Harm_AIS:
+					throw new System.NotImplementedException();
 				default:
 					throw new System.NotImplementedException();
 			}
@@ -371,9 +381,14 @@ namespace CallistoLib.FullSpectrumMode.Data {
 					y.Add(new DataContainer("{AMModDepth}", "placeholder"));
 					goto case SaMeasModeEnum.Spectrum;
 				case SaMeasModeEnum.Spectrogram:
+				case SaMeasModeEnum.TDMA_49921M_Tx:
 					y.Add(new DataContainer("{TimeLine1} (0)", "placeholder"));
 					y.Add(new DataContainer("{TimeLine2} (0)", "placeholder"));
 					goto case SaMeasModeEnum.Spectrum;
+				case SaMeasModeEnum.MultiCarrierPower:
+				case SaMeasModeEnum.MultiCarrierOccupiedBW:
+				case SaMeasModeEnum.LeakingCoaxParameter:
+				case SaMeasModeEnum.RGW_Harm_AIS:
 				default:
 					throw new System.NotImplementedException();
 				case SaMeasModeEnum.Spectrum:

@@ -156,6 +156,10 @@ namespace NorviRio.FullSpectrumMode.Data
 					return DIM.OBW;
 				case SaMeasModeEnum.TDMAPower:
 					return DIM.TDMA;
+				case SaMeasModeEnum.Transmitter:
+					throw new NotImplementedException();
+				case SaMeasModeEnum.TxMeasurements:
+					throw new NotImplementedException();
 				case SaMeasModeEnum.AdjacentChannelPower:
 					return DIM.ACLR;
 				case SaMeasModeEnum.SpectrumEmissionMask:
@@ -164,8 +168,14 @@ namespace NorviRio.FullSpectrumMode.Data
 					return DIM.HarmDist;
 				case SaMeasModeEnum.AM_ModulationDepth:
 					return DIM.AMModDepth;
+				case SaMeasModeEnum.PowerVsTime:
+					throw new NotImplementedException();
 				case SaMeasModeEnum.Spectrogram:
 					return DIM.Spectrogram;
+				case SaMeasModeEnum.ComplementaryCumulativeDistributionFunction:
+					throw new NotImplementedException();
+				case SaMeasModeEnum.Discovery:
+					throw new NotImplementedException();
 				case SaMeasModeEnum.SpuriousEmissionMeasurement:
 					return DIM.Spurious;
 				default:
@@ -647,6 +657,7 @@ namespace NorviRio.FullSpectrumMode.Data
 					goto case SaMeasModeEnum.Spectrum;
 
 				case SaMeasModeEnum.Spectrogram:
+				case SaMeasModeEnum.ComplementaryCumulativeDistributionFunction:
 					// Doc: 1.6
 					List.Add(new DataContainer("{TimeLine1} (0)", "placeholder"));
 					List.Add(new DataContainer("{TimeLine2} (0)", "placeholder"));
@@ -672,6 +683,11 @@ namespace NorviRio.FullSpectrumMode.Data
 					}
 					List.Add(new DataContainer("{AverageCount}", Average));
 					return List.ToArray();
+				case SaMeasModeEnum.Discovery:
+				case SaMeasModeEnum.PowerVsTime:
+				case SaMeasModeEnum.Transmitter:
+				case SaMeasModeEnum.TxMeasurements:
+					throw new NotImplementedException();
 				default:
 					throw new NotImplementedException();
 			}

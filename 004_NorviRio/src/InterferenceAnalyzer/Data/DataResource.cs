@@ -139,11 +139,16 @@ namespace NorviRio.InterferenceAnalyzer.Data
 				case SaMeasModeEnum.ChannelPower: return DIM.CP;
 				case SaMeasModeEnum.OccupiedBW: return DIM.OBW;
 				case SaMeasModeEnum.TDMAPower: return DIM.TDMA;
+				case SaMeasModeEnum.Monitor: throw new NotImplementedException();
+				case SaMeasModeEnum.Vector: throw new NotImplementedException();
 				case SaMeasModeEnum.AdjacentChannelPower: return DIM.ACLR;
 				case SaMeasModeEnum.SpectrumEmissionMask: return DIM.SEM;
 				case SaMeasModeEnum.HarmonicDistortion: return DIM.HarmDist;
 				case SaMeasModeEnum.AM_ModulationDepth: return DIM.AMModDepth;
+				case SaMeasModeEnum.AnalogDemod: throw new NotImplementedException();
 				case SaMeasModeEnum.Spectrogram: return DIM.Spectrogram;
+				case SaMeasModeEnum.Pulse: throw new NotImplementedException();
+				case SaMeasModeEnum.SpurSearch: throw new NotImplementedException();
 				case SaMeasModeEnum.SpuriousEmissionMeasurement: return DIM.Spurious;
 				default: throw new NotImplementedException();
 			}
@@ -493,6 +498,7 @@ namespace NorviRio.InterferenceAnalyzer.Data
 					goto case SaMeasModeEnum.Spectrum;//common fall-through
 
 				case SaMeasModeEnum.Spectrogram:
+				case SaMeasModeEnum.Pulse:
 					List.Add(new DataContainer("{TimeLine1} (0)","placeholder"));
 					List.Add(new DataContainer("{TimeLine2} (0)","placeholder"));
 					goto case SaMeasModeEnum.Spectrum;//common fall-through

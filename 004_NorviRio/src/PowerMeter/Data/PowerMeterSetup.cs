@@ -48,7 +48,7 @@ namespace NorviRio.PowerMeter.Data
       get
       {
         // Percent appears only here, for reflected power.
-        return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.Watt, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.Percent, InstrumentViewInterface.UnitsEnum.dB};
+        return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.Watt, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.PercentX100, InstrumentViewInterface.UnitsEnum.dB};
       }
     }
   }

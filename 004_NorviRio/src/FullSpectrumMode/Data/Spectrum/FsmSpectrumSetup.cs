@@ -33,9 +33,9 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 if (_data.Setup.AmplitudeSettings.PrimaryTransducer.IsEnabled())
                 {
                     if (_data.Setup.AmplitudeSettings.PrimaryTransducer.GetUnit() == UnitsEnum.dBuVPerMeter)
-                        return new List<InstrumentViewInterface.UnitsEnum>{InstrumentViewInterface.UnitsEnum.dBuVPerMeter};
+                        return new List<InstrumentViewInterface.UnitsEnum>{InstrumentViewInterface.UnitsEnum.dBuVPerMeter, InstrumentViewInterface.UnitsEnum.dBpW, InstrumentViewInterface.UnitsEnum.dBpT};
                     else
-                        return new List<InstrumentViewInterface.UnitsEnum> { InstrumentViewInterface.UnitsEnum.dBuAPerMeter };
+                        return new List<InstrumentViewInterface.UnitsEnum> { InstrumentViewInterface.UnitsEnum.dBuAPerMeter, InstrumentViewInterface.UnitsEnum.dBpW, InstrumentViewInterface.UnitsEnum.dBpT };
                 }
                 else
                     return new List<InstrumentViewInterface.UnitsEnum> {InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.dBmV,

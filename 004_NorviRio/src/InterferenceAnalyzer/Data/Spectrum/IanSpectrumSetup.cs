@@ -24,9 +24,9 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
         public List<InstrumentViewInterface.UnitsEnum> UnitsList {
             get { return _data.Setup.AmplitudeSettings.PrimaryTransducer.IsEnabled() ?
             _data.Setup.AmplitudeSettings.PrimaryTransducer.GetUnit() == UnitsEnum.VoltPerMeter
-            ? new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.VoltPerMeter, InstrumentViewInterface.UnitsEnum.dBuVPerMeter }
-            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.dBuAPerMeter, InstrumentViewInterface.UnitsEnum.dBuVPerMeter }
-            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.Volt, InstrumentViewInterface.UnitsEnum.dBuV, InstrumentViewInterface.UnitsEnum.dBmV, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.Watt };
+            ? new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.VoltPerMeter, InstrumentViewInterface.UnitsEnum.MicroVoltPerMeter, InstrumentViewInterface.UnitsEnum.MilliVoltPerMeter }
+            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.dBuAPerMeter, InstrumentViewInterface.UnitsEnum.MicroVoltPerMeter, InstrumentViewInterface.UnitsEnum.MilliVoltPerMeter }
+            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.Volt, InstrumentViewInterface.UnitsEnum.MicroVolt, InstrumentViewInterface.UnitsEnum.MilliVolt, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.Watt };
             }
         }
 
