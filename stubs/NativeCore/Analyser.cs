@@ -2,7 +2,7 @@
 // the wrappers read and write by slot, the default settings of a new analyser dataset, the dirty flag
 // of the dataset that holds a changed value, marker positions on the trace, the noise marker,
 // n-dB-down, the limit check of a trace, the ACP and OBW results and the spectrogram (waterfall)
-// ring of a dataset. Recorder plays the instrument: it writes a sweep or a spectrogram line into a
+// ring of a dataset. Recorder plays the instrument: it writes a sweep or spectrogram lines into a
 // dataset, which is how datasets with measured data are made here.
 using System;
 using System.Runtime.InteropServices;
@@ -218,18 +218,21 @@ namespace NativeCore
     [StructLayout(LayoutKind.Sequential)]
     public struct ObwResult { public double Start, Stop; }
 
-    /// <summary>The spectrogram of a dataset: a ring of up to MaxTraces sweeps. NofTraces is the
-    /// ring's length (0: the dataset holds no spectrogram), WritePtr the next line to be written,
-    /// Cycle the number of wraps; each line has its time stamp (FILETIME) and a valid flag.
-    /// Selected is the line that sample reads take.</summary>
+    /// <summary>The spectrogram of a dataset: a ring of up to MaxTraces sweeps, as many as a sweep
+    /// file of a recording holds. NofTraces is the ring's length (0: the dataset holds no
+    /// spectrogram), WritePtr the next line to be written, Cycle the number of wraps; each line has
+    /// its time stamp (FILETIME) and a valid flag. Selected is the line that sample reads take.
+    /// The lines (Points levels each) follow the struct in the dataset block (LinesSize bytes, see
+    /// Format.cs); Y points at them, so a Spectrogram is read through a pointer into its block.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public unsafe struct Spectrogram
     {
-        public const int MaxTraces = 16, Points = FsmSpectrumDOB.Points;
+        public const int MaxTraces = 1024, Points = FsmSpectrumDOB.Points, LinesSize = MaxTraces * Points * sizeof(double);
         public int NofTraces, WritePtr, Cycle, Selected;
         public fixed long Stamp[MaxTraces];
         public fixed int Valid[MaxTraces];
-        public fixed double Y[MaxTraces * Points];
+
+        public double* Y { get { fixed (Spectrogram* s = &this) return (double*)(s + 1); } }
 
         public bool IsValid(int line) { return line >= 0 && line < NofTraces && Valid[line] != 0; }
 
@@ -269,16 +272,26 @@ namespace NativeCore
         /// <summary>A spectrogram line of the given length of ring, written at the write pointer.</summary>
         public static byte[] SpectrogramLine(byte[] dataset, int ringLength, double[] y, DateTime stamp)
         {
+            return SpectrogramLines(dataset, ringLength, new[] { y }, new[] { stamp });
+        }
+
+        /// <summary>Spectrogram lines one after the other, each as SpectrogramLine writes it.</summary>
+        public static byte[] SpectrogramLines(byte[] dataset, int ringLength, double[][] lines, DateTime[] stamps)
+        {
             return Edit(dataset, ds =>
             {
                 Spectrogram* s = DatasetLayout.Part<Spectrogram>(ds, l => l.Waterfall);
                 s->NofTraces = Math.Min(ringLength, Spectrogram.MaxTraces);
-                int line = s->WritePtr;
-                for (int i = 0; i < Spectrogram.Points; i++) s->Y[line * Spectrogram.Points + i] = y[(int)((long)i * y.Length / Spectrogram.Points)];
-                s->Stamp[line] = stamp.ToFileTimeUtc();
-                s->Valid[line] = 1;
-                s->WritePtr = (line + 1) % s->NofTraces;
-                if (s->WritePtr == 0) s->Cycle++;
+                for (int n = 0; n < lines.Length; n++)
+                {
+                    int line = s->WritePtr;
+                    double[] y = lines[n];
+                    for (int i = 0; i < Spectrogram.Points; i++) s->Y[line * Spectrogram.Points + i] = y[(int)((long)i * y.Length / Spectrogram.Points)];
+                    s->Stamp[line] = stamps[n].ToFileTimeUtc();
+                    s->Valid[line] = 1;
+                    s->WritePtr = (line + 1) % s->NofTraces;
+                    if (s->WritePtr == 0) s->Cycle++;
+                }
             });
         }
 

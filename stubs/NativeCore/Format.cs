@@ -7,6 +7,11 @@
 // pointers, so a dataset is copied, saved and loaded as its bytes. A setting value object
 // ("option") is 48 bytes and keeps its current state as an int at byte 44 (OpMode) and a number
 // as a double at byte 0, the offsets the wrappers read. Settings blocks are arrays of options.
+// The spectrogram (Analyser.cs) keeps its line stamps and valid flags in its struct and the lines
+// themselves (up to 1024 of 711 levels) in the room the layout reserves right behind the struct
+// in the blocks that hold a spectrogram (the analyser's and the interference analyser's);
+// its Y pointer is not stored but computed from the struct's own address (its end), so it holds
+// wherever the block is placed (created, copied, loaded), and the block keeps no pointer.
 //
 // DATASET FORMAT (files from SaveToFile/FromFile, buffers from ToMemory/FromMemory):
 //
@@ -179,7 +184,8 @@ namespace NativeCore
             Memory = new int[traces];
             for (int i = 0; i < traces; i++) Trace[i] = p.Add(sizeof(Sys.SA.FsmSpectrumDOB));
             for (int i = 0; i < traces; i++) Memory[i] = p.Add(sizeof(Sys.SA.FsmMemoryDOB));
-            Acp = p.Add(sizeof(AcpResult)); AcpLimits = p.Add(DobSize); Obw = p.Add(DobSize); Waterfall = p.Add(sizeof(Spectrogram));
+            Acp = p.Add(sizeof(AcpResult)); AcpLimits = p.Add(DobSize); Obw = p.Add(DobSize);
+            Waterfall = p.Add(sizeof(Spectrogram) + (kind == SpectrumAnalyzer || kind == InterferenceAnalyzer ? Spectrogram.LinesSize : 0));
             PmIdentifier = p.Add(DobSize); PmValue = p.Add(DobSize); PmPulse = p.Add(DobSize);
             AmaAm = p.Add(DobSize); AmaFm = p.Add(DobSize);
             Size = p.Next;

@@ -53,15 +53,22 @@ namespace InstrumentView.Tests
             return Record("Sweep", Encoding.ASCII.GetBytes("DATASET FSH4 SpectrumAnalyzer\n"), 0u, Start, Stop, Levels(0, peak, secondPeak));
         }
 
-        /// <summary>A sweep file of a recording: sweep n of the recording (counted over all files)
-        /// is one dB below sweep n - 1 and a second after it.</summary>
-        string SweepFile(string name, int firstSweep)
+        /// <summary>Sweeps of a recording in a ring of 1024 lines, as the instrument writes a sweep
+        /// file: sweep n of the recording (counted over all files) is a second after sweep n - 1;
+        /// its peak sits at point 200 + n % 400 and its levels are n % 3 dB low.</summary>
+        static byte[] Recorded(int firstSweep, int lines)
         {
-            byte[] data = Sweep();
-            for (int n = firstSweep; n < firstSweep + Lines; n++)
-                data = Record("SpectrogramLine", data, 16, Levels(-n), Began.AddSeconds(n));
+            int[] sweeps = Enumerable.Range(firstSweep, lines).ToArray();
+            return Record("SpectrogramLines", Sweep(), 1024, sweeps.Select(RecordedLevels).ToArray(), sweeps.Select(n => Began.AddSeconds(n)).ToArray());
+        }
+
+        static double[] RecordedLevels(int n) { return Levels(-(n % 3), 200 + n % 400); }
+
+        /// <summary>A sweep file of a recording, saved through the plug-in.</summary>
+        string SweepFile(string name, int firstSweep, int lines)
+        {
             string path = Path.Combine(folder, name);
-            File.WriteAllBytes(path, data);
+            Assert.True(FileTypeHelper.GetDatasetFromMemory(Recorded(firstSweep, lines)).Single().Save(path));
             return path;
         }
 
@@ -84,9 +91,10 @@ namespace InstrumentView.Tests
         }
 
         [Fact]
-        public void FolderOfSweepsIsCompressedIntoIndexCwfAndReadBack()
+        public void RecordingOfFullSweepFilesIsCompressedIntoIndexCwfAndReadBack()
         {
-            string first = SweepFile("REC_001.spm", 0), second = SweepFile("REC_002.spm", Lines);
+            const int Last = 5, Total = 2 * 1024 + Last;
+            string[] files = { SweepFile("REC_001.spm", 0, 1024), SweepFile("REC_002.spm", 1024, 1024), SweepFile("REC_003.spm", 2048, Last) };
             File.WriteAllText(Path.Combine(folder, "notes.txt"), "not a sweep");
             var missing = new List<int>();
             var groups = new List<string>();
@@ -96,15 +104,17 @@ namespace InstrumentView.Tests
             Assert.Empty(missing);
             Assert.Equal(new[] { "REC" }, groups);
             Assert.False(waterfall.Error);
-            // Every file but the last counts as a full ring of 1024 sweeps: 1027 sweeps in 1000
-            // rows, so sweeps 0 and 1 share row 0 and sweep 5 is row 4.
-            Assert.Equal(1024 + Lines, waterfall.TotalNumberOfLines);
+            Assert.Equal(Total, waterfall.TotalNumberOfLines);
             Assert.Equal(new[] { 1000, Points }, new[] { waterfall.Data.GetLength(0), waterfall.Data.GetLength(1) });
-            Assert.Equal(Levels(0), Row(waterfall, 0));
-            Assert.Equal(Levels(-5), Row(waterfall, 4));
-            Assert.All(Row(waterfall, 5), v => Assert.Equal(double.MinValue, v));
-            Assert.Equal(new[] { first, second }, waterfall.FileList.Select(f => f.Path));
-            Assert.Equal(new[] { Began.AddSeconds(Lines), Began.AddSeconds(2 * Lines - 1) },
+            // 2053 sweeps in 1000 rows: row r holds the sweeps n with n * 1000 / 2053 == r, the
+            // highest level of each point over them.
+            for (int r = 0; r < 1000; r++)
+            {
+                double[][] sweeps = Enumerable.Range(0, Total).Where(n => n * 1000 / Total == r).Select(RecordedLevels).ToArray();
+                Assert.Equal(Enumerable.Range(0, Points).Select(i => sweeps.Max(y => y[i])), Row(waterfall, r));
+            }
+            Assert.Equal(files, waterfall.FileList.Select(f => f.Path));
+            Assert.Equal(new[] { Began.AddSeconds(1024), Began.AddSeconds(2047) },
                 new[] { waterfall.FileList[1].StartDateTime, waterfall.FileList[1].EndDateTime }.Select(d => d.ToUniversalTime()));
 
             string index = Path.Combine(folder, "index.cwf");
@@ -115,9 +125,9 @@ namespace InstrumentView.Tests
             Assert.Equal(waterfall.TotalNumberOfLines, read.TotalNumberOfLines);
             Assert.Equal(waterfall.ReferenceLevel, read.ReferenceLevel);
             Assert.Equal(waterfall.Data.Cast<double>(), read.Data.Cast<double>());
-            Assert.Equal(new[] { first, second }, read.FileList.Select(f => f.Path));
+            Assert.Equal(files, read.FileList.Select(f => f.Path));
 
-            File.Delete(second);
+            File.Delete(files[2]);
             Assert.False(CompressedWaterfall.FromFile(index).AllFilesAvailable());
         }
 
@@ -140,8 +150,8 @@ namespace InstrumentView.Tests
         [Fact]
         public void GapInTheSequenceMarksTheResultWhichIsNotSaved()
         {
-            SweepFile("REC_001.spm", 0);
-            SweepFile("REC_003.spm", Lines);
+            SweepFile("REC_001.spm", 0, Lines);
+            SweepFile("REC_003.spm", Lines, Lines);
             var missing = new List<int>();
             var groups = new List<string>();
 

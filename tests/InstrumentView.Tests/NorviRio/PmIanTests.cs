@@ -171,7 +171,7 @@ namespace InstrumentView.Tests.NorviRio
             Assert.False(ds.DirtyFlag());
             var reopened = FileTypeHelper.GetDatasetFromFile(file).Single();
             Assert.Equal(1.05e9, reopened.GetObject<iMarkerSetup>().Markers[0].Value, 0);
-            Assert.Equal(ds.ToMemory(), reopened.ToMemory());
+            Assert.True(ds.ToMemory().SequenceEqual(reopened.ToMemory()));
         }
 
         [Fact]

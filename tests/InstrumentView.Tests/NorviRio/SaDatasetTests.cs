@@ -117,7 +117,7 @@ namespace InstrumentView.Tests.NorviRio
             Assert.Equal(Levels(-10), waterfall.GetISpectrumOfIndex(0).Trace.Yseries);
             waterfall.SetSampleTraceindex(1);
             Assert.Equal(-25, ds.GetObject<iSpectrum>().GetYAtX(PeakX));
-            Assert.Equal(data, ds.ToMemory());
+            Assert.True(data.SequenceEqual(ds.ToMemory()));
         }
 
         [Fact]
