@@ -132,6 +132,23 @@ namespace InstrumentView.Tests
         }
 
         [Fact]
+        public void SelectedSweepIsTheOneTheMarkerReadoutReads()
+        {
+            // A sweep file of 1024 sweeps with marker 1 at point 355, where sweep n is at
+            // -80 - n % 3 dBm.
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(Record("Marker", Recorded(0, 1024), 0u, X(355))).Single();
+
+            // What the workspace does when a row or an index selects sweep 1000 (the workspace's
+            // own type holds WPF fields, which Mono cannot load).
+            iWaterfall waterfall = ds.GetObject<iWaterfall>();
+            waterfall.SetSampleTraceindex(1000);
+            iSpectrum shown = waterfall.GetISpectrumOfIndex(1000);
+
+            Assert.Equal(RecordedLevels(1000), shown.Trace.Yseries);
+            Assert.Equal(-81, ds.GetObject<InstrumentViewInterface.Data.iMarkerData>().Content.Single(r => r.Name == "{Marker_Short}1 {Value}").OriginalValue);
+        }
+
+        [Fact]
         public void FolderWithoutNumberedSweepsHoldsNoRecording()
         {
             File.WriteAllBytes(Path.Combine(folder, "REC.spm"), Sweep());

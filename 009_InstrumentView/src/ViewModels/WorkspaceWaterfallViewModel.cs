@@ -391,6 +391,7 @@ namespace InstrumentView.ViewModels
                     }
                     // Shows the spectrum at the current file index, which survives the dataset
                     // switch.
+                    _currentDataset.GetObject<iWaterfall>().SetSampleTraceindex(_fileSelectionIndex);
                     SpectrumAtIndex = _currentDataset.GetObject<iWaterfall>().GetISpectrumOfIndex(_fileSelectionIndex);
 
                     _currentDataset.GetObject<iMarkerData>().DataChanged += MarkerData_DataChanged;
@@ -467,6 +468,7 @@ namespace InstrumentView.ViewModels
                 _fileSelectionIndex = value;
                 if (_currentDataset != null)
                 {
+                    _currentDataset.GetObject<iWaterfall>().SetSampleTraceindex(_fileSelectionIndex);
                     this.SpectrumAtIndex = _currentDataset.GetObject<iWaterfall>().GetISpectrumOfIndex(_fileSelectionIndex);
                     MarkerData_DataChanged();
                     NotifyOfPropertyChange(() => FileSelectionIndex);
