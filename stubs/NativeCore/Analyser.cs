@@ -221,9 +221,10 @@ namespace NativeCore
     /// <summary>The spectrogram of a dataset: a ring of up to MaxTraces sweeps, as many as a sweep
     /// file of a recording holds. NofTraces is the ring's length (0: the dataset holds no
     /// spectrogram), WritePtr the next line to be written, Cycle the number of wraps; each line has
-    /// its time stamp (FILETIME) and a valid flag. Selected is the line that sample reads take.
-    /// The lines (Points levels each) follow the struct in the dataset block (LinesSize bytes, see
-    /// Format.cs); Y points at them, so a Spectrogram is read through a pointer into its block.</summary>
+    /// its time stamp (FILETIME) and a valid flag. Selected is unused: the wrapper keeps the line
+    /// that sample reads take. The lines (Points levels each) follow the struct in the dataset
+    /// block (LinesSize bytes, see Format.cs); Y points at them, so a Spectrogram is read through a
+    /// pointer into its block.</summary>
     [StructLayout(LayoutKind.Sequential)]
     public unsafe struct Spectrogram
     {
