@@ -152,6 +152,7 @@ namespace GeoTagMapping.Tests
         public void ExportCsv_WritesIncludedPoints()
         {
             string walk = Ui.Gpx("csv.gpx", -55, -70);
+            File.WriteAllText(walk, File.ReadAllText(walk).Replace("<name>P1</name>", "<name>P1; \"gate\"</name>"));
             string csv = Path.Combine(Ui.Dir, "points.csv");
             string status = null;
             Ui ui = Ui.Run(u =>
@@ -165,6 +166,7 @@ namespace GeoTagMapping.Tests
             string[] lines = File.ReadAllLines(csv);
             Assert.Equal(3, lines.Length);
             Assert.Equal("1;2024-05-01;10:00:00;N 48 6.00000;E 11 30.00000;P0;;-55;dBm;" + 935.2 + ";MHz;200;kHz", lines[1]);
+            Assert.Contains(";\"P1; \"\"gate\"\"\";;-70;", lines[2]);
             Assert.Contains("saved", status);
             Assert.Equal(new[] { "Error" }, ui.Dialogs);
         }

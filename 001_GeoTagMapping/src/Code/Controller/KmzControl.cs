@@ -194,7 +194,12 @@ namespace GeoTagMapping.Code.Controller
             {
                 if (value.GetType() == typeof(string))
                 {
-                    writer.Write((string)value);
+                    string text = (string)value;
+                    if (text.IndexOfAny(new char[] { ';', '"', '\r', '\n' }) >= 0)
+                    {
+                        text = "\"" + text.Replace("\"", "\"\"") + "\"";
+                    }
+                    writer.Write(text);
                 }
                 else
                 {
