@@ -90,8 +90,8 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
                 if (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0)
                 {
                     start = _data.Setup.FrequencySettings.Start(_selectedTrace);
-                    // The start is computed here but not added, so the values run from zero up to
-                    // the span.
+                    // The start is added to each value, so the values run from start up to
+                    // stop.
                     step = (_data.Setup.FrequencySettings.Stop(_selectedTrace) - start) / ((double)NumberOfPoints - 1);
                 }
                 //Zero span!
@@ -102,7 +102,7 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data
 
                 for (int x = 0; x < NumberOfPoints; x++)
                 {
-                    series[x] = x * step;
+                    series[x] = start + x * step;
                 }
                 return series;
             }
