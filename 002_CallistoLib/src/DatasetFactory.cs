@@ -119,8 +119,7 @@ namespace CallistoLib
         }
 
         /// <summary>
-        /// Returns true for any enum name, including modes that Open and New reject with
-        /// NotSupportedException.
+        /// Returns true only for enum names of modes that Open and New can handle.
         /// </summary>
         public bool IsModeSupported(string datasetInstrumentMode)
         {
@@ -129,7 +128,10 @@ namespace CallistoLib
             var supportedModes = Enum.GetNames(typeof(InstrModeEnum));
             if (!supportedModes.Contains(datasetInstrumentMode))
                 return false;
-            return true;
+            InstrModeEnum mode = (InstrModeEnum)Enum.Parse(typeof(InstrModeEnum), datasetInstrumentMode);
+            return mode == InstrModeEnum.PowerMeter
+                || mode == InstrModeEnum.SpectrumAnalyzer
+                || mode == InstrModeEnum.AmaAnalyzer;
         }
         #endregion
     }

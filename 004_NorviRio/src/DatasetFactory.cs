@@ -100,7 +100,8 @@ namespace NorviRio
             // This is an exact, case-sensitive name match, unlike the parsing in Open and New.
             if (!System.Enum.GetNames(typeof(InstrModeEnum)).Contains(datasetInstrumentMode))
                     return false;
-            return true;
+            InstrModeEnum mode = (InstrModeEnum)System.Enum.Parse(typeof(InstrModeEnum), datasetInstrumentMode);
+            return mode == InstrModeEnum.PowerMeter || mode == InstrModeEnum.SpectrumAnalyzer || mode == InstrModeEnum.InterferenceAnalyzer;
         }
     }
 }

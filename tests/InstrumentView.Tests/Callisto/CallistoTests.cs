@@ -264,7 +264,8 @@ namespace InstrumentView.Tests.Callisto
             Assert.True(DllLoader.InstrumentTypeIsSupported("FPH"));
             Assert.True(DllLoader.InstrumentTypeIsSupported("FSH4"));
             Assert.NotEqual("FPH", DllLoader.GetInstance<iLibraryInformation>("FSH4").GetKeyboardDesign());
-            Assert.Throws<NotSupportedException>(() => FileTypeHelper.GetDatasetFromMemory(Encoding.ASCII.GetBytes("DATASET FSH4 AmaAnalyzer\n")));
+            Assert.Throws<ModeNotSupportedByLibraryException>(() => FileTypeHelper.GetDatasetFromMemory(Encoding.ASCII.GetBytes("DATASET FSH4 AmaAnalyzer\n")));
+            Assert.Throws<ModeNotSupportedByLibraryException>(() => FileTypeHelper.GetDatasetFromMemory(Encoding.ASCII.GetBytes("DATASET FPH InterferenceAnalyzer\n")));
         }
     }
 }

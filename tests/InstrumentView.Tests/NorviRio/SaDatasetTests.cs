@@ -161,7 +161,7 @@ namespace InstrumentView.Tests.NorviRio
         public void ModesTheLibraryDoesNotKnowAreRefused()
         {
             Assert.Throws<ModeNotSupportedByLibraryException>(() => FileTypeHelper.GetDatasetFromMemory(Empty("png")));
-            Assert.Throws<NotSupportedException>(() => FileTypeHelper.GetDatasetFromMemory(Empty("AmaAnalyzer")));
+            Assert.Throws<ModeNotSupportedByLibraryException>(() => FileTypeHelper.GetDatasetFromMemory(Empty("AmaAnalyzer")));
         }
 
         [Fact]
