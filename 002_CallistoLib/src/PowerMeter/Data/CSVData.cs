@@ -132,10 +132,10 @@ namespace CallistoLib.PowerMeter.Data
                     utEnum = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace)));
                 }
                 // The source values are in dBm. This converter takes the reference level from
-                // trace 0, not from the selected trace.
+                // the selected trace.
                 var conv = new LevelConverterWrapper(UnitsEnum.dBm, utEnum,
                     _data.Setup.AmplitudeSettings.RfImpedance(),
-                    _data.Setup.AmplitudeSettings.ReferenceLevel(0), UnitsEnum.dBm);
+                    _data.Setup.AmplitudeSettings.ReferenceLevel(_selectedTrace), UnitsEnum.dBm);
 
                 // The conversion writes into the array returned by GetYSeries, so if that is the
                 // dataset's own storage, the stored values are changed too.
