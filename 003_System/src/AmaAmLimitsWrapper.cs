@@ -13,8 +13,21 @@ public partial class AmaAmLimitsWrapper : IDisposable
             *pData = new Sys.SA.AmaAmLimits();
     }
 
+    ~AmaAmLimitsWrapper()
+    {
+        Dispose(false);
+    }
+
     protected virtual void Dispose(bool disposing)
     {
+        unsafe
+        {
+            if (pData != null)
+            {
+                Marshal.FreeHGlobal((IntPtr)pData);
+                pData = null;
+            }
+        }
     }
 
     public unsafe void Clear()
