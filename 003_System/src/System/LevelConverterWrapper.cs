@@ -19,6 +19,15 @@ public unsafe partial class LevelConverterWrapper
         *pInternalData = new Osl.Sys.LevelConverter();
     }
 
+    ~LevelConverterWrapper()
+    {
+        if (pInternalData != null)
+        {
+            Marshal.FreeHGlobal((IntPtr)pInternalData);
+            pInternalData = null;
+        }
+    }
+
   } // LevelConverterWrapper    
 
 namespace System
@@ -84,13 +93,14 @@ public unsafe partial class SaMarkerPeakSearchWrapper : IDisposable
     public bool RequestValid(uint i)
     {
         if (pMarkerPeakSearcherFrequency == null ||
-            pInternalData == null)
+            pInternalData == null ||
+            i >= 6u)
         {
             return false;
         }
         Nested_Instr_Gen.OffOnType temp;
-        // The enabled flag is read before the index is checked, so the native accessor is called
-        // with i as given, even when i is 6 or higher.
+        // The index is checked before the enabled flag is read, so the native accessor is only
+        // called with i below 6.
         temp = pInternalData->refSetup()->refMarkerSettings()->refMarkerEnabled(i);
         return (temp == Nested_Instr_Gen.OffOnType.On && i < 6u);
     } // RequestValid
