@@ -34,9 +34,9 @@ public partial class TransducerWrapper : IDisposable
     }
     unsafe public UnitsEnum GetUnit()
     {
-        // The unit is read back through the X-unit getter and cast to UnitsEnum, so any value the
+        // The unit is read back through the unit getter and cast to UnitsEnum, so any value the
         // native side returns outside this enum still gets cast unchanged.
-        return (UnitsEnum)libvcrt.TransducerGetXUnit(pTransducer);
+        return (UnitsEnum)libvcrt.TransducerGetUnit(pTransducer);
     }
     /// <summary>
     /// The direction argument selects one factor table; valid values depend on the count set

@@ -13,7 +13,7 @@ public static unsafe class libvcrt
     public static Transducer* MakeTransducerObject() { return ((Transducer*)Mem.Alloc(sizeof(Transducer)))->Clk(1); }
     public static void TransducerClear(Transducer* t) { t->Clear(); }
     public static void TransducerSetUnit(Transducer* t, uint unit) { t->Unit = (int)unit; }
-    public static uint TransducerGetXUnit(Transducer* t) { return (uint)t->Unit; }
+    public static uint TransducerGetUnit(Transducer* t) { return (uint)t->Unit; }
     public static double TransducerGetFirstXVal(Transducer* t, uint d) { return t->GetFirstXVal(d); }
     public static double TransducerGetLastXVal(Transducer* t, uint d) { return t->GetLastXVal(d); }
     public static double TransducerGetMaxY(Transducer* t, uint d) { return t->GetYMax(d); }
