@@ -111,6 +111,14 @@ public partial class AmaFmLimitsWrapper : System.IDisposable
 
     private void ReleaseResources()
     {
+        unsafe
+        {
+            if (pData != null)
+            {
+                Module1.delete(pData);
+                pData = (Sys.SA.AmaFmLimits*)0;
+            }
+        }
     }
 
 
