@@ -60,7 +60,7 @@ namespace NorviRio.FullSpectrumMode.Data
             get
             {
                 // Zero span uses a time axis from 0 to the sweep time. The frequency offset is
-                // added to every point in both cases.
+                // added to every point of the frequency axis only.
                 double[] retVal = new double[Instr_SpecWrapper.NumberOfSamples];
                 double xmin = 0;
                 double difference = 0;
@@ -76,7 +76,7 @@ namespace NorviRio.FullSpectrumMode.Data
                     difference = _data.Setup.SweepSettings.SweepTime(_selectedTrace) / (Instr_SpecWrapper.NumberOfSamples - 1);
                 }
                 for (int i = 0; i < Instr_SpecWrapper.NumberOfSamples; i++)
-                    retVal[i] = xmin + i * difference + _data.Setup.FrequencySettings.FrequencyOffset();
+                    retVal[i] = xmin + i * difference + (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0 ? _data.Setup.FrequencySettings.FrequencyOffset() : 0);
 
                 return retVal;
             }
@@ -97,8 +97,8 @@ namespace NorviRio.FullSpectrumMode.Data
                     : EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace)));
 
                 // Trace data is taken as dBm and converted to the display unit, or to watts on a
-                // linear scale. The reference level is read from trace 0.
-                LevelConverterWrapper lvlConv = new LevelConverterWrapper(UnitsEnum.dBm, ampUnit, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(0), UnitsEnum.dBm);
+                // linear scale. The reference level is read from the selected trace.
+                LevelConverterWrapper lvlConv = new LevelConverterWrapper(UnitsEnum.dBm, ampUnit, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(_selectedTrace), UnitsEnum.dBm);
                 for (int i = 0; i < retVal.Yseries.Length; i++)
                     retVal.Yseries[i] = lvlConv.Convert(retVal.Yseries[i]);
 
