@@ -27,15 +27,18 @@ namespace NorviRio.FullSpectrumMode.Data.Waterfall
                 EventHandlers.AllMarkersChanged += value;
                 // The per-marker event passes a marker number that DataChanged has no use for. The
                 // converter drops that number and raises the stored actions instead.
-                EventHandlers.MarkerChanged += MarkerChangedConverter;
+                bool firstMarkerHandler = MarkerAction == null;
                 MarkerAction += value;
+                if (firstMarkerHandler && MarkerAction != null)
+                    EventHandlers.MarkerChanged += MarkerChangedConverter;
             }
             remove
             {
                 EventHandlers.IndicatorsChanged -= value;
                 EventHandlers.AllMarkersChanged -= value;
-                EventHandlers.MarkerChanged  -= MarkerChangedConverter;
                 MarkerAction -= value;
+                if (MarkerAction == null)
+                    EventHandlers.MarkerChanged  -= MarkerChangedConverter;
             }
         }
 
