@@ -165,7 +165,7 @@ namespace NorviRio.Helpers
                         case IfaceUnitsEnum.Watt:
                         case IfaceUnitsEnum.MilliVolt:
                         case IfaceUnitsEnum.MilliWatt:
-                            refNoise = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(marker), ref valid);
+                            refNoise = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(0), ref valid);
                             if (valid)
                                 refNoise = lvlConv.Convert(refNoise);
                             break;
