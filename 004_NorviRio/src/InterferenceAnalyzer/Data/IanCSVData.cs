@@ -93,8 +93,8 @@ namespace NorviRio.InterferenceAnalyzer.Data
 
                 for (int i = 0; i < Instr_SpecWrapper.NumberOfSamples; i++)
                 {
-                    // The frequency offset is added in both modes, time axis included.
-                    xSeries[i] = start + i * step + _data.Setup.FrequencySettings.FrequencyOffset();
+                    // The frequency offset is added only to a frequency axis, not to a time axis.
+                    xSeries[i] = start + i * step + (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0.0 ? _data.Setup.FrequencySettings.FrequencyOffset() : 0.0);
                 }
                 return xSeries;
             }
@@ -124,10 +124,10 @@ namespace NorviRio.InterferenceAnalyzer.Data
                 {
                     AmplitudeUnit = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace)));
                 }
-                // The reference level is taken from index 0, not from the selected trace.
+                // The reference level is taken from the selected trace.
                 LevelConverterWrapper unitConverter = new LevelConverterWrapper(UnitsEnum.Volt, AmplitudeUnit,
                                             _data.Setup.AmplitudeSettings.RfImpedance(),
-                                            _data.Setup.AmplitudeSettings.ReferenceLevel(0), UnitsEnum.Volt);
+                                            _data.Setup.AmplitudeSettings.ReferenceLevel(_selectedTrace), UnitsEnum.Volt);
                 for (int i = 0; i < Values.Yseries.Length; i++)
                 {
                     Values.Yseries[i] = unitConverter.Convert(Values.Yseries[i]);
