@@ -349,14 +349,15 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
 
                             // Each segment is resampled at the sample step and Y is linearly
                             // interpolated along it before conversion.
-                            double nofValues = (nextXvalue - curXvalue) / frequencySteps;
+                            double segmentStep = frequencySteps > 0 ? frequencySteps : nextXvalue - curXvalue;
+                            double nofValues = (nextXvalue - curXvalue) / segmentStep;
                             double slope = (nextYvalue - curYvalue) / nofValues;
 
                             int valueCounter = 0;
                             double value = 0;
                             // The end point is excluded, so it is taken as the start of the next
                             // segment; the last point of the line itself is never added.
-                            for (value = curXvalue; value < nextXvalue; value += frequencySteps) { //value < nextXvalue is better than value <= nextXvalue because duplicated points in same position may occurs
+                            for (value = curXvalue; value < nextXvalue; value += segmentStep) { //value < nextXvalue is better than value <= nextXvalue because duplicated points in same position may occurs
                                 xSeries.Add(value);
                                 double linearCurrentValue = curYvalue + slope * valueCounter;
                                 ySeries.Add(levelConverter.Convert(linearCurrentValue));
