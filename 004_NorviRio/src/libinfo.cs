@@ -59,8 +59,8 @@ namespace NorviRio {
     /// </summary>
     /// <returns>A comma separated string, no spaces in between.</returns>
     public string GetSupportedInstrumentsString() {
-      // Returns only one model even though more instrument types are listed above.
-      return "FSH4";
+      // Returns every instrument type listed above.
+      return string.Join(",", GetSupportedInstrumentTypes());
     }
 
     /// <summary>
