@@ -19,6 +19,11 @@ namespace Jaldevel.Orion.Core.HostAPI
         /// </summary>
         private unsafe Osl.SA.TDMAStandard* pInternalData;
 
+        /// <summary>
+        /// Block allocated by the constructor.
+        /// </summary>
+        private unsafe Osl.SA.TDMAStandard* pAllocatedData;
+
         #endregion
 
         #region construction
@@ -37,16 +42,28 @@ namespace Jaldevel.Orion.Core.HostAPI
                 // itself; every public method of this class dereferences pInternalData, so it must
                 // be set before the constructor returns.
                 pInternalData = tdmaStandard->Clk();
+                pAllocatedData = tdmaStandard;
             }
             catch
             {
                 // The raw block is released only when Clk() throws, so a failed construction does
-                // not leak it; on success the block's lifetime is governed by whatever Clk()
-                // returned.
+                // not leak it; on success the block is released when the instance is finalized.
                 Marshal.FreeHGlobal((IntPtr)tdmaStandard);
                 // Rethrowing with a bare throw keeps the original exception and stack trace for
                 // the caller.
                 throw;
+            }
+        }
+
+        /// <summary>
+        /// Releases the native block.
+        /// </summary>
+        unsafe ~TDMAStandard()
+        {
+            if (pAllocatedData != null)
+            {
+                Marshal.FreeHGlobal((IntPtr)pAllocatedData);
+                pAllocatedData = null;
             }
         }
 
@@ -295,6 +312,11 @@ namespace Jaldevel.Orion.Core.HostAPI
         /// Pointer to internal data.
         /// </summary> 
         private unsafe Sys.SA.Transducer* pTransducer;
+
+        /// <summary>
+        /// Block allocated by the constructor.
+        /// </summary>
+        private unsafe Sys.SA.Transducer* pAllocatedTransducer;
         #endregion
         #region construction
         /// <summary> 
@@ -310,6 +332,7 @@ namespace Jaldevel.Orion.Core.HostAPI
                 // The transducer starts with one direction; callers change the count afterwards
                 // through SetNrOfDirections.
                 pTransducer = o->Clk(1); // allocate 1 direction initially
+                pAllocatedTransducer = o;
             }
             catch
             {
@@ -598,14 +621,24 @@ namespace Jaldevel.Orion.Core.HostAPI
         /// </param>
         protected virtual unsafe void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            // Native data is released only on the explicit Dispose path.
-            if (disposing)
-            // Release managed resources 
+            // Native data is released on both the explicit Dispose path and the finalizer path.
+            if (pAllocatedTransducer != null)
+            // Release native resources 
             {
                 // After this call the wrapper's native vector data is released, so the instance
                 // should not be used for further calls.
                 pTransducer->DeleteVector();
+                Marshal.FreeHGlobal((IntPtr)pAllocatedTransducer);
+                pAllocatedTransducer = null;
             }
+        }
+
+        /// <summary>
+        /// Releases unmanaged resources when the wrapper was not disposed.
+        /// </summary>
+        ~TransducerWrapper()
+        {
+            Dispose(false);
         }
 
         /// <summary>
