@@ -167,6 +167,7 @@ public partial class ACPStandard {
     }
     NativeMethods.CHPSetChannelBandwidth((Osl.SA.CHPStandard *) pInternalData,(Double) A_0);
     AutoCorrectSpanAndBw();
+    AutoCorrectAdjSpacingForBw();
   }
   public unsafe void SetPowerUnit(AmptUnitEnum A_0) {
     NativeMethods.CHPSetPowerUnit((Osl.SA.CHPStandard *) pInternalData, (AmptUnit) A_0);
