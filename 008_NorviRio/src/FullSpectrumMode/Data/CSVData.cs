@@ -80,7 +80,7 @@ namespace NorviRio.FullSpectrumMode.Data
           sampleStep = _data.Setup.SweepSettings.SweepTime(_selectedTrace) / (Instr_SpecWrapper.NumberOfSamples - 1);
 
         for (int i = 0; i < Instr_SpecWrapper.NumberOfSamples; i++)
-          ret[i] = i * sampleStep + _data.Setup.FrequencySettings.FrequencyOffset();
+          ret[i] = start + i * sampleStep + _data.Setup.FrequencySettings.FrequencyOffset();
 
         return ret;
       }
@@ -104,7 +104,7 @@ namespace NorviRio.FullSpectrumMode.Data
         else
           amplitudeUnit = EnumHelpers.IfaceUnitToNative(EnumHelpers.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace)));
         // Trace samples arrive in watts; one converter serves both series.
-        LevelConverterWrapper conv = new LevelConverterWrapper(UnitsEnum.W, amplitudeUnit, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(0), UnitsEnum.W);
+        LevelConverterWrapper conv = new LevelConverterWrapper(UnitsEnum.W, amplitudeUnit, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(_selectedTrace), UnitsEnum.W);
         for (int i = 0; i < ret.Yseries.Length; i++)
           ret.Yseries[i] = conv.Convert(ret.Yseries[i]);
         // Yseries2 is set only when the trace has two series.
