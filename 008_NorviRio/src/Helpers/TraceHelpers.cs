@@ -105,7 +105,7 @@ namespace NorviRio.Helpers
 
                 }
 
-                if (scaleType == ScaleTypeEnum.GridScale_LOG)
+                if (scaleType != ScaleTypeEnum.GridScale_LOG)
                 {
                     var converter = new LevelConverterWrapper(UnitsEnum.U_DBUV, UnitsEnum.U_VOLT, rfImpedance, referenceLevel, baseUnit);
                     return converter.Convert(val);
