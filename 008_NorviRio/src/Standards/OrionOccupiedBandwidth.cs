@@ -130,7 +130,7 @@ namespace NorviRio.Standards
 
         public bool IsValidVideoBandwidth()
         {
-            return _data.IsValidResolutionBandwidth();
+            return _data.IsValidVideoBandwidth();
         }
 
         public bool IsValidSweepTime()
