@@ -1,5 +1,6 @@
 using System;
 using System.Text;
+using System.Globalization;
 
 namespace NorviRio
 {
@@ -127,9 +128,10 @@ namespace NorviRio
                 // lines.
                 sb.Append(
                     String.Format(
+                        CultureInfo.InvariantCulture,
                         "{0},{1}, {2}, {3}, {4}, {5}",
                             i + 1,
-                            GetBandName(i),
+                            CsvField(GetBandName(i)),
                             GetFirstChannelNr(i),
                             GetFirstCenterFrequency(i),
                             GetNofChannels(i),
@@ -140,6 +142,13 @@ namespace NorviRio
                     sb.AppendLine();
             }
             return sb.ToString();
+        }
+
+        private static string CsvField(string value)
+        {
+            if (value == null || value.IndexOfAny(new[] { ',', '"', '\r', '\n' }) < 0)
+                return value;
+            return "\"" + value.Replace("\"", "\"\"") + "\"";
         }
 
         public void Sort()
