@@ -20,13 +20,13 @@ namespace InstrumentView.Controls
 
         public EditorDataGrid()
         {
-            // Class bindings apply to every EditorDataGrid. They add Cut and Paste handling next
+            // Instance bindings apply to this EditorDataGrid. They add Cut and Paste handling next
             // to the base grid's built-in Copy and Delete.
-            CommandManager.RegisterClassCommandBinding(typeof(EditorDataGrid),
+            CommandBindings.Add(
                   new CommandBinding(ApplicationCommands.Paste,
                   OnExecutedPaste,
                   OnCanExecutePaste));
-            CommandManager.RegisterClassCommandBinding(typeof(EditorDataGrid),
+            CommandBindings.Add(
                   new CommandBinding(ApplicationCommands.Cut,
                   OnExecutedCut,
                   OnCanExecuteCut));
@@ -191,7 +191,7 @@ namespace InstrumentView.Controls
             foreach (DataGridCellInfo cell in SelectedCells)
             {
                 minRowIndex = Math.Min(minRowIndex, Items.IndexOf(cell.Item));
-                minColIndex = Math.Min(minColIndex, Columns.IndexOf(cell.Column));
+                minColIndex = Math.Min(minColIndex, cell.Column.DisplayIndex);
             }
 
             for (int iRowCntr = 0, iRowIndex = minRowIndex; iRowIndex < itemsCount
@@ -210,8 +210,9 @@ namespace InstrumentView.Controls
         protected override void OnCanExecuteDelete(CanExecuteRoutedEventArgs e)
         {
             base.OnCanExecuteDelete(e);
-            // Set after the base call, so only the presence of a current cell decides CanExecute.
-            e.CanExecute = CurrentCell != null;
+            // Set after the base call, so a valid current cell on a grid that is not read-only
+            // decides CanExecute, also when only cells are selected.
+            e.CanExecute = !IsReadOnly && CurrentCell.IsValid;
             e.Handled = true;
         }
         protected override void OnExecutedDelete(ExecutedRoutedEventArgs e)
