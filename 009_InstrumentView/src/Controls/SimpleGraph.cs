@@ -334,7 +334,7 @@ namespace InstrumentView.Controls
 
 			// For a label 70 wide: 70 + 15 > 65 - 4, so the extra is 70 - 65 + 4 = 9 and
 			// LEFTMARGIN becomes 65 + 9 + 15 = 89; a label 40 wide keeps 65.
-			var storeLeftMargin  = (testLabel.Width + RIGHTMARGIN > LEFTMARGIN - LEFTGRIDMARGIN) ? testLabel.Width - LEFTMARGIN + LEFTGRIDMARGIN : 0;
+			var storeLeftMargin  = (testLabel.Width + RIGHTMARGIN > 65 - LEFTGRIDMARGIN) ? testLabel.Width - 65 + LEFTGRIDMARGIN : 0;
 			// LEFTMARGIN is rebuilt from 65 each time, so it does not grow across redraws.
 			LEFTMARGIN = storeLeftMargin > 0 ? 65 + storeLeftMargin + RIGHTMARGIN : 65;
 			for (int i = 0; i < 11; i++)
@@ -379,7 +379,7 @@ namespace InstrumentView.Controls
 
 			//What units we are showing, then pick the largest one
 			var xScaling = UnitScaling.RawScale(_maxX, XScaleUnit);
-			var yScaling = UnitScaling.RawScale(Math.Max(Math.Abs(_maxX), Math.Abs(_minY)), YScaleUnit);
+			var yScaling = UnitScaling.RawScale(Math.Max(Math.Abs(_maxY), Math.Abs(_minY)), YScaleUnit);
 			
 			// A non-null custom unit string replaces the generated axis caption entirely.
 			AddTextLabel(prepareLabelString(XUnitString, string.Format("Frequency ({0}{1})", xScaling.Prefix, xScaling.UnitString)), ActualWidth / 2, ActualHeight - BOTTOMMARGIN + 2, false);
@@ -530,7 +530,7 @@ namespace InstrumentView.Controls
 
 		private void AddYValueLabel(double value, double x, double y, bool setRight)
 		{
-			var maxValue = Math.Max(Math.Abs(_maxX), Math.Abs(_minY));			
+			var maxValue = Math.Max(Math.Abs(_maxY), Math.Abs(_minY));			
 			var scaleCalculation = UnitScaling.RawScale(maxValue, YScaleUnit);
 
 			AddTextLabel((value * scaleCalculation.Factor).ToString(), x, y, setRight);
@@ -581,14 +581,16 @@ namespace InstrumentView.Controls
 			//make sure we not display graphs in the middle or one single dimension
 			if (_minY == _maxY)
 			{
-				_minY -= Math.Abs(_minY * 0.1);
-				_maxY += Math.Abs(_minY * 0.1);
+				var spanY = _minY == 0 ? 1 : Math.Abs(_minY * 0.1);
+				_minY -= spanY;
+				_maxY += spanY;
 			}
 
 			if (_minX == _maxX)
 			{
-				_minX -= Math.Abs(_minX * 0.1);
-				_maxX += Math.Abs(_minX * 0.1);
+				var spanX = _minX == 0 ? 1 : Math.Abs(_minX * 0.1);
+				_minX -= spanX;
+				_maxX += spanX;
 			}
 		}
 
