@@ -108,6 +108,9 @@ namespace InstrumentView.Controls
             this.Cursor = Cursors.IBeam;
             this.BorderThickness = new Thickness(1);
             this.IsReadOnly = false;
+            // Start each edit with an empty undo history so Escape reverts only this edit.
+            this.IsUndoEnabled = false;
+            this.IsUndoEnabled = true;
             Focus();
             SelectAll();
         }
