@@ -54,6 +54,7 @@ namespace InstrumentView.Controls {
     /// </summary>
     public VirtualizedCanvasGrid() {
       _gridMode = true;    
+      SetValue(FileLocationsProperty, new ObservableCollection<string>());
     }
     #endregion
 
@@ -97,10 +98,12 @@ namespace InstrumentView.Controls {
       set {
        
         SetValue(FileLocationsProperty, value);
-        // The handler is added each time the setter runs, and OnFileLocationsPropertyChanged also
-        // calls this setter, so one assignment can attach it more than once. No handler is ever
-        // removed from a previous collection.
-        this.FileLocations.CollectionChanged += FileLocations_CollectionChanged;
+        // OnFileLocationsPropertyChanged also calls this setter, so the handler is removed before
+        // it is added to keep a single subscription. The previous collection is detached there.
+        if (this.FileLocations != null) {
+          this.FileLocations.CollectionChanged -= FileLocations_CollectionChanged;
+          this.FileLocations.CollectionChanged += FileLocations_CollectionChanged;
+        }
 
       }
     }
@@ -125,8 +128,8 @@ namespace InstrumentView.Controls {
     }
 
     /// <summary>
-    /// The default collection instance is created once here and is shared by every grid that never
-    /// sets FileLocations.
+    /// The metadata default collection is created once here; each grid replaces it with its own
+    /// collection in the constructor.
     /// </summary>
     public static readonly DependencyProperty FileLocationsProperty = DependencyProperty.Register(
       "FileLocations", typeof(ObservableCollection<string>), typeof(VirtualizedCanvasGrid), new PropertyMetadata(new ObservableCollection<string>(), OnFileLocationsPropertyChanged));
@@ -136,6 +139,10 @@ namespace InstrumentView.Controls {
       if (grid != null) {
         // Goes back through the CLR setter so bindings and styles, which call SetValue directly,
         // still attach the CollectionChanged handler.
+        var oldLocations = e.OldValue as ObservableCollection<string>;
+        if (oldLocations != null) {
+          oldLocations.CollectionChanged -= grid.FileLocations_CollectionChanged;
+        }
         grid.FileLocations = e.NewValue as ObservableCollection<string>;
       }
     }
@@ -207,6 +214,8 @@ namespace InstrumentView.Controls {
 
       if (FileLocations == null || FileLocations.Count == 0) {
         //nothing to draw
+        this.MarkAllUnused();
+        this.DeleteAllUnused();
         return;
       }
       //Make sure all the current visible items are still in the cache
@@ -498,13 +507,16 @@ namespace InstrumentView.Controls {
       }
       else {
         // Shrinks every cached card by 10% over 0.3 seconds while moving it right and up. The
-        // layout pass just after sets sizes that the running animations then override.
+        // layout pass just after sets sizes that the running animations override until they end.
         for (var i = 0; i < _imageCache.Count; i++) {
           var image = _imageCache.ElementAt(i).Value;
           var anim2 = new System.Windows.Media.Animation.ThicknessAnimation(
             new Thickness(0, 0, 0, 0), new Thickness(10, -10, 0, 0), System.TimeSpan.FromSeconds(0.3));
           var anim = new System.Windows.Media.Animation.DoubleAnimation(image.Width, image.Width * 0.9, System.TimeSpan.FromSeconds(0.3));
           var anim2b = new System.Windows.Media.Animation.DoubleAnimation(image.Height, image.Height * 0.9, System.TimeSpan.FromSeconds(0.3));
+          anim2.FillBehavior = FillBehavior.Stop;
+          anim.FillBehavior = FillBehavior.Stop;
+          anim2b.FillBehavior = FillBehavior.Stop;
           image.BeginAnimation(FrameworkElement.MarginProperty, anim2);
           image.BeginAnimation(FrameworkElement.WidthProperty, anim);
           image.BeginAnimation(FrameworkElement.HeightProperty, anim2b);
