@@ -27,21 +27,20 @@ namespace InstrumentView.Helpers
 			{
 				// The format read here is what WriteXml produces: elements of the form
 				// <NameValue><Name>k</Name><Value>v</Value></NameValue>.
+				if (reader.IsEmptyElement)
+				{
+					reader.Read();
+					return;
+				}
 				reader.Read();
 				while (reader.Name == "NameValue")
 				{
-					// The fixed Read counts step over start tags, text and end tags, so they
-					// assume no whitespace nodes and non-empty Name and Value elements.
-					reader.Read();
+					// The reads step over start tags, element content and end tags, so they
+					// assume no whitespace nodes.
 					reader.Read();
 
-					var key = reader.Value;
-					reader.Read();
-					reader.Read();
-					reader.Read();
-					var value = reader.Value;
-					reader.Read();
-					reader.Read();
+					var key = reader.ReadElementContentAsString();
+					var value = reader.ReadElementContentAsString();
 					reader.Read();
 					Add(key, value);
 				}
