@@ -8,11 +8,18 @@ using InstrumentView.Properties;
 namespace InstrumentView.Helpers
 {
     /// <summary>
-    /// Thin wrappers over Settings.Default. Every getter calls Upgrade before reading so that
-    /// values from a previous application version are carried over. Every setter saves at once.
+    /// Thin wrappers over Settings.Default. Getters make sure Upgrade has run once per version
+    /// before reading, so that values from a previous application version are carried over. Every
+    /// setter saves at once.
     /// </summary>
     public static class SettingsHelper
     {
+        private static void UpgradeOnce()
+        {
+            if (!Settings.Default.UpgradeRequired) return;
+            Settings.Default.Upgrade();
+            Settings.Default.UpgradeRequired = false;
+        }
         public static void SetWindowState(double top, double left, double width, double height, WindowState windowState)
         {
             // Negative offsets are clamped to zero and the size to at least 800x600. For example,
@@ -29,7 +36,7 @@ namespace InstrumentView.Helpers
 
         public static Point GetWindowLocation()
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             // The point carries Top in X and Left in Y, so callers must read X as the top edge and
             // Y as the left edge. NaN in either one resets the window to the origin.
             return double.IsNaN(Settings.Default.WindowTop) || double.IsNaN(Settings.Default.WindowLeft) ? new Point(0, 0) : new Point(Settings.Default.WindowTop, Settings.Default.WindowLeft);
@@ -37,7 +44,7 @@ namespace InstrumentView.Helpers
 
         public static Point GetWindowDimensions()
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             // The point is used as a width/height pair. If either value is NaN, both fall back to
             // 1000x780, the size InitializeWindowDimensions also writes.
             return double.IsNaN(Settings.Default.WindowWidth) || double.IsNaN(Settings.Default.WindowHeight) ? new Point(1000, 780) : new Point(Settings.Default.WindowWidth, Settings.Default.WindowHeight);
@@ -45,13 +52,13 @@ namespace InstrumentView.Helpers
 
         public static WindowState GetWindowState()
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             return Settings.Default.WindowState;
         }
 
         public static string GetDefaultInstrumentFamily()
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             return Settings.Default.DefaultInstrumentFamily ?? string.Empty;
         }
 
@@ -63,7 +70,7 @@ namespace InstrumentView.Helpers
 
         public static IEnumerable<KeyValuePair<string, string>> GetKnownIPDevices()
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             // The Select is lazy, so the indexer reads Settings.Default.KnownIPDevices when the
             // result is enumerated. If the setting is replaced before then, the values come from
             // the new collection.
@@ -86,7 +93,7 @@ namespace InstrumentView.Helpers
 
         public static IEnumerable<KeyValuePair<string, string>> GetDefaultDirectories(bool localDir)
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             if (localDir)
             {
                 return Settings.Default.DirectoriesDefaultLocal == null ? Enumerable.Empty<KeyValuePair<string, string>>() : Settings.Default.DirectoriesDefaultLocal.Cast<string>().Select(key => new KeyValuePair<string, string>(key, Settings.Default.DirectoriesDefaultLocal[key]));
@@ -124,7 +131,7 @@ namespace InstrumentView.Helpers
 
         public static IEnumerable<KeyValuePair<string, string>> GetLastDirectories(bool localDir)
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             if (localDir)
             {
                 return Settings.Default.DirectoriesLastLocal == null ? Enumerable.Empty<KeyValuePair<string, string>>() : Settings.Default.DirectoriesLastLocal.Cast<string>().Select(key => new KeyValuePair<string, string>(key, Settings.Default.DirectoriesLastLocal[key]));
@@ -160,7 +167,7 @@ namespace InstrumentView.Helpers
 
         public static string GetDefaultDirectory(string control, bool localDir)
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             // Returns an empty string rather than null when no entry exists for the control.
             return localDir ? Settings.Default.DirectoriesDefaultLocal.Get(control) ?? string.Empty : Settings.Default.DirectoriesDefaultRemote.Get(control) ?? string.Empty;
         }
@@ -183,7 +190,7 @@ namespace InstrumentView.Helpers
 
         public static string GetLastDirectory(string control, bool localDir)
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             return localDir ? Settings.Default.DirectoriesLastLocal.Get(control) ?? string.Empty : Settings.Default.DirectoriesLastRemote.Get(control) ?? string.Empty;
         }
 
@@ -203,7 +210,7 @@ namespace InstrumentView.Helpers
 
         public static string GetLastTransferDirectory(bool localDir)
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             // Fallback order: the last transfer directory, then the stored default for the home
             // entry, then an empty string.
             return localDir ? 
@@ -227,7 +234,7 @@ namespace InstrumentView.Helpers
 
         public static IEnumerable<KeyValuePair<string, Color>> GetColorPreferences()
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             // Values are parsed when the result is enumerated, not when this method is called. A
             // stored string that ColorConverter cannot parse throws at that point.
             return Settings.Default.ColorPreferences == null ? Enumerable.Empty<KeyValuePair<string, Color>>() : Settings.Default.ColorPreferences.Cast<string>().Select(key => new KeyValuePair<string, Color>(key, (Color)new ColorConverter().ConvertFrom(Settings.Default.ColorPreferences[key])));
@@ -333,7 +340,7 @@ namespace InstrumentView.Helpers
 
         public static List<string> GetInstrumentSerials()
         {
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             var serials = new List<string>();
             if (Settings.Default.WizardInstrumentSerials != null)
             {
@@ -367,7 +374,7 @@ namespace InstrumentView.Helpers
         {
             // Upgrade runs before Save so that settings from a previous version are written out
             // under the current version.
-            Settings.Default.Upgrade();
+            UpgradeOnce();
             Settings.Default.Save();
         }
     }

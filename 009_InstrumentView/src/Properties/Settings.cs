@@ -13,6 +13,12 @@ namespace InstrumentView.Properties
     {
         public static Settings Default { get; } = (Settings)Synchronized(new Settings());
 
+        /// <summary>
+        /// True until the settings of an earlier version have been taken over, once per version.
+        /// </summary>
+        [UserScopedSetting, DefaultSettingValue("True")]
+        public bool UpgradeRequired { get { return (bool)this["UpgradeRequired"]; } set { this["UpgradeRequired"] = value; } }
+
         [UserScopedSetting, DefaultSettingValue("NaN")]
         public double WindowTop { get { return (double)this["WindowTop"]; } set { this["WindowTop"] = value; } }
 
