@@ -109,10 +109,11 @@ namespace InstrumentView.Helpers
             for (int i = 0; i <= length; i++)
             {
                 // SkipEveryFirst moves ahead before reading, so together with SkipEverySecond this
-                // reads entries 1, 3, 5. With an even count and both flags set, the last pass
-                // reads past the end of the array.
+                // reads entries 1, 4, 7. The loop stops once the index moves past the last entry.
                 if (SkipEveryFirst)
                     i++;
+                if (i > length)
+                    break;
                 // A numeric value takes precedence over text; with neither set, "- - -" is shown
                 // as a placeholder.
                 if (i < length)
@@ -169,12 +170,12 @@ namespace InstrumentView.Helpers
             string OuputBuilder = string.Empty;
             string seperator = "\t";
 
-            for (int i = 0; i < Data.Length; i++)
+            for (int j = 0; j <= DataCount; j++)
             {
-                iDataContainer[] values = Data[i].MeasurementData;
-                for (int j = 0; j <= DataCount; j++)
+                string values_text = string.Empty;
+                for (int i = 0; i < Data.Length; i++)
                 {
-                    string values_text = string.Empty;
+                    iDataContainer[] values = Data[i].MeasurementData;
                     // Numeric rows have three cells: name, raw unscaled value and unit. Text rows
                     // end in an empty unit cell so the columns stay aligned.
                     if (values[j].OriginalValue != null)
@@ -188,8 +189,8 @@ namespace InstrumentView.Helpers
                     // block from the next, except after the last.
                     if (i != Data.Length - 1)
                         values_text += seperator + seperator;
-                    OuputBuilder += values_text + Environment.NewLine;
                 }
+                OuputBuilder += values_text + Environment.NewLine;
             }
 
             string TraceValeusHeader = string.Empty;
