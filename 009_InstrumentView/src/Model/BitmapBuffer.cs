@@ -17,7 +17,7 @@ namespace InstrumentView.Model
             m_Connection = null;
             m_BitmapData = new BitmapData[2];
             // -1 means no frame has been swapped in yet. Until the first swap, the read methods
-            // index with -1.
+            // have no frame to read.
             m_ReadIndex = -1;
             m_WriteIndex = 0;
 
@@ -58,6 +58,8 @@ namespace InstrumentView.Model
             if (m_ReadIndex == -1)
             {
                 Helpers.Log.Warn(GetType(), "No screens received yet.");
+                bitmap = null;
+                return;
             }
 
             m_Mutex.WaitOne();
@@ -76,6 +78,8 @@ namespace InstrumentView.Model
             if (m_ReadIndex == -1)
             {
                 Helpers.Log.Warn(GetType(), "No screens received yet.");
+                bitmap = null;
+                return;
             }
 
             m_Mutex.WaitOne();
@@ -101,12 +105,23 @@ namespace InstrumentView.Model
             {
                 // Frames skipped while the reader held the mutex were decoded but never swapped
                 // in. Swapping here shows the newest decoded frame before drawing.
-                if (FramessSkipped > 0)
+                m_SkippedMutex.WaitOne();
+                try
                 {
-                    SwapBuffer();
-                    FramessSkipped = 0;
+                    if (FramessSkipped > 0 && !m_Writing)
+                    {
+                        SwapBuffer();
+                        FramessSkipped = 0;
+                    }
                 }
-                m_BitmapData[m_ReadIndex].WriteTo(bitmap);
+                finally
+                {
+                    m_SkippedMutex.ReleaseMutex();
+                }
+                if (m_ReadIndex != -1)
+                {
+                    m_BitmapData[m_ReadIndex].WriteTo(bitmap);
+                }
             }
             finally
             {
@@ -124,12 +139,23 @@ namespace InstrumentView.Model
             m_Mutex.WaitOne();
             try
             {
-                if (FramessSkipped > 0)
+                m_SkippedMutex.WaitOne();
+                try
                 {
-                    SwapBuffer();
-                    FramessSkipped = 0;
+                    if (FramessSkipped > 0 && !m_Writing)
+                    {
+                        SwapBuffer();
+                        FramessSkipped = 0;
+                    }
                 }
-                m_BitmapData[m_ReadIndex].WriteTo(bitmap);
+                finally
+                {
+                    m_SkippedMutex.ReleaseMutex();
+                }
+                if (m_ReadIndex != -1)
+                {
+                    m_BitmapData[m_ReadIndex].WriteTo(bitmap);
+                }
             }
             finally
             {
@@ -141,14 +167,27 @@ namespace InstrumentView.Model
         {
             try
             {
-                if (m_Connection == null || m_Connection.Stream == null)
+                if (m_Connection == null || m_Connection.Stream == null || m_BitmapData[m_WriteIndex] == null)
                 {
                     Helpers.Log.Warn(GetType(), "Bitmap buffer not initialized.");
+                    throw new System.InvalidOperationException("Bitmap buffer not initialized.");
                 }
                 // Row and multi-word updates only patch a frame, so the last fully written slot is
                 // their base. After a skipped frame, this is the write slot itself.
                 BitmapData last = (m_LastWrittenIndex == -1) ? null : m_BitmapData[m_LastWrittenIndex];
-                m_BitmapData[m_WriteIndex].ReadFrom(m_Connection.Stream, last);
+                m_SkippedMutex.WaitOne();
+                m_Writing = true;
+                m_SkippedMutex.ReleaseMutex();
+                try
+                {
+                    m_BitmapData[m_WriteIndex].ReadFrom(m_Connection.Stream, last);
+                }
+                finally
+                {
+                    m_SkippedMutex.WaitOne();
+                    m_Writing = false;
+                    m_SkippedMutex.ReleaseMutex();
+                }
                 m_LastWrittenIndex = m_WriteIndex;
                 // Reset on each successful read, so only consecutive IO failures count toward
                 // disconnecting.
@@ -227,6 +266,7 @@ namespace InstrumentView.Model
         private int m_LastWrittenIndex;
         private Mutex m_SkippedMutex;
         private uint m_FramessSkipped;
+        private bool m_Writing;
         private OnMissedFramesDelegate m_OnMissedFrames;
     }
 }
