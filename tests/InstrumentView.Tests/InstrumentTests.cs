@@ -119,25 +119,24 @@ namespace InstrumentView.Tests
             Assert.True(header.IsDataValid());
             Assert.Equal(new uint[] { Screen.Width, Screen.Height, Screen.Depth }, new[] { header.Width, header.Height, header.ScreenDepth });
 
-            // A full screen, then a row update on top of it. The decoder marks the first three
-            // pixels of the screen, so the comparison starts at the fourth.
+            // A full screen, then a row update on top of it.
             var full = new BitmapData(header);
             full.ReadFrom(display.Stream, null);
-            Assert.Equal(Bytes(Screen.Render(0, 0)).Skip(Marked), Bytes(full).Skip(Marked));
+            Assert.Equal(Bytes(Screen.Render(0, 0)), Bytes(full));
             var rows = new BitmapData(header);
             rows.ReadFrom(display.Stream, full);
-            Assert.Equal(Bytes(Screen.Render(1, 0)).Skip(Marked), Bytes(rows).Skip(Marked));
+            Assert.Equal(Bytes(Screen.Render(1, 0)), Bytes(rows));
 
             display.TransmitKey(0x1234);
             var frame = new BitmapData(header);
-            for (int i = 0; i < 10 && BitConverter.ToUInt16(Bytes(rows), Marked) != 0x1234; i++)
+            for (int i = 0; i < 10 && BitConverter.ToUInt16(Bytes(rows), 0) != 0x1234; i++)
             {
                 frame.ReadFrom(display.Stream, rows);
                 var swap = rows;
                 rows = frame;
                 frame = swap;
             }
-            Assert.Equal(0x1234, BitConverter.ToUInt16(Bytes(rows), Marked));
+            Assert.Equal(0x1234, BitConverter.ToUInt16(Bytes(rows), 0));
         }
 
         [Fact]
@@ -156,8 +155,6 @@ namespace InstrumentView.Tests
             file.Locked = true;
             Assert.True(new FileInfo(file.FullPath).IsReadOnly);
         }
-
-        private const int Marked = 6;
 
         private static byte[] Bytes(ushort[] pixels)
         {

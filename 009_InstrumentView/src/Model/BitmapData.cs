@@ -200,14 +200,6 @@ namespace InstrumentView.Model
 
         void DecompressDataBlock(uint nrOfWords, uint wordOffset)
         {
-            m_BitmapBuffer[0] = 0;
-            m_BitmapBuffer[1] = 0;
-            m_BitmapBuffer[2] = 255;
-            m_BitmapBuffer[3] = 255;
-
-            m_BitmapBuffer[4] = 128;
-            m_BitmapBuffer[5] = 128;
-
             // decompress run length encoded data
             int readIndex = 0;
             // The offset must fit an int index.
