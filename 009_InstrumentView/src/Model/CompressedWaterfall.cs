@@ -102,6 +102,10 @@ namespace InstrumentView.Model
 
             // Looks up the entry by its Index field, not by its position in FileList.
             var fileHeader = waterfall.FileList.Where(x => x.Index == index).FirstOrDefault();
+            if (fileHeader == null)
+            {
+                return;
+            }
             start = fileHeader.FirstCompressedLine;
             end = fileHeader.LastCompressedLine;
         }
@@ -135,7 +139,7 @@ namespace InstrumentView.Model
 
         public static CompressedWaterfall FromFile(string fileName)
         {
-            FileStream fileStream = new FileStream(fileName, FileMode.Open);
+            FileStream fileStream = new FileStream(fileName, FileMode.Open, FileAccess.Read);
             CompressedWaterfall retVal = null;
             try
             {
