@@ -31,7 +31,7 @@ namespace InstrumentView.Model
                     return false;
                 }
 
-                _stream = new NetworkStream(socket);
+                _stream = new NetworkStream(socket, true);
 
                 return true;
             }
@@ -69,7 +69,10 @@ namespace InstrumentView.Model
         {
             lock (LockObject)
             {
-                return (byte)_stream.ReadByte();
+                int value = _stream.ReadByte();
+                if (value < 0)
+                    throw new System.IO.EndOfStreamException();
+                return (byte)value;
             }
         }
 
