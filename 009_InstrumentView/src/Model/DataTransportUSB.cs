@@ -213,13 +213,18 @@ namespace InstrumentView.Model
                 int status = 0;
                 int numBytesRead = 0;
 
-                status = visa32.viRead(_visaSession, data, size, out numBytesRead);
+                byte[] buffer = offset == 0 ? data : new byte[size];
+
+                status = visa32.viRead(_visaSession, buffer, size, out numBytesRead);
                 _visaStatus = status;
 
                 // Reads that stop at the termination character or at a full buffer also count as
                 // success, so fewer than size bytes can come back.
                 if (status != visa32.VI_SUCCESS && status != visa32.VI_SUCCESS_TERM_CHAR && status != visa32.VI_SUCCESS_MAX_CNT)
                     throw new Exception("viRead() failed. VisaStatus = " + new VisaErrorCode(status));
+
+                if (buffer != data)
+                    Array.Copy(buffer, 0, data, offset, numBytesRead);
 
                 return numBytesRead;
             }
