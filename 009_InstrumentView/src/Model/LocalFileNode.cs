@@ -46,6 +46,8 @@ namespace InstrumentView.Model
                         // both keep their old values.
                         _name = value;
                         FullPath = newPath;
+                        InvalidateCache();
+                        NotifyOfPropertyChange(() => ChildrenDirOnly);
                     }
                     catch (System.Exception)
                     {
