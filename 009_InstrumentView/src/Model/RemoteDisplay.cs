@@ -98,8 +98,9 @@ namespace InstrumentView.Model
 
         void ReceiveWorker_DoWork(object sender, DoWorkEventArgs e)
         {
-            // Exceptions from a single receive are swallowed so one bad frame does not end the
-            // loop; the loop only stops on cancellation.
+            // An IOException from a single receive is swallowed so one bad frame does not end the
+            // loop; once the buffer has dropped the connection, or on any other exception, the
+            // loop ends and RunWorkerCompleted gets the error.
             while (!ReceiveWorker.CancellationPending)
             {
                 try
@@ -110,8 +111,10 @@ namespace InstrumentView.Model
                     if (NewImageReady != null)
                         NewImageReady();
                 }
-                catch (Exception)
+                catch (IOException)
                 {
+                    if (!_remoteDisplayConnection.IsConnected)
+                        throw;
                 }
             }
             // Marks the run as cancelled so RunWorkerCompleted sees Cancelled set.
