@@ -34,18 +34,26 @@ namespace InstrumentView.Model
         /// <returns>Catalog object containing Files and Folders.</returns>
         public Catalog GetFilesCatalog()
         {
-            // GetFilesCatalog works on whatever folder is current and takes no exclusive access of
-            // its own.
-            BusyIndicator.SetBusyState();
-
+            // GetFilesCatalog works on whatever folder is current and holds exclusive access while
+            // it queries.
+            _instrumentConnection.GetExclusiveAccess();
             Catalog filesCatalog;
-            string strScpi_ret = SCPI.ExecuteAndReadAscii(_dataTransport, SCPI.Command.FileCatalog);
-            // Status is read right after the command, before any other command resets it.
-            if (!ReturnedStatusOK())
-                return null;
+            try
+            {
+                BusyIndicator.SetBusyState();
 
-            string cwFolder = GetCurrentWorkingFolder();
-            filesCatalog = SCPI.DecodeFileCatalog(strScpi_ret, cwFolder);
+                string strScpi_ret = SCPI.ExecuteAndReadAscii(_dataTransport, SCPI.Command.FileCatalog);
+                // Status is read right after the command, before any other command resets it.
+                if (!ReturnedStatusOK())
+                    return null;
+
+                string cwFolder = GetCurrentWorkingFolder();
+                filesCatalog = SCPI.DecodeFileCatalog(strScpi_ret, cwFolder);
+            }
+            finally
+            {
+                _instrumentConnection.ReleaseExclusiveAccess();
+            }
 
             return filesCatalog;
         }
