@@ -179,7 +179,7 @@ namespace InstrumentView.Model
                 IEnumerable<IFileNode> fileOnlyIE = _dirList;
 
                 if (_currentChildrenFilesOnlyDataset == null)
-                    _currentChildrenFilesOnlyDataset = _remoteFileManager.GetFiles(FullPath);
+                    _currentChildrenFilesOnlyDataset = _remoteFileManager.GetFiles(FullPath) ?? new List<IFileNode>();
                 IEnumerable<IFileNode> dirOnlyIE = _currentChildrenFilesOnlyDataset;
 
                 fileOnlyIE = fileOnlyIE.Concat(dirOnlyIE);
