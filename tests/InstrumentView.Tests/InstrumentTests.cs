@@ -68,6 +68,7 @@ namespace InstrumentView.Tests
 
             Assert.True(manager.CopyRemoteToLocalFile(trace.Name, data.FullPath, _local));
             Assert.Equal(Trace, File.ReadAllBytes(_local + "\\trace.set"));
+            Assert.Throws<FileNotFoundException>(() => manager.CopyRemoteToLocalFile(trace.Name, data.FullPath, _local));
 
             var upload = Enumerable.Range(0, 256).Select(i => (byte)i).ToArray();
             File.WriteAllBytes(_local + "\\up.bin", upload);

@@ -221,7 +221,11 @@ namespace InstrumentView.Model
             // request has already been sent.
             int Length = (int)ReadBinaryLength(transport);
             if (File.Exists(localName) && !overwrite)
+            {
+                CopyBinaryBlock(transport, Stream.Null, Length);
+                transport.ReadByte();
                 throw new FileNotFoundException();
+            }
             // FileMode.Create truncates any existing file. It is reached only when the file is
             // absent or overwrite is set.
             using (FileStream fs = new FileStream(localName, FileMode.Create))
