@@ -217,6 +217,15 @@ namespace InstrumentView.Tests
             Assert.Equal(X(500), marker.MarkerFrequency);
             setup.ButtonClickToNextPeak(marker);
             Assert.Equal(X(200), datasets[0].GetObject<InstrumentViewInterface.MarkerSetup.iMarkerSetup>().Markers[0].Value);
+
+            // A file with both traces shown gives two datasets; the selected second one is closed.
+            datasets.Clear();
+            foreach (iDataset trace in FileTypeHelper.GetDatasetFromMemory(Record("Sweep", Sweep(), 1u, Start, Stop, Levels(-30))))
+                datasets.Add(trace);
+            setup.SelectedTrace = 1;
+            datasets.RemoveAt(1);
+            Assert.Equal(0, setup.SelectedTrace);
+            Assert.Equal(datasets[0].GetObject<InstrumentViewInterface.MarkerSetup.iMarkerSetup>().Markers.Length, setup.MarkerData.Count);
         }
 
         class Workspace : EnhancedScreen { }

@@ -119,6 +119,10 @@ namespace InstrumentView.ViewModels
                     _markerSetup[SelectedTrace].MarkerChanged += _markerSetup_MarkerChanged;
                 }
             }
+            if (_selectedTrace >= _markerSetup.Count && _markerSetup.Count > 0)
+            {
+                SelectedTrace = _markerSetup.Count - 1;
+            }
             UpdateMarkerData();
         }
 
