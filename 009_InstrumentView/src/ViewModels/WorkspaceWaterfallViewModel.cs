@@ -261,6 +261,7 @@ namespace InstrumentView.ViewModels
 
                     //Clear stuff
                     Clear();
+                    _waterfallFolder = value;
 
 
                     // A loaded overview flagged with Error cannot show time in the compressed
