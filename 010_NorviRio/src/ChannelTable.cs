@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Text;
 
 namespace NorviRio
@@ -141,9 +142,9 @@ namespace NorviRio
             // column, so band 0 appears as row 1.
             for (int i = 0; i < NofBands; ++i)
             {
-                // Columns after the name carry a leading space and use the current culture for
-                // doubles, so a decimal comma can split one value into two columns.
-                sb.Append(String.Format("{0},{1}, {2}, {3}, {4}, {5}", i+1, GetBandName(i), GetFirstChannelNr(i), GetFirstCenterFrequency(i), GetNofChannels(i), GetChannelSpacing(i)) );
+                // Columns after the name carry a leading space and use the invariant culture for
+                // doubles, so each value stays in one column.
+                sb.Append(String.Format(CultureInfo.InvariantCulture, "{0},{1}, {2}, {3}, {4}, {5}", i+1, GetBandName(i), GetFirstChannelNr(i), GetFirstCenterFrequency(i), GetNofChannels(i), GetChannelSpacing(i)) );
                 // No newline after the last band, so the text ends without a trailing line break;
                 // with zero bands only the two header rows are returned.
                 if (i < NofBands - 1)
