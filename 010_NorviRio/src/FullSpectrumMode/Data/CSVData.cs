@@ -85,9 +85,9 @@ namespace NorviRio.FullSpectrumMode.Data
                 }
                 for(int i = 0; i < Instr_SpecWrapper.NumberOfSamples; i++)
                 {
-                    // The frequency offset is added even in zero span, where the X values are
+                    // The frequency offset is not added in zero span, where the X values are
                     // times.
-                    xValues[i] = fStart + i* dFStep + _data.Setup.FrequencySettings.FrequencyOffset();
+                    xValues[i] = fStart + i* dFStep + (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0 ? _data.Setup.FrequencySettings.FrequencyOffset() : 0.0);
                 }
 
                 return xValues;
