@@ -452,8 +452,8 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                                     int index = 0;
 
                                     // If xStepWidth is 0 or negative, for example with a zero
-                                    // span, this loop does not advance.
-                                    for (double k = xPosStart; k < xPosEnd; k += xStepWidth )
+                                    // span, this loop is skipped.
+                                    for (double k = xPosStart; xStepWidth > 0 && k < xPosEnd; k += xStepWidth )
                                     {
                                         double newYPosLinear = yPosStart + nofY * index;
                                         x.Add(k);
