@@ -42,7 +42,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 }
                 else
                 {
-                    return new List<InstrumentViewInterface.UnitsEnum>() {InstrumentViewInterface.UnitsEnum.W, InstrumentViewInterface.UnitsEnum.DBM ,InstrumentViewInterface.UnitsEnum.V, InstrumentViewInterface.UnitsEnum.A, InstrumentViewInterface.UnitsEnum.WATTHOURS};
+                    return new List<InstrumentViewInterface.UnitsEnum>() {InstrumentViewInterface.UnitsEnum.W, InstrumentViewInterface.UnitsEnum.DBM ,InstrumentViewInterface.UnitsEnum.V, InstrumentViewInterface.UnitsEnum.A};
                 }
             }
         }
