@@ -125,14 +125,14 @@ namespace NorviRio.Helpers
                     }
                     else //delta marker
                     {
-                        // A delta marker shows its position relative to another marker; the offset
-                        // is read at index selectedTrace.
+                        // A delta marker shows its position relative to marker 1; the offset
+                        // is read at index 0.
                         markerName = usage == ListItemUsage.CSV ? "{DeltaMarker}" : "{DeltaMarker_Short}";
                         //difference between delta marker and normal marker
                         if (frequencySettings.Span(selectedTrace) != 0)
-                            pos -= markerSettings.MarkerFrequencyAbsPosition(selectedTrace);
+                            pos -= markerSettings.MarkerFrequencyAbsPosition(0);
                         else
-                            pos -= markerSettings.MarkerTimeAbsPosition(selectedTrace);
+                            pos -= markerSettings.MarkerTimeAbsPosition(0);
 
                         // Delta levels stay in linear units as a plain difference; every log unit
                         // turns into dB.
@@ -185,7 +185,7 @@ namespace NorviRio.Helpers
                     {
                         //marker noise
                         double val2;
-                        // For linear units, the reference is marker 2's own noise value; otherwise
+                        // For linear units, the reference is marker 1's noise value; otherwise
                         // it is marker 1's level converted to the presentation unit.
                         switch (eAmpUnit)
                         {
@@ -193,7 +193,7 @@ namespace NorviRio.Helpers
                             case InstrumentViewInterface.UnitsEnum.WATT:
                             case InstrumentViewInterface.UnitsEnum.AMPERE:
                             case InstrumentViewInterface.UnitsEnum.VOLT_PER_METER:
-                                val2 = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(i), ref isAmptToBeConverted);
+                                val2 = SaCalcNoiseWrapper.CalcNoise(trace[selectedTrace], traceSettings, bandwidthSettings, frequencySettings, sweepSettings, selectedTrace, markerSettings.MarkerPosition(0), ref isAmptToBeConverted);
                                 if (isAmptToBeConverted == true)
                                     val2 = converter.Convert(val2);
                                 break;
