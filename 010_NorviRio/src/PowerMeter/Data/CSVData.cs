@@ -95,9 +95,9 @@ namespace NorviRio.PowerMeter.Data
 				}
 				for (int i = 0; i < Instr_SpecWrapper.NumberOfSamples; i++)
 				{
-					// The frequency offset is added in zero span as well, so time values are
-					// shifted by it too.
-					Result[i] = i * incValue + startFreq + _data.Setup.FrequencySettings.FrequencyOffset();
+					// The frequency offset is added only for a frequency sweep, so time values
+					// are not shifted by it.
+					Result[i] = i * incValue + startFreq + (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0.0 ? _data.Setup.FrequencySettings.FrequencyOffset() : 0.0);
 				}
 				return Result;
 			}
