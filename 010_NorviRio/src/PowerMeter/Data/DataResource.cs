@@ -103,15 +103,16 @@ namespace NorviRio.PowerMeter.Data
         }
 
         /// <summary>
-        /// Maps the firmware display mode to its single DIM bit. MEASMODE_NONE maps to Unknown,
-        /// which only Always entries match. Any mode without a case here, MEASMODE_MMW included,
-        /// throws NotImplementedException, and so does every caller that goes through this method.
+        /// Maps the firmware display mode to its single DIM bit. MEASMODE_NONE and MEASMODE_MMW map
+        /// to Unknown, which only Always entries match. Any mode without a case here throws
+        /// NotImplementedException, and so does every caller that goes through this method.
         /// </summary>
         private static DIM ConvertMode(ManagedPmDisplayMode displayMode)
         {
             switch (displayMode)
             {
                 case ManagedPmDisplayMode.MEASMODE_NONE:
+                case ManagedPmDisplayMode.MEASMODE_MMW:
                     return DIM.Unknown;
                 case ManagedPmDisplayMode.MEASMODE_SINGLE:
                     return DIM.Single;
