@@ -100,8 +100,8 @@ namespace CallistoLib.PowerMeter.Data
                 }
                 for (int i = 0; i < Instr_SpecWrapper.NumberOfSamples; i++)
                 {
-                    // The frequency offset is added even when the axis is time.
-                    xseries[i] = (i * deltaX) + _data.Setup.FrequencySettings.FrequencyOffset();
+                    // The frequency offset is added to a frequency axis only, not to a time axis.
+                    xseries[i] = min + (i * deltaX) + (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0 ? _data.Setup.FrequencySettings.FrequencyOffset() : 0);
                 }
                 return xseries;
             }

@@ -90,8 +90,8 @@ namespace NorviRio.PowerMeter.Data
 
                 for (int i = 0; i < Instr_SpecWrapper.NumberOfSamples; i++)
                 {
-                    // The frequency offset is added to every X value, also in the time case.
-                    xSeries[i] = start + i * step + _data.Setup.FrequencySettings.FrequencyOffset();
+                    // The frequency offset is added to a frequency axis only, not to a time axis.
+                    xSeries[i] = start + i * step + (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0.0 ? _data.Setup.FrequencySettings.FrequencyOffset() : 0.0);
                 }
                 return xSeries;
             }
@@ -124,7 +124,7 @@ namespace NorviRio.PowerMeter.Data
                 }
 
                 // Trace values are delivered in dBm and converted to the displayed unit
-                LevelConverterWrapper converter = new LevelConverterWrapper(UnitsEnum.dBm, unit, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(0u), UnitsEnum.dBm);
+                LevelConverterWrapper converter = new LevelConverterWrapper(UnitsEnum.dBm, unit, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(_selectedTrace), UnitsEnum.dBm);
                 for (int i = 0; i < trace.Yseries.Length; i++)
                 {
                     // The series arrays are converted in place, so the values in the returned

@@ -80,7 +80,7 @@ namespace NorviRio.FullSpectrumMode.Data
           sampleStep = _data.Setup.SweepSettings.SweepTime(_selectedTrace) / (Instr_SpecWrapper.NumberOfSamples - 1);
 
         for (int i = 0; i < Instr_SpecWrapper.NumberOfSamples; i++)
-          ret[i] = start + i * sampleStep + _data.Setup.FrequencySettings.FrequencyOffset();
+          ret[i] = start + i * sampleStep + (_data.Setup.FrequencySettings.Span(_selectedTrace) != 0 ? _data.Setup.FrequencySettings.FrequencyOffset() : 0);
 
         return ret;
       }

@@ -112,13 +112,12 @@ namespace NorviRio.FullSpectrumMode.Data
                 else
                     ePresentationUnit = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace)));
 
-                // Source unit is WATT; the reference level is taken for trace 0, not for the
-                // selected trace.
+                // Source unit is WATT; the reference level is taken for the selected trace.
                 LevelConverterWrapper converter = new LevelConverterWrapper(
                     UnitsEnum.WATT,
                     ePresentationUnit,
                     _data.Setup.AmplitudeSettings.RfImpedance(),
-                    _data.Setup.AmplitudeSettings.ReferenceLevel(0),
+                    _data.Setup.AmplitudeSettings.ReferenceLevel(_selectedTrace),
                     UnitsEnum.WATT);
 
                 for (int i = 0; i < ret.Yseries.Length; i++)

@@ -126,8 +126,8 @@ namespace NorviRio.PowerMeter.Data
 					OldUnit = EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(_data.Setup.AmplitudeSettings.AmplitudeUnit(_selectedTrace)));
 				}
 				// Trace values are stored in dBm and converted to the displayed amplitude unit.
-				// The reference level is always read for trace 0.
-				LevelConverterWrapper Converter = new LevelConverterWrapper(UnitsEnum.VH_dBm, OldUnit, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(0), UnitsEnum.VH_dBm);
+				// The reference level is read for the selected trace.
+				LevelConverterWrapper Converter = new LevelConverterWrapper(UnitsEnum.VH_dBm, OldUnit, _data.Setup.AmplitudeSettings.RfImpedance(), _data.Setup.AmplitudeSettings.ReferenceLevel(_selectedTrace), UnitsEnum.VH_dBm);
 				for (int i = 0; i < Result.Yseries.Length; ++i)
 				{
 					// The converted value is written back in place. If GetYSeries returns shared
