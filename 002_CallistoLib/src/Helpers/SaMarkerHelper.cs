@@ -99,13 +99,12 @@ namespace CallistoLib.Helpers
                         pre = usage == ListItemUsage.CSV ? "{DeltaMarker}" : "{DeltaMarker_Short}";
                         if (frequencySettings.Span(selectedTrace) != 0)
                         {
-                            // Delta positions are measured from the marker whose index equals the
-                            // selected trace number, not always marker 1.
-                            val -= markerSettings.MarkerFrequencyAbsPosition(selectedTrace);
+                            // Delta positions are measured from marker 1.
+                            val -= markerSettings.MarkerFrequencyAbsPosition(0);
                         }
                         else
                         {
-                            val -= markerSettings.MarkerTimeAbsPosition(selectedTrace);
+                            val -= markerSettings.MarkerTimeAbsPosition(0);
                         }
 
                         switch (ampUnit)
