@@ -216,6 +216,14 @@ namespace InstrumentView.Tests.NorviRio
             editor.Save(file);
             setup.LoadLimitLine1(file, true);
             Assert.Equal("{Pass}", Row(ds.GetObject<iMeasurementResultData>().Content, "{ResultLimitLine1}").TextValue);
+
+            // At zero span on a linear scale the line is still given.
+            iDataset zeroSpan = FileTypeHelper.GetDatasetFromMemory(Record("Sweep", Empty("SpectrumAnalyzer"), 0u, Start, Start, Levels())).Single();
+            setup = zeroSpan.GetObject<iSpectrumSetup>();
+            setup.LogarithmicScale = false;
+            setup.LoadLimitLine1(file, true);
+            setup.ShowLimitLine1 = true;
+            Assert.NotNull(zeroSpan.GetObject<iSpectrum>().LimitLines[0]);
         }
 
         [Fact]

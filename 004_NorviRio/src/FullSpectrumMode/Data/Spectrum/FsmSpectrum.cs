@@ -413,7 +413,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                             
                             // Step equals the sweep's sample spacing, for example a 1 MHz span
                             // over 1000 samples gives 1 kHz. A zero span makes the step zero, and
-                            // the inner loop would never end.
+                            // the inner loop is skipped.
                             double deltaXSeries = _data.Setup.FrequencySettings.Span(0) / Instr_SpecWrapper.NumberOfSamples;
 
                             double xStart_Dbm = _data.Setup.GetLimitLine(i + lowerIndex).GetLimitLine().GetX(0);
@@ -443,7 +443,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                                 double x_Dbm = 0;
                                 // Each segment is filled up to, but not including, its next point,
                                 // so the final stored point is never emitted.
-                                for (x_Dbm = currentX_Dbm; x_Dbm < nextX_Dbm; x_Dbm += deltaXSeries)
+                                for (x_Dbm = currentX_Dbm; deltaXSeries > 0 && x_Dbm < nextX_Dbm; x_Dbm += deltaXSeries)
                                 {
                                     double y_Dbm = currentY_Dbm + deltaYNative * index;
 
