@@ -152,9 +152,9 @@ namespace NorviRio
             for (int i = 0; i < NofBands; ++i)
             {
                 // Values after the band name are joined by ", " with a space, unlike the header
-                // lines, and are formatted with the current culture. A culture whose decimal
-                // separator is a comma puts extra commas into the frequency and spacing fields.
-                table.Append(string.Format("{0},{1}, {2}, {3}, {4}, {5}", i + 1, GetBandName(i), GetFirstChannelNr(i), GetFirstCenterFrequency(i),GetNofChannels(i), GetChannelSpacing(i)));
+                // lines, and are formatted with the invariant culture, so a decimal comma cannot
+                // split a frequency or spacing field.
+                table.Append(string.Format(System.Globalization.CultureInfo.InvariantCulture, "{0},{1}, {2}, {3}, {4}, {5}", i + 1, GetBandName(i), GetFirstChannelNr(i), GetFirstCenterFrequency(i),GetNofChannels(i), GetChannelSpacing(i)));
                 // No line break follows the last band, so the text never ends in a newline. With
                 // zero bands only the two header lines remain, with the second line's break still
                 // at the end.
