@@ -5,7 +5,7 @@ public partial class TransducerWrapper : IDisposable
 {
     /// <summary>
     /// Native transducer object created in the constructor; every method passes it through to
-    /// libvcrt, and it is released only through Dispose(true).
+    /// libvcrt, and it is released through Dispose(true), by Dispose or by the finalizer.
     /// </summary>
     unsafe private Sys.SA.Transducer* pTransducer;
 
@@ -19,6 +19,11 @@ public partial class TransducerWrapper : IDisposable
 
         //Set default unit
         libvcrt.TransducerSetUnit(pTransducer, (uint)UnitsEnum.dBuVPerMeter);
+    }
+
+    ~TransducerWrapper()
+    {
+        Dispose(true);
     }
 
 
