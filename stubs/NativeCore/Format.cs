@@ -1,6 +1,6 @@
-// Stand-in for the native dataset core that the wrapper assembly (003_System, 005_System,
-// 007_Jaldevel) was built over; that library is not in the repository. This file holds its memory
-// model, the layout of a dataset and the dataset format.
+// Stand-in for the native dataset core that the wrapper assembly (FPHIntLib) was built over; that
+// library is not in the repository. This file holds its memory model, the layout of a dataset and
+// the dataset format.
 //
 // MEMORY. Every native object lives in unmanaged memory. A dataset is one contiguous block; its
 // parts (setup, settings, traces, result objects) sit at fixed offsets inside it and hold no

@@ -1,6 +1,7 @@
 // Stand-in for the native dataset core's global functions (Module1) and the global value types
-// the 003 wrappers use; that library is not in the repository. Each accessor returns the option
-// or object at its place in the dataset block (Format.cs); getters and setters work on it.
+// the wrappers of FPHIntLib/src use; that library is not in the repository. Each accessor returns
+// the option or object at its place in the dataset block (Format.cs); getters and setters work on
+// it.
 using System;
 using System.Runtime.InteropServices;
 using NativeCore;

@@ -1,4 +1,4 @@
-// Stand-in for the native dataset core's free functions that the 007 wrappers call unqualified
+// Stand-in for the native dataset core's free functions that the Jaldevel wrappers call unqualified
 // (LimitLine_*, LimitLineSetting_*, TraceSettings_*, SaLineSettings_*, SaMeasurementSettings_*),
 // and the small value structs they return; that library is not in the repository.
 using System;

@@ -1,4 +1,4 @@
-// Stand-in for the native dataset core's accessor functions (Osl.eDIF) that the 007 wrappers call;
+// Stand-in for the native dataset core's accessor functions (Osl.eDIF) that the Jaldevel wrappers call;
 // that library is not in the repository. Accessors return the part or option at its place in the
 // dataset block (Format.cs); the wrappers read an option's state at byte 44.
 using NativeCore;

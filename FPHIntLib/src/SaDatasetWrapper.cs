@@ -19,7 +19,7 @@ public partial class SystemApplicationDataWrapper
     } // SystemApplicationDataWrapper
 } // SystemApplicationDataWrapper
 
-#if SA_DATASET_003_ALONE // the 007 copy (SaSettingsWrapper.cs) is built; this copy adds GetSystemApplicationDataWrapper
+#if SA_DATASET_COPY_ALONE // the Jaldevel copy (SaSettingsWrapper.cs) is built; this copy adds GetSystemApplicationDataWrapper
 public unsafe partial class SaDatasetWrapper : IDisposable
 {
     private Osl.SA.SaDataset* pUnmanSaDataset;
@@ -146,7 +146,7 @@ public unsafe partial class SaDatasetWrapper
         pSADataset = pUnmanSaDataset->refAppSpecificData();
         return new SystemApplicationDataWrapper(pSADataset);
     } // GetSystemApplicationDataWrapper ()
-#if SA_DATASET_003_ALONE
+#if SA_DATASET_COPY_ALONE
 
     /// <summary>
     /// Only managed cleanup runs, and only when disposing is true; the native dataset is not freed

@@ -1,5 +1,5 @@
-// Members of the power meter setup wrapper (005 copy) that it calls and that no copy of it holds:
-// the constructor (as in the 007 copy) and the display mode.
+// Members of the power meter setup wrapper (005_System copy) that it calls and that no copy of it holds:
+// the constructor (as in the Jaldevel copy) and the display mode.
 using NativeCore;
 
 public unsafe partial class PmSetupWrapper
