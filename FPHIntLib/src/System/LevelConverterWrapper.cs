@@ -94,15 +94,13 @@ public unsafe partial class SaMarkerPeakSearchWrapper : IDisposable
     {
         if (pMarkerPeakSearcherFrequency == null ||
             pInternalData == null ||
-            i >= 6u)
+            i >= Instr_SpecWrapper.NumberOfMarkers)
         {
             return false;
         }
-        Nested_Instr_Gen.OffOnType temp;
         // The index is checked before the enabled flag is read, so the native accessor is only
-        // called with i below 6.
-        temp = pInternalData->refSetup()->refMarkerSettings()->refMarkerEnabled(i);
-        return (temp == Nested_Instr_Gen.OffOnType.On && i < 6u);
+        // called with i below Instr_SpecWrapper.NumberOfMarkers.
+        return pInternalData->refSetup()->refMarkerSettings()->refMarkerEnabled(i) == Nested_Instr_Gen.OffOnType.On;
     } // RequestValid
 
     /// <summary>
