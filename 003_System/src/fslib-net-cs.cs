@@ -15,9 +15,9 @@ public partial class AmaFmResultsDOBWrapper : System.IDisposable
     {
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             ReleaseResources();
         }
@@ -122,9 +122,9 @@ public partial class AmaFmLimitsWrapper : System.IDisposable
     }
 
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             ReleaseResources();
         }
@@ -245,9 +245,9 @@ public partial class AmaDatasetWrapper : System.IDisposable
         return pUnmanAmaDataset;
     }
 
-    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+    protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
     {
-        if (A_0)
+        if (disposing)
         {
             dil();
         }

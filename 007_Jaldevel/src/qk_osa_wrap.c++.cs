@@ -31,8 +31,8 @@ public partial class QuickNameTableWrapper : IDisposable {
       return 15;
   }
 
-  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    if (A_0) {
+  protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] Boolean disposing) {
+    if (disposing) {
       DestroyThis();
     }
   }
@@ -127,50 +127,50 @@ public partial class ACPStandard {
     SetAutoVideoBandwidth(true);
     SetAutoSweepTime(true);
   }
-  public unsafe void SetAutoSpan([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoSpan([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoSpan((Osl.SA.CHPStandard *) pInternalData, offOn);
   }
-  public unsafe void SetAutoResolutionBandwidth([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoResolutionBandwidth([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoResolutionBandwidth((Osl.SA.CHPStandard *) pInternalData, offOn);
   }
-  public unsafe void SetAutoVideoBandwidth([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoVideoBandwidth([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoVideoBandwidth((Osl.SA.CHPStandard *) pInternalData, offOn);
   }
-  public unsafe void SetAutoSweepTime([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoSweepTime([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoSweepTime((Osl.SA.CHPStandard *) pInternalData, offOn);
   }
   /// <summary>
   /// The raw span is stored first and then corrected, so GetSpan right after this call may return a
   /// different value than the one passed in.
   /// </summary>
-  public unsafe void SetSpan(Double A_0) {
-    NativeMethods.CHPSetSpan((Osl.SA.CHPStandard *) pInternalData, A_0);
+  public unsafe void SetSpan(Double span) {
+    NativeMethods.CHPSetSpan((Osl.SA.CHPStandard *) pInternalData, span);
     AutoCorrectSpanAndBw();
   }
-  public unsafe void SetSweepTime(Double A_0) {
-    NativeMethods.CHPSetSweepTime((Osl.SA.CHPStandard *) pInternalData, A_0);
+  public unsafe void SetSweepTime(Double sweepTime) {
+    NativeMethods.CHPSetSweepTime((Osl.SA.CHPStandard *) pInternalData, sweepTime);
   }
-  public unsafe void SetTraceDetector(TraceDetectorEnum A_0) {
-    NativeMethods.CHPSetTraceDetector((Osl.SA.CHPStandard *) pInternalData, (TraceDetector) A_0);
+  public unsafe void SetTraceDetector(TraceDetectorEnum detector) {
+    NativeMethods.CHPSetTraceDetector((Osl.SA.CHPStandard *) pInternalData, (TraceDetector) detector);
   }
-  public unsafe void SetChannelBandwidth(Double A_0) {
+  public unsafe void SetChannelBandwidth(Double bandwidth) {
     // Bandwidth is clamped to the range 100 Hz to 20 GHz before it is stored. Span correction then
     // follows the new bandwidth, so raising the bandwidth can also raise the span.
-    if ((Double) A_0 > (Double) 20E9) {
-      A_0 = (Double) 20E9;
-    } else if ((Double) A_0 < (Double) 100) {
-      A_0 = (Double) 100;
+    if ((Double) bandwidth > (Double) 20E9) {
+      bandwidth = (Double) 20E9;
+    } else if ((Double) bandwidth < (Double) 100) {
+      bandwidth = (Double) 100;
     }
-    NativeMethods.CHPSetChannelBandwidth((Osl.SA.CHPStandard *) pInternalData,(Double) A_0);
+    NativeMethods.CHPSetChannelBandwidth((Osl.SA.CHPStandard *) pInternalData,(Double) bandwidth);
     AutoCorrectSpanAndBw();
     AutoCorrectAdjSpacingForBw();
   }
-  public unsafe void SetPowerUnit(AmptUnitEnum A_0) {
-    NativeMethods.CHPSetPowerUnit((Osl.SA.CHPStandard *) pInternalData, (AmptUnit) A_0);
+  public unsafe void SetPowerUnit(AmptUnitEnum unit) {
+    NativeMethods.CHPSetPowerUnit((Osl.SA.CHPStandard *) pInternalData, (AmptUnit) unit);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean IsValidSpan() {
@@ -234,69 +234,69 @@ public partial class ACPStandard {
     return (AmptUnitEnum) NativeMethods.CHPGetPowerUnit((Osl.SA.CHPStandard *) pInternalData);
   }
 
-  public unsafe void SetTxChannelBandwidth(Double A_0) {
+  public unsafe void SetTxChannelBandwidth(Double bandwidth) {
     // Tx bandwidth uses the same 100 Hz to 20 GHz clamp, but unlike the channel bandwidth it does
     // not trigger span or spacing correction.
-    if ((Double) A_0 > (Double) 20E9) {
-      A_0 = (Double) 20E9;
-    } else if ((Double) A_0 < (Double) 100) {
-      A_0 = (Double) 100;
+    if ((Double) bandwidth > (Double) 20E9) {
+      bandwidth = (Double) 20E9;
+    } else if ((Double) bandwidth < (Double) 100) {
+      bandwidth = (Double) 100;
     }
-    NativeMethods.ACPSetTxChannelBandwidth(pInternalData,(Double) A_0);
+    NativeMethods.ACPSetTxChannelBandwidth(pInternalData,(Double) bandwidth);
   }
   /// <summary>
   /// The index is passed on unchecked. Only the spacing value is clamped to 100 Hz to 20 GHz.
   /// </summary>
-  public unsafe void SetTxChannelSpacing(UInt32 A_0, Double A_1) {
-      if ((Double) A_1 > (Double) 20E9) {
-        A_1 = (Double) 20E9;
-      } else if ((Double) A_1 < (Double) 100) {
-        A_1 = (Double) 100;
+  public unsafe void SetTxChannelSpacing(UInt32 channel, Double spacing) {
+      if ((Double) spacing > (Double) 20E9) {
+        spacing = (Double) 20E9;
+      } else if ((Double) spacing < (Double) 100) {
+        spacing = (Double) 100;
       }
-      NativeMethods.ACPSetTxChannelSpacing(pInternalData,(UInt32) A_0, (Double) A_1);
+      NativeMethods.ACPSetTxChannelSpacing(pInternalData,(UInt32) channel, (Double) spacing);
   }
   /// <summary>
   /// The count is forwarded unclamped; IsValidNofAdjChannels reports whether it is acceptable.
   /// </summary>
-  public unsafe void SetNofAdjChannels(UInt32 A_0) {
-    NativeMethods.ACPSetNofAdjChannels(pInternalData,(UInt32) A_0);
+  public unsafe void SetNofAdjChannels(UInt32 count) {
+    NativeMethods.ACPSetNofAdjChannels(pInternalData,(UInt32) count);
   }
-  public unsafe void SetAdjChannelBandwidth(UInt32 A_0, Double A_1) {
-      if ((Double) A_1 > (Double) 20E9) {
-        A_1 = (Double) 20E9;
-      } else if ((Double) A_1 < (Double) 100) {
-        A_1 = (Double) 100;
+  public unsafe void SetAdjChannelBandwidth(UInt32 channel, Double bandwidth) {
+      if ((Double) bandwidth > (Double) 20E9) {
+        bandwidth = (Double) 20E9;
+      } else if ((Double) bandwidth < (Double) 100) {
+        bandwidth = (Double) 100;
       }
-      NativeMethods.ACPSetAdjChannelBandwidth(pInternalData,(UInt32) A_0, (Double) A_1);
+      NativeMethods.ACPSetAdjChannelBandwidth(pInternalData,(UInt32) channel, (Double) bandwidth);
   }
   /// <summary>
   /// Setting a spacing below the channel bandwidth is only clamped to the 100 Hz floor here. The
   /// bandwidth-based cascade runs only in AutoCorrectAdjSpacingForBw.
   /// </summary>
-  public unsafe void SetAdjChannelSpacing(UInt32 A_0, Double A_1) {
-      if ((Double) A_1 > (Double) 20E9) {
-        A_1 = (Double) 20E9;
-      } else if ((Double) A_1 < (Double) 100) {
-        A_1 = (Double) 100;
+  public unsafe void SetAdjChannelSpacing(UInt32 channel, Double spacing) {
+      if ((Double) spacing > (Double) 20E9) {
+        spacing = (Double) 20E9;
+      } else if ((Double) spacing < (Double) 100) {
+        spacing = (Double) 100;
       }
-      NativeMethods.ACPSetAdjChannelSpacing(pInternalData,(UInt32) A_0, (Double) A_1);
+      NativeMethods.ACPSetAdjChannelSpacing(pInternalData,(UInt32) channel, (Double) spacing);
   }
-  public unsafe void SetAdjChannelAbsLimitEnabled(UInt32 A_0, [MarshalAs(UnmanagedType.U1)] Boolean A_1) {
-    OffOnType offOn = (A_1==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
-    NativeMethods.ACPSetAdjChannelAbsLimitEnabled(pInternalData,(UInt32) A_0, (OffOnType) offOn);
+  public unsafe void SetAdjChannelAbsLimitEnabled(UInt32 channel, [MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+    NativeMethods.ACPSetAdjChannelAbsLimitEnabled(pInternalData,(UInt32) channel, (OffOnType) offOn);
   }
   /// <summary>
   /// Limits are stored without any clamping; use IsValidAbsLimit or IsValidRelLimit to check them.
   /// </summary>
-  public unsafe void SetAdjChannelAbsLimit(UInt32 A_0, Double A_1) {
-    NativeMethods.ACPSetAdjChannelAbsLimit(pInternalData,(UInt32) A_0, (Double) A_1);
+  public unsafe void SetAdjChannelAbsLimit(UInt32 channel, Double limit) {
+    NativeMethods.ACPSetAdjChannelAbsLimit(pInternalData,(UInt32) channel, (Double) limit);
   }
-  public unsafe void SetAdjChannelRelLimitEnabled(UInt32 A_0, [MarshalAs(UnmanagedType.U1)] Boolean A_1) {
-    OffOnType offOn = (A_1==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
-    NativeMethods.ACPSetAdjChannelRelLimitEnabled(pInternalData,(UInt32) A_0, (OffOnType) offOn);
+  public unsafe void SetAdjChannelRelLimitEnabled(UInt32 channel, [MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+    NativeMethods.ACPSetAdjChannelRelLimitEnabled(pInternalData,(UInt32) channel, (OffOnType) offOn);
   }
-  public unsafe void SetAdjChannelRelLimit(UInt32 A_0, Double A_1) {
-    NativeMethods.ACPSetAdjChannelRelLimit(pInternalData,(UInt32) A_0, (Double) A_1);
+  public unsafe void SetAdjChannelRelLimit(UInt32 channel, Double limit) {
+    NativeMethods.ACPSetAdjChannelRelLimit(pInternalData,(UInt32) channel, (Double) limit);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
@@ -308,54 +308,54 @@ public partial class ACPStandard {
     return NativeMethods.ACPIsValidNofAdjChannels(pInternalData);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  public unsafe Boolean IsValidTxChannelSpacing(UInt32 A_0) {
-    return NativeMethods.ACPIsValidTxChannelSpacing(pInternalData,(UInt32) A_0);
+  public unsafe Boolean IsValidTxChannelSpacing(UInt32 channel) {
+    return NativeMethods.ACPIsValidTxChannelSpacing(pInternalData,(UInt32) channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  public unsafe Boolean IsValidAdjChannelBandwidth(UInt32 A_0) {
-    return NativeMethods.ACPIsValidAdjChannelBandwidth(pInternalData,(UInt32) A_0);
+  public unsafe Boolean IsValidAdjChannelBandwidth(UInt32 channel) {
+    return NativeMethods.ACPIsValidAdjChannelBandwidth(pInternalData,(UInt32) channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  public unsafe Boolean IsValidAdjChannelSpacing(UInt32 A_0) {
-    return NativeMethods.ACPIsValidAdjChannelSpacing(pInternalData,(UInt32) A_0);
+  public unsafe Boolean IsValidAdjChannelSpacing(UInt32 channel) {
+    return NativeMethods.ACPIsValidAdjChannelSpacing(pInternalData,(UInt32) channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  public unsafe Boolean IsValidAbsLimit(UInt32 A_0) {
-    return NativeMethods.ACPIsValidAbsLimit(pInternalData,(UInt32) A_0);
+  public unsafe Boolean IsValidAbsLimit(UInt32 channel) {
+    return NativeMethods.ACPIsValidAbsLimit(pInternalData,(UInt32) channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  public unsafe Boolean IsValidRelLimit(UInt32 A_0) {
-    return NativeMethods.ACPIsValidRelLimit(pInternalData,(UInt32) A_0);
+  public unsafe Boolean IsValidRelLimit(UInt32 channel) {
+    return NativeMethods.ACPIsValidRelLimit(pInternalData,(UInt32) channel);
   }
 
   public unsafe Double GetTxChannelBandwidth() {
     return NativeMethods.ACPGetTxChannelBandwidth(pInternalData);
   }
-  public unsafe Double GetTxChannelSpacing(UInt32 A_0) {
-    return NativeMethods.ACPGetTxChannelSpacing(pInternalData,(UInt32) A_0);
+  public unsafe Double GetTxChannelSpacing(UInt32 channel) {
+    return NativeMethods.ACPGetTxChannelSpacing(pInternalData,(UInt32) channel);
   }
   public unsafe UInt32 GetNofAdjChannels() {
     return NativeMethods.ACPGetNofAdjChannels(pInternalData);
   }
-  public unsafe Double GetAdjChannelBandwidth(UInt32 A_0) {
-    return NativeMethods.ACPGetAdjChannelBandwidth(pInternalData,(UInt32) A_0);
+  public unsafe Double GetAdjChannelBandwidth(UInt32 channel) {
+    return NativeMethods.ACPGetAdjChannelBandwidth(pInternalData,(UInt32) channel);
   }
-  public unsafe Double GetAdjChannelSpacing(UInt32 A_0) {
-    return NativeMethods.ACPGetAdjChannelSpacing(pInternalData,(UInt32) A_0);
-  }
-  [return: MarshalAs(UnmanagedType.U1)]
-  public unsafe Boolean GetAdjChannelAbsLimitEnabled(UInt32 A_0) {
-    return (NativeMethods.ACPGetAdjChannelAbsLimitEnabled(pInternalData,(UInt32) A_0)==OffOnType.TMF_ON)? true : false;
-  }
-  public unsafe Double GetAdjChannelAbsLimit(UInt32 A_0) {
-    return NativeMethods.ACPGetAdjChannelAbsLimit(pInternalData,(UInt32) A_0);
+  public unsafe Double GetAdjChannelSpacing(UInt32 channel) {
+    return NativeMethods.ACPGetAdjChannelSpacing(pInternalData,(UInt32) channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
-  public unsafe Boolean GetAdjChannelRelLimitEnabled(UInt32 A_0) {
-    return (NativeMethods.ACPGetAdjChannelRelLimitEnabled(pInternalData,(UInt32) A_0)==OffOnType.TMF_ON)? true : false;
+  public unsafe Boolean GetAdjChannelAbsLimitEnabled(UInt32 channel) {
+    return (NativeMethods.ACPGetAdjChannelAbsLimitEnabled(pInternalData,(UInt32) channel)==OffOnType.TMF_ON)? true : false;
   }
-  public unsafe Double GetAdjChannelRelLimit(UInt32 A_0) {
-    return NativeMethods.ACPGetAdjChannelRelLimit(pInternalData,(UInt32) A_0);
+  public unsafe Double GetAdjChannelAbsLimit(UInt32 channel) {
+    return NativeMethods.ACPGetAdjChannelAbsLimit(pInternalData,(UInt32) channel);
+  }
+  [return: MarshalAs(UnmanagedType.U1)]
+  public unsafe Boolean GetAdjChannelRelLimitEnabled(UInt32 channel) {
+    return (NativeMethods.ACPGetAdjChannelRelLimitEnabled(pInternalData,(UInt32) channel)==OffOnType.TMF_ON)? true : false;
+  }
+  public unsafe Double GetAdjChannelRelLimit(UInt32 channel) {
+    return NativeMethods.ACPGetAdjChannelRelLimit(pInternalData,(UInt32) channel);
   }
   public static UInt32 GetMaxDescriptionLength() {
     return 32;
@@ -379,50 +379,50 @@ public class CHPStandard {
       throw;
     }
   }
-  public unsafe void SetAutoSpan([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoSpan([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoSpan(pInternalData, offOn);
   }
-  public unsafe void SetAutoResolutionBandwidth([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoResolutionBandwidth([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoResolutionBandwidth(pInternalData, offOn);
   }
-  public unsafe void SetAutoVideoBandwidth([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoVideoBandwidth([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoVideoBandwidth(pInternalData, offOn);
   }
-  public unsafe void SetAutoSweepTime([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoSweepTime([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoSweepTime(pInternalData, offOn);
   }
   /// <summary>
   /// This does not store the span value. It only switches auto-span on for any nonzero argument and
   /// off for 0.0.
   /// </summary>
-  public unsafe void SetSpan(Double A_0) {
-    OffOnType offOn = (A_0!=0.0)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetSpan(Double span) {
+    OffOnType offOn = (span!=0.0)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoSpan(pInternalData,offOn);
   }
-  public unsafe void SetResolutionBandwidth(Double A_0) {
-    NativeMethods.CHPSetResolutionBandwidth(pInternalData, A_0);
+  public unsafe void SetResolutionBandwidth(Double bandwidth) {
+    NativeMethods.CHPSetResolutionBandwidth(pInternalData, bandwidth);
   }
-  public unsafe void SetVideoBandwidth(Double A_0) {
-    NativeMethods.CHPSetVideoBandwidth(pInternalData, A_0);
+  public unsafe void SetVideoBandwidth(Double bandwidth) {
+    NativeMethods.CHPSetVideoBandwidth(pInternalData, bandwidth);
   }
-  public unsafe void SetSweepTime(Double A_0) {
-    NativeMethods.CHPSetSweepTime(pInternalData, A_0);
+  public unsafe void SetSweepTime(Double sweepTime) {
+    NativeMethods.CHPSetSweepTime(pInternalData, sweepTime);
   }
-  public unsafe void SetTraceDetector(TraceDetector A_0) {
-    NativeMethods.CHPSetTraceDetector(pInternalData,A_0);
+  public unsafe void SetTraceDetector(TraceDetector detector) {
+    NativeMethods.CHPSetTraceDetector(pInternalData,detector);
   }
   /// <summary>
   /// Unlike ACPStandard, this class stores channel bandwidth unclamped and does no span correction.
   /// </summary>
-  public unsafe void SetChannelBandwidth(Double A_0) {
-    NativeMethods.CHPSetChannelBandwidth(pInternalData,(Double) A_0);
+  public unsafe void SetChannelBandwidth(Double bandwidth) {
+    NativeMethods.CHPSetChannelBandwidth(pInternalData,(Double) bandwidth);
   }
-  public unsafe void SetPowerUnit(AmptUnit A_0) {
-    NativeMethods.CHPSetPowerUnit(pInternalData,A_0);
+  public unsafe void SetPowerUnit(AmptUnit unit) {
+    NativeMethods.CHPSetPowerUnit(pInternalData,unit);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean IsValidSpan() {
@@ -504,36 +504,36 @@ public partial class OBWStandard {
       throw;
     }
   }
-  public unsafe void SetAutoSpan([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoSpan([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.OBWSetAutoSpan(pInternalData, offOn);
   }
-  public unsafe void SetAutoResolutionBandwidth([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoResolutionBandwidth([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.OBWSetAutoResolutionBandwidth(pInternalData, offOn);
   }
-  public unsafe void SetAutoVideoBandwidth([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoVideoBandwidth([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.OBWSetAutoVideoBandwidth(pInternalData, offOn);
   }
-  public unsafe void SetAutoSweepTime([MarshalAs(UnmanagedType.U1)] Boolean A_0) {
-    OffOnType offOn = (A_0==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
+  public unsafe void SetAutoSweepTime([MarshalAs(UnmanagedType.U1)] Boolean enabled) {
+    OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.OBWSetAutoSweepTime(pInternalData, offOn);
   }
   /// <summary>
   /// The span is passed to native code as given, with no clamping or auto-correction.
   /// </summary>
-  public unsafe void SetSpan(Double A_0) {
-    NativeMethods.OBWSetSpan(pInternalData, A_0);
+  public unsafe void SetSpan(Double span) {
+    NativeMethods.OBWSetSpan(pInternalData, span);
   }
-  public unsafe void SetSweepTime(Double A_0) {
-    NativeMethods.OBWSetSweepTime(pInternalData, A_0);
+  public unsafe void SetSweepTime(Double sweepTime) {
+    NativeMethods.OBWSetSweepTime(pInternalData, sweepTime);
   }
-  public unsafe void SetTraceDetector(TraceDetectorEnum A_0) {
-    NativeMethods.OBWSetTraceDetector(pInternalData,(TraceDetector) A_0);
+  public unsafe void SetTraceDetector(TraceDetectorEnum detector) {
+    NativeMethods.OBWSetTraceDetector(pInternalData,(TraceDetector) detector);
   }
-  public unsafe void SetChannelBandwidth(Double A_0) {
-    NativeMethods.OBWSetChannelBandwidth(pInternalData,(Double) A_0);
+  public unsafe void SetChannelBandwidth(Double bandwidth) {
+    NativeMethods.OBWSetChannelBandwidth(pInternalData,(Double) bandwidth);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean GetAutoSpan() {
