@@ -95,6 +95,12 @@ public partial class ACPStandard {
     }
   }
 
+  /// <summary>
+  /// Releases the native block that the constructor allocated.
+  /// </summary>
+  unsafe ~ACPStandard() {
+    NativeMethods.Delete(pInternalData);
+  }
  public unsafe ACPStandard() {
     // The 260 bytes are a raw native allocation handed to the native constructor. If construction
     // throws, the block is freed here and the exception is rethrown; a null allocation leaves
@@ -368,6 +374,12 @@ public class CHPStandard {
   private const UInt32 MaxDescriptionLength=32;
   private const UInt32 MaxNameLength=32;
   private unsafe Osl.SA.CHPStandard *pInternalData;
+  /// <summary>
+  /// Releases the native block that the constructor allocated.
+  /// </summary>
+  unsafe ~CHPStandard() {
+    NativeMethods.Delete(pInternalData);
+  }
   public unsafe CHPStandard() {
     // The 172-byte native block follows the same pattern: it is freed if construction throws, and
     // a null allocation leaves the pointer null.
@@ -494,6 +506,12 @@ public class CHPStandard {
 }
 public partial class OBWStandard {
   private unsafe Osl.SA.OBWStandard *pInternalData;
+  /// <summary>
+  /// Releases the native block that the constructor allocated.
+  /// </summary>
+  unsafe ~OBWStandard() {
+    NativeMethods.Delete(pInternalData);
+  }
   public unsafe OBWStandard() {
     // The 168-byte native block is freed only if the native constructor throws.
     Osl.SA.OBWStandard *memory = (Osl.SA.OBWStandard *) NativeMethods.New(168);
@@ -590,6 +608,12 @@ public partial class SEMStandard {
   private const UInt32 MaxDescriptionLength=32;
   private const UInt32 MaxNameLength=32;
   private unsafe Osl.SA.SEMStandard *pInternalData;
+  /// <summary>
+  /// Releases the native block that the constructor allocated.
+  /// </summary>
+  unsafe ~SEMStandard() {
+    NativeMethods.Delete(pInternalData);
+  }
   public unsafe SEMStandard() {
     // The 192-byte native block is freed only if the native constructor throws.
     Osl.SA.SEMStandard *memory = (Osl.SA.SEMStandard *) NativeMethods.New(192);
