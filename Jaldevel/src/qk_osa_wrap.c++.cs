@@ -166,12 +166,12 @@ public partial class ACPStandard {
   public unsafe void SetChannelBandwidth(Double bandwidth) {
     // Bandwidth is clamped to the range 100 Hz to 20 GHz before it is stored. Span correction then
     // follows the new bandwidth, so raising the bandwidth can also raise the span.
-    if ((Double) bandwidth > (Double) 20E9) {
-      bandwidth = (Double) 20E9;
-    } else if ((Double) bandwidth < (Double) 100) {
-      bandwidth = (Double) 100;
+    if (bandwidth > 20E9) {
+      bandwidth = 20E9;
+    } else if (bandwidth < 100) {
+      bandwidth = 100;
     }
-    NativeMethods.CHPSetChannelBandwidth((Osl.SA.CHPStandard *) pInternalData,(Double) bandwidth);
+    NativeMethods.CHPSetChannelBandwidth((Osl.SA.CHPStandard *) pInternalData,bandwidth);
     AutoCorrectSpanAndBw();
     AutoCorrectAdjSpacingForBw();
   }
@@ -243,66 +243,66 @@ public partial class ACPStandard {
   public unsafe void SetTxChannelBandwidth(Double bandwidth) {
     // Tx bandwidth uses the same 100 Hz to 20 GHz clamp, but unlike the channel bandwidth it does
     // not trigger span or spacing correction.
-    if ((Double) bandwidth > (Double) 20E9) {
-      bandwidth = (Double) 20E9;
-    } else if ((Double) bandwidth < (Double) 100) {
-      bandwidth = (Double) 100;
+    if (bandwidth > 20E9) {
+      bandwidth = 20E9;
+    } else if (bandwidth < 100) {
+      bandwidth = 100;
     }
-    NativeMethods.ACPSetTxChannelBandwidth(pInternalData,(Double) bandwidth);
+    NativeMethods.ACPSetTxChannelBandwidth(pInternalData,bandwidth);
   }
   /// <summary>
   /// The index is passed on unchecked. Only the spacing value is clamped to 100 Hz to 20 GHz.
   /// </summary>
   public unsafe void SetTxChannelSpacing(UInt32 channel, Double spacing) {
-      if ((Double) spacing > (Double) 20E9) {
-        spacing = (Double) 20E9;
-      } else if ((Double) spacing < (Double) 100) {
-        spacing = (Double) 100;
+      if (spacing > 20E9) {
+        spacing = 20E9;
+      } else if (spacing < 100) {
+        spacing = 100;
       }
-      NativeMethods.ACPSetTxChannelSpacing(pInternalData,(UInt32) channel, (Double) spacing);
+      NativeMethods.ACPSetTxChannelSpacing(pInternalData,channel, spacing);
   }
   /// <summary>
   /// The count is forwarded unclamped; IsValidNofAdjChannels reports whether it is acceptable.
   /// </summary>
   public unsafe void SetNofAdjChannels(UInt32 count) {
-    NativeMethods.ACPSetNofAdjChannels(pInternalData,(UInt32) count);
+    NativeMethods.ACPSetNofAdjChannels(pInternalData,count);
   }
   public unsafe void SetAdjChannelBandwidth(UInt32 channel, Double bandwidth) {
-      if ((Double) bandwidth > (Double) 20E9) {
-        bandwidth = (Double) 20E9;
-      } else if ((Double) bandwidth < (Double) 100) {
-        bandwidth = (Double) 100;
+      if (bandwidth > 20E9) {
+        bandwidth = 20E9;
+      } else if (bandwidth < 100) {
+        bandwidth = 100;
       }
-      NativeMethods.ACPSetAdjChannelBandwidth(pInternalData,(UInt32) channel, (Double) bandwidth);
+      NativeMethods.ACPSetAdjChannelBandwidth(pInternalData,channel, bandwidth);
   }
   /// <summary>
   /// Setting a spacing below the channel bandwidth is only clamped to the 100 Hz floor here. The
   /// bandwidth-based cascade runs only in AutoCorrectAdjSpacingForBw.
   /// </summary>
   public unsafe void SetAdjChannelSpacing(UInt32 channel, Double spacing) {
-      if ((Double) spacing > (Double) 20E9) {
-        spacing = (Double) 20E9;
-      } else if ((Double) spacing < (Double) 100) {
-        spacing = (Double) 100;
+      if (spacing > 20E9) {
+        spacing = 20E9;
+      } else if (spacing < 100) {
+        spacing = 100;
       }
-      NativeMethods.ACPSetAdjChannelSpacing(pInternalData,(UInt32) channel, (Double) spacing);
+      NativeMethods.ACPSetAdjChannelSpacing(pInternalData,channel, spacing);
   }
   public unsafe void SetAdjChannelAbsLimitEnabled(UInt32 channel, [MarshalAs(UnmanagedType.U1)] Boolean enabled) {
     OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
-    NativeMethods.ACPSetAdjChannelAbsLimitEnabled(pInternalData,(UInt32) channel, (OffOnType) offOn);
+    NativeMethods.ACPSetAdjChannelAbsLimitEnabled(pInternalData,channel, offOn);
   }
   /// <summary>
   /// Limits are stored without any clamping; use IsValidAbsLimit or IsValidRelLimit to check them.
   /// </summary>
   public unsafe void SetAdjChannelAbsLimit(UInt32 channel, Double limit) {
-    NativeMethods.ACPSetAdjChannelAbsLimit(pInternalData,(UInt32) channel, (Double) limit);
+    NativeMethods.ACPSetAdjChannelAbsLimit(pInternalData,channel, limit);
   }
   public unsafe void SetAdjChannelRelLimitEnabled(UInt32 channel, [MarshalAs(UnmanagedType.U1)] Boolean enabled) {
     OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
-    NativeMethods.ACPSetAdjChannelRelLimitEnabled(pInternalData,(UInt32) channel, (OffOnType) offOn);
+    NativeMethods.ACPSetAdjChannelRelLimitEnabled(pInternalData,channel, offOn);
   }
   public unsafe void SetAdjChannelRelLimit(UInt32 channel, Double limit) {
-    NativeMethods.ACPSetAdjChannelRelLimit(pInternalData,(UInt32) channel, (Double) limit);
+    NativeMethods.ACPSetAdjChannelRelLimit(pInternalData,channel, limit);
   }
 
   [return: MarshalAs(UnmanagedType.U1)]
@@ -315,53 +315,53 @@ public partial class ACPStandard {
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean IsValidTxChannelSpacing(UInt32 channel) {
-    return NativeMethods.ACPIsValidTxChannelSpacing(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPIsValidTxChannelSpacing(pInternalData,channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean IsValidAdjChannelBandwidth(UInt32 channel) {
-    return NativeMethods.ACPIsValidAdjChannelBandwidth(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPIsValidAdjChannelBandwidth(pInternalData,channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean IsValidAdjChannelSpacing(UInt32 channel) {
-    return NativeMethods.ACPIsValidAdjChannelSpacing(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPIsValidAdjChannelSpacing(pInternalData,channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean IsValidAbsLimit(UInt32 channel) {
-    return NativeMethods.ACPIsValidAbsLimit(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPIsValidAbsLimit(pInternalData,channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean IsValidRelLimit(UInt32 channel) {
-    return NativeMethods.ACPIsValidRelLimit(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPIsValidRelLimit(pInternalData,channel);
   }
 
   public unsafe Double GetTxChannelBandwidth() {
     return NativeMethods.ACPGetTxChannelBandwidth(pInternalData);
   }
   public unsafe Double GetTxChannelSpacing(UInt32 channel) {
-    return NativeMethods.ACPGetTxChannelSpacing(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPGetTxChannelSpacing(pInternalData,channel);
   }
   public unsafe UInt32 GetNofAdjChannels() {
     return NativeMethods.ACPGetNofAdjChannels(pInternalData);
   }
   public unsafe Double GetAdjChannelBandwidth(UInt32 channel) {
-    return NativeMethods.ACPGetAdjChannelBandwidth(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPGetAdjChannelBandwidth(pInternalData,channel);
   }
   public unsafe Double GetAdjChannelSpacing(UInt32 channel) {
-    return NativeMethods.ACPGetAdjChannelSpacing(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPGetAdjChannelSpacing(pInternalData,channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean GetAdjChannelAbsLimitEnabled(UInt32 channel) {
-    return (NativeMethods.ACPGetAdjChannelAbsLimitEnabled(pInternalData,(UInt32) channel)==OffOnType.TMF_ON)? true : false;
+    return (NativeMethods.ACPGetAdjChannelAbsLimitEnabled(pInternalData,channel)==OffOnType.TMF_ON)? true : false;
   }
   public unsafe Double GetAdjChannelAbsLimit(UInt32 channel) {
-    return NativeMethods.ACPGetAdjChannelAbsLimit(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPGetAdjChannelAbsLimit(pInternalData,channel);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean GetAdjChannelRelLimitEnabled(UInt32 channel) {
-    return (NativeMethods.ACPGetAdjChannelRelLimitEnabled(pInternalData,(UInt32) channel)==OffOnType.TMF_ON)? true : false;
+    return (NativeMethods.ACPGetAdjChannelRelLimitEnabled(pInternalData,channel)==OffOnType.TMF_ON)? true : false;
   }
   public unsafe Double GetAdjChannelRelLimit(UInt32 channel) {
-    return NativeMethods.ACPGetAdjChannelRelLimit(pInternalData,(UInt32) channel);
+    return NativeMethods.ACPGetAdjChannelRelLimit(pInternalData,channel);
   }
   public static UInt32 GetMaxDescriptionLength() {
     return 32;
@@ -431,7 +431,7 @@ public class CHPStandard {
   /// Unlike ACPStandard, this class stores channel bandwidth unclamped and does no span correction.
   /// </summary>
   public unsafe void SetChannelBandwidth(Double bandwidth) {
-    NativeMethods.CHPSetChannelBandwidth(pInternalData,(Double) bandwidth);
+    NativeMethods.CHPSetChannelBandwidth(pInternalData,bandwidth);
   }
   public unsafe void SetPowerUnit(AmptUnit unit) {
     NativeMethods.CHPSetPowerUnit(pInternalData,unit);
@@ -551,7 +551,7 @@ public partial class OBWStandard {
     NativeMethods.OBWSetTraceDetector(pInternalData,(TraceDetector) detector);
   }
   public unsafe void SetChannelBandwidth(Double bandwidth) {
-    NativeMethods.OBWSetChannelBandwidth(pInternalData,(Double) bandwidth);
+    NativeMethods.OBWSetChannelBandwidth(pInternalData,bandwidth);
   }
   [return: MarshalAs(UnmanagedType.U1)]
   public unsafe Boolean GetAutoSpan() {
