@@ -7,6 +7,10 @@ public unsafe partial class SaDatasetWrapper
 {
     bool ownsDataset;
 
+    /// <summary>The dataset that hands out views over this wrapper and frees it when it is
+    /// finalized. Each view holds the wrapper, so this keeps the dataset alive while a view is.</summary>
+    public object Owner;
+
     public static SaDatasetWrapper FromMemory(byte[] data)
     {
         return new SaDatasetWrapper((Osl.SA.SaDataset*)Datasets.FromBytes(data, DatasetLayout.SpectrumAnalyzer)) { ownsDataset = true };
@@ -39,6 +43,9 @@ public unsafe partial class PmDatasetWrapper
 {
     bool ownsDataset;
 
+    /// <summary>The dataset that frees this wrapper, kept alive by it as by SaDatasetWrapper.Owner.</summary>
+    public object Owner;
+
     public static PmDatasetWrapper FromMemory(byte[] data)
     {
         return new PmDatasetWrapper((Osl.SA.PmDataset*)Datasets.FromBytes(data, DatasetLayout.PowerMeter)) { ownsDataset = true };
@@ -69,6 +76,9 @@ public unsafe partial class PmDatasetWrapper
 public unsafe partial class AmaDatasetWrapper
 {
     bool ownsDataset;
+
+    /// <summary>The dataset that frees this wrapper, kept alive by it as by SaDatasetWrapper.Owner.</summary>
+    public object Owner;
 
     public static AmaDatasetWrapper FromMemory(byte[] data)
     {

@@ -20,6 +20,7 @@ namespace NorviRio.FullSpectrumMode
         public SaDataset(SaDatasetWrapper data)
 	    {
             _data = data;
+            _data.Owner = this;
             
             // For other application types nothing is registered and the setup type stays null.
             if (_data.GetApplicationType() == InstrModeEnum.FSM)

@@ -22,6 +22,7 @@ namespace NorviRio.PowerMeter
         public PmDataset(PmDatasetWrapper data)
 	    {
             _data = data;
+            _data.Owner = this;
 
             // For any other application type the pool stays empty and GetSetupType returns null.
             if (_data.GetApplicationType() == InstrModeEnum.PwrMeter)

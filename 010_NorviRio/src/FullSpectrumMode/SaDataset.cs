@@ -22,6 +22,7 @@ namespace NorviRio.FullSpectrumMode
         public SaDataset(SaDatasetWrapper data)
         {
             this._data = data;
+            this._data.Owner = this;
 
             // For any non-spectrum application type, the dataset stays empty with a null setup
             // type.

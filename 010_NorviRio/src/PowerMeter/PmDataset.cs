@@ -24,6 +24,7 @@ namespace NorviRio.PowerMeter
         public PmDataset(PmDatasetWrapper data)
         {
             _data = data;
+            _data.Owner = this;
 
             // For any other application type, the pool stays empty and setupType stays null. In
             // that case GetObject returns null and Has returns false.

@@ -23,6 +23,7 @@ namespace CallistoLib.AnalogModulationAnalyzer
         public AmaDataset(AmaDatasetWrapper data)
         {
             _data = data;
+            _data.Owner = this;
 
             // Views are only created for the Ama mode; otherwise the pool stays empty and
             // GetObject returns the default of T.

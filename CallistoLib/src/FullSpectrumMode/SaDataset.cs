@@ -23,6 +23,7 @@ namespace CallistoLib.FullSpectrumMode {
         public SaDataset(SaDatasetWrapper data) {
 
             _data = data;
+            _data.Owner = this;
 
             // For any other application type the pool stays empty and setupType stays null, so
             // GetObject returns the default value and Has returns false.
@@ -45,8 +46,8 @@ namespace CallistoLib.FullSpectrumMode {
         }
 
         /// <summary>
-        /// The wrapper is released only when this object is finalized; views in the pool must not
-        /// outlive it.
+        /// The wrapper is released only when this object is finalized; the wrapper's Owner keeps
+        /// it reachable while a view in the pool is.
         /// </summary>
         ~SaDataset() {
             _data.Dispose();

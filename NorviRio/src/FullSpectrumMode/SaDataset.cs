@@ -27,6 +27,7 @@ namespace NorviRio.FullSpectrumMode
     public SaDataset(SaDatasetWrapper data)
     {
       _data = data;
+      _data.Owner = this;
       if (_data.GetApplicationType() == InstrModeEnum.SpectrumAnalyzer)
       {
         setupType = typeof(iSpectrumSetup);

@@ -22,6 +22,7 @@ namespace NorviRio.InterferenceAnalyzer {
 
     public IanDataset(IanDatasetWrapper data) {
       _data = data;
+      _data.Owner = this;
       // Only spectrum recordings fill the pool; any other application type leaves it empty and the
       // setup type null, so every lookup then returns default or false.
       if (_data.GetApplicationType() == InstrModeEnum.SpectrumAnalyzer) {
@@ -42,8 +43,8 @@ namespace NorviRio.InterferenceAnalyzer {
       }
     }
     /// <summary>
-    /// The finalizer disposes the wrapper that every pooled object shares, so none of them may be
-    /// used once this dataset is unreachable.
+    /// The finalizer disposes the wrapper that every pooled object shares. The wrapper's Owner
+    /// keeps this dataset reachable while any of them is.
     /// </summary>
     ~IanDataset() {
       _data.Dispose();

@@ -27,6 +27,7 @@ namespace NorviRio.PowerMeter
     public PmDataset(PmDatasetWrapper data)
     {
       _data = data;
+      _data.Owner = this;
       if (_data.GetApplicationType() == InstrModeEnum.PowerMeter)
       {
         setupType = typeof (iPowerMeterSetup);

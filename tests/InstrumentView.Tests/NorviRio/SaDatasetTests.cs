@@ -2,6 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.CompilerServices;
 using System.Text;
 using InstrumentView.Helpers;
 using InstrumentViewInterface;
@@ -155,6 +156,21 @@ namespace InstrumentView.Tests.NorviRio
             Assert.Equal(new[] { PeakX, X(SecondPeakPoint) }, reopened.GetObject<iSpectrum>().Markers.Select(m => m.Position));
             Assert.Equal(-50, reopened.GetObject<iSpectrum>().DisplayLine.Position);
             Assert.False(reopened.DirtyFlag());
+        }
+
+        [MethodImpl(MethodImplOptions.NoInlining)]
+        static iSpectrum SpectrumOf(byte[] data) { return FileTypeHelper.GetDatasetFromMemory(data).Single().GetObject<iSpectrum>(); }
+
+        [Fact]
+        public void SpectrumStaysReadableAfterItsDatasetIsDropped()
+        {
+            iSpectrum spectrum = SpectrumOf(Sweep());
+            double[] shown = spectrum.Trace.Yseries;
+            for (int i = 0; i < 3; i++) { GC.Collect(); GC.WaitForPendingFinalizers(); }
+            var others = Enumerable.Range(0, 50).Select(i => SpectrumOf(Record("Sweep", Empty("SpectrumAnalyzer"), 0u, Start, Stop, Levels(-30)))).ToList();
+
+            Assert.Equal(shown, spectrum.Trace.Yseries);
+            GC.KeepAlive(others);
         }
 
         [Fact]
