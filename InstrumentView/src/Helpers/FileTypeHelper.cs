@@ -52,13 +52,16 @@ namespace InstrumentView.Helpers
         }
 
         /// <summary>
-        /// The mode must pass two checks: first the application's own list, then the instrument
-        /// library's IsModeSupported. Failing each one throws a different exception type.
+        /// The instrument type must belong to a loaded library, and the mode must pass two checks:
+        /// first the application's own list, then the instrument library's IsModeSupported. Failing
+        /// each one throws a different exception type.
         /// </summary>
         public static iDataset[] GetDatasetFromMemory(byte[] data)
         {
             string instrumentType = FileInspector.GetDatasetInstrumentType(data);
             iDatasetFactory iDatasetFactory = DllLoader.GetInstance<iDatasetFactory>(instrumentType);
+            if (iDatasetFactory == null)
+                throw new TypeNotInLibraryException();
             string datasetInstrumentMode = FileInspector.GetDatasetInstrumentMode(data);
             SupportedFileTypeEnum type;
             if (Enum.TryParse(datasetInstrumentMode, out type))
@@ -83,6 +86,8 @@ namespace InstrumentView.Helpers
             string instrumentType = FileInspector.GetDatasetInstrumentType(filename);
 
             iDatasetFactory iDatasetFactory = DllLoader.GetInstance<iDatasetFactory>(instrumentType);
+            if (iDatasetFactory == null)
+                throw new TypeNotInLibraryException();
             string datasetInstrumentMode = FileInspector.GetDatasetInstrumentMode(filename);
 
             SupportedFileTypeEnum type;

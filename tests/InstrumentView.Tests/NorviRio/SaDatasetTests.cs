@@ -178,6 +178,7 @@ namespace InstrumentView.Tests.NorviRio
         {
             Assert.Throws<ModeNotSupportedByLibraryException>(() => FileTypeHelper.GetDatasetFromMemory(Empty("png")));
             Assert.Throws<ModeNotSupportedByLibraryException>(() => FileTypeHelper.GetDatasetFromMemory(Empty("AmaAnalyzer")));
+            Assert.Throws<TypeNotInLibraryException>(() => FileTypeHelper.GetDatasetFromMemory(Encoding.ASCII.GetBytes("DATASET Unknown SpectrumAnalyzer\n")));
         }
 
         [Fact]
