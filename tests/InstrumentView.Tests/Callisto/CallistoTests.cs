@@ -21,7 +21,7 @@ namespace InstrumentView.Tests.Callisto
     public class CallistoTests : IDisposable
     {
         // ManagedAmaMeasurementMode and ManagedAmaAmResults / ManagedAmaFmResults numbers
-        const int AmTimeDomain = 2, FmTimeDomain = 3, CarrierPower = 1, ModulationIndex = 3, FreqDiv = 3, THD = 10;
+        const int AmSummary = 0, AmTimeDomain = 2, FmTimeDomain = 3, CarrierPower = 1, ModulationIndex = 3, FreqDiv = 3, THD = 10;
         const double SweepTime = 0.01;
         readonly string dir = Path.Combine(Path.GetTempPath(), "callisto-tests-" + Guid.NewGuid().ToString("N"));
 
@@ -79,6 +79,12 @@ namespace InstrumentView.Tests.Callisto
             Assert.Equal(0, spectrum.Trace.Yseries.Last(), 9);
             Assert.NotNull(ds.GetObject<iLimitsFileAmaAm>());
             Assert.Equal(ds.GetObject<iMeasurementSetupData>().Content.Length + 11, ds.GetObject<iCSVData>().MeasurementData.Length);
+
+            // a summary measurement has no signal to draw
+            var summary = (byte[])Record("NativeCore.AmaRecorder", "Measure", Empty("AmaAnalyzer"), AmSummary, SweepTime, Results(), new double[] { 0 });
+            spectrum = FileTypeHelper.GetDatasetFromMemory(summary).Single().GetObject<iSpectrum>();
+            Assert.Null(spectrum.Trace);
+            Assert.False(spectrum.YLabelConvertionRequired);
         }
 
         [Fact]

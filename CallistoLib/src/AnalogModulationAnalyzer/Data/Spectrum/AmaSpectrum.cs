@@ -77,13 +77,13 @@ namespace CallistoLib.AnalogModulationAnalyzer.Data.Spectrum
             }
         }
         /// <summary>
-        /// Labels need converting only when the display unit is defined and differs from the unit
-        /// stored in the first y series.
+        /// Labels need converting only when there is a spectrum, the display unit is defined and it
+        /// differs from the unit stored in the first y series.
         /// </summary>
         public bool YLabelConvertionRequired 
         {
             get { 
-                return (YUnit != UnitsEnum.UnknownUnit) && (YUnit != EnumHelper.NativeUnitToIface(_spectrum.YSeriesUnit(0))); 
+                return (_spectrum != null) && (YUnit != UnitsEnum.UnknownUnit) && (YUnit != EnumHelper.NativeUnitToIface(_spectrum.YSeriesUnit(0))); 
             } 
         }
         #region Event
