@@ -121,8 +121,10 @@ namespace InstrumentView.ViewModels
                 for (int i = 0; i < e.OldItems.Count; i++)
                     Traces.RemoveAt(Traces.Count - 1);
 
-                // Any removal that leaves traces ends by selecting trace 0, overriding the
-                // adjustment made above.
+                // Any removal drops the selection, and one that leaves traces ends by selecting
+                // trace 0 afresh, overriding the adjustment made above. Its setup is read again
+                // even when the index stays 0, since the dataset there may be another one.
+                _selectedTrace = -1;
                 if (Traces.Count > 0)
                     SelectedTrace = 0;
             }
@@ -131,11 +133,11 @@ namespace InstrumentView.ViewModels
                 for (int i = 0; i < e.NewItems.Count; i++)
                     Traces.Add("Trace " + (Traces.Count + 1));
 
-                // Shifts the selection when items are inserted at or before it. The setter only
-                // acts if the index actually changes.
-                if (SelectedTrace >= e.NewStartingIndex) 
+                // Shifts the selection when items are inserted at or before it; a replacement
+                // inserts nothing. The setter only acts if the index actually changes.
+                if (SelectedTrace >= e.NewStartingIndex && e.Action != NotifyCollectionChangedAction.Replace) 
                     SelectedTrace += 1;
-                // With none selected (the collection was cleared), the first trace is.
+                // With none selected (the collection was cleared or emptied), the first trace is.
                 if (SelectedTrace < 0)
                     SelectedTrace = 0;
             }
