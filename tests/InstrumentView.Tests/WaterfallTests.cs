@@ -181,6 +181,24 @@ namespace InstrumentView.Tests
         }
 
         [Fact]
+        public void CanceledCompressionLeavesNoResult()
+        {
+            SweepFile("REC_001.spm", 0, Lines);
+            SweepFile("REC_002.spm", Lines, Lines);
+            var compressor = new CompressedWaterfallGenerator();
+            compressor.SetTargetFolder(folder);
+            var complete = new ManualResetEventSlim();
+            compressor.CompressionComplete += complete.Set;
+
+            compressor.Compress();
+            compressor.Cancel();
+
+            Assert.True(complete.Wait(TimeSpan.FromSeconds(30)));
+            Assert.Equal(CompressedWaterfallGenerator.CompressionStatus.Canceled, compressor.Status);
+            Assert.Null(compressor.ResultWaterfall);
+        }
+
+        [Fact]
         public void AutoRangeSpansTheMeasuredValuesOnly()
         {
             var waterfall = new CompressedWaterfall(2, 3);

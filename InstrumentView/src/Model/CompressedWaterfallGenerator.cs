@@ -274,6 +274,14 @@ namespace InstrumentView.Model
                 //compress the waterfall
                 foreach (string fileName in _fileList)
                 {
+                    // A cancel takes effect between files and leaves no result.
+                    if (_compressorWorker.CancellationPending)
+                    {
+                        e.Cancel = true;
+                        ResultWaterfall = null;
+                        Status = CompressionStatus.Canceled;
+                        return;
+                    }
                     CompressFile(fileName, ref lineCounter, compressionFactor, ResultWaterfall);
                     // Progress is raised directly on the worker thread, so handlers must marshal
                     // to the UI themselves. The value is taken before the increment, so with 4
@@ -291,7 +299,7 @@ namespace InstrumentView.Model
                 ResultWaterfall = null;
                 ShowMessage("An unknown error occurred while loading the spectrogram.");
             }
-            // Done is set after failures too. A null ResultWaterfall marks them.
+            // Done is set after failures too. A null ResultWaterfall marks them, and a cancel.
             Status = CompressionStatus.Done;
         }
 
