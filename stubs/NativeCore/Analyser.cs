@@ -319,6 +319,20 @@ namespace NativeCore
             });
         }
 
+        /// <summary>The reference position of a trace: the height of the reference level on the
+        /// screen, 0 at the bottom and 1 at the top.</summary>
+        public static byte[] ReferencePosition(byte[] dataset, uint trace, double position)
+        {
+            return Edit(dataset, ds => Mem.Slot(Osl.eDIF.cbr(ds->refSetup()), SaSlots.RefPosition, trace, Slots.MaxTraces)->Value = position);
+        }
+
+        /// <summary>A trace (0 or 1) copied to its memory trace.</summary>
+        public static byte[] TraceToMemory(byte[] dataset, uint trace)
+        {
+            Osl.TraceId.Type t = trace == 0 ? Osl.TraceId.Type.Tra0 : Osl.TraceId.Type.Tra1;
+            return Edit(dataset, ds => ds->refMemoryTrace(t)->Trace = *ds->refTrace(t));
+        }
+
         /// <summary>The amplitude unit (AmptUnit number) of a trace.</summary>
         public static byte[] AmplitudeUnit(byte[] dataset, uint trace, int unit)
         {

@@ -60,8 +60,9 @@ namespace NorviRio.Helpers
             double referenceLevelPosition = traceSettings.TraceMathPos(selectedTrace);
 
             // Shifts the difference so the math reference sits at TraceMathPos percent of the
-            // range. Example: range 100, pos 50 and reference level 0 give -50.
-            double mathReferenceLevelOffset = (referenceRange * referenceLevelPosition / 100.0 - referenceRange) + amplitudeSettings.ReferenceLevel(selectedTrace);
+            // range, from the bottom of the screen as in GetYAtX. Example: range 100, pos 50 and
+            // reference level 0 at reference position 1 give -50.
+            double mathReferenceLevelOffset = (referenceRange * referenceLevelPosition / 100.0 - referenceRange * amplitudeSettings.ReferencePosition(selectedTrace)) + amplitudeSettings.ReferenceLevel(selectedTrace);
             switch(traceSettings.TraceMathMode(selectedTrace))
             {
                 case TraceMathModeEnum.Document_vs_Ref:
@@ -153,8 +154,7 @@ namespace NorviRio.Helpers
                         break;
                 }
 
-                // Scale type is read for trace 0 here, not for selectedTrace.
-                if (amplitudeSettings.ScaleType(0) == ScaleTypeEnum.LIN)
+                if (amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.LIN)
                 {
                     LevelConverterWrapper converter = new LevelConverterWrapper(
                         UnitsEnum.WATT,

@@ -80,9 +80,10 @@ namespace CallistoLib.Helpers
 
             var scaleRange = amplitudeSettings.ScaleRange(selectedTrace);
             var posY = traceSettings.TraceMathPos(selectedTrace);
-            // Places the difference on screen. Example: range 100, position 30, reference level 0
-            // gives 30 - 100 + 0 = -70.
-            var offset = (scaleRange * posY) / 100 - scaleRange + amplitudeSettings.ReferenceLevel(selectedTrace);
+            // Places the difference on screen, measured from its bottom edge as GetYAtX does.
+            // Example: range 100, position 30, reference level 0 at reference position 1 gives
+            // 30 - 100 + 0 = -70.
+            var offset = (scaleRange * posY) / 100 - scaleRange * amplitudeSettings.ReferencePosition(selectedTrace) + amplitudeSettings.ReferenceLevel(selectedTrace);
 
             // Any other mode, including NONE, leaves the trace unchanged.
             switch (traceSettings.TraceMathMode(selectedTrace))
@@ -187,8 +188,7 @@ namespace CallistoLib.Helpers
                         break;
                 }
 
-                // The linear check reads the scale type of trace 0, not of the selected trace.
-                if (amplitudeSettings.ScaleType(0) == ScaleTypeEnum.Lin)
+                if (amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.Lin)
                 {
                     return (new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.Volt, amplitudeSettings.RfImpedance(),
                         amplitudeSettings.ReferenceLevel(selectedTrace), EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace)))).Convert(val));

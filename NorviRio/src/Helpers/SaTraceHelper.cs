@@ -62,9 +62,10 @@ namespace NorviRio.Helpers
             double[] data2 = memoryTrace[selectedTrace].GetYSeries(1);
             double refLevelToDevice = amplitudeSettings.ScaleRange(selectedTrace);
             double MathPos = traceSettings.TraceMathPos(selectedTrace);
-            // Offset places the difference at TraceMathPos percent of the screen. Example: range
-            // 100, pos 50, ref 0 gives offset -50.
-            double offset = refLevelToDevice * MathPos / 100 - refLevelToDevice + amplitudeSettings.ReferenceLevel(selectedTrace);
+            // Offset places the difference at TraceMathPos percent of the screen, measured from its
+            // bottom edge as GetYAtX does. Example: range 100, pos 50, ref 0 at the top of the
+            // screen (reference position 1) gives offset -50.
+            double offset = refLevelToDevice * MathPos / 100 - refLevelToDevice * amplitudeSettings.ReferencePosition(selectedTrace) + amplitudeSettings.ReferenceLevel(selectedTrace);
 
             switch (traceSettings.TraceMathMode(selectedTrace))
             {
@@ -140,8 +141,7 @@ namespace NorviRio.Helpers
                         break;
                 }
 
-                // Scale type is read for trace 0 here, not for selectedTrace.
-                if (amplitudeSettings.ScaleType(0) == ScaleTypeEnum.Lin)
+                if (amplitudeSettings.ScaleType(selectedTrace) == ScaleTypeEnum.Lin)
                 {
                     LevelConverterWrapper lvlConv = new LevelConverterWrapper(UnitsEnum.dBm, UnitsEnum.Watt, amplitudeSettings.RfImpedance(), amplitudeSettings.ReferenceLevel(selectedTrace), EnumHelper.IfaceUnitToNative(EnumHelper.NativeAmpUnitToIface(amplitudeSettings.AmplitudeUnit(selectedTrace))));
                     return lvlConv.Convert(retVal);

@@ -158,6 +158,31 @@ namespace InstrumentView.Tests.NorviRio
             Assert.False(reopened.DirtyFlag());
         }
 
+        [Fact]
+        public void SelectedTraceIsShownAndReadInItsOwnScale()
+        {
+            // two traces: the second dataset of the split has trace 2 selected
+            byte[] data = Record("Sweep", Record("Sweep", Empty("SpectrumAnalyzer"), 0u, Start, Stop, Levels()), 1u, Start, Stop, Levels());
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(data)[1];
+            // trace 2 linear, trace 1 still logarithmic
+            ds.GetObject<iSpectrumSetup>().LogarithmicScale = false;
+
+            iSpectrum spectrum = ds.GetObject<iSpectrum>();
+            Assert.Equal(1e-5, spectrum.Trace.Yseries[PeakPoint], 12);
+            Assert.Equal(1e-5, spectrum.GetYAtX(PeakX), 12);
+        }
+
+        [Fact]
+        public void TraceMathIsDrawnWhereTheMarkerReadsIt()
+        {
+            byte[] data = Record("TraceToMemory", Record("MinMaxSweep", Empty("SpectrumAnalyzer"), 0u, Start, Stop, Levels(), Levels(5)), 0u);
+            iDataset ds = FileTypeHelper.GetDatasetFromMemory(Record("ReferencePosition", data, 0u, 0.5)).Single();
+            ds.GetObject<iSpectrumSetup>().TraceMath = TraceMathModeEnum.TraceMinMemory;
+
+            iSpectrum spectrum = ds.GetObject<iSpectrum>();
+            Assert.Equal(spectrum.GetYAtX(PeakX), spectrum.Trace.Yseries[PeakPoint], 9);
+        }
+
         [MethodImpl(MethodImplOptions.NoInlining)]
         static iSpectrum SpectrumOf(byte[] data) { return FileTypeHelper.GetDatasetFromMemory(data).Single().GetObject<iSpectrum>(); }
 

@@ -144,7 +144,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 Trace drawTrace = new Trace();
 
                 // copy data for faster access
-                ScaleTypeEnum scaleType = (ScaleTypeEnum)_data.Setup.AmplitudeSettings.ScaleType(0);
+                ScaleTypeEnum scaleType = (ScaleTypeEnum)_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
                 // A second Y series is carried only when the trace reports exactly two series IDs.
                 // Any other count draws Yseries alone.
                 bool withAlternateValues = _data.Trace[_selectedTrace].GetySerieIDsSize() == 2;
@@ -193,7 +193,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 Trace drawTrace = new Trace();
 
                 // copy data for faster access
-                ScaleTypeEnum scaleType = (ScaleTypeEnum)_data.Setup.AmplitudeSettings.ScaleType(0);
+                ScaleTypeEnum scaleType = (ScaleTypeEnum)_data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
                 bool withAlternateValues = _data.MemoryTrace[_selectedTrace].GetySerieIDsSize() == 2;
                 drawTrace.Yseries = _data.MemoryTrace[_selectedTrace].GetYSeries(0);
                 if (withAlternateValues)
@@ -379,9 +379,8 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
 
                 NorviRio.Generic.Data.Spectrum.LimitLine[] limits = new NorviRio.Generic.Data.Spectrum.LimitLine[nofLimits];
 
-                // Only the scale type at index 0 is read here, as in Trace, not the selected
-                // trace's scale type.
-                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(0);
+                // The selected trace's scale type is read here, as in Trace.
+                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
 
                 for (uint i = 0; i < nofLimits; i++)
                 {

@@ -125,9 +125,8 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
 
                 Trace trace = new Trace();
 
-                // Scale type is read for index 0 here, while YUnit reads it for the selected
-                // trace; the two agree only while both settings match.
-                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(0);
+                // Scale type is read for the selected trace, as YUnit reads it.
+                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
                 // A second y series exists only when the trace reports exactly two series IDs.
                 Boolean hasSeries2 = _data.Trace[_selectedTrace].GetySerieIDsSize() == 2;
 
@@ -169,7 +168,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
 
                 Trace trace = new Trace();
 
-                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(0);
+                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
                 Boolean hasSeries2 = _data.MemoryTrace[_selectedTrace].GetySerieIDsSize() == 2;
 
                 trace.Yseries = _data.MemoryTrace[_selectedTrace].GetYSeries(0);
@@ -379,7 +378,7 @@ namespace NorviRio.FullSpectrumMode.Data.Spectrum
                 // entries.
                 LimitLine[] limitLines = new LimitLine[count];
 
-                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(0);
+                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
                 for (uint i = 0; i < count; i++)
                 {
                     if (_data.Setup.GetLimitLine(i + lowerIndex).IsEnabled())

@@ -121,8 +121,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                     return null;
 
                 Trace trace = new Trace();
-                // The scale type is read from trace 0, not the selected trace.
-                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(0);
+                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
                 bool traceIsTwoDimensional = _data.Trace[_selectedTrace].GetySerieIDsSize() == 2;
 
                 trace.Yseries = _data.Trace[_selectedTrace].GetYSeries(0);
@@ -155,7 +154,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
 
                 // No trace math is applied to the memory trace; only linear scaling.
                 Trace memoryTrace = new Trace();
-                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(0);
+                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
                 bool traceIsTwoDimensional = _data.MemoryTrace[_selectedTrace].GetySerieIDsSize() == 2;
 
                 memoryTrace.Yseries = _data.MemoryTrace[_selectedTrace].GetYSeries(0);
@@ -307,7 +306,7 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
                 uint limitLineCount = 2;
                 // The array always has two slots; a disabled line leaves its slot null.
                 LimitLine[] limitLines = new LimitLine[limitLineCount];
-                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(0);
+                ScaleTypeEnum scaleType = _data.Setup.AmplitudeSettings.ScaleType(_selectedTrace);
 
                 for (uint limitLineIndex = 0; limitLineIndex < limitLineCount; ++limitLineIndex) {
                     if (!_data.Setup.GetLimitLine(limitLineIndex + offset).IsEnabled()) continue;
