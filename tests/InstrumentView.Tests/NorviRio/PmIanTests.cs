@@ -196,6 +196,11 @@ namespace InstrumentView.Tests.NorviRio
             var reopened = FileTypeHelper.GetDatasetFromFile(file).Single();
             Assert.Equal(1.05e9, reopened.GetObject<iMarkerSetup>().Markers[0].Value, 0);
             Assert.True(ds.ToMemory().SequenceEqual(reopened.ToMemory()));
+
+            // a transducer measuring in dBuA/m offers no volt-per-meter unit
+            const int CurrentUnit = 9;
+            var current = (byte[])Record("NativeCore.Recorder", "Transducer", IanRecording(DateTime.UtcNow), CurrentUnit);
+            Assert.Equal(new[] { UnitsEnum.dBuAPerMeter }, FileTypeHelper.GetDatasetFromMemory(current).Single().GetObject<iSpectrumSetup>().UnitsList.ToArray());
         }
 
         [Fact]

@@ -19,13 +19,13 @@ namespace NorviRio.InterferenceAnalyzer.Data.Spectrum {
 
         /// <summary>
         /// With a transducer enabled only field-strength units are offered, volts per meter or
-        /// amperes per meter; otherwise the voltage and power units.
+        /// dB(µA/m), the one current unit there is; otherwise the voltage and power units.
         /// </summary>
         public List<InstrumentViewInterface.UnitsEnum> UnitsList {
             get { return _data.Setup.AmplitudeSettings.PrimaryTransducer.IsEnabled() ?
             _data.Setup.AmplitudeSettings.PrimaryTransducer.GetUnit() == UnitsEnum.VoltPerMeter
             ? new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.VoltPerMeter, InstrumentViewInterface.UnitsEnum.MicroVoltPerMeter, InstrumentViewInterface.UnitsEnum.MilliVoltPerMeter }
-            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.dBuAPerMeter, InstrumentViewInterface.UnitsEnum.MicroVoltPerMeter, InstrumentViewInterface.UnitsEnum.MilliVoltPerMeter }
+            : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.dBuAPerMeter }
             : new List<InstrumentViewInterface.UnitsEnum>() { InstrumentViewInterface.UnitsEnum.Volt, InstrumentViewInterface.UnitsEnum.MicroVolt, InstrumentViewInterface.UnitsEnum.MilliVolt, InstrumentViewInterface.UnitsEnum.dBm, InstrumentViewInterface.UnitsEnum.Watt };
             }
         }
