@@ -211,6 +211,12 @@ namespace InstrumentView.Tests
 
             Assert.Equal(-20.0, dialog.Level);
             Assert.Equal(70.0, dialog.Range);
+
+            // with nothing measured yet the scale stays as it is
+            waterfall.Data = new[,] { { double.MinValue, double.NaN } };
+            dialog.ButtonAuto();
+            Assert.Equal(-20.0, dialog.Level);
+            Assert.Equal(70.0, dialog.Range);
         }
 
         [Fact]

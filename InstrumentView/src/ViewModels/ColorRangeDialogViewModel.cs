@@ -57,9 +57,8 @@ namespace InstrumentView.ViewModels
         }
 
         /// <summary>
-        /// Scans every waterfall cell for the finite minimum and maximum. If no cell qualifies, min
-        /// stays double.MaxValue and max stays double.MinValue, and those sentinels flow into Level
-        /// and Range.
+        /// Scans every waterfall cell for the finite minimum and maximum. If no cell qualifies,
+        /// Level and Range stay as they are.
         /// </summary>
         public void ButtonAuto()
         {
@@ -78,6 +77,9 @@ namespace InstrumentView.ViewModels
                     }
                 }
             }
+
+            if (min > max)
+                return;
 
             // This assigns the fields directly, so both change notifications are raised by hand
             // below.
