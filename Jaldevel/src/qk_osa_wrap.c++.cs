@@ -407,13 +407,8 @@ public class CHPStandard {
     OffOnType offOn = (enabled==true)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
     NativeMethods.CHPSetAutoSweepTime(pInternalData, offOn);
   }
-  /// <summary>
-  /// This does not store the span value. It only switches auto-span on for any nonzero argument and
-  /// off for 0.0.
-  /// </summary>
   public unsafe void SetSpan(Double span) {
-    OffOnType offOn = (span!=0.0)? OffOnType.TMF_ON : OffOnType.TMF_OFF;
-    NativeMethods.CHPSetAutoSpan(pInternalData,offOn);
+    NativeMethods.CHPSetSpan(pInternalData, span);
   }
   public unsafe void SetResolutionBandwidth(Double bandwidth) {
     NativeMethods.CHPSetResolutionBandwidth(pInternalData, bandwidth);
