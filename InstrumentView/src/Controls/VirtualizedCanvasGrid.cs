@@ -242,9 +242,8 @@ namespace InstrumentView.Controls {
       this.MarkAllUnused();
 
 
-      // Only 5 cards are laid out, with sizes 0, 0.1, 0.2, 0.3 and 0.4 of dim, so the first card
-      // has zero size. Each later card goes lower and sits above the earlier ones because of its
-      // Z-index.
+      // Only 5 cards are laid out, with sizes 0.1, 0.2, 0.3, 0.4 and 0.5 of dim. Each later card
+      // goes lower and sits above the earlier ones because of its Z-index.
       for (var i = 0; i < 5; i++) {
         if (i + start < this.FileLocations.Count) {
           SpectrumImage vis;
@@ -262,8 +261,8 @@ namespace InstrumentView.Controls {
 
 
 
-          vis.Width = dim * i/10d;//grow
-          vis.Height = dim * i / 10d;//grow
+          vis.Width = dim * (i + 1)/10d;//grow
+          vis.Height = dim * (i + 1) / 10d;//grow
 
 
           vis.Visibility = Visibility.Visible;
